@@ -1,0 +1,14 @@
+using System;
+
+namespace Planet.Enums {
+#pragma warning disable RECS0125 // Merge consecutive [Flags] attributes
+	public enum BlockType {
+#pragma warning restore RECS0125 // Merge consecutive [Flags] attributes
+		/// <summary>
+		/// Implicit values 0 to 2.
+		/// </summary>
+		Cube,
+		Flat,
+		Stairs
+	}
+}

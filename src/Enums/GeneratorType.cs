@@ -1,0 +1,9 @@
+namespace Planet.Enums {
+	/// <summary>
+	/// World generator kind.
+	/// </summary>
+	public enum GeneratorType {
+		Flat = 0,
+		CavesAndWood = 1,
+	}
+}

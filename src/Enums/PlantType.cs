@@ -1,0 +1,14 @@
+namespace Planet.Enums {
+	/// <summary>
+	/// Same members and values as EnumPlantType.
+	/// </summary>
+	public enum PlantType {
+		Plains = 0,
+		Desert = 1,
+		Beach = 2,
+		Cave = 3,
+		Water = 4,
+		Nether = 5,
+		Crop = 6,
+	}
+}

@@ -1,0 +1,9 @@
+namespace Planet.Enums {
+	/// <summary>
+	/// Chunk request strategy.
+	/// </summary>
+	public enum RequestChunksAlgorithm {
+		Simple,
+		Extended
+	}
+}

@@ -1,0 +1,11 @@
+namespace Planet.Enums.View
+{
+    /// <summary>
+    /// Actions that the store sends back to its caller.
+    /// </summary>
+    public enum StoreControllerActionType
+    {
+        Close,
+        ShowRentChunk
+    }
+}

@@ -1,0 +1,12 @@
+namespace Planet.Enums.View
+{
+    /// <summary>
+    /// Standard dialog button roles.
+    /// </summary>
+    public enum WindowButtonType
+    {
+        Positive,
+        Negative,
+        Neutral
+    }
+}

@@ -1,0 +1,16 @@
+using Planet.Model.Map.Item;
+
+namespace Planet.Model.Entity.TileEntity
+{
+    /// <summary>
+    /// A furnace with source, fuel and result slots, each burning process tracked separately.
+    /// </summary>
+    public interface IFurnaceTileEntity : ITileEntity
+    {
+        ItemStack Fuel { get; set; }
+        FurnaceProcess FuelBurningProcess { get; }
+        FurnaceProcess ItemBurningProcess { get; }
+        ItemStack Result { get; set; }
+        ItemStack Source { get; set; }
+    }
+}

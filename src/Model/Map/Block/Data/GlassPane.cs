@@ -1,0 +1,37 @@
+using Planet.Enums;
+using Planet.Model.Atlas;
+using Planet.Model.Map.Block.Builder;
+using Planet.Model.Map.Block.Material;
+using UnityEngine;
+
+namespace Planet.Model.Map.Block.Data
+{
+	/// <summary>
+	/// Transparent pane that uses one texture for every face and every neighbor layout.
+	/// </summary>
+	public class GlassPane : CrossPaneBlock
+	{
+		private Rect _texture;
+
+		public GlassPane(byte id, BlockMaterial material)
+			: base(id, material)
+		{
+			IsTransparent = true;
+		}
+
+		public override void RegisterTexture(IAtlasResources atlasResources)
+		{
+			_texture = atlasResources.GetBlockTextureRect(TextureName);
+		}
+
+		public override Rect GetFace(CubeFace face, CardinalDirections dir = CardinalDirections.North, byte metaData = 0)
+		{
+			return _texture;
+		}
+
+		public override Rect GetTexture(CubeFace face, CrossPaneNeighbor neighbor)
+		{
+			return _texture;
+		}
+	}
+}

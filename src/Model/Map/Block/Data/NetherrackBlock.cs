@@ -1,0 +1,16 @@
+using Planet.Enums;
+using UnityEngine;
+
+namespace Planet.Model.Map.Block.Data
+{
+	/// <summary>
+	/// Plain stone-material block with no extra rules.
+	/// </summary>
+	public class NetherrackBlock : Block
+	{
+		public NetherrackBlock(byte id)
+			: base(id, Material.BlockMaterial.Stone)
+		{
+		}
+	}
+}

@@ -1,0 +1,13 @@
+namespace Planet.Model.Map.Block.Data
+{
+    /// <summary>
+    /// Storage block using iron material.
+    /// </summary>
+    public class OreStorageBlock : Block
+    {
+        public OreStorageBlock(byte id)
+			: base(id, Planet.Model.Map.Block.Material.BlockMaterial.Iron)
+		{
+        }
+    }
+}

@@ -1,0 +1,30 @@
+using LibNbt.Tags;
+using Planet.Enums;
+using Planet.Model.Map;
+using Planet.Reference.Sound;
+using Planet.Service.Singleplayer;
+using Planet.Service.Singleplayer.AITask;
+using Planet.Service.Singleplayer.Components;
+using Planet.Service.Tools;
+
+namespace Planet.Model.Singleplayer.Entity.Mobs
+{
+    /// <summary>
+    /// Ageable horse that sets only its size and type; other values come from AgeableEntity.
+    /// </summary>
+    public class Horse : AgeableEntity, IHorse
+    {
+        public Horse(IMap map, IToolsService toolsService, IMobAITaskFactory mobAiTaskFactory, ILivingEntityCompositor compositor) : 
+            base(map, toolsService, mobAiTaskFactory, compositor)
+        {
+        }
+
+        public override float Width => 0.9F;
+        /// <summary>
+        /// Extra width on the bounding box, on top of Width.
+        /// </summary>
+        public override float ExpandWidthBoundingBox => 0.5F;
+        public override float Height => 1.75F;
+        public override EntityType EntityType => EntityType.Horse;
+    }
+}

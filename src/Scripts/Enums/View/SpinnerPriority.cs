@@ -1,0 +1,14 @@
+namespace Planet.Scripts.Enums.View
+{
+    using UnityEngine;
+
+    /// <summary>
+    /// Levels of spinner priority, with None as zero.
+    /// </summary>
+    public enum SpinnerPriority
+    {
+        None = 0,
+        Low,
+        Hight
+    }
+}

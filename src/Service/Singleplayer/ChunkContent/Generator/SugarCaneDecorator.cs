@@ -1,0 +1,49 @@
+using System;
+using Planet.Enums;
+using Planet.Model.Map;
+using Planet.Model.Map.Block;
+using Planet.Tools.Map;
+
+namespace Planet.Service.Singleplayer.ChunkContent.Generator
+{
+	public class SugarCaneDecorator : Decorator
+	{
+		public override DecoratorType Type
+		{
+			get { return DecoratorType.SugarCane; }
+		}
+
+		public override void Decorate(BlockData[] blocks, short[][] heights, byte[][] biomes, Random random, int blockX, int blockY, int blockZ, IBlockDataFactory blockDataFactory)
+		{
+			if (blockY < 2)
+			{
+				return;
+			}
+			// The checked block is the ground itself; cane is placed from blockY + 1 upward.
+			BlockData blockData = blocks[blockZ + (blockY << 4) + (blockX << Chunk.SIZE_YZ_BITS)];
+			if (blockData.Id == (int) Block.Grass.Id || blockData.Id == (int) Block.Dirt.Id || blockData.Id == (int) Block.Sand.Id)
+			{
+				// The last two directions are skipped; only the horizontal neighbours are expected
+				// before them.
+				for (int i = 0; i < Vector3i.Directions.Length - 2; i++)
+				{
+					Vector3i vector3i = Vector3i.Directions[i];
+					blockData = blocks[blockZ + vector3i.Z + (blockY << 4) + ((blockX + vector3i.X) << Chunk.SIZE_YZ_BITS)];
+
+					if (blockData.Id == (int) Block.WaterStill.Id || blockData.Id == (int) Block.WaterFlow.Id)
+					{
+						// growHeight is 2 to 4, which gives 1 to 3 cane blocks.
+						int growHeight = 2 + random.Next(random.Next(3) + 1);
+
+						for (int j = 1; j < growHeight; ++j)
+						{
+							blocks[blockZ + ((blockY + j) << 4) + (blockX << Chunk.SIZE_YZ_BITS)] = blockDataFactory.CreateBlockData((byte) Block.Reed.Id, 0);
+						}
+
+						return;
+					}
+				}
+			}
+		}
+	}
+}

@@ -1,0 +1,7 @@
+namespace Planet.Service.UserInput
+{
+    public interface IInputServiceFactory
+    {
+        IKeyboardInputService CreateKeyboardInputService();
+    }
+}

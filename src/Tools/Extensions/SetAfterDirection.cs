@@ -1,0 +1,10 @@
+namespace Planet.Tools.Extensions
+{
+    public enum SetAfterDirection
+    {
+        Bottom,
+        Top,
+        Left,
+        Right
+    }
+}

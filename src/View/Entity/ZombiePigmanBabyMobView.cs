@@ -1,0 +1,167 @@
+using Planet.Model.Atlas;
+using Planet.Model.Audio;
+using Planet.Model.Entity;
+using Planet.Model.Map.Block.Builder;
+using Planet.Model.Map.Item;
+using Planet.Model.Options;
+using Planet.Service.Tools;
+using Planet.View.Game.Toolbox.ArmorWindow.Components;
+using Planet.View.Sound;
+using protocol;
+using UnityEngine;
+using Uniject;
+using Uniject.Impl;
+
+namespace Planet.View.Entity
+{
+	/// <summary>
+	/// Baby pigman view built on the junior skeleton, whose bone names differ from the adult
+	/// pigman's, so it cannot subclass the adult view the way the baby zombie does.
+	/// </summary>
+	public class ZombiePigmanBabyMobView : ArmoredMobEntityView, IZombiePigmanBabyMobView
+	{
+		/// <summary>
+		/// Halves the held weapon on every axis, matching the baby zombie scale.
+		/// </summary>
+		private static readonly Vector3 WeaponScaleCorrection = new Vector3(0.5f, 0.5f, 0.5f);
+
+		[Specify("Model/zombie_pigman_junior_control/body_control/body_bone/armor_chestplate", CreateIfMissing = true)]
+		private ArmorModel _chestPlate;
+
+		[Specify("Model/zombie_pigman_junior_control/body_control/head_control/head_bone/armor_helmet", CreateIfMissing = true)]
+		private ArmorModel _helmet;
+
+		[Specify("Model/zombie_pigman_junior_control/body_control/body_bone/arm_l_bone1/armor_shoulder_l", CreateIfMissing = true)]
+		private ArmorModel _lArm;
+
+		[Specify("Model/zombie_pigman_junior_control/body_control/body_bone/leg_l_bone1/leg_l_bone2/armor_boot_l", CreateIfMissing = true)]
+		private ArmorModel _lBoot;
+
+		[Specify("Model/zombie_pigman_junior_control/body_control/body_bone/leg_l_bone1/armor_leggings_l", CreateIfMissing = true)]
+		private ArmorModel _lLeggings;
+
+		[Specify("Model/zombie_pigman_junior_control/body_control/body_bone/arm_r_bone1/armor_shoulder_r", CreateIfMissing = true)]
+		private ArmorModel _rArm;
+
+		[Specify("Model/zombie_pigman_junior_control/body_control/body_bone/leg_r_bone1/leg_r_bone2/armor_boot_r", CreateIfMissing = true)]
+		private ArmorModel _rBoot;
+
+		[Specify("Model/zombie_pigman_junior_control/body_control/body_bone/leg_r_bone1/armor_leggings_r", CreateIfMissing = true)]
+		private ArmorModel _rLeggings;
+
+		[Specify("Model/zombie_pigman_junior_control/body_control/head_control/head_bone/Pumpkin", CreateIfMissing = true)]
+		private ArmorModel _pumpkinHead;
+
+		[Specify("Model/zombie_pigman_junior_control/body_control/head_control/head_bone/Pumpkin", CreateIfMissing = true)]
+		private MeshRenderer _pumpkinRenderer;
+
+		[Specify("Model/zombie_pigman_junior_control/body_control/head_control/head_bone/Pumpkin", CreateIfMissing = true)]
+		private MeshFilter _pumpkinFilter;
+
+		/// <summary>
+		/// Unlike the plain zombie, the tool fields here set CreateIfMissing, so a prefab without
+		/// items_snap still gets an anchor.
+		/// </summary>
+		[Specify("Model/zombie_pigman_junior_control/body_control/body_bone/arm_r_bone1/arm_r_bone2/arm_r_bone3/items_snap", CreateIfMissing = true)]
+		private MeshRenderer _toolRenderer;
+
+		[Specify("Model/zombie_pigman_junior_control/body_control/body_bone/arm_r_bone1/arm_r_bone2/arm_r_bone3/items_snap", CreateIfMissing = true)]
+		private MeshFilter _toolFilter;
+
+		[Specify("Model/zombie_pigman_junior_control/body_control/body_bone/arm_r_bone1/arm_r_bone2/arm_r_bone3/items_snap", CreateIfMissing = true)]
+		private GameObject _toolGameObject;
+
+		public ZombiePigmanBabyMobView([Resource("Prefabs/Entity/ZombiePigmanBaby", ScenePath = "Entities/Mobs")] TestableGameObject obj, 
+			IZombiePigmanBabyMob  zombiePigmanBaby, IToolsService toolsService, IUnityEventService eventService, 
+			IItemSet itemSet, IAtlasResources atlasResources, IToolModelFactory toolModelFactory, IItemBuilder itemBuilder, IAudio audio, IOptions options)
+			: base(obj, zombiePigmanBaby, toolsService, eventService, itemSet, atlasResources, toolModelFactory, itemBuilder, audio, options)
+		{
+		}
+
+		/// <summary>
+		/// Runs the base setup first, then overrides the texture offset it set.
+		/// </summary>
+		public override void Initialize(long id, pMapPosition mapPosition, pMapEntity mapEntity)
+		{
+			base.Initialize(id, mapPosition, mapEntity);
+			// A zero offset always shows the atlas region that starts at the origin, whatever
+			// offset the base set, so this view shows only one skin.
+			ModelRenderer.material.mainTextureOffset = Vector2.zero;
+		}
+
+		protected override ArmorModel RArm
+		{
+			get { return _rArm; }
+		}
+
+		protected override ArmorModel RBoot
+		{
+			get { return _rBoot; }
+		}
+
+		protected override ArmorModel RLeggings
+		{
+			get { return _rLeggings; }
+		}
+
+		protected override ArmorModel LArm
+		{
+			get { return _lArm; }
+		}
+
+		protected override ArmorModel LBoot
+		{
+			get { return _lBoot; }
+		}
+
+		protected override ArmorModel LLeggings
+		{
+			get { return _lLeggings; }
+		}
+
+		protected override ArmorModel Helmet
+		{
+			get { return _helmet; }
+		}
+
+		protected override ArmorModel ChestPlate
+		{
+			get { return _chestPlate; }
+		}
+
+		protected override ArmorModel PumpkinHead
+		{
+			get { return _pumpkinHead; }
+		}
+
+		protected override MeshRenderer PumpkinRenderer
+		{
+			get { return _pumpkinRenderer; }
+		}
+
+		protected override MeshFilter PumpkinFilter
+		{
+			get { return _pumpkinFilter; }
+		}
+
+		protected override MeshFilter ToolFilter
+		{
+			get { return _toolFilter; }
+		}
+
+		protected override GameObject ToolGameObject
+		{
+			get { return _toolGameObject; }
+		}
+
+		protected override MeshRenderer ToolRenderer
+		{
+			get { return _toolRenderer; }
+		}
+
+		protected override Vector3 GetWeaponScaleCorrection
+		{
+			get { return WeaponScaleCorrection; }
+		}
+	}
+}

@@ -1,0 +1,12 @@
+namespace Planet.View.Enums
+{
+    /// <summary>
+    /// Actions a saved-game list entry can ask for.
+    /// </summary>
+    public enum SavedGameListItemActionType
+    {
+        Play,
+        Delete,
+        UploadOnline
+    }
+}

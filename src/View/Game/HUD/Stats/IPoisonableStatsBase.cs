@@ -1,0 +1,14 @@
+namespace Planet.View.Game.HUD.Stats
+{
+	/// <summary>
+	/// Stats view that can also show a poisoned state next to its value.
+	/// </summary>
+	public interface IPoisonableStatsBase : IAnimatingStatsBase
+	{
+		/// <summary>
+		/// isPoisoned defaults to false, so callers that omit it always get the normal, unpoisoned
+		/// look.
+		/// </summary>
+		void SetValue(int val, bool highLighted, bool isPoisoned = false);
+	}
+}

@@ -1,0 +1,26 @@
+using Planet.Service.Localization;
+using Planet.View.UIRootInheritor;
+using Uniject;
+using Uniject.Impl;
+
+namespace Planet.View.Game.HUD.TopButtons
+{
+    /// <summary>
+    /// Survival mode shows chat, chat toggle, teleport, store and menu buttons.
+    /// </summary>
+    internal class SurvivalTopButtonsView : TopButtonsView, ISurvivalTopButtonsView
+    {
+        public SurvivalTopButtonsView([Resource("Prefabs/View/Game/HUD/TopButtons", ScenePath = "UI Root/Game/HUD")] TestableGameObject obj, IUIRootInheritor uiRootInheritor, ILocalizationService localizationService)
+            : base(obj, uiRootInheritor, localizationService)
+        {
+        }
+
+        /// <summary>
+        /// Same set as creative mode; each must report layout before Ready fires.
+        /// </summary>
+        protected override ReadyFlags AllReadyFlags
+        {
+            get { return ReadyFlags.Chat | ReadyFlags.Toggle | ReadyFlags.Teleport | ReadyFlags.Store | ReadyFlags.Menu; }
+        }
+    }
+}

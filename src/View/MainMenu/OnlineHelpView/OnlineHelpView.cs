@@ -1,0 +1,154 @@
+using System;
+using System.Collections.Generic;
+using Planet.Enums;
+using Planet.Enums.View;
+using Planet.Service.Localization;
+using Planet.Tools.NGUIExtensions;
+using Planet.View.UIRootInheritor;
+using Uniject;
+using Uniject.Impl;
+using UnityEngine;
+
+namespace Planet.View.MainMenu.OnlineHelpView
+{
+    public class OnlineHelpView : OffsettableView, IOnlineHelpView
+    {
+        [Specify("BackButton")]
+        private UIButtonAdv _backButton;
+
+        [Specify("Items/Container/Everyplay")]
+        private UIButtonAdv _everyplayButton;
+
+        [Specify("Items/Container/Facebook")]
+        private UIButtonAdv _facebookButton;
+
+        [Specify("Items/Container/Forum")]
+        private UIButtonAdv _forumButton;
+
+        [Specify("TopStrip/Label")]
+        private UILabel _label;
+
+        [Specify("Items/Container/More")]
+        private UIButtonAdv _moreButton;
+
+        [Specify("Items/Container/ProblemReport")]
+        private UIButtonAdv _problemReportButton;
+
+        [Specify("Items/Container/RateUs")]
+        private UIButtonAdv _rateUsButton;
+
+        [Specify("Items/Container/Support")]
+        private UIButtonAdv _supportButton;
+
+        [Specify("Items/Container")]
+        private UITableAdvanced _table;
+
+        [Specify("Items/Container/Twitter")]
+        private UIButtonAdv _twitterButton;
+
+        [Specify("Items/Container/Updates")]
+        private UIButtonAdv _updatesButton;
+
+        [Specify("Items/Container/Videos")]
+        private UIButtonAdv _videosButton;
+
+        [Specify("Items/Container/WebSite")]
+        private UIButtonAdv _webSiteButton;
+
+        [Specify]
+        private UIWidget _widget;
+
+        [Specify("Items/Container/Wiki")]
+        private UIButtonAdv _wikiButton;
+
+        private int _buttonsActionsCount;
+
+        public OnlineHelpView(
+            [Resource(Path = "Prefabs/View/MainMenu/OnlineHelp", ScenePath = "UI Root/MainMenu")] TestableGameObject obj,
+            IUIRootInheritor uiRoot,
+            ILocalizationService localizationService) : base(obj, localizationService)
+        {
+            _widget.SetAnchor(uiRoot.Transform);
+
+            _facebookButton.Clicked += () => OnButtonClicked(HelpType.Facebook);
+            _twitterButton.Clicked += () => OnButtonClicked(HelpType.Twitter);
+            _videosButton.Clicked += () => OnButtonClicked(HelpType.Videos);
+            _wikiButton.Clicked += () => OnButtonClicked(HelpType.Wiki);
+            _everyplayButton.Clicked += () => OnButtonClicked(HelpType.Everyplay);
+            _problemReportButton.Clicked += () => OnButtonClicked(HelpType.ReportProblem);
+            _forumButton.Clicked += () => OnButtonClicked(HelpType.Forum);
+            _supportButton.Clicked += () => OnButtonClicked(HelpType.Support);
+            _updatesButton.Clicked += () => OnButtonClicked(HelpType.Updates);
+            _webSiteButton.Clicked += () => OnButtonClicked(HelpType.WebSite);
+            _rateUsButton.Clicked += () => OnButtonClicked(HelpType.RateUs);
+            _moreButton.Clicked += () => OnButtonClicked(HelpType.More);
+            _backButton.Clicked += OnEscapePressed;
+        }
+
+        public event Action<HelpType> ButtonClicked;
+
+        public override void SetOffset(int offset, Ads.OffsetDirection offsetDirection)
+        {
+            base.SetOffset(offset, offsetDirection);
+
+            var padding = _table.padding;
+
+            if (offset > 0)
+            {
+                padding.y = _buttonsActionsCount > 8 ? 6 : 8;
+            }
+            else
+            {
+                padding.y = 6;
+            }
+
+            _table.padding = padding;
+        }
+
+        public void Initialize(HelpType type, int buttonsActionsCount)
+        {
+            _wikiButton.Enabled = (type & HelpType.Wiki) != 0;
+            _everyplayButton.Enabled = (type & HelpType.Everyplay) != 0;
+            _facebookButton.Enabled = (type & HelpType.Facebook) != 0;
+            _twitterButton.Enabled = (type & HelpType.Twitter) != 0;
+            _videosButton.Enabled = (type & HelpType.Videos) != 0;
+            _supportButton.Enabled = (type & HelpType.Support) != 0;
+            _forumButton.Enabled = (type & HelpType.Forum) != 0;
+            _updatesButton.Enabled = (type & HelpType.Updates) != 0;
+            _webSiteButton.Enabled = (type & HelpType.WebSite) != 0;
+            _rateUsButton.Enabled = (type & HelpType.RateUs) != 0;
+            _moreButton.Enabled = (type & HelpType.More) != 0;
+            _buttonsActionsCount = buttonsActionsCount;
+        }
+
+        protected override List<OriginalAnchor> GetOriginalAnchors(Ads.OffsetDirection offsetDirection)
+        {
+            return new List<OriginalAnchor> {new OriginalAnchor(_widget, true)};
+        }
+
+        protected override void UpdateLocalization()
+        {
+            _label.text = LangResources.OnlineHelp.Name;
+            _facebookButton.Label.text = LangResources.OnlineHelp.Facebook;
+            _forumButton.Label.text = LangResources.OnlineHelp.Forum;
+            _supportButton.Label.text = LangResources.OnlineHelp.Support;
+            _twitterButton.Label.text = LangResources.OnlineHelp.Twitter;
+            _updatesButton.Label.text = string.IsNullOrEmpty("http://www.studio.example/privacy_policy.html")? LangResources.OnlineHelp.Updates: LangResources.OnlineHelp.PrivacyPolicy;
+            _videosButton.Label.text = LangResources.OnlineHelp.YouTube;
+            _webSiteButton.Label.text = LangResources.OnlineHelp.WebSite;
+            _wikiButton.Label.text = LangResources.OnlineHelp.Wiki;
+            _everyplayButton.Label.text = LangResources.OnlineHelp.Videos;
+            _problemReportButton.Label.text = LangResources.Messages.ReportTheProblem;
+            _moreButton.Label.text = LangResources.MainMenu.More;
+            _rateUsButton.Label.text = LangResources.MainMenu.Rate;
+        }
+
+        private void OnButtonClicked(HelpType type)
+        {
+            if (ButtonClicked != null)
+            {
+                ButtonClicked(type);
+            }
+        }
+    }
+}

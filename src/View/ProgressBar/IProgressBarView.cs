@@ -1,0 +1,16 @@
+using Planet.Tools.NGUIExtensions;
+using Planet.View.Game.Windows.InteractableView;
+using Planet.View.Game.Windows.InteractableView.OffsettableView;
+using Uniject.Interface;
+
+namespace Planet.View.ProgressBar
+{
+    /// <summary>
+    /// Slider view with a numeric progress value and an optional back button.
+    /// </summary>
+    public interface IProgressBarView : ISliderView
+    {
+        void SetProgress(int value);
+        void EnableBackButton(bool value);
+    }
+}
