@@ -1,0 +1,22 @@
+// Part of the engine stand-in (UnityEngine): a component that can be enabled and disabled.
+using UnityEngine.Internal;
+
+namespace UnityEngine {
+	public class Behaviour : Component {
+		internal bool m_Enabled = true;
+
+		public bool enabled {
+			get { return m_Enabled; }
+			set {
+				if (m_Enabled == value)
+					return;
+				m_Enabled = value;
+				EngineLoop.EnabledChanged (this);
+			}
+		}
+
+		public bool isActiveAndEnabled {
+			get { return m_Enabled && m_GameObject != null && m_GameObject.activeInHierarchy; }
+		}
+	}
+}

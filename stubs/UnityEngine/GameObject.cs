@@ -1,0 +1,253 @@
+// Part of the engine stand-in (UnityEngine): a scene object holding a Transform and components.
+using System;
+using System.Collections.Generic;
+using UnityEngine.Internal;
+
+namespace UnityEngine {
+	public sealed class GameObject : Object {
+		internal readonly List<Component> m_Components = new List<Component> ();
+		readonly Transform m_Transform;
+		bool m_ActiveSelf = true;
+		// False for prefabs (Resources.Load): they are not in the scene and get no messages.
+		internal readonly bool m_InScene;
+		string m_Tag = "Untagged";
+
+		public GameObject () : this ("New Game Object") { }
+
+		public GameObject (string name) : this (name, true) { }
+
+		public GameObject (string name, params Type[] components) : this (name, true)
+		{
+			foreach (Type t in components)
+				AddComponent (t);
+		}
+
+		internal GameObject (string name, bool inScene)
+		{
+			this.name = name;
+			m_InScene = inScene;
+			m_Transform = new Transform ();
+			m_Transform.m_GameObject = this;
+			m_Components.Add (m_Transform);
+			if (inScene)
+				EngineLoop.RegisterGameObject (this);
+		}
+
+		public Transform transform { get { return m_Transform; } }
+		public GameObject gameObject { get { return this; } }
+		public int layer { get; set; }
+
+		public string tag {
+			get { return m_Tag; }
+			set { m_Tag = value; }
+		}
+
+		public bool activeSelf { get { return m_ActiveSelf; } }
+
+		public bool activeInHierarchy {
+			get {
+				if (!m_ActiveSelf || m_Destroyed)
+					return false;
+				Transform p = m_Transform.parent;
+				return p == null || p.gameObject.activeInHierarchy;
+			}
+		}
+
+		public void SetActive (bool value)
+		{
+			if (m_ActiveSelf == value)
+				return;
+			bool wasActive = activeInHierarchy;
+			m_ActiveSelf = value;
+			EngineLoop.ActiveChanged (this, wasActive);
+		}
+
+		public bool CompareTag (string tag) { return m_Tag == tag; }
+
+		public T AddComponent<T> () where T : Component { return (T)AddComponent (typeof (T)); }
+
+		public Component AddComponent (Type componentType)
+		{
+			Component c = (Component)Activator.CreateInstance (componentType, true);
+			AttachComponent (c);
+			EngineLoop.ComponentAdded (c);
+			return c;
+		}
+
+		internal void AttachComponent (Component c)
+		{
+			c.m_GameObject = this;
+			m_Components.Add (c);
+		}
+
+		public Component GetComponent (Type type)
+		{
+			foreach (Component c in m_Components)
+				if (type.IsInstanceOfType (c) && !c.m_Destroyed)
+					return c;
+			return null;
+		}
+
+		public T GetComponent<T> () { return (T)(object)GetComponent (typeof (T)); }
+
+		public Component GetComponent (string type)
+		{
+			foreach (Component c in m_Components)
+				if (!c.m_Destroyed && (c.GetType ().Name == type || c.GetType ().FullName == type))
+					return c;
+			return null;
+		}
+
+		public Component[] GetComponents (Type type)
+		{
+			List<Component> list = new List<Component> ();
+			foreach (Component c in m_Components)
+				if (type.IsInstanceOfType (c) && !c.m_Destroyed)
+					list.Add (c);
+			return list.ToArray ();
+		}
+
+		public T[] GetComponents<T> ()
+		{
+			List<T> list = new List<T> ();
+			foreach (Component c in m_Components)
+				if (c is T && !c.m_Destroyed)
+					list.Add ((T)(object)c);
+			return list.ToArray ();
+		}
+
+		public Component GetComponentInChildren (Type type) { return GetComponentInChildren (type, false); }
+
+		public Component GetComponentInChildren (Type type, bool includeInactive)
+		{
+			if (!includeInactive && !activeInHierarchy)
+				return null;
+			Component c = GetComponent (type);
+			if (c != null)
+				return c;
+			foreach (Transform child in m_Transform.m_Children.ToArray ()) {
+				c = child.gameObject.GetComponentInChildren (type, includeInactive);
+				if (c != null)
+					return c;
+			}
+			return null;
+		}
+
+		public T GetComponentInChildren<T> () { return (T)(object)GetComponentInChildren (typeof (T), false); }
+
+		public T GetComponentInChildren<T> (bool includeInactive) { return (T)(object)GetComponentInChildren (typeof (T), includeInactive); }
+
+		public T[] GetComponentsInChildren<T> () { return GetComponentsInChildren<T> (false); }
+
+		public T[] GetComponentsInChildren<T> (bool includeInactive)
+		{
+			List<T> list = new List<T> ();
+			CollectInChildren (list, includeInactive);
+			return list.ToArray ();
+		}
+
+		public Component[] GetComponentsInChildren (Type type, bool includeInactive)
+		{
+			List<Component> list = new List<Component> ();
+			CollectInChildren (list, includeInactive, type);
+			return list.ToArray ();
+		}
+
+		void CollectInChildren<T> (List<T> list, bool includeInactive, Type type = null)
+		{
+			if (!includeInactive && !activeInHierarchy)
+				return;
+			foreach (Component c in m_Components)
+				if (!c.m_Destroyed && (type == null ? c is T : type.IsInstanceOfType (c)))
+					list.Add ((T)(object)c);
+			foreach (Transform child in m_Transform.m_Children.ToArray ())
+				child.gameObject.CollectInChildren (list, includeInactive, type);
+		}
+
+		public T GetComponentInParent<T> ()
+		{
+			for (Transform t = m_Transform; t != null; t = t.parent) {
+				if (!t.gameObject.activeInHierarchy)
+					continue;
+				T c = t.gameObject.GetComponent<T> ();
+				if (c != null)
+					return c;
+			}
+			return default (T);
+		}
+
+		public T[] GetComponentsInParent<T> (bool includeInactive = false)
+		{
+			List<T> list = new List<T> ();
+			for (Transform t = m_Transform; t != null; t = t.parent)
+				if (includeInactive || t.gameObject.activeInHierarchy)
+					list.AddRange (t.gameObject.GetComponents<T> ());
+			return list.ToArray ();
+		}
+
+		public void SendMessage (string methodName) { SendMessage (methodName, null, SendMessageOptions.RequireReceiver); }
+		public void SendMessage (string methodName, object value) { SendMessage (methodName, value, SendMessageOptions.RequireReceiver); }
+		public void SendMessage (string methodName, SendMessageOptions options) { SendMessage (methodName, null, options); }
+
+		public void SendMessage (string methodName, object value, SendMessageOptions options)
+		{
+			if (!Messages.Send (this, methodName, value) && options == SendMessageOptions.RequireReceiver)
+				Debug.LogError ("SendMessage " + methodName + " has no receiver!");
+		}
+
+		public void SendMessageUpwards (string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+		{
+			bool received = false;
+			for (Transform t = m_Transform; t != null; t = t.parent)
+				received |= Messages.Send (t.gameObject, methodName, value);
+			if (!received && options == SendMessageOptions.RequireReceiver)
+				Debug.LogError ("SendMessage " + methodName + " has no receiver!");
+		}
+
+		public void SendMessageUpwards (string methodName, SendMessageOptions options) { SendMessageUpwards (methodName, null, options); }
+
+		public void BroadcastMessage (string methodName) { BroadcastMessage (methodName, null, SendMessageOptions.RequireReceiver); }
+		public void BroadcastMessage (string methodName, object parameter) { BroadcastMessage (methodName, parameter, SendMessageOptions.RequireReceiver); }
+		public void BroadcastMessage (string methodName, SendMessageOptions options) { BroadcastMessage (methodName, null, options); }
+
+		public void BroadcastMessage (string methodName, object parameter, SendMessageOptions options)
+		{
+			if (!Broadcast (methodName, parameter) && options == SendMessageOptions.RequireReceiver)
+				Debug.LogError ("BroadcastMessage " + methodName + " has no receiver!");
+		}
+
+		bool Broadcast (string methodName, object parameter)
+		{
+			bool received = Messages.Send (this, methodName, parameter);
+			foreach (Transform child in m_Transform.m_Children.ToArray ())
+				received |= child.gameObject.Broadcast (methodName, parameter);
+			return received;
+		}
+
+		// Finds an active object by name, or by path when the name holds '/'.
+		public static GameObject Find (string name)
+		{
+			Transform t = EngineLoop.FindByPath (name, false);
+			return t != null ? t.gameObject : null;
+		}
+
+		public static GameObject FindWithTag (string tag) { return FindGameObjectWithTag (tag); }
+
+		public static GameObject FindGameObjectWithTag (string tag)
+		{
+			foreach (GameObject go in EngineLoop.SceneObjects ())
+				if (go.m_Tag == tag && go.activeInHierarchy)
+					return go;
+			return null;
+		}
+
+		public static GameObject[] FindGameObjectsWithTag (string tag)
+		{
+			List<GameObject> list = new List<GameObject> ();
+			foreach (GameObject go in EngineLoop.SceneObjects ())
+				if (go.m_Tag == tag && go.activeInHierarchy)
+					list.Add (go);
+			return list.ToArray ();
+		}
+	}
+}

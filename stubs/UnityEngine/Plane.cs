@@ -1,0 +1,30 @@
+// Part of the engine stand-in (UnityEngine): a plane (unit normal and distance from the origin).
+using System;
+
+namespace UnityEngine {
+	public struct Plane {
+		Vector3 m_Normal;
+		float m_Distance;
+
+		public Plane (Vector3 inNormal, Vector3 inPoint) { m_Normal = inNormal.normalized; m_Distance = -Vector3.Dot (m_Normal, inPoint); }
+		public Plane (Vector3 inNormal, float d) { m_Normal = inNormal.normalized; m_Distance = d; }
+
+		public Vector3 normal { get { return m_Normal; } set { m_Normal = value; } }
+		public float distance { get { return m_Distance; } set { m_Distance = value; } }
+
+		public float GetDistanceToPoint (Vector3 point) { return Vector3.Dot (m_Normal, point) + m_Distance; }
+		public bool GetSide (Vector3 point) { return GetDistanceToPoint (point) > 0f; }
+
+		public bool Raycast (Ray ray, out float enter)
+		{
+			float a = Vector3.Dot (ray.direction, m_Normal);
+			float num = -Vector3.Dot (ray.origin, m_Normal) - m_Distance;
+			if (Math.Abs (a) < Mathf.Epsilon) {
+				enter = 0f;
+				return false;
+			}
+			enter = num / a;
+			return enter > 0f;
+		}
+	}
+}

@@ -1,0 +1,7 @@
+// Part of the engine stand-in (UnityEngine): values for Screen.sleepTimeout.
+namespace UnityEngine {
+	public sealed class SleepTimeout {
+		public const int NeverSleep = -1;
+		public const int SystemSetting = -2;
+	}
+}

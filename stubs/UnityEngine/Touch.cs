@@ -1,0 +1,11 @@
+// Part of the engine stand-in (UnityEngine): one finger on the screen this frame.
+namespace UnityEngine {
+	public struct Touch {
+		public int fingerId { get; set; }
+		public Vector2 position { get; set; }
+		public Vector2 deltaPosition { get; set; }
+		public float deltaTime { get; set; }
+		public int tapCount { get; set; }
+		public TouchPhase phase { get; set; }
+	}
+}

@@ -1,0 +1,233 @@
+// Part of the engine stand-in (UnityEngine): position, rotation and scale of an object, and its place in the hierarchy.
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine.Internal;
+
+namespace UnityEngine {
+	public class Transform : Component, IEnumerable {
+		Vector3 m_LocalPosition;
+		Quaternion m_LocalRotation = Quaternion.identity;
+		Vector3 m_LocalScale = Vector3.one;
+		Transform m_Parent;
+		internal readonly List<Transform> m_Children = new List<Transform> ();
+
+		public Vector3 localPosition { get { return m_LocalPosition; } set { m_LocalPosition = value; } }
+		public Quaternion localRotation { get { return m_LocalRotation; } set { m_LocalRotation = value.normalized; } }
+		public Vector3 localScale { get { return m_LocalScale; } set { m_LocalScale = value; } }
+
+		public Vector3 position {
+			get { return m_Parent == null ? m_LocalPosition : m_Parent.localToWorldMatrix.MultiplyPoint3x4 (m_LocalPosition); }
+			set { m_LocalPosition = m_Parent == null ? value : m_Parent.worldToLocalMatrix.MultiplyPoint3x4 (value); }
+		}
+
+		public Quaternion rotation {
+			get { return m_Parent == null ? m_LocalRotation : m_Parent.rotation * m_LocalRotation; }
+			set { m_LocalRotation = (m_Parent == null ? value : Quaternion.Inverse (m_Parent.rotation) * value).normalized; }
+		}
+
+		public Vector3 eulerAngles {
+			get { return rotation.eulerAngles; }
+			set { rotation = Quaternion.Euler (value); }
+		}
+
+		public Vector3 localEulerAngles {
+			get { return m_LocalRotation.eulerAngles; }
+			set { m_LocalRotation = Quaternion.Euler (value); }
+		}
+
+		public Vector3 lossyScale {
+			get { return m_Parent == null ? m_LocalScale : Vector3.Scale (m_Parent.lossyScale, m_LocalScale); }
+		}
+
+		public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation (value); } }
+		public Vector3 up { get { return rotation * Vector3.up; } set { rotation = Quaternion.FromToRotation (Vector3.up, value); } }
+		public Vector3 right { get { return rotation * Vector3.right; } set { rotation = Quaternion.FromToRotation (Vector3.right, value); } }
+
+		public Matrix4x4 localToWorldMatrix {
+			get {
+				Matrix4x4 local = Matrix4x4.TRS (m_LocalPosition, m_LocalRotation, m_LocalScale);
+				return m_Parent == null ? local : m_Parent.localToWorldMatrix * local;
+			}
+		}
+
+		public Matrix4x4 worldToLocalMatrix { get { return localToWorldMatrix.inverse; } }
+
+		public Transform parent {
+			get { return m_Parent; }
+			set { SetParent (value, true); }
+		}
+
+		public Transform root {
+			get {
+				Transform t = this;
+				while (t.m_Parent != null)
+					t = t.m_Parent;
+				return t;
+			}
+		}
+
+		public int childCount { get { return m_Children.Count; } }
+
+		public Transform GetChild (int index) { return m_Children[index]; }
+
+		public void SetParent (Transform parent) { SetParent (parent, true); }
+
+		public void SetParent (Transform parent, bool worldPositionStays)
+		{
+			if (m_Parent == parent)
+				return;
+			for (Transform t = parent; t != null; t = t.m_Parent)
+				if (t == this)
+					return;
+			Vector3 pos = position;
+			Quaternion rot = rotation;
+			Vector3 scale = lossyScale;
+			bool wasActive = gameObject.activeInHierarchy;
+			if (m_Parent != null)
+				m_Parent.m_Children.Remove (this);
+			m_Parent = parent;
+			if (parent != null)
+				parent.m_Children.Add (this);
+			if (worldPositionStays) {
+				position = pos;
+				rotation = rot;
+				Vector3 ps = parent == null ? Vector3.one : parent.lossyScale;
+				m_LocalScale = new Vector3 (Div (scale.x, ps.x), Div (scale.y, ps.y), Div (scale.z, ps.z));
+			}
+			if (wasActive != gameObject.activeInHierarchy)
+				EngineLoop.ActiveChanged (gameObject, wasActive);
+		}
+
+		// Puts a fresh clone under its parent: no world-position keeping and no messages (the cloner sends them).
+		internal void AttachClone (Transform parent)
+		{
+			m_Parent = parent;
+			parent.m_Children.Add (this);
+		}
+
+		internal void DetachFromParent ()
+		{
+			if (m_Parent != null)
+				m_Parent.m_Children.Remove (this);
+			m_Parent = null;
+		}
+
+		static float Div (float a, float b) { return b == 0f ? a : a / b; }
+
+		public bool IsChildOf (Transform parent)
+		{
+			for (Transform t = this; t != null; t = t.m_Parent)
+				if (t == parent)
+					return true;
+			return false;
+		}
+
+		public void DetachChildren ()
+		{
+			foreach (Transform child in m_Children.ToArray ())
+				child.SetParent (null, true);
+		}
+
+		public int GetSiblingIndex () { return m_Parent == null ? 0 : m_Parent.m_Children.IndexOf (this); }
+
+		public void SetSiblingIndex (int index)
+		{
+			if (m_Parent == null)
+				return;
+			List<Transform> list = m_Parent.m_Children;
+			list.Remove (this);
+			list.Insert (Mathf.Clamp (index, 0, list.Count), this);
+		}
+
+		public void SetAsFirstSibling () { SetSiblingIndex (0); }
+		public void SetAsLastSibling () { SetSiblingIndex (int.MaxValue); }
+
+		// Finds a child (active or not) by name, or a descendant by a path of names separated by '/'.
+		public Transform Find (string name)
+		{
+			Transform t = this;
+			foreach (string part in name.Split ('/')) {
+				if (part.Length == 0)
+					continue;
+				Transform found = null;
+				foreach (Transform child in t.m_Children)
+					if (child.name == part && !child.m_Destroyed) {
+						found = child;
+						break;
+					}
+				if (found == null)
+					return null;
+				t = found;
+			}
+			return t;
+		}
+
+		public Transform FindChild (string name) { return Find (name); }
+
+		public Vector3 TransformPoint (Vector3 position) { return localToWorldMatrix.MultiplyPoint3x4 (position); }
+		public Vector3 TransformPoint (float x, float y, float z) { return TransformPoint (new Vector3 (x, y, z)); }
+		public Vector3 InverseTransformPoint (Vector3 position) { return worldToLocalMatrix.MultiplyPoint3x4 (position); }
+		public Vector3 InverseTransformPoint (float x, float y, float z) { return InverseTransformPoint (new Vector3 (x, y, z)); }
+		public Vector3 TransformDirection (Vector3 direction) { return rotation * direction; }
+		public Vector3 InverseTransformDirection (Vector3 direction) { return Quaternion.Inverse (rotation) * direction; }
+		public Vector3 TransformVector (Vector3 vector) { return localToWorldMatrix.MultiplyVector (vector); }
+		public Vector3 InverseTransformVector (Vector3 vector) { return worldToLocalMatrix.MultiplyVector (vector); }
+
+		public void Translate (Vector3 translation) { Translate (translation, Space.Self); }
+
+		public void Translate (Vector3 translation, Space relativeTo)
+		{
+			if (relativeTo == Space.World)
+				position += translation;
+			else
+				position += TransformDirection (translation);
+		}
+
+		public void Translate (float x, float y, float z) { Translate (new Vector3 (x, y, z), Space.Self); }
+		public void Translate (float x, float y, float z, Space relativeTo) { Translate (new Vector3 (x, y, z), relativeTo); }
+
+		public void Rotate (Vector3 eulerAngles) { Rotate (eulerAngles, Space.Self); }
+
+		public void Rotate (Vector3 eulerAngles, Space relativeTo)
+		{
+			Quaternion q = Quaternion.Euler (eulerAngles);
+			if (relativeTo == Space.Self)
+				localRotation = m_LocalRotation * q;
+			else
+				rotation = q * rotation;
+		}
+
+		public void Rotate (float xAngle, float yAngle, float zAngle) { Rotate (new Vector3 (xAngle, yAngle, zAngle), Space.Self); }
+		public void Rotate (float xAngle, float yAngle, float zAngle, Space relativeTo) { Rotate (new Vector3 (xAngle, yAngle, zAngle), relativeTo); }
+
+		public void Rotate (Vector3 axis, float angle) { Rotate (axis, angle, Space.Self); }
+
+		public void Rotate (Vector3 axis, float angle, Space relativeTo)
+		{
+			if (relativeTo == Space.Self)
+				localRotation = m_LocalRotation * Quaternion.AngleAxis (angle, axis);
+			else
+				rotation = Quaternion.AngleAxis (angle, axis) * rotation;
+		}
+
+		public void RotateAround (Vector3 point, Vector3 axis, float angle)
+		{
+			Quaternion q = Quaternion.AngleAxis (angle, axis);
+			position = point + q * (position - point);
+			rotation = q * rotation;
+		}
+
+		public void LookAt (Transform target) { LookAt (target.position, Vector3.up); }
+		public void LookAt (Transform target, Vector3 worldUp) { LookAt (target.position, worldUp); }
+		public void LookAt (Vector3 worldPosition) { LookAt (worldPosition, Vector3.up); }
+
+		public void LookAt (Vector3 worldPosition, Vector3 worldUp)
+		{
+			Vector3 d = worldPosition - position;
+			if (d.sqrMagnitude > Mathf.Epsilon)
+				rotation = Quaternion.LookRotation (d, worldUp);
+		}
+
+		public IEnumerator GetEnumerator () { return m_Children.ToArray ().GetEnumerator (); }
+	}
+}
