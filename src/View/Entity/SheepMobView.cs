@@ -2,7 +2,6 @@ using DG.Tweening;
 using Planet.Controller.Audio;
 using Planet.View.Map.Interface;
 using UnityEngine;
-using UnityEngine.Rendering;
 using Uniject;
 using Uniject.Impl;
 using Planet.Tools;

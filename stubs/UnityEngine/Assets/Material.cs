@@ -14,6 +14,11 @@ namespace UnityEngine
 		private readonly Dictionary<string, Vector2> _offsets;
 		private readonly Dictionary<string, Vector2> _scales;
 
+		// The blank placeholder that Resources.Load gives for a material that is not shipped: no shader.
+		private Material() : this((Shader)null)
+		{
+		}
+
 		public Material(Shader shader)
 		{
 			this.shader = shader;

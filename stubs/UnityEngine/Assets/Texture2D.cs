@@ -7,6 +7,12 @@ namespace UnityEngine
 	{
 		private Color32[] _pixels;
 
+		// The blank placeholder that Resources.Load gives for art that is not shipped: one white pixel.
+		private Texture2D() : this(1, 1)
+		{
+			_pixels[0] = new Color32(255, 255, 255, 255);
+		}
+
 		public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true)
 		{
 		}
