@@ -16,7 +16,7 @@ namespace UnityEngine
 				AnimationState state;
 				if (!_states.TryGetValue(name, out state))
 				{
-					state = new AnimationState(name);
+					state = new AnimationState();
 					_states[name] = state;
 				}
 				return state;

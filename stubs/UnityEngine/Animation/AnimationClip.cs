@@ -7,7 +7,8 @@ namespace UnityEngine
 	{
 		private readonly List<AnimationEvent> _events = new List<AnimationEvent>();
 
-		public float length { get; internal set; }
+		// A blank clip has no keys, so it lasts no time.
+		public float length { get { return 0f; } }
 
 		public AnimationEvent[] events { get { return _events.ToArray(); } }
 

@@ -3,17 +3,11 @@ namespace UnityEngine
 {
 	public sealed class AnimationState
 	{
-		internal AnimationState(string name)
+		internal AnimationState()
 		{
-			this.name = name;
-			clip = new AnimationClip { name = name };
 			speed = 1f;
 			wrapMode = WrapMode.Once;
 		}
-
-		public string name { get; private set; }
-
-		public AnimationClip clip { get; private set; }
 
 		public float speed { get; set; }
 

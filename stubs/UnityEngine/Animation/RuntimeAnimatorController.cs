@@ -1,8 +1,8 @@
-// Part of the engine stand-in: the state machine asset an Animator runs; none is shipped, so it holds the clips given to it (none by default).
+// Part of the engine stand-in: the state machine asset an Animator runs; none is shipped, so the blank controller has no clips.
 namespace UnityEngine
 {
 	public class RuntimeAnimatorController : Object
 	{
-		public AnimationClip[] animationClips { get; internal set; } = new AnimationClip[0];
+		public AnimationClip[] animationClips { get { return new AnimationClip[0]; } }
 	}
 }

@@ -15,7 +15,7 @@ namespace UnityEngine
 			{
 				return false;
 			}
-			hitInfo = new RaycastHit { point = point, distance = distance, collider = this };
+			hitInfo = new RaycastHit { point = point, distance = distance };
 			return true;
 		}
 

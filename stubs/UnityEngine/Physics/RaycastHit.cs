@@ -6,7 +6,5 @@ namespace UnityEngine
 		public Vector3 point { get; internal set; }
 
 		public float distance { get; internal set; }
-
-		public Collider collider { get; internal set; }
 	}
 }
