@@ -1,12 +1,325 @@
-// The stand-in player: the engine's part of starting the game. Its issue gives it the frame loop.
+// The stand-in player: does the engine's part of starting and running the game: the scene's first object,
+// the frame loop paced at Application.targetFrameRate, and commands from standard input (the screen and the fingers).
 using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Globalization;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using UnityEngine;
+using UnityEngine.Internal;
+using Debug = UnityEngine.Debug;
 
 namespace Player {
 	public static class Program {
+		static readonly ConcurrentQueue<string> s_Lines = new ConcurrentQueue<string> ();
+		static volatile bool s_InputEnded;
+		static volatile bool s_EchoLog;
+		static readonly Stopwatch s_Clock = Stopwatch.StartNew ();
+		static double s_NextFrame;
+
+		// Input held for the coming frames: keys with frames left, and a finger path (one point a frame).
+		static readonly Dictionary<KeyCode, int> s_Keys = new Dictionary<KeyCode, int> ();
+		static readonly Queue<Vector2> s_Finger = new Queue<Vector2> ();
+		static int s_FramesToRun;
+
 		public static int Main (string[] args)
 		{
-			Console.WriteLine ("The engine stand-in is not there yet: nothing to start.");
+			EngineLoop.LogWritten += OnLog;
+			Thread reader = new Thread (ReadInput) { IsBackground = true, Name = "stdin" };
+			reader.Start ();
+			CreateScene ();
+			while (!EngineLoop.QuitRequested) {
+				if (s_FramesToRun > 0 || s_Keys.Count > 0 || s_Finger.Count > 0) {
+					RunFrame ();
+					continue;
+				}
+				string line;
+				if (s_Lines.TryDequeue (out line)) {
+					if (!Execute (line.Trim ()))
+						break;
+					continue;
+				}
+				if (s_InputEnded && s_Lines.IsEmpty)
+					break;
+				RunFrame ();
+			}
+			EngineLoop.Shutdown ();
+			Console.Out.Flush ();
+			// The game's own worker threads must not keep the process alive.
+			Environment.Exit (0);
 			return 0;
+		}
+
+		static void ReadInput ()
+		{
+			string line;
+			while ((line = Console.In.ReadLine ()) != null)
+				s_Lines.Enqueue (line);
+			s_InputEnded = true;
+		}
+
+		static void CreateScene ()
+		{
+			Type root = null;
+			try {
+				root = Assembly.Load ("Planet").GetType ("Planet.InjectionRoot");
+			} catch (Exception) {
+			}
+			if (root == null) {
+				Console.WriteLine ("Planet.InjectionRoot is not in the build yet (src/NotBuilt.props still lists it): running the empty scene.");
+				return;
+			}
+			// The scene's first object; the game looks its scripts up under the name "Scripts".
+			new GameObject ("Scripts").AddComponent (root);
+		}
+
+		static void RunFrame ()
+		{
+			// Input for this frame: the keys still held and the finger's next point.
+			List<KeyCode> held = new List<KeyCode> (s_Keys.Keys);
+			foreach (KeyCode k in held) {
+				if (--s_Keys[k] <= 0)
+					s_Keys.Remove (k);
+			}
+			bool fingerDown = s_Finger.Count > 0;
+			Vector2 finger = fingerDown ? s_Finger.Dequeue () : Vector2.zero;
+			EngineLoop.SetInput (held, fingerDown, finger);
+			try {
+				EngineLoop.Step ();
+			} catch (Exception e) {
+				PrintException (e.GetType ().FullName + ": " + e.Message, e.StackTrace);
+			}
+			if (s_FramesToRun > 0)
+				s_FramesToRun--;
+			Pace ();
+		}
+
+		// Keeps one frame per 1/targetFrameRate of real time, so worker threads see the same clock.
+		static void Pace ()
+		{
+			double now = s_Clock.Elapsed.TotalSeconds;
+			int rate = Application.targetFrameRate;
+			s_NextFrame += 1.0 / (rate > 0 ? rate : 30);
+			if (s_NextFrame < now - 0.25)
+				s_NextFrame = now;
+			double wait = s_NextFrame - now;
+			if (wait > 0)
+				Thread.Sleep (TimeSpan.FromSeconds (wait));
+		}
+
+		// Runs one command; false to stop.
+		static bool Execute (string line)
+		{
+			if (line.Length == 0 || line.StartsWith ("#"))
+				return true;
+			string[] words = line.Split (new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+			string rest = line.Substring (words[0].Length).Trim ();
+			try {
+				switch (words[0]) {
+				case "quit":
+					return false;
+				case "wait":
+					s_FramesToRun = words.Length > 1 ? Int (words[1]) : 1;
+					break;
+				case "show":
+					Show (rest.Length > 0 ? rest : "UI Root");
+					break;
+				case "tap":
+					Tap (rest);
+					break;
+				case "type":
+					TypeText (rest);
+					break;
+				case "key":
+					Key (words);
+					break;
+				case "touch":
+					for (int i = 0, n = words.Length > 3 ? Int (words[3]) : 1; i < n; i++)
+						s_Finger.Enqueue (new Vector2 (Float (words[1]), Float (words[2])));
+					break;
+				case "drag":
+					Drag (words);
+					break;
+				case "log":
+					s_EchoLog = words.Length > 1 && words[1] == "on";
+					break;
+				default:
+					Console.WriteLine ("unknown command: " + line);
+					break;
+				}
+			} catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is OverflowException) {
+				Console.WriteLine ("bad command: " + line);
+			}
+			return true;
+		}
+
+		static int Int (string s) { return int.Parse (s, CultureInfo.InvariantCulture); }
+		static float Float (string s) { return float.Parse (s, CultureInfo.InvariantCulture); }
+
+		static void Key (string[] words)
+		{
+			KeyCode key;
+			if (words.Length < 2 || !Enum.TryParse (words[1], true, out key)) {
+				Console.WriteLine ("key: unknown key " + (words.Length > 1 ? words[1] : ""));
+				return;
+			}
+			s_Keys[key] = words.Length > 2 ? Int (words[2]) : 1;
+		}
+
+		static void Drag (string[] words)
+		{
+			Vector2 from = new Vector2 (Float (words[1]), Float (words[2]));
+			Vector2 to = new Vector2 (Float (words[3]), Float (words[4]));
+			int n = words.Length > 5 ? Int (words[5]) : 10;
+			for (int i = 0; i < n; i++)
+				s_Finger.Enqueue (Vector2.Lerp (from, to, n == 1 ? 1f : (float)i / (n - 1)));
+		}
+
+		// The object at a scene path; a root's name starts the path.
+		static GameObject Find (string path, string command)
+		{
+			Transform t = EngineLoop.FindByPath (path, false);
+			if (t == null)
+				Console.WriteLine (command + ": no active object at " + path);
+			return t != null ? t.gameObject : null;
+		}
+
+		static void Show (string path)
+		{
+			GameObject go = Find (path, "show");
+			if (go == null)
+				return;
+			StringBuilder sb = new StringBuilder ();
+			Print (go, path.TrimEnd ('/'), 0, sb);
+			Console.Write (sb.ToString ());
+		}
+
+		static void Print (GameObject go, string label, int depth, StringBuilder sb)
+		{
+			sb.Append (' ', depth * 2).Append (label);
+			foreach (Component c in go.GetComponents<Component> ())
+				AppendWidget (c, sb);
+			sb.Append ('\n');
+			foreach (Transform child in go.transform)
+				if (child.gameObject.activeSelf)
+					Print (child.gameObject, child.name, depth + 1, sb);
+		}
+
+		// A widget is a component with a public text, spriteName or value; enabled shows for it too.
+		static void AppendWidget (Component c, StringBuilder sb)
+		{
+			string text = Property (c, "text"), sprite = Property (c, "spriteName"), value = Property (c, "value");
+			if (text == null && sprite == null && value == null)
+				return;
+			sb.Append (" [").Append (c.GetType ().Name);
+			if (text != null)
+				sb.Append (" text=\"").Append (text.Replace ("\n", "\\n")).Append ('"');
+			if (sprite != null)
+				sb.Append (" sprite=").Append (sprite);
+			if (value != null && value != text)
+				sb.Append (" value=").Append (value);
+			if (Property (c, "enabled") == "False")
+				sb.Append (" disabled");
+			sb.Append (']');
+		}
+
+		static string Property (object target, string name)
+		{
+			PropertyInfo p = target.GetType ().GetProperty (name, BindingFlags.Public | BindingFlags.Instance);
+			if (p == null || !p.CanRead || p.GetIndexParameters ().Length > 0)
+				return null;
+			try {
+				object v = p.GetValue (target, null);
+				return v == null ? "" : Convert.ToString (v, CultureInfo.InvariantCulture);
+			} catch (Exception) {
+				return null;
+			}
+		}
+
+		static void Tap (string path)
+		{
+			GameObject go = Find (path, "tap");
+			if (go == null)
+				return;
+			if (!HasMethod (go, "OnClick")) {
+				Console.WriteLine ("tap: nothing at " + path + " answers OnClick");
+				return;
+			}
+			go.SendMessage ("OnClick", SendMessageOptions.DontRequireReceiver);
+		}
+
+		static bool HasMethod (GameObject go, string name)
+		{
+			foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour> ())
+				for (Type t = mb.GetType (); t != null && t != typeof (MonoBehaviour); t = t.BaseType)
+					if (t.GetMethod (name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly) != null)
+						return true;
+			return false;
+		}
+
+		// `type PATH TEXT`: the path is "quoted" or the longest run of words naming an active object. Sets the
+		// string `value` of the input component there, then calls its Submit if it has one.
+		static void TypeText (string rest)
+		{
+			string path = null, text = "";
+			if (rest.StartsWith ("\"")) {
+				int end = rest.IndexOf ('"', 1);
+				if (end > 0) {
+					path = rest.Substring (1, end - 1);
+					text = rest.Substring (end + 1).Trim ();
+				}
+			} else {
+				for (int i = rest.Length; i > 0; i = rest.LastIndexOf (' ', i - 1)) {
+					if (EngineLoop.FindByPath (rest.Substring (0, i), false) != null) {
+						path = rest.Substring (0, i);
+						text = rest.Substring (i).Trim ();
+						break;
+					}
+				}
+			}
+			GameObject go = path == null ? null : Find (path, "type");
+			if (go == null) {
+				if (path == null)
+					Console.WriteLine ("type: no active object at the start of " + rest);
+				return;
+			}
+			foreach (Component c in go.GetComponents<Component> ()) {
+				PropertyInfo p = c.GetType ().GetProperty ("value", BindingFlags.Public | BindingFlags.Instance);
+				if (p == null || !p.CanWrite || p.PropertyType != typeof (string))
+					continue;
+				try {
+					p.SetValue (c, text, null);
+					MethodInfo submit = c.GetType ().GetMethod ("Submit", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+					if (submit != null)
+						submit.Invoke (c, null);
+				} catch (TargetInvocationException e) {
+					Debug.LogException (e.InnerException ?? e);
+				}
+				return;
+			}
+			Console.WriteLine ("type: no input with a text value at " + path);
+		}
+
+		static void OnLog (string message, string stackTrace, LogType type)
+		{
+			if (type == LogType.Exception) {
+				PrintException (message, stackTrace);
+				return;
+			}
+			if (!s_EchoLog)
+				return;
+			string prefix = type == LogType.Log ? "" : type + ": ";
+			Console.WriteLine ("[log] " + prefix + message);
+		}
+
+		static void PrintException (string message, string stackTrace)
+		{
+			Console.Error.WriteLine (message);
+			if (!string.IsNullOrEmpty (stackTrace))
+				Console.Error.WriteLine (stackTrace);
 		}
 	}
 }

@@ -29,6 +29,43 @@ namespace UnityEngine {
 			return a.x <= d.x && b.x >= c.x && a.y <= d.y && b.y >= c.y && a.z <= d.z && b.z >= c.z;
 		}
 
+		public Vector3 ClosestPoint (Vector3 point) { return Vector3.Max (min, Vector3.Min (max, point)); }
+
+		// Slab test: the distance along the ray to the box (0 when the origin is inside).
+		public bool IntersectRay (Ray ray, out float distance)
+		{
+			float tMin = float.NegativeInfinity, tMax = float.PositiveInfinity;
+			Vector3 lo = min, hi = max;
+			for (int i = 0; i < 3; i++) {
+				float o = ray.origin[i], d = ray.direction[i];
+				if (Math.Abs (d) < 1E-08f) {
+					if (o < lo[i] || o > hi[i]) {
+						distance = 0f;
+						return false;
+					}
+					continue;
+				}
+				float t1 = (lo[i] - o) / d, t2 = (hi[i] - o) / d;
+				if (t1 > t2) {
+					float t = t1;
+					t1 = t2;
+					t2 = t;
+				}
+				tMin = Math.Max (tMin, t1);
+				tMax = Math.Min (tMax, t2);
+				if (tMin > tMax) {
+					distance = 0f;
+					return false;
+				}
+			}
+			if (tMax < 0f) {
+				distance = 0f;
+				return false;
+			}
+			distance = tMin < 0f ? 0f : tMin;
+			return true;
+		}
+
 		public static bool operator == (Bounds lhs, Bounds rhs) { return lhs.center == rhs.center && lhs.extents == rhs.extents; }
 		public static bool operator != (Bounds lhs, Bounds rhs) { return !(lhs == rhs); }
 		public bool Equals (Bounds other) { return m_Center.Equals (other.m_Center) && m_Extents.Equals (other.m_Extents); }

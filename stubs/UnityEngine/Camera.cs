@@ -18,6 +18,10 @@ namespace UnityEngine {
 		public Rect rect { get; set; } = new Rect (0f, 0f, 1f, 1f);
 		public float depth { get; set; }
 		public int cullingMask { get; set; } = -1;
+		public Color backgroundColor { get; set; } = new Color (0.19f, 0.3f, 0.47f, 0f);
+		public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
+		public int pixelWidth { get { return (int)pixelRect.width; } }
+		public int pixelHeight { get { return (int)pixelRect.height; } }
 
 		public Rect pixelRect {
 			get {

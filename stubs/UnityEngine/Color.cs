@@ -28,6 +28,8 @@ namespace UnityEngine {
 			set { switch (index) { case 0: r = value; break; case 1: g = value; break; case 2: b = value; break; case 3: a = value; break; default: throw new IndexOutOfRangeException ("Invalid Color index!"); } }
 		}
 
+		public float grayscale { get { return 0.299f * r + 0.587f * g + 0.114f * b; } }
+
 		public static Color Lerp (Color a, Color b, float t)
 		{
 			t = Mathf.Clamp01 (t);

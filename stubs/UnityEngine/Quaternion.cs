@@ -52,6 +52,8 @@ namespace UnityEngine {
 			axis = s < 1E-06f ? Vector3.right : new Vector3 (q.x / s, q.y / s, q.z / s);
 		}
 
+		public void SetLookRotation (Vector3 view) { this = LookRotation (view); }
+
 		public static Quaternion LookRotation (Vector3 forward) { return LookRotation (forward, Vector3.up); }
 
 		public static Quaternion LookRotation (Vector3 forward, Vector3 upwards)

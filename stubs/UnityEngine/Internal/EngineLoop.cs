@@ -65,6 +65,12 @@ namespace UnityEngine.Internal {
 			PlayerPrefs.Save ();
 		}
 
+		/// <summary>What is held down from the next frame on: keys, and one finger (or mouse button 0) at a screen point.</summary>
+		public static void SetInput (IEnumerable<KeyCode> keys, bool fingerDown, Vector2 finger)
+		{
+			Input.SetNextFrame (keys, fingerDown, finger);
+		}
+
 		/// <summary>The scene's root objects, in creation order.</summary>
 		public static GameObject[] Roots ()
 		{
