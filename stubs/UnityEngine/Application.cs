@@ -11,17 +11,12 @@ namespace UnityEngine {
 		static string s_PersistentDataPath;
 		static int s_TargetFrameRate = 30;
 
-		public static event LogCallback logMessageReceived;
 		public static event LogCallback logMessageReceivedThreaded;
 
 		// The stand-in runs as a desktop Linux player.
 		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
-		public static bool isEditor { get { return false; } }
-		public static bool isMobilePlatform { get { return false; } }
-		public static bool isPlaying { get { return true; } }
 
 		public static string identifier { get { return "com.planet.client"; } }
-		public static string version { get { return "1.0"; } }
 
 		public static int targetFrameRate {
 			get { return s_TargetFrameRate; }
@@ -61,9 +56,6 @@ namespace UnityEngine {
 			LogCallback threaded = logMessageReceivedThreaded;
 			if (threaded != null)
 				threaded (message, stackTrace, type);
-			LogCallback main = logMessageReceived;
-			if (main != null)
-				main (message, stackTrace, type);
 		}
 	}
 }

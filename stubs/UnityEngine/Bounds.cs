@@ -15,20 +15,11 @@ namespace UnityEngine {
 		public Vector3 max { get { return m_Center + m_Extents; } set { SetMinMax (min, value); } }
 
 		public void SetMinMax (Vector3 min, Vector3 max) { m_Extents = (max - min) * 0.5f; m_Center = min + m_Extents; }
-		public void Encapsulate (Vector3 point) { SetMinMax (Vector3.Min (min, point), Vector3.Max (max, point)); }
-		public void Encapsulate (Bounds bounds) { Encapsulate (bounds.center - bounds.extents); Encapsulate (bounds.center + bounds.extents); }
-		public void Expand (float amount) { m_Extents += new Vector3 (amount, amount, amount) * 0.5f; }
 		public bool Contains (Vector3 point)
 		{
 			Vector3 a = min, b = max;
 			return point.x >= a.x && point.x <= b.x && point.y >= a.y && point.y <= b.y && point.z >= a.z && point.z <= b.z;
 		}
-		public bool Intersects (Bounds bounds)
-		{
-			Vector3 a = min, b = max, c = bounds.min, d = bounds.max;
-			return a.x <= d.x && b.x >= c.x && a.y <= d.y && b.y >= c.y && a.z <= d.z && b.z >= c.z;
-		}
-
 		public Vector3 ClosestPoint (Vector3 point) { return Vector3.Max (min, Vector3.Min (max, point)); }
 
 		// Slab test: the distance along the ray to the box (0 when the origin is inside).

@@ -17,7 +17,6 @@ namespace UnityEngine {
 
 		public Component GetComponent (Type type) { return m_GameObject.GetComponent (type); }
 		public T GetComponent<T> () { return m_GameObject.GetComponent<T> (); }
-		public Component GetComponent (string type) { return m_GameObject.GetComponent (type); }
 		public Component[] GetComponents (Type type) { return m_GameObject.GetComponents (type); }
 		public T[] GetComponents<T> () { return m_GameObject.GetComponents<T> (); }
 		public Component GetComponentInChildren (Type t) { return m_GameObject.GetComponentInChildren (t); }
@@ -25,9 +24,7 @@ namespace UnityEngine {
 		public T GetComponentInChildren<T> (bool includeInactive) { return m_GameObject.GetComponentInChildren<T> (includeInactive); }
 		public T[] GetComponentsInChildren<T> () { return m_GameObject.GetComponentsInChildren<T> (); }
 		public T[] GetComponentsInChildren<T> (bool includeInactive) { return m_GameObject.GetComponentsInChildren<T> (includeInactive); }
-		public Component[] GetComponentsInChildren (Type t, bool includeInactive = false) { return m_GameObject.GetComponentsInChildren (t, includeInactive); }
 		public T GetComponentInParent<T> () { return m_GameObject.GetComponentInParent<T> (); }
-		public T[] GetComponentsInParent<T> (bool includeInactive = false) { return m_GameObject.GetComponentsInParent<T> (includeInactive); }
 
 		public void SendMessage (string methodName) { m_GameObject.SendMessage (methodName); }
 		public void SendMessage (string methodName, object value) { m_GameObject.SendMessage (methodName, value); }

@@ -6,7 +6,6 @@ namespace UnityEngine {
 	public sealed class Coroutine : YieldInstruction {
 		internal readonly MonoBehaviour m_Owner;
 		internal readonly IEnumerator m_Routine;
-		internal readonly string m_MethodName;
 		internal readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator> ();
 		internal bool m_Done;
 		// What it waits for: the next frame (m_ResumeFrame), a time, the end of the frame or another operation.
@@ -17,11 +16,10 @@ namespace UnityEngine {
 		internal Coroutine m_WaitCoroutine;
 		internal AsyncOperation m_WaitOperation;
 
-		internal Coroutine (MonoBehaviour owner, IEnumerator routine, string methodName)
+		internal Coroutine (MonoBehaviour owner, IEnumerator routine)
 		{
 			m_Owner = owner;
 			m_Routine = routine;
-			m_MethodName = methodName;
 			m_Stack.Push (routine);
 		}
 	}

@@ -90,14 +90,6 @@ namespace UnityEngine {
 
 		public T GetComponent<T> () { return (T)(object)GetComponent (typeof (T)); }
 
-		public Component GetComponent (string type)
-		{
-			foreach (Component c in m_Components)
-				if (!c.m_Destroyed && (c.GetType ().Name == type || c.GetType ().FullName == type))
-					return c;
-			return null;
-		}
-
 		public Component[] GetComponents (Type type)
 		{
 			List<Component> list = new List<Component> ();
@@ -146,13 +138,6 @@ namespace UnityEngine {
 			return list.ToArray ();
 		}
 
-		public Component[] GetComponentsInChildren (Type type, bool includeInactive)
-		{
-			List<Component> list = new List<Component> ();
-			CollectInChildren (list, includeInactive, type);
-			return list.ToArray ();
-		}
-
 		void CollectInChildren<T> (List<T> list, bool includeInactive, Type type = null)
 		{
 			if (!includeInactive && !activeInHierarchy)
@@ -174,15 +159,6 @@ namespace UnityEngine {
 					return c;
 			}
 			return default (T);
-		}
-
-		public T[] GetComponentsInParent<T> (bool includeInactive = false)
-		{
-			List<T> list = new List<T> ();
-			for (Transform t = m_Transform; t != null; t = t.parent)
-				if (includeInactive || t.gameObject.activeInHierarchy)
-					list.AddRange (t.gameObject.GetComponents<T> ());
-			return list.ToArray ();
 		}
 
 		public void SendMessage (string methodName) { SendMessage (methodName, null, SendMessageOptions.RequireReceiver); }
@@ -229,25 +205,6 @@ namespace UnityEngine {
 		{
 			Transform t = EngineLoop.FindByPath (name, false);
 			return t != null ? t.gameObject : null;
-		}
-
-		public static GameObject FindWithTag (string tag) { return FindGameObjectWithTag (tag); }
-
-		public static GameObject FindGameObjectWithTag (string tag)
-		{
-			foreach (GameObject go in EngineLoop.SceneObjects ())
-				if (go.m_Tag == tag && go.activeInHierarchy)
-					return go;
-			return null;
-		}
-
-		public static GameObject[] FindGameObjectsWithTag (string tag)
-		{
-			List<GameObject> list = new List<GameObject> ();
-			foreach (GameObject go in EngineLoop.SceneObjects ())
-				if (go.m_Tag == tag && go.activeInHierarchy)
-					list.Add (go);
-			return list.ToArray ();
 		}
 	}
 }

@@ -1,7 +1,10 @@
-// Part of the engine stand-in (UnityEngine): layer bit masks; the project's layers are named by the engine's defaults.
+// Part of the engine stand-in (UnityEngine): layer bit masks. The engine's built-in layers keep their numbers; a
+// project layer (its names live in the engine's project settings, not shipped) gets the next free user layer, 8 to 31.
+using System.Collections.Generic;
+
 namespace UnityEngine {
 	public struct LayerMask {
-		static readonly string[] s_Names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
+		static readonly List<string> s_Names = new List<string> { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "" };
 
 		int m_Mask;
 
@@ -12,13 +15,18 @@ namespace UnityEngine {
 
 		public static int NameToLayer (string layerName)
 		{
-			for (int i = 0; i < s_Names.Length; i++)
-				if (s_Names[i].Length > 0 && s_Names[i] == layerName)
-					return i;
-			return -1;
+			if (string.IsNullOrEmpty (layerName))
+				return -1;
+			lock (s_Names) {
+				int layer = s_Names.IndexOf (layerName);
+				if (layer >= 0)
+					return layer;
+				if (s_Names.Count >= 32)
+					return -1;
+				s_Names.Add (layerName);
+				return s_Names.Count - 1;
+			}
 		}
-
-		public static string LayerToName (int layer) { return layer >= 0 && layer < s_Names.Length ? s_Names[layer] : ""; }
 
 		public static int GetMask (params string[] layerNames)
 		{

@@ -11,12 +11,12 @@ namespace UnityEngine {
 		public static Matrix4x4 zero { get { return new Matrix4x4 (); } }
 		public static Matrix4x4 identity { get { Matrix4x4 m = new Matrix4x4 (); m.m00 = m.m11 = m.m22 = m.m33 = 1f; return m; } }
 
-		public float this[int row, int column] {
+		float this[int row, int column] {
 			get { return this[row + column * 4]; }
 			set { this[row + column * 4] = value; }
 		}
 
-		public float this[int index] {
+		float this[int index] {
 			get {
 				switch (index) {
 				case 0: return m00; case 1: return m10; case 2: return m20; case 3: return m30;
@@ -57,30 +57,6 @@ namespace UnityEngine {
 			return m;
 		}
 
-		public static Matrix4x4 Perspective (float fov, float aspect, float zNear, float zFar)
-		{
-			float f = 1f / (float)Math.Tan (fov * Mathf.Deg2Rad / 2f);
-			Matrix4x4 m = zero;
-			m.m00 = f / aspect;
-			m.m11 = f;
-			m.m22 = (zFar + zNear) / (zNear - zFar);
-			m.m23 = 2f * zFar * zNear / (zNear - zFar);
-			m.m32 = -1f;
-			return m;
-		}
-
-		public static Matrix4x4 Ortho (float left, float right, float bottom, float top, float zNear, float zFar)
-		{
-			Matrix4x4 m = identity;
-			m.m00 = 2f / (right - left);
-			m.m11 = 2f / (top - bottom);
-			m.m22 = -2f / (zFar - zNear);
-			m.m03 = -(right + left) / (right - left);
-			m.m13 = -(top + bottom) / (top - bottom);
-			m.m23 = -(zFar + zNear) / (zFar - zNear);
-			return m;
-		}
-
 		public Matrix4x4 inverse {
 			get {
 				float[] a = new float[16];
@@ -113,30 +89,12 @@ namespace UnityEngine {
 			}
 		}
 
-		public Vector3 MultiplyPoint (Vector3 v)
-		{
-			float x = m00 * v.x + m01 * v.y + m02 * v.z + m03;
-			float y = m10 * v.x + m11 * v.y + m12 * v.z + m13;
-			float z = m20 * v.x + m21 * v.y + m22 * v.z + m23;
-			float w = m30 * v.x + m31 * v.y + m32 * v.z + m33;
-			w = 1f / w;
-			return new Vector3 (x * w, y * w, z * w);
-		}
-
 		public Vector3 MultiplyPoint3x4 (Vector3 v)
 		{
 			return new Vector3 (
 				m00 * v.x + m01 * v.y + m02 * v.z + m03,
 				m10 * v.x + m11 * v.y + m12 * v.z + m13,
 				m20 * v.x + m21 * v.y + m22 * v.z + m23);
-		}
-
-		public Vector3 MultiplyVector (Vector3 v)
-		{
-			return new Vector3 (
-				m00 * v.x + m01 * v.y + m02 * v.z,
-				m10 * v.x + m11 * v.y + m12 * v.z,
-				m20 * v.x + m21 * v.y + m22 * v.z);
 		}
 
 		public static Matrix4x4 operator * (Matrix4x4 l, Matrix4x4 r)
@@ -148,13 +106,5 @@ namespace UnityEngine {
 			return m;
 		}
 
-		public static Vector4 operator * (Matrix4x4 l, Vector4 v)
-		{
-			return new Vector4 (
-				l.m00 * v.x + l.m01 * v.y + l.m02 * v.z + l.m03 * v.w,
-				l.m10 * v.x + l.m11 * v.y + l.m12 * v.z + l.m13 * v.w,
-				l.m20 * v.x + l.m21 * v.y + l.m22 * v.z + l.m23 * v.w,
-				l.m30 * v.x + l.m31 * v.y + l.m32 * v.z + l.m33 * v.w);
-		}
 	}
 }

@@ -7,14 +7,8 @@ namespace UnityEngine {
 		float m_Distance;
 
 		public Plane (Vector3 inNormal, Vector3 inPoint) { m_Normal = inNormal.normalized; m_Distance = -Vector3.Dot (m_Normal, inPoint); }
-		public Plane (Vector3 inNormal, float d) { m_Normal = inNormal.normalized; m_Distance = d; }
 
-		public Vector3 normal { get { return m_Normal; } set { m_Normal = value; } }
-		public float distance { get { return m_Distance; } set { m_Distance = value; } }
-
-		public float GetDistanceToPoint (Vector3 point) { return Vector3.Dot (m_Normal, point) + m_Distance; }
-		public bool GetSide (Vector3 point) { return GetDistanceToPoint (point) > 0f; }
-
+		// The distance along the ray to the plane; false when parallel or behind the origin.
 		public bool Raycast (Ray ray, out float enter)
 		{
 			float a = Vector3.Dot (ray.direction, m_Normal);

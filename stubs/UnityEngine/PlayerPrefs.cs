@@ -75,7 +75,7 @@ namespace UnityEngine {
 					sb.Append (type).Append ('\t').Append (Escape (kv.Key)).Append ('\t').Append (value).Append ('\n');
 				}
 				string tmp = FilePath + ".tmp";
-				File.WriteAllText (tmp, sb.ToString (), Encoding.UTF8);
+				File.WriteAllText (tmp, sb.ToString (), new UTF8Encoding (false));
 				if (File.Exists (FilePath))
 					File.Delete (FilePath);
 				File.Move (tmp, FilePath);

@@ -24,8 +24,6 @@ namespace UnityEngine {
 			}
 		}
 
-		public void Set (float newX, float newY, float newZ, float newW) { x = newX; y = newY; z = newZ; w = newW; }
-
 		public static Quaternion Euler (float x, float y, float z)
 		{
 			// Rotates about Z, then X, then Y (all about the fixed axes): q = qy * qx * qz.
@@ -42,14 +40,6 @@ namespace UnityEngine {
 			double half = angle * Mathf.Deg2Rad * 0.5;
 			float s = (float)Math.Sin (half);
 			return new Quaternion (n.x * s, n.y * s, n.z * s, (float)Math.Cos (half));
-		}
-
-		public void ToAngleAxis (out float angle, out Vector3 axis)
-		{
-			Quaternion q = normalized;
-			angle = 2f * (float)Math.Acos (Mathf.Clamp (q.w, -1f, 1f)) * Mathf.Rad2Deg;
-			float s = (float)Math.Sqrt (1f - q.w * q.w);
-			axis = s < 1E-06f ? Vector3.right : new Vector3 (q.x / s, q.y / s, q.z / s);
 		}
 
 		public void SetLookRotation (Vector3 view) { this = LookRotation (view); }
@@ -132,8 +122,6 @@ namespace UnityEngine {
 				b = new Quaternion (-b.x, -b.y, -b.z, -b.w);
 			return new Quaternion (a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t, a.w + (b.w - a.w) * t).normalized;
 		}
-
-		public static Quaternion Slerp (Quaternion a, Quaternion b, float t) { return SlerpUnclamped (a, b, Mathf.Clamp01 (t)); }
 
 		public static Quaternion SlerpUnclamped (Quaternion a, Quaternion b, float t)
 		{

@@ -11,7 +11,6 @@ namespace UnityEngine {
 		public static float unscaledTime { get; private set; }
 		public static float unscaledDeltaTime { get; private set; }
 		public static int frameCount { get; private set; }
-		public static float fixedDeltaTime { get; set; } = 0.02f;
 
 		public static float timeScale {
 			get { return s_TimeScale; }

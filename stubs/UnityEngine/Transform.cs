@@ -39,9 +39,11 @@ namespace UnityEngine {
 			get { return m_Parent == null ? m_LocalScale : Vector3.Scale (m_Parent.lossyScale, m_LocalScale); }
 		}
 
-		public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation (value); } }
-		public Vector3 up { get { return rotation * Vector3.up; } set { rotation = Quaternion.FromToRotation (Vector3.up, value); } }
-		public Vector3 right { get { return rotation * Vector3.right; } set { rotation = Quaternion.FromToRotation (Vector3.right, value); } }
+
+
+		public Vector3 forward { get { return rotation * Vector3.forward; } }
+		public Vector3 up { get { return rotation * Vector3.up; } }
+		public Vector3 right { get { return rotation * Vector3.right; } }
 
 		public Matrix4x4 localToWorldMatrix {
 			get {
@@ -55,15 +57,6 @@ namespace UnityEngine {
 		public Transform parent {
 			get { return m_Parent; }
 			set { SetParent (value, true); }
-		}
-
-		public Transform root {
-			get {
-				Transform t = this;
-				while (t.m_Parent != null)
-					t = t.m_Parent;
-				return t;
-			}
 		}
 
 		public int childCount { get { return m_Children.Count; } }
@@ -114,34 +107,6 @@ namespace UnityEngine {
 
 		static float Div (float a, float b) { return b == 0f ? a : a / b; }
 
-		public bool IsChildOf (Transform parent)
-		{
-			for (Transform t = this; t != null; t = t.m_Parent)
-				if (t == parent)
-					return true;
-			return false;
-		}
-
-		public void DetachChildren ()
-		{
-			foreach (Transform child in m_Children.ToArray ())
-				child.SetParent (null, true);
-		}
-
-		public int GetSiblingIndex () { return m_Parent == null ? 0 : m_Parent.m_Children.IndexOf (this); }
-
-		public void SetSiblingIndex (int index)
-		{
-			if (m_Parent == null)
-				return;
-			List<Transform> list = m_Parent.m_Children;
-			list.Remove (this);
-			list.Insert (Mathf.Clamp (index, 0, list.Count), this);
-		}
-
-		public void SetAsFirstSibling () { SetSiblingIndex (0); }
-		public void SetAsLastSibling () { SetSiblingIndex (int.MaxValue); }
-
 		// Finds a child (active or not) by name, or a descendant by a path of names separated by '/'.
 		public Transform Find (string name)
 		{
@@ -165,14 +130,7 @@ namespace UnityEngine {
 		public Transform FindChild (string name) { return Find (name); }
 
 		public Vector3 TransformPoint (Vector3 position) { return localToWorldMatrix.MultiplyPoint3x4 (position); }
-		public Vector3 TransformPoint (float x, float y, float z) { return TransformPoint (new Vector3 (x, y, z)); }
 		public Vector3 InverseTransformPoint (Vector3 position) { return worldToLocalMatrix.MultiplyPoint3x4 (position); }
-		public Vector3 InverseTransformPoint (float x, float y, float z) { return InverseTransformPoint (new Vector3 (x, y, z)); }
-		public Vector3 TransformDirection (Vector3 direction) { return rotation * direction; }
-		public Vector3 InverseTransformDirection (Vector3 direction) { return Quaternion.Inverse (rotation) * direction; }
-		public Vector3 TransformVector (Vector3 vector) { return localToWorldMatrix.MultiplyVector (vector); }
-		public Vector3 InverseTransformVector (Vector3 vector) { return worldToLocalMatrix.MultiplyVector (vector); }
-
 		public void Translate (Vector3 translation) { Translate (translation, Space.Self); }
 
 		public void Translate (Vector3 translation, Space relativeTo)
@@ -180,11 +138,8 @@ namespace UnityEngine {
 			if (relativeTo == Space.World)
 				position += translation;
 			else
-				position += TransformDirection (translation);
+				position += rotation * translation;
 		}
-
-		public void Translate (float x, float y, float z) { Translate (new Vector3 (x, y, z), Space.Self); }
-		public void Translate (float x, float y, float z, Space relativeTo) { Translate (new Vector3 (x, y, z), relativeTo); }
 
 		public void Rotate (Vector3 eulerAngles) { Rotate (eulerAngles, Space.Self); }
 
@@ -197,19 +152,6 @@ namespace UnityEngine {
 				rotation = q * rotation;
 		}
 
-		public void Rotate (float xAngle, float yAngle, float zAngle) { Rotate (new Vector3 (xAngle, yAngle, zAngle), Space.Self); }
-		public void Rotate (float xAngle, float yAngle, float zAngle, Space relativeTo) { Rotate (new Vector3 (xAngle, yAngle, zAngle), relativeTo); }
-
-		public void Rotate (Vector3 axis, float angle) { Rotate (axis, angle, Space.Self); }
-
-		public void Rotate (Vector3 axis, float angle, Space relativeTo)
-		{
-			if (relativeTo == Space.Self)
-				localRotation = m_LocalRotation * Quaternion.AngleAxis (angle, axis);
-			else
-				rotation = Quaternion.AngleAxis (angle, axis) * rotation;
-		}
-
 		public void RotateAround (Vector3 point, Vector3 axis, float angle)
 		{
 			Quaternion q = Quaternion.AngleAxis (angle, axis);
@@ -218,7 +160,6 @@ namespace UnityEngine {
 		}
 
 		public void LookAt (Transform target) { LookAt (target.position, Vector3.up); }
-		public void LookAt (Transform target, Vector3 worldUp) { LookAt (target.position, worldUp); }
 		public void LookAt (Vector3 worldPosition) { LookAt (worldPosition, Vector3.up); }
 
 		public void LookAt (Vector3 worldPosition, Vector3 worldUp)

@@ -8,16 +8,9 @@ namespace UnityEngine {
 
 		public Vector2 (float x, float y) { this.x = x; this.y = y; }
 
-		public float this[int index] {
-			get { switch (index) { case 0: return x; case 1: return y; default: throw new IndexOutOfRangeException ("Invalid Vector2 index!"); } }
-			set { switch (index) { case 0: x = value; break; case 1: y = value; break; default: throw new IndexOutOfRangeException ("Invalid Vector2 index!"); } }
-		}
-
 		public static Vector2 zero { get { return new Vector2 (0f, 0f); } }
 		public static Vector2 one { get { return new Vector2 (1f, 1f); } }
 		public static Vector2 up { get { return new Vector2 (0f, 1f); } }
-		public static Vector2 down { get { return new Vector2 (0f, -1f); } }
-		public static Vector2 left { get { return new Vector2 (-1f, 0f); } }
 		public static Vector2 right { get { return new Vector2 (1f, 0f); } }
 
 		public float magnitude { get { return (float)Math.Sqrt (x * x + y * y); } }
@@ -42,18 +35,6 @@ namespace UnityEngine {
 			return (float)Math.Acos (Mathf.Clamp (Dot (from, to) / d, -1f, 1f)) * Mathf.Rad2Deg;
 		}
 		public static Vector2 Lerp (Vector2 a, Vector2 b, float t) { t = Mathf.Clamp01 (t); return new Vector2 (a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t); }
-		public static Vector2 MoveTowards (Vector2 current, Vector2 target, float maxDistanceDelta)
-		{
-			Vector2 d = target - current;
-			float m = d.magnitude;
-			if (m <= maxDistanceDelta || m == 0f)
-				return target;
-			return current + d / m * maxDistanceDelta;
-		}
-		public static Vector2 Scale (Vector2 a, Vector2 b) { return new Vector2 (a.x * b.x, a.y * b.y); }
-		public static Vector2 ClampMagnitude (Vector2 vector, float maxLength) { return vector.sqrMagnitude > maxLength * maxLength ? vector.normalized * maxLength : vector; }
-		public static Vector2 Min (Vector2 a, Vector2 b) { return new Vector2 (Math.Min (a.x, b.x), Math.Min (a.y, b.y)); }
-		public static Vector2 Max (Vector2 a, Vector2 b) { return new Vector2 (Math.Max (a.x, b.x), Math.Max (a.y, b.y)); }
 
 		public static Vector2 operator + (Vector2 a, Vector2 b) { return new Vector2 (a.x + b.x, a.y + b.y); }
 		public static Vector2 operator - (Vector2 a, Vector2 b) { return new Vector2 (a.x - b.x, a.y - b.y); }
@@ -62,7 +43,6 @@ namespace UnityEngine {
 		public static Vector2 operator * (float d, Vector2 a) { return new Vector2 (a.x * d, a.y * d); }
 		public static Vector2 operator * (Vector2 a, Vector2 b) { return new Vector2 (a.x * b.x, a.y * b.y); }
 		public static Vector2 operator / (Vector2 a, float d) { return new Vector2 (a.x / d, a.y / d); }
-		public static Vector2 operator / (Vector2 a, Vector2 b) { return new Vector2 (a.x / b.x, a.y / b.y); }
 		public static bool operator == (Vector2 lhs, Vector2 rhs) { return (lhs - rhs).sqrMagnitude < 9.99999944E-11f; }
 		public static bool operator != (Vector2 lhs, Vector2 rhs) { return !(lhs == rhs); }
 		public static implicit operator Vector2 (Vector3 v) { return new Vector2 (v.x, v.y); }
@@ -72,6 +52,5 @@ namespace UnityEngine {
 		public override bool Equals (object other) { return other is Vector2 && Equals ((Vector2)other); }
 		public override int GetHashCode () { return x.GetHashCode () ^ (y.GetHashCode () << 2); }
 		public override string ToString () { return string.Format ("({0:F1}, {1:F1})", x, y); }
-		public string ToString (string format) { return string.Format ("({0}, {1})", x.ToString (format), y.ToString (format)); }
 	}
 }

@@ -9,7 +9,6 @@ namespace UnityEngine {
 		public float z;
 
 		public Vector3 (float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-		public Vector3 (float x, float y) { this.x = x; this.y = y; z = 0f; }
 
 		public float this[int index] {
 			get { switch (index) { case 0: return x; case 1: return y; case 2: return z; default: throw new IndexOutOfRangeException ("Invalid Vector3 index!"); } }
@@ -39,7 +38,6 @@ namespace UnityEngine {
 			return m > kEpsilon ? value / m : zero;
 		}
 		public static float Magnitude (Vector3 a) { return a.magnitude; }
-		public static float SqrMagnitude (Vector3 a) { return a.sqrMagnitude; }
 		public static float Dot (Vector3 lhs, Vector3 rhs) { return lhs.x * rhs.x + lhs.y * rhs.y + lhs.z * rhs.z; }
 		public static Vector3 Cross (Vector3 lhs, Vector3 rhs)
 		{
@@ -55,23 +53,7 @@ namespace UnityEngine {
 		}
 		public static Vector3 Lerp (Vector3 a, Vector3 b, float t) { return LerpUnclamped (a, b, Mathf.Clamp01 (t)); }
 		public static Vector3 LerpUnclamped (Vector3 a, Vector3 b, float t) { return new Vector3 (a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t); }
-		public static Vector3 MoveTowards (Vector3 current, Vector3 target, float maxDistanceDelta)
-		{
-			Vector3 d = target - current;
-			float m = d.magnitude;
-			if (m <= maxDistanceDelta || m == 0f)
-				return target;
-			return current + d / m * maxDistanceDelta;
-		}
 		public static Vector3 Scale (Vector3 a, Vector3 b) { return new Vector3 (a.x * b.x, a.y * b.y, a.z * b.z); }
-		public static Vector3 Project (Vector3 vector, Vector3 onNormal)
-		{
-			float sqr = Dot (onNormal, onNormal);
-			return sqr < Mathf.Epsilon ? zero : onNormal * Dot (vector, onNormal) / sqr;
-		}
-		public static Vector3 ProjectOnPlane (Vector3 vector, Vector3 planeNormal) { return vector - Project (vector, planeNormal); }
-		public static Vector3 Reflect (Vector3 inDirection, Vector3 inNormal) { return -2f * Dot (inNormal, inDirection) * inNormal + inDirection; }
-		public static Vector3 ClampMagnitude (Vector3 vector, float maxLength) { return vector.sqrMagnitude > maxLength * maxLength ? vector.normalized * maxLength : vector; }
 		public static Vector3 Min (Vector3 a, Vector3 b) { return new Vector3 (Math.Min (a.x, b.x), Math.Min (a.y, b.y), Math.Min (a.z, b.z)); }
 		public static Vector3 Max (Vector3 a, Vector3 b) { return new Vector3 (Math.Max (a.x, b.x), Math.Max (a.y, b.y), Math.Max (a.z, b.z)); }
 
@@ -88,6 +70,5 @@ namespace UnityEngine {
 		public override bool Equals (object other) { return other is Vector3 && Equals ((Vector3)other); }
 		public override int GetHashCode () { return x.GetHashCode () ^ (y.GetHashCode () << 2) ^ (z.GetHashCode () >> 2); }
 		public override string ToString () { return string.Format ("({0:F1}, {1:F1}, {2:F1})", x, y, z); }
-		public string ToString (string format) { return string.Format ("({0}, {1}, {2})", x.ToString (format), y.ToString (format), z.ToString (format)); }
 	}
 }

@@ -43,7 +43,7 @@ namespace UnityEngine.Internal {
 				mb.m_Started = true;
 				IEnumerator routine = Messages.Call (mb, "Start") as IEnumerator;
 				if (routine != null && !mb.m_Destroyed)
-					StartCoroutine (mb, routine, null);
+					StartCoroutine (mb, routine);
 			}
 			CallEach (behaviours, "FixedUpdate");
 			CallEach (behaviours, "Update");
@@ -51,6 +51,7 @@ namespace UnityEngine.Internal {
 			RunInvokes ();
 			CallEach (behaviours, "LateUpdate");
 			RunDestroys ();
+			Render ();
 			RunCoroutines (true);
 			RunDestroys ();
 			s_Behaviours.RemoveAll (b => b.m_Destroyed);
@@ -202,6 +203,21 @@ namespace UnityEngine.Internal {
 			Messages.Call (mb, mb.m_Enabled ? "OnEnable" : "OnDisable");
 		}
 
+		// Nothing is drawn; each enabled camera still announces its render to Camera.onPreRender/onPostRender.
+		static void Render ()
+		{
+			foreach (Camera cam in Camera.allCameras) {
+				try {
+					if (Camera.onPreRender != null)
+						Camera.onPreRender (cam);
+					if (Camera.onPostRender != null)
+						Camera.onPostRender (cam);
+				} catch (Exception e) {
+					Debug.LogException (e, cam);
+				}
+			}
+		}
+
 		static void CallEach (MonoBehaviour[] behaviours, string method, bool activeOnly = true)
 		{
 			foreach (MonoBehaviour mb in behaviours) {
@@ -215,7 +231,7 @@ namespace UnityEngine.Internal {
 
 		// --- Coroutines ---
 
-		internal static Coroutine StartCoroutine (MonoBehaviour owner, IEnumerator routine, string methodName)
+		internal static Coroutine StartCoroutine (MonoBehaviour owner, IEnumerator routine)
 		{
 			if (routine == null)
 				return null;
@@ -223,7 +239,7 @@ namespace UnityEngine.Internal {
 				Debug.LogError ("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
 				return null;
 			}
-			Coroutine c = new Coroutine (owner, routine, methodName);
+			Coroutine c = new Coroutine (owner, routine);
 			s_Coroutines.Add (c);
 			Advance (c);
 			return c;
@@ -315,10 +331,10 @@ namespace UnityEngine.Internal {
 			}
 		}
 
-		internal static void StopCoroutines (MonoBehaviour owner, IEnumerator routine, Coroutine coroutine, string methodName)
+		internal static void StopCoroutines (MonoBehaviour owner, IEnumerator routine, Coroutine coroutine)
 		{
 			foreach (Coroutine c in s_Coroutines)
-				if (c.m_Owner == (object)owner && ((routine != null && c.m_Routine == routine) || (coroutine != null && c == coroutine) || (methodName != null && c.m_MethodName == methodName)))
+				if (c.m_Owner == (object)owner && ((routine != null && c.m_Routine == routine) || (coroutine != null && c == coroutine)))
 					c.m_Done = true;
 		}
 
@@ -341,14 +357,6 @@ namespace UnityEngine.Internal {
 			foreach (Invocation i in s_Invokes)
 				if (i.Owner == (object)owner && (method == null || i.Method == method))
 					i.Cancelled = true;
-		}
-
-		internal static bool IsInvoking (MonoBehaviour owner, string method)
-		{
-			foreach (Invocation i in s_Invokes)
-				if (!i.Cancelled && i.Owner == (object)owner && (method == null || i.Method == method))
-					return true;
-			return false;
 		}
 
 		static void RunInvokes ()
