@@ -205,7 +205,7 @@ namespace UnityEngine
 				}
 				foreach (var normal in mesh._normals)
 				{
-					normals.Add(useMatrices ? matrix.MultiplyVector(normal).normalized : normal);
+					normals.Add(useMatrices ? (matrix.MultiplyPoint3x4(normal) - matrix.MultiplyPoint3x4(Vector3.zero)).normalized : normal);
 				}
 				allNormals &= mesh._normals.Length == mesh._vertices.Length;
 				allUv &= mesh._uv.Length == mesh._vertices.Length;

@@ -9,15 +9,13 @@ namespace UnityEngine
 
 		public Vector3 size { get; set; } = Vector3.one;
 
-		// Slab test in the object's space, so a rotated or scaled object moves its box with it.
+		// Slab test in the object's space (the ray is carried there whole), so a moved, turned or scaled object takes its box along.
 		internal override bool IntersectRay(Ray ray, out float distance, out Vector3 point)
 		{
 			distance = 0f;
 			point = Vector3.zero;
 			var origin = transform.InverseTransformPoint(ray.origin);
-			var direction = transform.InverseTransformDirection(ray.direction);
-			var scale = transform.lossyScale;
-			direction = new Vector3(direction.x / NonZero(scale.x), direction.y / NonZero(scale.y), direction.z / NonZero(scale.z));
+			var direction = transform.InverseTransformPoint(ray.origin + ray.direction) - origin;
 			var min = center - size * 0.5f;
 			var max = center + size * 0.5f;
 
@@ -53,11 +51,6 @@ namespace UnityEngine
 		private static float Axis(Vector3 v, int axis)
 		{
 			return axis == 0 ? v.x : axis == 1 ? v.y : v.z;
-		}
-
-		private static float NonZero(float value)
-		{
-			return Math.Abs(value) < 1e-12f ? 1e-12f : value;
 		}
 	}
 }
