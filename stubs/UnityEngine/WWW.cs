@@ -65,20 +65,21 @@ namespace UnityEngine
 			var headers = new Dictionary<string, string>();
 			try
 			{
-				var request = (HttpWebRequest)WebRequest.Create(_url);
-				HttpWebResponse response;
+				var request = WebRequest.Create(_url);
+				WebResponse response;
 				try
 				{
-					response = (HttpWebResponse)request.GetResponse();
+					response = request.GetResponse();
 				}
 				catch (WebException e)
 				{
-					response = e.Response as HttpWebResponse;
-					if (response == null)
+					var failed = e.Response as HttpWebResponse;
+					if (failed == null)
 					{
 						throw;
 					}
-					error = (int)response.StatusCode + " " + response.StatusDescription;
+					response = failed;
+					error = (int)failed.StatusCode + " " + failed.StatusDescription;
 				}
 				using (response)
 				{
@@ -86,7 +87,11 @@ namespace UnityEngine
 					{
 						headers[name.ToUpperInvariant()] = response.Headers[name];
 					}
-					headers["STATUS"] = "HTTP/" + response.ProtocolVersion + " " + (int)response.StatusCode + " " + response.StatusDescription;
+					var http = response as HttpWebResponse;
+					if (http != null)
+					{
+						headers["STATUS"] = "HTTP/" + http.ProtocolVersion + " " + (int)http.StatusCode + " " + http.StatusDescription;
+					}
 					using (var stream = response.GetResponseStream())
 					using (var memory = new MemoryStream())
 					{
