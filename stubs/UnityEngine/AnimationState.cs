@@ -15,7 +15,7 @@ namespace UnityEngine
 
 		public int layer { get; set; }
 
-		public float normalizedTime { get; set; }
+		public float normalizedTime { get; internal set; }
 
 		internal bool Playing { get; set; }
 

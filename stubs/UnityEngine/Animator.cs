@@ -16,7 +16,7 @@ namespace UnityEngine
 		private readonly Dictionary<int, float> _layerWeights = new Dictionary<int, float>();
 
 		// No controller asset is shipped: the blank one has no clips, states or layers.
-		public RuntimeAnimatorController runtimeAnimatorController { get; set; } = new RuntimeAnimatorController();
+		public RuntimeAnimatorController runtimeAnimatorController { get; } = new RuntimeAnimatorController();
 
 		public bool isInitialized { get { return isActiveAndEnabled && runtimeAnimatorController != null; } }
 
