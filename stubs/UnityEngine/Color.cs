@@ -32,6 +32,7 @@ namespace UnityEngine {
 		public static Color operator * (Color a, Color b) { return new Color (a.r * b.r, a.g * b.g, a.b * b.b, a.a * b.a); }
 		public static Color operator * (Color a, float f) { return new Color (a.r * f, a.g * f, a.b * f, a.a * f); }
 		public static Color operator * (float f, Color a) { return new Color (a.r * f, a.g * f, a.b * f, a.a * f); }
+		public static Color operator / (Color a, float f) { return new Color (a.r / f, a.g / f, a.b / f, a.a / f); }
 		public static bool operator == (Color lhs, Color rhs) { return (Vector4)lhs == (Vector4)rhs; }
 		public static bool operator != (Color lhs, Color rhs) { return !(lhs == rhs); }
 		public static implicit operator Vector4 (Color c) { return new Vector4 (c.r, c.g, c.b, c.a); }

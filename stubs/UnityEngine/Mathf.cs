@@ -28,6 +28,11 @@ namespace UnityEngine {
 		public static int Clamp (int value, int min, int max) { return value < min ? min : (value > max ? max : value); }
 		public static float Clamp01 (float value) { return value < 0f ? 0f : (value > 1f ? 1f : value); }
 		public static float Lerp (float a, float b, float t) { return a + (b - a) * Clamp01 (t); }
+		public static float DeltaAngle (float current, float target)
+		{
+			float delta = Repeat (target - current, 360f);
+			return delta > 180f ? delta - 360f : delta;
+		}
 		public static float Repeat (float t, float length) { return Clamp (t - Floor (t / length) * length, 0f, length); }
 	}
 }

@@ -9,6 +9,7 @@ namespace UnityEngine {
 		public float z;
 
 		public Vector3 (float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
+		public Vector3 (float x, float y) { this.x = x; this.y = y; z = 0f; }
 
 		public float this[int index] {
 			get { switch (index) { case 0: return x; case 1: return y; case 2: return z; default: throw new IndexOutOfRangeException ("Invalid Vector3 index!"); } }
