@@ -20,6 +20,7 @@ namespace UnityEngine {
 		public int cullingMask { get; set; } = -1;
 		public Color backgroundColor { get; set; } = new Color (0.19f, 0.3f, 0.47f, 0f);
 		public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
+		public RenderTexture targetTexture { get; set; }
 		public int pixelWidth { get { return (int)pixelRect.width; } }
 		public int pixelHeight { get { return (int)pixelRect.height; } }
 

@@ -107,12 +107,12 @@ namespace UnityEngine.Internal {
 
 		static object Remap (object value, Dictionary<Object, Object> map)
 		{
-			if (value == null || map == null)
+			if (value == null)
 				return value;
 			Object o = value as Object;
 			if (o != null) {
 				Object mapped;
-				return map.TryGetValue (o, out mapped) ? mapped : o;
+				return map != null && map.TryGetValue (o, out mapped) ? mapped : o;
 			}
 			Array array = value as Array;
 			if (array != null) {
