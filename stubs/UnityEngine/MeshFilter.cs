@@ -4,6 +4,8 @@ namespace UnityEngine
 	public sealed class MeshFilter : Component
 	{
 		private Mesh _sharedMesh;
+		// A copy made by Instantiate shares the asset, so it does not own it.
+		[System.NonSerialized]
 		private bool _ownsMesh;
 
 		public Mesh sharedMesh

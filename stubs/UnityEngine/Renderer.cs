@@ -4,6 +4,8 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		private Material[] _sharedMaterials = new Material[0];
+		// A copy made by Instantiate shares the asset, so it does not own it.
+		[System.NonSerialized]
 		private bool _ownsMaterials;
 
 		public bool enabled { get; set; } = true;
