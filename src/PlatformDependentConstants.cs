@@ -1,5 +1,4 @@
 #if !PLANETCRAFT && !UNDERGROUND
-using AssetBundles;
 using Planet.Utils;
 
 

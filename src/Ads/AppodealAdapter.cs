@@ -80,7 +80,7 @@ namespace Planet.Ads
 
             // With no ad types enabled the SDK is never initialized and no handlers are attached,
             // so the readiness getters report whatever the SDK reports without a session.
-            if (EnabledAdsTypes == AdsTypes.None)
+            if (EnabledAdsTypes == AdsType.None)
             {
                 SLogger.LogError(SLogger.LogComponents.Ads, "Appodeal enabled ads types is None. This shoudn't happen.");
                 return;

@@ -24,7 +24,6 @@ namespace Planet.Service.EntityPool
     using Uniject;
     using Uniject.Impl;
     using Planet.Enums;
-    using WRLD_DTO.Decorations;
 
 
     /// <summary>

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using DragonBones;
 using DG.Tweening;
 using Planet.Tools.Extensions;
 using UnityEngine;

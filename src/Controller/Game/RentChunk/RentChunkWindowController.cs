@@ -18,9 +18,6 @@ using Planet.Tools.Map;
 using Planet.View;
 using Planet.View.RentChunkView;
 using Uniject.Interface;
-using VoxelEngine.Controller.Game;
-using VoxelEngine.Enums;
-using VoxelEngine.Tools.Extensions.Extensions;
 
 #endregion
 

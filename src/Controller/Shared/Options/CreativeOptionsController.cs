@@ -2,8 +2,6 @@ namespace Planet.Controller.Shared.Options
 {
     using Uniject.Interface;
 
-    using MmediaAsset.Interface;
-    using MmediaLocalization.Interface;
     using Planet.Controller.Audio;
     using Planet.Controller.ModalWindows;
     using Planet.Controller.Store;

@@ -26,7 +26,6 @@ using Planet.View.Store.SkinList.SkinListDropDown.SkinListDropDownItem;
 using Planet.View.Store.SkinList.SkinListItem;
 using protocol;
 using UnityEngine;
-using View.Allocation;
 
 namespace Planet.Controller.Store.SkinList
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using protocol;
-using Service;
 
 namespace Planet.Model.Singleplayer.Craft
 {

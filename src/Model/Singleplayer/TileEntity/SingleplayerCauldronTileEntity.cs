@@ -5,7 +5,6 @@ using Planet.Model.Network.Protobuf.Elements;
 using Planet.Service.Network;
 using Uniject.Interface;
 using UnityEngine;
-using User;
 
 namespace Planet.Model.Singleplayer.TileEntity
 {

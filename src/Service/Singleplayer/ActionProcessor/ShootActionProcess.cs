@@ -9,7 +9,6 @@ using Planet.Tools.Map;
 using protocol;
 using System.Collections.Generic;
 using UnityEngine;
-using WRLD.Utility;
 
 namespace Planet.Service.Singleplayer.ActionProcessor
 {

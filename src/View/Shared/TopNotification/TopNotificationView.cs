@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using CielaSpike;
 using DG.Tweening;
 using Planet.Ads;
 using Planet.Enums.LangResources;

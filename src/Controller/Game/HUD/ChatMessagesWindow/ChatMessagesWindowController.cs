@@ -1,5 +1,4 @@
 using System;
-using MovementEffects;
 using Planet.Enums;
 using Planet.Enums.Stores;
 using Planet.Enums.View;

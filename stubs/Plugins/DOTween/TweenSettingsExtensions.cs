@@ -1,0 +1,22 @@
+// Stands in for DOTween's DG.Tweening.TweenSettingsExtensions: settings chained on a new tween.
+namespace DG.Tweening {
+	public static class TweenSettingsExtensions {
+		public static T SetEase<T> (this T t, Ease ease) where T : Tween
+		{
+			t.ease = ease;
+			return t;
+		}
+
+		public static T SetDelay<T> (this T t, float delay) where T : Tween
+		{
+			t.delay = delay;
+			return t;
+		}
+
+		public static T OnComplete<T> (this T t, TweenCallback action) where T : Tween
+		{
+			t.onComplete = action;
+			return t;
+		}
+	}
+}
