@@ -1,0 +1,134 @@
+// Part of the NGUI stand-in: a text field; its label shows the value (or the default text), Submit runs onSubmit.
+using System.Collections.Generic;
+using UnityEngine;
+
+public class UIInput : MonoBehaviour
+{
+	public enum InputType
+	{
+		Standard,
+		AutoCorrect,
+		Password,
+	}
+
+	public enum Validation
+	{
+		None,
+		Integer,
+		Float,
+		Alphanumeric,
+		Username,
+		Name,
+	}
+
+	public enum KeyboardType
+	{
+		Default,
+		ASCIICapable,
+		NumbersAndPunctuation,
+		URL,
+		NumberPad,
+		PhonePad,
+		NamePhonePad,
+		EmailAddress,
+	}
+
+	public delegate char OnValidate(string text, int charIndex, char addedChar);
+
+	/// <summary>The input whose onSubmit or onChange delegates are running.</summary>
+	public static UIInput current;
+
+	/// <summary>The input that has the focus, or null.</summary>
+	public static UIInput selection;
+
+	public UILabel label;
+	public InputType inputType = InputType.Standard;
+	public KeyboardType keyboardType = KeyboardType.Default;
+	public Validation validation = Validation.None;
+	public int characterLimit;
+	public OnValidate onValidate;
+
+	public List<EventDelegate> onSubmit = new List<EventDelegate>();
+	public List<EventDelegate> onChange = new List<EventDelegate>();
+
+	private string mValue = "";
+	private string mDefaultText = "";
+
+	public string value
+	{
+		get { return mValue; }
+		set
+		{
+			if (value == null) value = "";
+			if (mValue == value) return;
+			mValue = value;
+			UpdateLabel();
+			Raise(onChange);
+		}
+	}
+
+	/// <summary>Shown by the label while the value is empty.</summary>
+	public string defaultText
+	{
+		get { return mDefaultText; }
+		set
+		{
+			mDefaultText = value ?? "";
+			UpdateLabel();
+		}
+	}
+
+	public bool isSelected
+	{
+		get { return selection == this; }
+		set
+		{
+			if (value)
+			{
+				if (selection == this) return;
+				if (selection != null) selection.SendMessage("OnSelect", false, SendMessageOptions.DontRequireReceiver);
+				selection = this;
+				SendMessage("OnSelect", true, SendMessageOptions.DontRequireReceiver);
+			}
+			else if (selection == this)
+			{
+				selection = null;
+				SendMessage("OnSelect", false, SendMessageOptions.DontRequireReceiver);
+			}
+		}
+	}
+
+	/// <summary>Runs the onSubmit delegates, as pressing Return in the field does.</summary>
+	public void Submit()
+	{
+		if (current != null) return;
+		Raise(onSubmit);
+	}
+
+	private void Raise(List<EventDelegate> list)
+	{
+		var previous = current;
+		current = this;
+		try
+		{
+			EventDelegate.Execute(list);
+		}
+		finally
+		{
+			current = previous;
+		}
+	}
+
+	private void UpdateLabel()
+	{
+		if (label == null) return;
+		if (string.IsNullOrEmpty(mValue)) label.text = mDefaultText;
+		else if (inputType == InputType.Password) label.text = new string('*', mValue.Length);
+		else label.text = mValue;
+	}
+
+	private void OnDisable()
+	{
+		if (selection == this) selection = null;
+	}
+}

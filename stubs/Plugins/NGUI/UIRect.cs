@@ -1,0 +1,175 @@
+// Part of the NGUI stand-in: the base of widgets and panels, with the four side anchors.
+using UnityEngine;
+
+public abstract class UIRect : MonoBehaviour
+{
+	/// <summary>
+	/// One side of the rectangle: the point at "relative" (0 = the target's left/bottom side,
+	/// 1 = its right/top side) between the target's sides, plus "absolute" units.
+	/// </summary>
+	public class AnchorPoint
+	{
+		public Transform target;
+		public float relative;
+		public int absolute;
+
+		public AnchorPoint()
+		{
+		}
+
+		public AnchorPoint(float relative)
+		{
+			this.relative = relative;
+		}
+	}
+
+	public AnchorPoint leftAnchor = new AnchorPoint(0f);
+	public AnchorPoint rightAnchor = new AnchorPoint(1f);
+	public AnchorPoint bottomAnchor = new AnchorPoint(0f);
+	public AnchorPoint topAnchor = new AnchorPoint(1f);
+
+	public Transform cachedTransform
+	{
+		get { return transform; }
+	}
+
+	public GameObject cachedGameObject
+	{
+		get { return gameObject; }
+	}
+
+	public abstract float alpha { get; set; }
+
+	/// <summary>Corners in world space: bottom-left, top-left, top-right, bottom-right.</summary>
+	public abstract Vector3[] worldCorners { get; }
+
+	public bool isAnchored
+	{
+		get
+		{
+			return leftAnchor.target != null || rightAnchor.target != null ||
+			       bottomAnchor.target != null || topAnchor.target != null;
+		}
+	}
+
+	/// <summary>The camera that draws this rectangle: the one under its UI root, else the main one.</summary>
+	public Camera anchorCamera
+	{
+		get
+		{
+			var root = NGUITools.FindInParents<UIRoot>(gameObject);
+			Camera cam = root != null ? root.GetComponentInChildren<Camera>() : null;
+			return cam != null ? cam : Camera.main;
+		}
+	}
+
+	/// <summary>Anchors all four sides to t, keeping the rectangle where it is now.</summary>
+	public void SetAnchor(Transform t)
+	{
+		if (t == null)
+		{
+			leftAnchor.target = rightAnchor.target = bottomAnchor.target = topAnchor.target = null;
+			return;
+		}
+		var parent = cachedTransform.parent;
+		var own = GetSides(this, parent);
+		var other = GetSides(t, parent);
+		leftAnchor.target = rightAnchor.target = bottomAnchor.target = topAnchor.target = t;
+		leftAnchor.relative = 0f;
+		leftAnchor.absolute = Mathf.RoundToInt(own.x - other.x);
+		bottomAnchor.relative = 0f;
+		bottomAnchor.absolute = Mathf.RoundToInt(own.y - other.y);
+		rightAnchor.relative = 1f;
+		rightAnchor.absolute = Mathf.RoundToInt(own.z - other.z);
+		topAnchor.relative = 1f;
+		topAnchor.absolute = Mathf.RoundToInt(own.w - other.w);
+	}
+
+	public void SetAnchor(GameObject go)
+	{
+		SetAnchor(go != null ? go.transform : null);
+	}
+
+	/// <summary>Forgets cached anchor state; the targets are read afresh on the next update.</summary>
+	public void ResetAnchors()
+	{
+	}
+
+	public void ResetAndUpdateAnchors()
+	{
+		ResetAnchors();
+		UpdateAnchors();
+	}
+
+	public void UpdateAnchors()
+	{
+		if (isAnchored) OnAnchor();
+	}
+
+	/// <summary>Moves and sizes the rectangle to its anchors.</summary>
+	protected abstract void OnAnchor();
+
+	protected virtual void Update()
+	{
+		UpdateAnchors();
+	}
+
+	/// <summary>
+	/// The sides of t (its UIRect, the screen for a UI root, else its position as a point) in the
+	/// space of relativeTo (world space when null), as (left, bottom, right, top).
+	/// </summary>
+	internal static Vector4 GetSides(Component t, Transform relativeTo)
+	{
+		Vector3[] corners;
+		var rect = t as UIRect ?? t.GetComponent<UIRect>();
+		if (rect != null)
+		{
+			corners = rect.worldCorners;
+		}
+		else if (t.GetComponent<UIRoot>() != null)
+		{
+			float hw = Screen.width * 0.5f, hh = Screen.height * 0.5f;
+			var tr = t.transform;
+			corners = new[]
+			{
+				tr.TransformPoint(new Vector3(-hw, -hh, 0f)), tr.TransformPoint(new Vector3(-hw, hh, 0f)),
+				tr.TransformPoint(new Vector3(hw, hh, 0f)), tr.TransformPoint(new Vector3(hw, -hh, 0f))
+			};
+		}
+		else
+		{
+			var p = t.transform.position;
+			corners = new[] { p, p, p, p };
+		}
+		float left = float.MaxValue, bottom = float.MaxValue, right = float.MinValue, top = float.MinValue;
+		foreach (var c in corners)
+		{
+			var l = relativeTo != null ? relativeTo.InverseTransformPoint(c) : c;
+			left = Mathf.Min(left, l.x);
+			right = Mathf.Max(right, l.x);
+			bottom = Mathf.Min(bottom, l.y);
+			top = Mathf.Max(top, l.y);
+		}
+		return new Vector4(left, bottom, right, top);
+	}
+
+	/// <summary>The anchored sides (left, bottom, right, top) in the parent's space; a side with no target keeps current.</summary>
+	protected Vector4 GetAnchoredSides(Vector4 current)
+	{
+		var parent = cachedTransform.parent;
+		return new Vector4(
+			Side(leftAnchor, parent, true, current.x),
+			Side(bottomAnchor, parent, false, current.y),
+			Side(rightAnchor, parent, true, current.z),
+			Side(topAnchor, parent, false, current.w));
+	}
+
+	private float Side(AnchorPoint anchor, Transform parent, bool horizontal, float current)
+	{
+		if (anchor.target == null || anchor.target == cachedTransform) return current;
+		var sides = GetSides(anchor.target, parent);
+		return horizontal
+			? Mathf.Lerp(sides.x, sides.z, anchor.relative) + anchor.absolute
+			: Mathf.Lerp(sides.y, sides.w, anchor.relative) + anchor.absolute;
+	}
+}
