@@ -8,7 +8,6 @@ using Planet.Controller.Game;
 using Planet.Service;
 using Planet.View.MainMenu.Screen;
 using Planet.Service.Store;
-using Planet.Common.SocketIO.Packet;
 
 namespace Planet {
 	public class InjectionRoot : MonoBehaviour  {

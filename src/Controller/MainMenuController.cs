@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using DG.Tweening;
 using J2P.Analytics;
-using Planet.Common.Extensions.Protocol;
 using Planet.Controller.GenderAgeSelectionWindow;
 using Planet.Controller.MainMenu.SinglePlayer;
 using Planet.Controller.MainMenu.Tips;

@@ -14,7 +14,7 @@ namespace Planet.Model.Store
         public RewardStoreItem(pPayableTask rewardedActivity, string name, long revenueAmount)
             : base((int) rewardedActivity.type, name, revenueAmount)
         {
-            RewardStoreItemType = rewardedActivity.type;
+            RewardStoreItemType = (RewardStoreItemType) rewardedActivity.type;
             // Sprite path is built from the enum name of the task type.
             Sprite = string.Format("Reward/{0}", RewardStoreItemType);
             Url = rewardedActivity.url;

@@ -524,7 +524,7 @@ namespace Planet.Service.Store
                 return;
             }
 
-            _processActionService.RewardedActivityAction(type);
+            _processActionService.RewardedActivityAction((pPayableTaskType) type);
         }
 
         private void TimerOnElapsed(object sender, ElapsedEventArgs elapsedEventArgs)

@@ -1,6 +1,5 @@
 using Planet.Service.Singleplayer.Components;
 using Planet.Tools.Map;
-using protocol.Unity;
 using System;
 using LibNbt.Tags;
 using System.Collections.Generic;

@@ -37,7 +37,7 @@ namespace Planet.Service.SinglePlayer.ActionProcessor
 		public override List<Vector2i> Process(ProtoAction action)
 		{
 			pUseBlockAction useBlockAction = action.Msg.use_block_action;
-			pBlockIndex blockIndex = useBlockAction.block_index;
+			int blockIndex = useBlockAction.block_index;
 			// The chunk position uses x and z; the local position is unpacked from the block
 			// index.
 			Vector3i worldPosition = Chunk.ToWorldPosition(

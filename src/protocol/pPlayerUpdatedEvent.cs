@@ -1,0 +1,23 @@
+using System;
+using ProtoBuf;
+
+namespace protocol
+{
+	[Serializable, ProtoContract(Name = @"pPlayerUpdatedEvent")]
+	public partial class pPlayerUpdatedEvent : IExtensible
+	{
+		private pPlayer _player;
+		[ProtoMember(1, Name = @"player")]
+		public pPlayer player
+		{
+			get { return _player; }
+			set { _player = value; }
+		}
+
+		private IExtension extensionObject;
+		IExtension IExtensible.GetExtensionObject(bool createIfMissing)
+		{
+			return Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+		}
+	}
+}

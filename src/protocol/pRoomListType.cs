@@ -1,0 +1,19 @@
+using ProtoBuf;
+
+namespace protocol
+{
+	[ProtoContract(Name = @"pRoomListType")]
+	public enum pRoomListType
+	{
+		[ProtoEnum(Name = @"TYPE_ALL")]
+		TYPE_ALL = 0,
+		[ProtoEnum(Name = @"TYPE_PUBLIC")]
+		TYPE_PUBLIC = 1,
+		[ProtoEnum(Name = @"TYPE_FRIENDS")]
+		TYPE_FRIENDS = 2,
+		[ProtoEnum(Name = @"TYPE_OWN")]
+		TYPE_OWN = 3,
+		[ProtoEnum(Name = @"TYPE_OWN_FRIENDS")]
+		TYPE_OWN_FRIENDS = 4
+	}
+}
