@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using DG.Tweening;
-using Planet.Common.Extensions.Protocol;
 using Planet.Controller.GenderAgeSelectionWindow;
 using Planet.Controller.MainMenu.SinglePlayer;
 using Planet.Controller.MainMenu.Tips;
