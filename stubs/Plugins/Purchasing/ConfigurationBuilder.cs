@@ -11,7 +11,6 @@ namespace UnityEngine.Purchasing {
 
 		public ConfigurationBuilder AddProduct (string id, ProductType type)
 		{
-			products.RemoveAll (p => p.id == id);
 			products.Add (new ProductDefinition (id));
 			return this;
 		}
