@@ -109,7 +109,8 @@ public abstract class UIRect : MonoBehaviour
 	/// <summary>Moves and sizes the rectangle to its anchors.</summary>
 	protected abstract void OnAnchor();
 
-	protected virtual void Update()
+	/// <summary>The per-frame update: follows the anchors.</summary>
+	public void Update()
 	{
 		UpdateAnchors();
 	}

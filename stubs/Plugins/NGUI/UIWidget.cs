@@ -112,6 +112,16 @@ public class UIWidget : UIRect
 		}
 	}
 
+	/// <summary>The drawn area in local space: left, bottom, right, top.</summary>
+	public Vector4 drawingDimensions
+	{
+		get
+		{
+			var corners = localCorners;
+			return new Vector4(corners[0].x, corners[0].y, corners[2].x, corners[2].y);
+		}
+	}
+
 	public override Vector3[] worldCorners
 	{
 		get

@@ -457,8 +457,8 @@ namespace Planet.View.Shared.ToolButton
 
 			// Anchors are dropped so later width and height changes on these bars are not
 			// overridden by layout.
-			_progressSprite.SetAnchor(null);
-			_durabilitySprite.SetAnchor(null);
+			_progressSprite.SetAnchor((Transform)null);
+			_durabilitySprite.SetAnchor((Transform)null);
 
 			RefreshDurability();
 		}
