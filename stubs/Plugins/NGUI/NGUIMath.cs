@@ -19,7 +19,7 @@ public static class NGUIMath
 	}
 
 	/// <summary>Where the pivot sits in the rectangle: (0, 0) bottom-left to (1, 1) top-right.</summary>
-	public static Vector2 GetPivotOffset(UIWidget.Pivot pv)
+	internal static Vector2 GetPivotOffset(UIWidget.Pivot pv)
 	{
 		var v = Vector2.zero;
 		if (pv == UIWidget.Pivot.Top || pv == UIWidget.Pivot.Center || pv == UIWidget.Pivot.Bottom) v.x = 0.5f;

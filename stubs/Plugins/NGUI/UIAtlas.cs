@@ -6,7 +6,7 @@ public class UIAtlas : MonoBehaviour
 {
 	private static UIAtlas sEmpty;
 
-	public List<UISpriteData> spriteList = new List<UISpriteData>();
+	private List<UISpriteData> spriteList = new List<UISpriteData>();
 
 	/// <summary>The atlas with no sprites that stands for art that is not shipped.</summary>
 	internal static UIAtlas Empty

@@ -6,7 +6,7 @@ public class UICenterOnChild : MonoBehaviour
 	public delegate void OnCenterCallback(GameObject centeredObject);
 
 	public OnCenterCallback onCenter;
-	public float springStrength = 8f;
+	private float springStrength = 8f;
 
 	private GameObject mCenteredObject;
 

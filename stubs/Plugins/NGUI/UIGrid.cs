@@ -3,18 +3,18 @@ using UnityEngine;
 
 public class UIGrid : MonoBehaviour
 {
-	public enum Arrangement
+	private enum Arrangement
 	{
 		Horizontal,
 		Vertical,
 	}
 
-	public Arrangement arrangement = Arrangement.Horizontal;
-	public float cellWidth = 200f;
-	public float cellHeight = 200f;
+	private Arrangement arrangement = Arrangement.Horizontal;
+	private float cellWidth = 200f;
+	private float cellHeight = 200f;
 
 	/// <summary>Cells in a row (Horizontal) or column (Vertical) before the next one starts; 0 for no limit.</summary>
-	public int maxPerLine;
+	private int maxPerLine;
 
 	/// <summary>When set, the grid lays its children out at its next update.</summary>
 	public bool repositionNow;

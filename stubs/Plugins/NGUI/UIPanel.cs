@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class UIPanel : UIRect
 {
-	public enum Clipping
+	internal enum Clipping
 	{
 		None,
 		SoftClip,
@@ -19,7 +19,7 @@ public class UIPanel : UIRect
 	/// <summary>Raised in the frame after a widget of the panel changed, once its geometry is rebuilt.</summary>
 	public OnGeometryUpdated onGeometryUpdated;
 
-	public Clipping clipping = Clipping.None;
+	internal Clipping clipping = Clipping.None;
 
 	private float mAlpha = 1f;
 	private Vector4 mClipRange = new Vector4(0f, 0f, 300f, 200f);
@@ -45,7 +45,7 @@ public class UIPanel : UIRect
 	}
 
 	/// <summary>How far the clip region has been moved, opposite to how far the panel was moved.</summary>
-	public Vector2 clipOffset
+	internal Vector2 clipOffset
 	{
 		get { return mClipOffset; }
 		set
@@ -57,7 +57,7 @@ public class UIPanel : UIRect
 	}
 
 	/// <summary>The region drawn, in local space: the clip region, or the screen when not clipped.</summary>
-	public Vector4 finalClipRegion
+	private Vector4 finalClipRegion
 	{
 		get
 		{

@@ -13,10 +13,6 @@ public abstract class UIRect : MonoBehaviour
 		public float relative;
 		public int absolute;
 
-		public AnchorPoint()
-		{
-		}
-
 		public AnchorPoint(float relative)
 		{
 			this.relative = relative;
@@ -43,7 +39,7 @@ public abstract class UIRect : MonoBehaviour
 	/// <summary>Corners in world space: bottom-left, top-left, top-right, bottom-right.</summary>
 	public abstract Vector3[] worldCorners { get; }
 
-	public bool isAnchored
+	private bool isAnchored
 	{
 		get
 		{

@@ -3,14 +3,14 @@ using UnityEngine;
 
 public class UIScrollView : MonoBehaviour
 {
-	public enum Movement
+	private enum Movement
 	{
 		Horizontal,
 		Vertical,
 		Unrestricted,
 	}
 
-	public Movement movement = Movement.Horizontal;
+	private Movement movement = Movement.Horizontal;
 
 	/// <summary>The point of the content that ResetPosition puts on the same point of the region.</summary>
 	public UIWidget.Pivot contentPivot = UIWidget.Pivot.TopLeft;
@@ -40,7 +40,7 @@ public class UIScrollView : MonoBehaviour
 	}
 
 	/// <summary>The content's bounds in the scroll view's space.</summary>
-	public Bounds bounds
+	private Bounds bounds
 	{
 		get { return NGUIMath.CalculateRelativeWidgetBounds(transform, transform); }
 	}
@@ -98,7 +98,7 @@ public class UIScrollView : MonoBehaviour
 	}
 
 	/// <summary>Shows on the scroll bar how far down the content is scrolled (0 top, 1 bottom).</summary>
-	public void UpdateScrollbars()
+	internal void UpdateScrollbars()
 	{
 		if (verticalScrollBar == null) return;
 		Vector3 region0, region1;

@@ -29,13 +29,6 @@ public abstract class UITweener : MonoBehaviour
 	private bool mStarted;
 	private float mDelayLeft;
 
-	/// <summary>How far the tween is from "from" (0) to "to" (1).</summary>
-	public float tweenFactor
-	{
-		get { return mFactor; }
-		set { mFactor = Mathf.Clamp01(value); }
-	}
-
 	/// <summary>Starts (or turns) the tween towards "to" when forward, else towards "from".</summary>
 	public void Play(bool forward)
 	{

@@ -95,13 +95,13 @@ public class UIWidget : UIRect
 		}
 	}
 
-	public Vector2 pivotOffset
+	private Vector2 pivotOffset
 	{
 		get { return NGUIMath.GetPivotOffset(mPivot); }
 	}
 
 	/// <summary>Corners in local space: bottom-left, top-left, top-right, bottom-right.</summary>
-	public Vector3[] localCorners
+	private Vector3[] localCorners
 	{
 		get
 		{
