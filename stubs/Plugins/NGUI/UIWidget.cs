@@ -95,13 +95,13 @@ public class UIWidget : UIRect
 		}
 	}
 
-	public Vector2 pivotOffset
+	private Vector2 pivotOffset
 	{
 		get { return NGUIMath.GetPivotOffset(mPivot); }
 	}
 
 	/// <summary>Corners in local space: bottom-left, top-left, top-right, bottom-right.</summary>
-	public Vector3[] localCorners
+	private Vector3[] localCorners
 	{
 		get
 		{
@@ -109,6 +109,16 @@ public class UIWidget : UIRect
 			float x0 = -offset.x * mWidth, y0 = -offset.y * mHeight;
 			float x1 = x0 + mWidth, y1 = y0 + mHeight;
 			return new[] { new Vector3(x0, y0, 0f), new Vector3(x0, y1, 0f), new Vector3(x1, y1, 0f), new Vector3(x1, y0, 0f) };
+		}
+	}
+
+	/// <summary>The drawn area in local space: left, bottom, right, top.</summary>
+	public Vector4 drawingDimensions
+	{
+		get
+		{
+			var corners = localCorners;
+			return new Vector4(corners[0].x, corners[0].y, corners[2].x, corners[2].y);
 		}
 	}
 
