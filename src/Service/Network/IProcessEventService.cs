@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Planet.Enums;
 using Planet.Model.Map.Block;
 using Planet.Model.Network.Multiplayer;
 using Planet.Model.Network.Protobuf.Event;

@@ -663,7 +663,7 @@ namespace Planet.Service.Store
 
             foreach (pPayableTask activity in _account.RewardedActivities)
             {
-                RewardStoreItemType storeItemType = activity.type;
+                RewardStoreItemType storeItemType = (RewardStoreItemType) activity.type;
 
                 switch (storeItemType)
                 {

@@ -46,7 +46,7 @@ namespace Planet.Model.Network.Protobuf
                 SLogger.LogError("ObjectDisposedException :" + ex);
                 throw;
             }
-            catch (Exception exc)
+            catch (System.Exception exc)
             {
                 SLogger.LogError("Failed to deserialize ProtoBuff event " + exc);
                 return null;
