@@ -1,4 +1,5 @@
 using System;
+using Planet.Tools.Map;
 using ProtoBuf;
 
 namespace protocol
@@ -20,6 +21,14 @@ namespace protocol
 		{
 			get { return _z; }
 			set { _z = value; }
+		}
+
+		/// <summary>
+		/// The chunk's column on the map, as the map keys its chunks.
+		/// </summary>
+		public static implicit operator Vector2i(pChunkPosition position)
+		{
+			return new Vector2i(position.x, position.z);
 		}
 
 		private IExtension extensionObject;
