@@ -43,12 +43,12 @@ namespace UnityEngine {
 			}
 			if (type == typeof (Object) || type == typeof (GameObject))
 				return new GameObject (name, false);
+			if (type.IsAbstract)
+				return null;
 			if (typeof (Component).IsAssignableFrom (type)) {
 				GameObject prefab = new GameObject (name, false);
 				return prefab.GetComponent (type) ?? prefab.AddComponent (type);
 			}
-			if (type.IsAbstract)
-				return null;
 			Object blank = (Object)Activator.CreateInstance (type, true);
 			blank.name = name;
 			return blank;
