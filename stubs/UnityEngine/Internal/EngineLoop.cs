@@ -24,6 +24,8 @@ namespace UnityEngine.Internal {
 		static readonly List<Coroutine> s_Coroutines = new List<Coroutine> ();
 		static readonly List<Invocation> s_Invokes = new List<Invocation> ();
 		static readonly List<PendingDestroy> s_Destroys = new List<PendingDestroy> ();
+		// Objects whose OnDisable/OnDestroy are running: a Destroy from inside them does nothing more.
+		static readonly HashSet<Object> s_Destroying = new HashSet<Object> ();
 
 		/// <summary>Set by Application.Quit; the player stops when it sees it.</summary>
 		public static bool QuitRequested { get; internal set; }
@@ -396,7 +398,7 @@ namespace UnityEngine.Internal {
 
 		internal static void DestroyNow (Object obj)
 		{
-			if (obj.m_Destroyed)
+			if (obj.m_Destroyed || s_Destroying.Contains (obj))
 				return;
 			GameObject go = obj as GameObject;
 			if (go != null) {
@@ -421,6 +423,7 @@ namespace UnityEngine.Internal {
 		static void DestroyTree (GameObject go, bool parentActive)
 		{
 			bool active = parentActive && go.activeSelf;
+			s_Destroying.Add (go);
 			foreach (Component c in go.m_Components.ToArray ())
 				if (!(c is Transform))
 					DestroyComponent (c, active);
@@ -428,13 +431,15 @@ namespace UnityEngine.Internal {
 				DestroyTree (child.gameObject, active);
 			go.m_Destroyed = true;
 			go.transform.m_Destroyed = true;
+			s_Destroying.Remove (go);
 			s_Objects.Remove (go);
 		}
 
 		static void DestroyComponent (Component c, bool active)
 		{
-			if (c.m_Destroyed)
+			if (c.m_Destroyed || s_Destroying.Contains (c))
 				return;
+			s_Destroying.Add (c);
 			MonoBehaviour mb = c as MonoBehaviour;
 			if (mb != null && c.gameObject.m_InScene) {
 				if (active && mb.m_Enabled && mb.m_Awoken)
@@ -444,6 +449,7 @@ namespace UnityEngine.Internal {
 				StopAllCoroutines (mb);
 				CancelInvoke (mb, null);
 			}
+			s_Destroying.Remove (c);
 			c.m_Destroyed = true;
 		}
 	}
