@@ -181,7 +181,7 @@ namespace Player {
 		// The object at a scene path; a root's name starts the path.
 		static GameObject Find (string path, string command)
 		{
-			Transform t = EngineLoop.FindByPath (path, false);
+			Transform t = EngineLoop.FindByPath (path);
 			if (t == null)
 				Console.WriteLine (command + ": no active object at " + path);
 			return t != null ? t.gameObject : null;
@@ -273,7 +273,7 @@ namespace Player {
 				}
 			} else {
 				for (int i = rest.Length; i > 0; i = rest.LastIndexOf (' ', i - 1)) {
-					if (EngineLoop.FindByPath (rest.Substring (0, i), false) != null) {
+					if (EngineLoop.FindByPath (rest.Substring (0, i)) != null) {
 						path = rest.Substring (0, i);
 						text = rest.Substring (i).Trim ();
 						break;

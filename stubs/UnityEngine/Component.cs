@@ -17,9 +17,7 @@ namespace UnityEngine {
 
 		public Component GetComponent (Type type) { return m_GameObject.GetComponent (type); }
 		public T GetComponent<T> () { return m_GameObject.GetComponent<T> (); }
-		public Component[] GetComponents (Type type) { return m_GameObject.GetComponents (type); }
 		public T[] GetComponents<T> () { return m_GameObject.GetComponents<T> (); }
-		public Component GetComponentInChildren (Type t) { return m_GameObject.GetComponentInChildren (t); }
 		public T GetComponentInChildren<T> () { return m_GameObject.GetComponentInChildren<T> (); }
 		public T GetComponentInChildren<T> (bool includeInactive) { return m_GameObject.GetComponentInChildren<T> (includeInactive); }
 		public T[] GetComponentsInChildren<T> () { return m_GameObject.GetComponentsInChildren<T> (); }

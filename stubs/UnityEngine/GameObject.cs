@@ -90,15 +90,6 @@ namespace UnityEngine {
 
 		public T GetComponent<T> () { return (T)(object)GetComponent (typeof (T)); }
 
-		public Component[] GetComponents (Type type)
-		{
-			List<Component> list = new List<Component> ();
-			foreach (Component c in m_Components)
-				if (type.IsInstanceOfType (c) && !c.m_Destroyed)
-					list.Add (c);
-			return list.ToArray ();
-		}
-
 		public T[] GetComponents<T> ()
 		{
 			List<T> list = new List<T> ();
@@ -108,9 +99,7 @@ namespace UnityEngine {
 			return list.ToArray ();
 		}
 
-		public Component GetComponentInChildren (Type type) { return GetComponentInChildren (type, false); }
-
-		public Component GetComponentInChildren (Type type, bool includeInactive)
+		Component GetComponentInChildren (Type type, bool includeInactive)
 		{
 			if (!includeInactive && !activeInHierarchy)
 				return null;
@@ -138,15 +127,15 @@ namespace UnityEngine {
 			return list.ToArray ();
 		}
 
-		void CollectInChildren<T> (List<T> list, bool includeInactive, Type type = null)
+		void CollectInChildren<T> (List<T> list, bool includeInactive)
 		{
 			if (!includeInactive && !activeInHierarchy)
 				return;
 			foreach (Component c in m_Components)
-				if (!c.m_Destroyed && (type == null ? c is T : type.IsInstanceOfType (c)))
+				if (!c.m_Destroyed && c is T)
 					list.Add ((T)(object)c);
 			foreach (Transform child in m_Transform.m_Children.ToArray ())
-				child.gameObject.CollectInChildren (list, includeInactive, type);
+				child.gameObject.CollectInChildren (list, includeInactive);
 		}
 
 		public T GetComponentInParent<T> ()
@@ -203,7 +192,7 @@ namespace UnityEngine {
 		// Finds an active object by name, or by path when the name holds '/'.
 		public static GameObject Find (string name)
 		{
-			Transform t = EngineLoop.FindByPath (name, false);
+			Transform t = EngineLoop.FindByPath (name);
 			return t != null ? t.gameObject : null;
 		}
 	}

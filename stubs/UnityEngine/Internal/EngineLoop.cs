@@ -65,7 +65,11 @@ namespace UnityEngine.Internal {
 		public static void Shutdown ()
 		{
 			CallEach (s_Behaviours.ToArray (), "OnApplicationQuit", false);
-			PlayerPrefs.Save ();
+			try {
+				PlayerPrefs.Save ();
+			} catch (Exception e) {
+				Debug.LogException (e);
+			}
 		}
 
 		/// <summary>What is held down from the next frame on: keys, and one finger (or mouse button 0) at a screen point.</summary>
@@ -74,31 +78,21 @@ namespace UnityEngine.Internal {
 			Input.SetNextFrame (keys, fingerDown, finger);
 		}
 
-		/// <summary>The scene's root objects, in creation order.</summary>
-		public static GameObject[] Roots ()
-		{
-			List<GameObject> roots = new List<GameObject> ();
-			foreach (GameObject go in s_Objects)
-				if (go.transform.parent == null && !go.m_Destroyed)
-					roots.Add (go);
-			return roots.ToArray ();
-		}
-
-		/// <summary>The object at a path of names ("A/B/C", the first a root), active or not when includeInactive.</summary>
-		public static Transform FindByPath (string path, bool includeInactive)
+		/// <summary>The active object at a path of names ("A/B/C"; a leading '/' makes the first a root).</summary>
+		public static Transform FindByPath (string path)
 		{
 			string trimmed = path.TrimStart ('/');
 			int slash = trimmed.IndexOf ('/');
 			string first = slash < 0 ? trimmed : trimmed.Substring (0, slash);
 			string rest = slash < 0 ? "" : trimmed.Substring (slash + 1);
 			foreach (GameObject go in s_Objects.ToArray ()) {
-				if (go.m_Destroyed || go.name != first || (!includeInactive && !go.activeInHierarchy))
+				if (go.m_Destroyed || go.name != first || !go.activeInHierarchy)
 					continue;
 				// A path that starts with '/' names a root; a plain name or path may start anywhere.
 				if (path.StartsWith ("/") && go.transform.parent != null)
 					continue;
 				Transform t = rest.Length == 0 ? go.transform : go.transform.Find (rest);
-				if (t != null && (includeInactive || t.gameObject.activeInHierarchy))
+				if (t != null && t.gameObject.activeInHierarchy)
 					return t;
 			}
 			return null;
