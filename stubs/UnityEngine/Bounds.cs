@@ -15,6 +15,7 @@ namespace UnityEngine {
 		public Vector3 max { get { return m_Center + m_Extents; } set { SetMinMax (min, value); } }
 
 		public void SetMinMax (Vector3 min, Vector3 max) { m_Extents = (max - min) * 0.5f; m_Center = min + m_Extents; }
+		public void Encapsulate (Vector3 point) { SetMinMax (Vector3.Min (min, point), Vector3.Max (max, point)); }
 		public bool Contains (Vector3 point)
 		{
 			Vector3 a = min, b = max;

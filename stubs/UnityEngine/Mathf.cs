@@ -9,6 +9,7 @@ namespace UnityEngine {
 		public const float Epsilon = float.Epsilon;
 
 		public static float Cos (float f) { return (float)Math.Cos (f); }
+		public static float Exp (float power) { return (float)Math.Exp (power); }
 		public static float Sqrt (float f) { return (float)Math.Sqrt (f); }
 		public static float Abs (float f) { return Math.Abs (f); }
 		public static int Abs (int value) { return Math.Abs (value); }

@@ -123,6 +123,8 @@ namespace UnityEngine {
 			return new Quaternion (a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t, a.w + (b.w - a.w) * t).normalized;
 		}
 
+		public static Quaternion Slerp (Quaternion a, Quaternion b, float t) { return SlerpUnclamped (a, b, Mathf.Clamp01 (t)); }
+
 		public static Quaternion SlerpUnclamped (Quaternion a, Quaternion b, float t)
 		{
 			float d = Dot (a, b);
