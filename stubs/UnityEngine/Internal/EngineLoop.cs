@@ -24,6 +24,8 @@ namespace UnityEngine.Internal {
 		static readonly List<Coroutine> s_Coroutines = new List<Coroutine> ();
 		static readonly List<Invocation> s_Invokes = new List<Invocation> ();
 		static readonly List<PendingDestroy> s_Destroys = new List<PendingDestroy> ();
+		// Objects whose OnDisable/OnDestroy are running: a Destroy from inside them does nothing more.
+		static readonly HashSet<Object> s_Destroying = new HashSet<Object> ();
 
 		/// <summary>Set by Application.Quit; the player stops when it sees it.</summary>
 		public static bool QuitRequested { get; internal set; }
@@ -63,7 +65,11 @@ namespace UnityEngine.Internal {
 		public static void Shutdown ()
 		{
 			CallEach (s_Behaviours.ToArray (), "OnApplicationQuit", false);
-			PlayerPrefs.Save ();
+			try {
+				PlayerPrefs.Save ();
+			} catch (Exception e) {
+				Debug.LogException (e);
+			}
 		}
 
 		/// <summary>What is held down from the next frame on: keys, and one finger (or mouse button 0) at a screen point.</summary>
@@ -72,31 +78,21 @@ namespace UnityEngine.Internal {
 			Input.SetNextFrame (keys, fingerDown, finger);
 		}
 
-		/// <summary>The scene's root objects, in creation order.</summary>
-		public static GameObject[] Roots ()
-		{
-			List<GameObject> roots = new List<GameObject> ();
-			foreach (GameObject go in s_Objects)
-				if (go.transform.parent == null && !go.m_Destroyed)
-					roots.Add (go);
-			return roots.ToArray ();
-		}
-
-		/// <summary>The object at a path of names ("A/B/C", the first a root), active or not when includeInactive.</summary>
-		public static Transform FindByPath (string path, bool includeInactive)
+		/// <summary>The active object at a path of names ("A/B/C"; a leading '/' makes the first a root).</summary>
+		public static Transform FindByPath (string path)
 		{
 			string trimmed = path.TrimStart ('/');
 			int slash = trimmed.IndexOf ('/');
 			string first = slash < 0 ? trimmed : trimmed.Substring (0, slash);
 			string rest = slash < 0 ? "" : trimmed.Substring (slash + 1);
 			foreach (GameObject go in s_Objects.ToArray ()) {
-				if (go.m_Destroyed || go.name != first || (!includeInactive && !go.activeInHierarchy))
+				if (go.m_Destroyed || go.name != first || !go.activeInHierarchy)
 					continue;
 				// A path that starts with '/' names a root; a plain name or path may start anywhere.
 				if (path.StartsWith ("/") && go.transform.parent != null)
 					continue;
 				Transform t = rest.Length == 0 ? go.transform : go.transform.Find (rest);
-				if (t != null && (includeInactive || t.gameObject.activeInHierarchy))
+				if (t != null && t.gameObject.activeInHierarchy)
 					return t;
 			}
 			return null;
@@ -396,7 +392,7 @@ namespace UnityEngine.Internal {
 
 		internal static void DestroyNow (Object obj)
 		{
-			if (obj.m_Destroyed)
+			if (obj.m_Destroyed || s_Destroying.Contains (obj))
 				return;
 			GameObject go = obj as GameObject;
 			if (go != null) {
@@ -421,6 +417,7 @@ namespace UnityEngine.Internal {
 		static void DestroyTree (GameObject go, bool parentActive)
 		{
 			bool active = parentActive && go.activeSelf;
+			s_Destroying.Add (go);
 			foreach (Component c in go.m_Components.ToArray ())
 				if (!(c is Transform))
 					DestroyComponent (c, active);
@@ -428,13 +425,15 @@ namespace UnityEngine.Internal {
 				DestroyTree (child.gameObject, active);
 			go.m_Destroyed = true;
 			go.transform.m_Destroyed = true;
+			s_Destroying.Remove (go);
 			s_Objects.Remove (go);
 		}
 
 		static void DestroyComponent (Component c, bool active)
 		{
-			if (c.m_Destroyed)
+			if (c.m_Destroyed || s_Destroying.Contains (c))
 				return;
+			s_Destroying.Add (c);
 			MonoBehaviour mb = c as MonoBehaviour;
 			if (mb != null && c.gameObject.m_InScene) {
 				if (active && mb.m_Enabled && mb.m_Awoken)
@@ -444,6 +443,7 @@ namespace UnityEngine.Internal {
 				StopAllCoroutines (mb);
 				CancelInvoke (mb, null);
 			}
+			s_Destroying.Remove (c);
 			c.m_Destroyed = true;
 		}
 	}
