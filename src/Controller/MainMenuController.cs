@@ -191,7 +191,7 @@ namespace Planet.Controller
             _view.UpdateCoins(_account.Coins);
 
             // The menu is capped at 30 frames per second.
-            Application.targetFrameRate = 30;
+            UnityEngine.Application.targetFrameRate = 30;
             SpinnerController.Close(SpinnerPriority.None);
 
             if (_crashWatcherService.CrashedLastTime)
@@ -508,7 +508,7 @@ namespace Planet.Controller
                     _connectionManager.CheckAndInvokeAction(InviteUserRequest);
                     break;
                 case MainMenuButtonType.Videos:
-                    Application.OpenURL("https://videos.example/game/home");
+                    UnityEngine.Application.OpenURL("https://videos.example/game/home");
                     break;
                 case MainMenuButtonType.Store:
                     _connectionManager.CheckAndInvokeAction(

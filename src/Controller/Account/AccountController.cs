@@ -1247,7 +1247,7 @@ namespace Planet.Controller.Account
             switch (windowButtonType)
             {
                 case WindowButtonType.Positive:
-                    Application.OpenURL(_toolsService.SetupProtocolSettings.MarketUrl);
+                    UnityEngine.Application.OpenURL(_toolsService.SetupProtocolSettings.MarketUrl);
                     OnQuitGame();
                     break;
                 case WindowButtonType.Negative:

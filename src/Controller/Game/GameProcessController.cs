@@ -167,7 +167,7 @@ namespace Planet.Controller.Game
             IRewardService rewardService)
         {
             // Gameplay sets a 60 fps target.
-            Application.targetFrameRate = 60;
+            UnityEngine.Application.targetFrameRate = 60;
             AverageFps = averageFps;
             _animateTexturesService = animateTexturesService;
             EntityPoolService = entityPoolService;

@@ -770,8 +770,8 @@ namespace Planet.Controller.Store
         {
             // In the editor, the chosen pack is replaced by one fixed SKU. The purchase is
             // cancelled with an error if that SKU is not in the list.
-            if (Application.platform == RuntimePlatform.WindowsEditor ||
-                Application.platform == RuntimePlatform.OSXEditor)
+            if (UnityEngine.Application.platform == RuntimePlatform.WindowsEditor ||
+                UnityEngine.Application.platform == RuntimePlatform.OSXEditor)
             {
                 purchase = _storeService.Purchases.FirstOrDefault(p => p.Sku == "com_dorletix_planetofc_0_99_coins");
                 if (purchase == null)

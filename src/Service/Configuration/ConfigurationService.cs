@@ -217,7 +217,7 @@ namespace Planet.Service.Configuration
 				SLogger.Log(SLogger.LogComponents.GameConfiguration, () => string.Format("Downloaded configuration deserialized!\r\n{0}", _configuration));
 				// The downloaded XML is cached for offline starts. The editor is excluded, and so
 				// are develop URLs, so a test configuration never replaces the saved default.
-				if (Application.platform != RuntimePlatform.WindowsEditor)
+				if (UnityEngine.Application.platform != RuntimePlatform.WindowsEditor)
 				{
 					try
 					{

@@ -816,7 +816,7 @@ namespace Planet.Service.Options
             if (string.IsNullOrEmpty(language))
             {
                 SystemLanguage selectedLanguage;
-                SystemLanguage systemLanguage = Application.systemLanguage;
+                SystemLanguage systemLanguage = UnityEngine.Application.systemLanguage;
                 switch (systemLanguage)
                 {
                     case SystemLanguage.Russian:
@@ -874,7 +874,7 @@ namespace Planet.Service.Options
                 _options.SetChunkletLookRadius(PlayerPrefs.GetInt("ChunkLoadRadius", defaultChunkletRadius));
             }
 
-            _options.SetPersistentDataPath(Application.persistentDataPath);
+            _options.SetPersistentDataPath(UnityEngine.Application.persistentDataPath);
             _buildNumber = 53;
             PlayerPrefs.SetInt("BuildNumber", _buildNumber);
             _options.SetLastSessionType((SessionType)PlayerPrefs.GetInt("LastSessionType", 0));

@@ -58,13 +58,13 @@ namespace Planet.Service.Rewards
 					_adsManager.ShowRewardedAd();
 					break;
 				case RewardStoreItemType.TwitterPost:
-					var langResourcesUserLanguage = Language.LanguageNameToCode(Application.systemLanguage);
+					var langResourcesUserLanguage = Language.LanguageNameToCode(UnityEngine.Application.systemLanguage);
 					// The language code is taken from the device system language, not the in-game
 					// setting. Both the text and the language are URL-escaped for the query
 					// string.
 					var text = string.Format(LangResources.Store.TwitterPostText, "Planet of Cubes", "Google Play",
 						item.Url);
-					Application.OpenURL(
+					UnityEngine.Application.OpenURL(
 						$"http://twitter.com/intent/tweet?text={WWW.EscapeURL(text)}&lang={WWW.EscapeURL(langResourcesUserLanguage.ToString())}");
 					break;
 				case RewardStoreItemType.FacebookPost:
@@ -78,7 +78,7 @@ namespace Planet.Service.Rewards
 				case RewardStoreItemType.YoutubeSubscribe:
 				case RewardStoreItemType.CommunitySiteVisit:
 				case RewardStoreItemType.GooglePlusFollow:
-					Application.OpenURL(item.Url);
+					UnityEngine.Application.OpenURL(item.Url);
 					break;
 				default:
 					throw new ArgumentOutOfRangeException();

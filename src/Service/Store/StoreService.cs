@@ -570,7 +570,7 @@ namespace Planet.Service.Store
                 builder.AddProduct(p.sku, ProductType.Consumable);
             }
 
-            _validator = new CrossPlatformValidator(GooglePlayTangle.Data(), AppleTangle.Data(), Application.identifier);
+            _validator = new CrossPlatformValidator(GooglePlayTangle.Data(), AppleTangle.Data(), UnityEngine.Application.identifier);
 
             UnityPurchasing.Initialize(this, builder);
         }
@@ -793,9 +793,9 @@ namespace Planet.Service.Store
 
             // Local receipt validation runs only on Android, iOS and macOS players; in the editor
             // and on other platforms the receipt goes to the server unchecked.
-            if (Application.platform == RuntimePlatform.Android ||
-                Application.platform == RuntimePlatform.IPhonePlayer ||
-                Application.platform == RuntimePlatform.OSXPlayer)
+            if (UnityEngine.Application.platform == RuntimePlatform.Android ||
+                UnityEngine.Application.platform == RuntimePlatform.IPhonePlayer ||
+                UnityEngine.Application.platform == RuntimePlatform.OSXPlayer)
             {
                 try
                 {
@@ -821,7 +821,7 @@ namespace Planet.Service.Store
 
             // In the editor the real receipt is replaced by a fixed sample receipt, so every
             // editor purchase is sent to the server with the same receipt key.
-            if (Application.platform == RuntimePlatform.WindowsEditor || Application.platform == RuntimePlatform.OSXEditor)
+            if (UnityEngine.Application.platform == RuntimePlatform.WindowsEditor || UnityEngine.Application.platform == RuntimePlatform.OSXEditor)
             {
 
 

@@ -66,7 +66,7 @@ namespace Planet.Controller.Shared.Windows.ReportProblemWindow
             switch (windowButtonType)
             {
                 case WindowButtonType.Positive:
-                    Application.OpenURL("http://support.example/content/support-form?platform=googleplay");
+                    UnityEngine.Application.OpenURL("http://support.example/content/support-form?platform=googleplay");
                     break;
                 case WindowButtonType.Negative:
                 case WindowButtonType.Neutral:

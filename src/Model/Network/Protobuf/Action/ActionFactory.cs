@@ -248,7 +248,7 @@ namespace Planet.Model.Network.Protobuf.Action
     /// </summary>
     public ProtoAction CreatePurchaseAction(string receipt, bool isGooglePlay)
     {
-      switch (Application.platform)
+      switch (UnityEngine.Application.platform)
       {
         case RuntimePlatform.WindowsEditor:
         case RuntimePlatform.Android:
