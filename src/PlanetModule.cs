@@ -1001,8 +1001,8 @@ namespace Planet {
             // Fonts and atlases are only injected into targets marked with the Resource attribute,
             // through ResourceProvider. An unmarked UIFont or UIAtlas target finds no binding from
             // this module.
-            Bind<UIFont> ().ToProvider<ResourceProvider<UIFont>> ().WhenTargetHas (typeof(Resource));
-            Bind<UIAtlas> ().ToProvider<ResourceProvider<UIAtlas>> ().WhenTargetHas (typeof(Resource));
+            Bind<UIFont> ().ToProvider<ResourceProvider<UIFont>> ().WhenTargetHas (typeof(ResourceAttribute));
+            Bind<UIAtlas> ().ToProvider<ResourceProvider<UIAtlas>> ().WhenTargetHas (typeof(ResourceAttribute));
         }
     }
 }

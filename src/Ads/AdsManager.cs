@@ -10,6 +10,7 @@ using Planet.Service.Options;
 using Planet.Tools;
 using Planet.Tools.Map;
 using UnityEngine;
+using Uniject.Impl;
 using Debug = UnityEngine.Debug;
 using Time = UnityEngine.Time;
 

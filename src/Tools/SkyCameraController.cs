@@ -4,7 +4,6 @@ using Uniject;
 using Uniject.Impl;
 using Uniject.Interface;
 using UnityEngine;
-using Resource = Uniject.Impl.ResourceAttribute;
 
 namespace Planet.Tools
 {

@@ -10,7 +10,6 @@ using UnityEngine;
 using Uniject;
 using Uniject.Impl;
 using Uniject.Interface;
-using Resource = Uniject.Impl.ResourceAttribute;
 
 namespace Planet.Controller.Environment
 {

@@ -12,7 +12,6 @@ using Uniject.Impl;
 using Uniject.Interface;
 using UnityEngine;
 using Object = UnityEngine.Object;
-using Resource = Uniject.Impl.ResourceAttribute;
 
 namespace Planet.Controller.Environment
 {

@@ -9,7 +9,6 @@ using Uniject;
 using Uniject.Impl;
 using Uniject.Interface;
 using UnityEngine;
-using Resource = Uniject.Impl.ResourceAttribute;
 
 namespace Planet.Controller.Environment
 {

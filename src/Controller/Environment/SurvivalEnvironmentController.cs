@@ -18,7 +18,6 @@ using Uniject.Impl;
 using Uniject.Interface;
 using UnityEngine;
 using UnityCamera = UnityEngine.Camera;
-using Resource = Uniject.Impl.ResourceAttribute;
 
 namespace Planet.Controller.Environment
 {

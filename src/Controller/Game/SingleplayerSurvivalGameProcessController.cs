@@ -38,6 +38,7 @@ using Planet.Service.TopNotification;
 using Planet.Service.UserInput;
 using Planet.Tools.Map;
 using Planet.View;
+using Uniject;
 using UnityEngine;
 using IToolsService = Planet.Service.Tools.IToolsService;
 

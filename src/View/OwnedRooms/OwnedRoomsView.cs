@@ -12,6 +12,7 @@ using Planet.View.Game.Windows.ListWindows.ItemsList;
 using Planet.View.UIRootInheritor;
 using UnityEngine;
 using Uniject;
+using Uniject.Impl;
 
 namespace Planet.View.OwnedRooms
 {

@@ -4,6 +4,7 @@ using Planet.Tools.NGUIExtensions;
 using Planet.View.Game;
 using Planet.View.Game.Shared;
 using Uniject;
+using Uniject.Impl;
 using Uniject.Interface;
 
 namespace Planet.View.OwnedRooms

@@ -1,6 +1,7 @@
 using Planet.Enums;
 using Planet.View.Game.Shared;
 using Uniject;
+using Uniject.Impl;
 
 namespace Planet.View.Particle
 {

@@ -2,6 +2,7 @@ using Planet.Enums;
 using Planet.View.Game.Shared;
 using UnityEngine;
 using Uniject;
+using Uniject.Impl;
 
 namespace Planet.View.Particle
 {

@@ -4,6 +4,7 @@ using Planet.Tools;
 using Planet.View.Game.Windows;
 using Planet.View.UIRootInheritor;
 using Uniject;
+using Uniject.Impl;
 
 namespace Planet.View.ProgressBar
 {

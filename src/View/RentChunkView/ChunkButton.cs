@@ -7,6 +7,7 @@ using Planet.Tools.NGUIExtensions;
 using Planet.View.Game.Shared;
 using UnityEngine;
 using Uniject;
+using Uniject.Impl;
 using Uniject.Interface;
 
 namespace Planet.View.RentChunkView

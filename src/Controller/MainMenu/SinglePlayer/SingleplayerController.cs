@@ -19,6 +19,7 @@ namespace Planet.Controller.MainMenu.SinglePlayer
     using Shared.Windows.MessageWindow;
     using UnityEngine;
     using Uniject.Impl;
+    using Uniject.Interface;
 
     /// <summary>
     /// Lists saved worlds of the current game type and handles creating, opening and deleting them.

@@ -4,6 +4,7 @@ using Planet.Model.Map;
 using Planet.Tools.NGUIExtensions;
 using Planet.View.UIRootInheritor;
 using Uniject;
+using Uniject.Impl;
 using Uniject.Interface;
 using UnityEngine;
 using Planet.Model.Atlas;

@@ -4,6 +4,7 @@ using Planet.Service.Localization;
 using Planet.Tools.NGUIExtensions;
 using Planet.View.Shared.Windows;
 using Uniject;
+using Uniject.Impl;
 using Planet.View.UIRootInheritor;
 using Planet.View.Shared.Windows.DialogWindow;
 using Planet.View.Shared.Windows.MessageWindow;

@@ -4,6 +4,7 @@ using Planet.Service.Localization;
 using Planet.Tools.Map;
 using Uniject;
 using Uniject.Impl;
+using Uniject.Interface;
 
 namespace Planet.View.Game.Survival
 {

@@ -5,6 +5,7 @@ using Planet.Tools.NGUIExtensions;
 using Planet.Tools.NGUIExtensions.NGUIExtensions;
 using Planet.View.UIRootInheritor;
 using Uniject;
+using Uniject.Impl;
 using UnityEngine;
 
 namespace Planet.View.Game.HUD.Controls

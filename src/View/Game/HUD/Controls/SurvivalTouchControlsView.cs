@@ -1,6 +1,7 @@
 using Planet.Service.Localization;
 using Planet.View.UIRootInheritor;
 using Uniject;
+using Uniject.Impl;
 using UnityEngine;
 
 

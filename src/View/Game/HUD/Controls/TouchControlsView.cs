@@ -6,6 +6,8 @@ using Planet.Tools.NGUIExtensions;
 using Planet.Tools.NGUIExtensions.NGUIExtensions;
 using Planet.View.UIRootInheritor;
 using Uniject;
+using Uniject.Impl;
+using Uniject.Interface;
 using UnityEngine;
 
 namespace Planet.View.Game.HUD.Controls

@@ -1,0 +1,77 @@
+// Part of the Uniject stand-in: fills a testable component's [Specify] fields and properties from its object's children.
+using System;
+using System.Reflection;
+using Ninject;
+using Ninject.Parameters;
+using UnityEngine;
+using Uniject.Extensions;
+
+namespace Uniject.Impl {
+	internal static class SpecifyInjector {
+		const BindingFlags Declared = BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+
+		// The engine's generic component methods, called with the member's type.
+		static readonly MethodInfo GetComponent = typeof (GameObject).GetMethod ("GetComponent", Type.EmptyTypes);
+		static readonly MethodInfo AddComponent = typeof (GameObject).GetMethod ("AddComponent", Type.EmptyTypes);
+		static readonly MethodInfo GetComponentsInChildren = typeof (GameObject).GetMethod ("GetComponentsInChildren", new[] { typeof (bool) });
+
+		/// <summary>Base classes first, then each derived class, as their constructors would run.</summary>
+		internal static void Fill (TestableComponent component, TestableGameObject obj)
+		{
+			GameObject gameObject = ((UnityGameObject)obj).obj;
+			Type type = component.GetType ();
+			FillDeclared (type, component, gameObject);
+		}
+
+		static void FillDeclared (Type type, TestableComponent component, GameObject gameObject)
+		{
+			if (type == typeof (TestableComponent))
+				return;
+			FillDeclared (type.BaseType, component, gameObject);
+			foreach (FieldInfo field in type.GetFields (Declared)) {
+				SpecifyAttribute specify = Specified (field);
+				if (specify != null)
+					field.SetValue (component, Resolve (field.FieldType, gameObject, specify.Path));
+			}
+			foreach (PropertyInfo property in type.GetProperties (Declared)) {
+				SpecifyAttribute specify = Specified (property);
+				if (specify != null && property.CanWrite)
+					property.SetValue (component, Resolve (property.PropertyType, gameObject, specify.Path), null);
+			}
+		}
+
+		static object Call (MethodInfo method, Type type, GameObject target, params object[] arguments)
+		{
+			return method.MakeGenericMethod (type).Invoke (target, arguments);
+		}
+
+		static SpecifyAttribute Specified (MemberInfo member)
+		{
+			return (SpecifyAttribute)Attribute.GetCustomAttribute (member, typeof (SpecifyAttribute), false);
+		}
+
+		/// <summary>
+		/// What a [Specify] member of that type gets from the child at path: the object, its transform,
+		/// its component (added when missing), the components of that type under it, or a testable
+		/// component built by the kernel on that child.
+		/// </summary>
+		static object Resolve (Type type, GameObject gameObject, string path)
+		{
+			GameObject target = string.IsNullOrEmpty (path) ? gameObject : SceneObjects.ChildOrCreate (gameObject, path);
+			if (type == typeof (GameObject))
+				return target;
+			if (type == typeof (TestableGameObject))
+				return new UnityGameObject (target);
+			if (type.IsArray && typeof (Component).IsAssignableFrom (type.GetElementType ()))
+				return Call (GetComponentsInChildren, type.GetElementType (), target, true);
+			if (typeof (Component).IsAssignableFrom (type)) {
+				object component = Call (GetComponent, type, target);
+				if (component == null && !type.IsAbstract)
+					component = Call (AddComponent, type, target);
+				return component;
+			}
+			UnityGameObject child = new UnityGameObject (target);
+			return UnityInjector.Kernel.Get (type, new TypeMatchingConstructorArgument (typeof (TestableGameObject), (context, t) => child));
+		}
+	}
+}
