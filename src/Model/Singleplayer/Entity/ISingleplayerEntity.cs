@@ -4,6 +4,7 @@ using Planet.Tools.Map;
 using protocol;
 using System;
 using UnityEngine;
+using Uniject.Interface;
 
 namespace Planet.Model.Singleplayer.Entity
 {
@@ -11,7 +12,7 @@ namespace Planet.Model.Singleplayer.Entity
     /// Base contract for every offline-mode entity: movement flags, chunk membership and NBT
     /// persistence.
     /// </summary>
-    public interface ISingleplayerEntity : IEntity
+    public interface ISingleplayerEntity : IEntity, IReleasable
     {
         /// <summary>
         /// The flag tells handlers how the destroy happened, so listeners can react differently.
