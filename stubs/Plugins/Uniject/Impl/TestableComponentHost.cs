@@ -4,18 +4,23 @@ using UnityEngine;
 
 namespace Uniject.Impl {
 	internal sealed class TestableComponentHost : MonoBehaviour {
-		readonly List<TestableComponent> _components = new List<TestableComponent> ();
+		// Not copied by Instantiate: a copy of the object has none of the original's components.
+		List<TestableComponent> _components;
 
 		internal void Add (TestableComponent component)
 		{
+			if (_components == null)
+				_components = new List<TestableComponent> ();
 			_components.Add (component);
 		}
 
 		void OnDestroy ()
 		{
+			if (_components == null)
+				return;
 			foreach (TestableComponent component in _components.ToArray ())
 				component.OnDestroy ();
-			_components.Clear ();
+			_components = null;
 		}
 	}
 }
