@@ -1,6 +1,4 @@
 // Part of the Uniject stand-in: the game object a TestableComponent lives on, seen through an interface-like base.
-using Uniject.Impl;
-
 namespace Uniject {
 	public abstract class TestableGameObject {
 		public abstract ITransform Transform { get; }
