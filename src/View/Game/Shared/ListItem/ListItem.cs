@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using Planet.Enums.View;
 using Planet.Tools;
-using Planet.Tools.Extensions.TestableComponentExtensions;
+using static Planet.Tools.Extensions.TestableComponentExtensions;
 using Planet.Tools.NGUIExtensions;
 using Planet.Tools.Pool;
 using Uniject;

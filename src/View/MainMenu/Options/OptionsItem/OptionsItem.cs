@@ -1,7 +1,7 @@
 using System;
 using Planet.Services.GameSkin;
 using Planet.Tools;
-using Planet.Tools.Extensions.TestableComponentExtensions;
+using static Planet.Tools.Extensions.TestableComponentExtensions;
 using Planet.View.Shared.PlayerIcon;
 using Uniject;
 using Uniject.Impl;
