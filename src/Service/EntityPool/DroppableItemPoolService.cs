@@ -11,6 +11,7 @@ namespace Planet.Service.EntityPool
     using System;
     using System.Collections.Generic;
     using Tools;
+    using Planet.Tools;
     using Tools.Map;
     using UnityEngine;
     using View.Entity;

@@ -13,7 +13,7 @@ namespace Planet.Service.Singleplayer.ChunkContent.Generator
     using Tools;
     using Tools.Map;
     using UnityEngine;
-    using Debug = Tools.SLogger;
+    using Debug = Planet.Tools.SLogger;
     using System;
     using System.Collections.Generic;
     using Uniject.Interface;

@@ -1,0 +1,9 @@
+namespace Planet.Controller
+{
+    /// <summary>
+    /// A modal window controller, kept on the modal view stack above the regular one.
+    /// </summary>
+    public interface IModalBaseViewController : IInteractableViewController
+    {
+    }
+}
