@@ -14,7 +14,6 @@ namespace Planet.Controller.Map {
   using Model.Map.Block.Builder;
   using Enums.Thread;
   using Model.Map.Block.Mesh;
-  using Tools.Pools;
   using UnityEngine;
   using View.Map;
 

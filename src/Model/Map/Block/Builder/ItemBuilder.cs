@@ -3,7 +3,7 @@ using Planet.Model.Atlas;
 using Planet.Model.Environment;
 using Planet.Model.Map.Item;
 using UnityEngine;
-using UnityEngine.Extensions;
+using static UnityEngine.Extensions;
 
 namespace Planet.Model.Map.Block.Builder
 {

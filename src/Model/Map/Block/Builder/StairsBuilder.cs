@@ -8,7 +8,7 @@ using Planet.Service.Map;
 using Planet.Tools;
 using Planet.Tools.Map;
 using UnityEngine;
-using UnityEngine.Extensions;
+using static UnityEngine.Extensions;
 
 namespace Planet.Model.Map.Block.Builder
 {
