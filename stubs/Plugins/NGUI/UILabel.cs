@@ -161,7 +161,7 @@ public class UILabel : UIWidget
 			foreach (var line in lines)
 			{
 				var length = line.Length;
-				lineCount += length == 0 ? 1 : (length + wrapAt - 1) / wrapAt;
+				lineCount += length <= wrapAt ? 1 : (length - 1) / wrapAt + 1;
 				longest = Mathf.Max(longest, Mathf.Min(length, wrapAt));
 			}
 			if (mMaxLineCount > 0) lineCount = Mathf.Min(lineCount, mMaxLineCount);

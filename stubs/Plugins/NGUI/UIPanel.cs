@@ -56,14 +56,17 @@ public class UIPanel : UIRect
 		}
 	}
 
-	/// <summary>The region drawn, in local space: the clip region, or the screen when not clipped.</summary>
+	/// <summary>
+	/// The region drawn, in local space: the clip region, or the screen when not clipped; both
+	/// stay in place on screen when the panel is scrolled.
+	/// </summary>
 	private Vector4 finalClipRegion
 	{
 		get
 		{
 			if (clipping != Clipping.None)
 				return new Vector4(mClipRange.x + mClipOffset.x, mClipRange.y + mClipOffset.y, mClipRange.z, mClipRange.w);
-			return new Vector4(0f, 0f, Screen.width, Screen.height);
+			return new Vector4(mClipOffset.x, mClipOffset.y, Screen.width, Screen.height);
 		}
 	}
 
