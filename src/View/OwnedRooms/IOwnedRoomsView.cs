@@ -1,8 +1,6 @@
 using System;
 using Planet.Enums;
 using Planet.Model.View.OwnedRooms;
-using Planet.View.Game.Windows.InteractableView;
-using Planet.View.Game.Windows.InteractableView.OffsettableView;
 using protocol;
 using Uniject;
 

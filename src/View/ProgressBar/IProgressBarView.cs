@@ -1,6 +1,4 @@
 using Planet.Tools.NGUIExtensions;
-using Planet.View.Game.Windows.InteractableView;
-using Planet.View.Game.Windows.InteractableView.OffsettableView;
 using Uniject.Interface;
 
 namespace Planet.View.ProgressBar

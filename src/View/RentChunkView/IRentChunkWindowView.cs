@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Planet.Enums.View;
 using Planet.Model.Map;
 using Planet.Tools.Map;
-using Planet.View.Game.Windows.InteractableView;
 using Uniject.Interface;
 
 namespace Planet.View.RentChunkView

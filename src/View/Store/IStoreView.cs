@@ -1,6 +1,5 @@
 using System;
 using Planet.Enums.View.Store;
-using Planet.View.Game.Windows.InteractableView;
 using Uniject;
 using Uniject.Interface;
 

@@ -1,6 +1,5 @@
 using System;
 using Planet.Enums.View;
-using Planet.View.Game.Windows.InteractableView;
 using Uniject.Interface;
 
 namespace Planet.View.Shared.Options

@@ -1,7 +1,5 @@
 using System;
 using Planet.Enums.View;
-using Planet.View.Game.Windows.InteractableView;
-using Planet.View.Game.Windows.InteractableView.OffsettableView;
 using Uniject.Interface;
 
 namespace Planet.View.Shared.TopNotification

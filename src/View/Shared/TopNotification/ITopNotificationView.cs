@@ -1,6 +1,4 @@
 using System;
-using Planet.View.Game.Windows.InteractableView;
-using Planet.View.Game.Windows.InteractableView.OffsettableView;
 using UnityEngine;
 using Uniject.Interface;
 

@@ -1,5 +1,3 @@
-using Planet.View.Game.Windows.InteractableView;
-using Planet.View.Game.Windows.InteractableView.OffsettableView;
 using UnityEngine;
 using Uniject.Interface;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Planet.Model.Store;
-using Planet.View.Game.Windows.InteractableView;
 using Planet.View.Shared.DropDown.DropDownItem;
 using Planet.View.Store.SkinList.SkinListItem;
 using Uniject;

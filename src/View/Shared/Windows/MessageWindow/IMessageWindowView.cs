@@ -1,4 +1,3 @@
-using Planet.View.Game.Windows.InteractableView.OffsettableView;
 using Uniject.Interface;
 
 namespace Planet.View.Shared.Windows.MessageWindow
