@@ -11,7 +11,7 @@ namespace Planet.Service.EntityPool
     using System;
     using System.Collections.Generic;
     using Tools;
-    using Tools.Map;
+    using Planet.Tools.Map;
     using UnityEngine;
     using View.Entity;
     using Vector3 = UnityEngine.Vector3;

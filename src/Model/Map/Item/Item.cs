@@ -3,6 +3,7 @@ using Planet.Model.Atlas;
 using Planet.Model.Map.Block;
 using Planet.Model.Map.Block.Builder;
 using Planet.Service.Map;
+using Planet.Tools.Map;
 
 using UnityEngine;
 

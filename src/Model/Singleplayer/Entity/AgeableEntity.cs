@@ -10,7 +10,6 @@ using Planet.Service.Singleplayer.Components;
 using Planet.Service.Tools;
 using Planet.Tools.Extensions;
 using Planet.Tools.Map;
-using LibNbt.SpecializedTags;
 using protocol;
 using UnityEngine;
 

@@ -7,7 +7,6 @@ using Planet.Service.Singleplayer.Physics;
 using Planet.Service.Tools;
 using Planet.Tools.Async;
 using Planet.Tools.Map;
-using LibNbt.SpecializedTags;
 using UnityEngine;
 
 namespace Planet.Model.Singleplayer.Entity

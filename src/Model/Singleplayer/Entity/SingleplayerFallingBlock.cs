@@ -7,7 +7,6 @@ using Planet.Service.Singleplayer.Physics;
 using Planet.Service.Tools;
 using Planet.Tools.Extensions;
 using Planet.Tools.Map;
-using LibNbt.SpecializedTags;
 using protocol;
 using UnityEngine;
 

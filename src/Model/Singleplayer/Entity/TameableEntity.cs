@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using LibNbt.Classes;
 using LibNbt.Tags;
 using Planet.Model.Inventory;
 using Planet.Model.Map;

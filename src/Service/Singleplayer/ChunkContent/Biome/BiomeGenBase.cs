@@ -7,7 +7,7 @@ namespace Planet.Service.Singleplayer.ChunkContent.Biome {
     using Model.Map.Block;
     using Model.Singleplayer;
     using Tools;
-    using Tools.Map;
+    using Planet.Tools.Map;
 
     /// <summary>
     /// Base for every biome: sets grass over dirt, the shared spawn lists and a decorator, which

@@ -7,7 +7,7 @@ using Planet.Tools.Noise;
 
 namespace Planet.Service.Singleplayer.ChunkContent.Biome {
 	using Tools;
-	using Tools.Map;
+	using Planet.Tools.Map;
 
 	/// <summary>
 	/// Forest with 80 flower attempts for each chunk and no huge mushrooms; tree choice and wolves

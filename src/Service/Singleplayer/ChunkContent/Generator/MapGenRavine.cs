@@ -4,7 +4,7 @@ using Planet.Service.Singleplayer.ChunkContent.Biome;
 
 namespace Planet.Service.Singleplayer.ChunkContent.Generator
 {
-    using Tools.Map;
+    using Planet.Tools.Map;
     using System;
     using ChunkContent = Planet.Model.Map.ChunkContent;
     using MathU = UnityEngine.MathU;

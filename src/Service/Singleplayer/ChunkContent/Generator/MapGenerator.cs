@@ -11,7 +11,7 @@ namespace Planet.Service.Singleplayer.ChunkContent.Generator
 {
     using Controller;
     using Tools;
-    using Tools.Map;
+    using Planet.Tools.Map;
     using UnityEngine;
     using Debug = Tools.SLogger;
     using System;

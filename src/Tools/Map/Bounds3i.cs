@@ -1,7 +1,6 @@
 using System.Collections.Generic;
-using Planet.Tools.Map;
 
-namespace Planet.Tools
+namespace Planet.Tools.Map
 {
     /// <summary>
     /// A box of whole positions (blocks or chunklets), Min and Max both inside it.
