@@ -1,4 +1,5 @@
 using System;
+using UnityEngine;
 
 namespace Planet.Tools.Map
 {
@@ -48,6 +49,20 @@ namespace Planet.Tools.Map
             Z = z;
         }
 
+        public int SqrMagnitude
+        {
+            get { return X * X + Z * Z; }
+        }
+
+        /// <summary>
+        /// A world point as seen from the corner of this chunk (16 blocks a side): X and Z less
+        /// the chunk's first block, Y unchanged.
+        /// </summary>
+        public Vector3 ToLocalPosition(Vector3 worldPosition)
+        {
+            return new Vector3(worldPosition.x - (X << 4), worldPosition.y, worldPosition.z - (Z << 4));
+        }
+
         /// <summary>
         /// Sum of the distances along the two axes.
         /// </summary>
@@ -76,6 +91,14 @@ namespace Planet.Tools.Map
         public static Vector2i operator *(Vector2i a, int scale)
         {
             return new Vector2i(a.X * scale, a.Z * scale);
+        }
+
+        /// <summary>
+        /// Integer division on each axis, rounded towards zero.
+        /// </summary>
+        public static Vector2i operator /(Vector2i a, int divisor)
+        {
+            return new Vector2i(a.X / divisor, a.Z / divisor);
         }
 
         public static bool operator ==(Vector2i a, Vector2i b)

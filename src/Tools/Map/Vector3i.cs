@@ -54,6 +54,32 @@ namespace Planet.Tools.Map
         }
 
         /// <summary>
+        /// X, Y and Z by index 0, 1 and 2.
+        /// </summary>
+        public int this[int index]
+        {
+            get
+            {
+                switch (index)
+                {
+                    case 0:
+                        return X;
+                    case 1:
+                        return Y;
+                    case 2:
+                        return Z;
+                    default:
+                        throw new IndexOutOfRangeException("Vector3i index " + index);
+                }
+            }
+        }
+
+        public int DistanceSquared(Vector3i other)
+        {
+            return DistanceSquared(this, other);
+        }
+
+        /// <summary>
         /// The chunk column that holds this block: X and Z divided by the 16-block chunk width,
         /// rounded down, so -1 lies in chunk -1.
         /// </summary>

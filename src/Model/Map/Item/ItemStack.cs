@@ -119,6 +119,30 @@ namespace Planet.Model.Map.Item
             return Item.CanHarvestBlock(block);
         }
 
+        /// <summary>
+        /// The damage the item adds to a hit.
+        /// </summary>
+        public int GetDamageVsEntity()
+        {
+            return Item.GetDamageVsEntity();
+        }
+
+        /// <summary>
+        /// Lets the item react to hitting an entity (a tool wears); true when it did.
+        /// </summary>
+        public bool HitEntity()
+        {
+            return Item.HitEntity(this);
+        }
+
+        /// <summary>
+        /// Lets the item react to digging out the block of that id (a tool wears); true when it did.
+        /// </summary>
+        public bool OnBlockDestroyed(IMap map, byte blockId)
+        {
+            return Item.OnBlockDestroyed(map, this, blockId);
+        }
+
         public ItemStack Clone()
         {
             return new ItemStack(Item, StackSize, ItemDamage, RGB);

@@ -6,20 +6,28 @@ namespace LibNbt.Queries
 	public class TagQuery
 	{
 		/// <summary>
-		/// Splits the path at each '/', less the one it starts with: "//Level/xPos" gives the
-		/// steps "", "Level", "xPos" (an unnamed tag, then its child Level, then Level's child xPos);
-		/// "/RGB" gives the one step "RGB"; the empty path gives no step, the tag itself.
+		/// Splits the path into steps, each a name after one slash ("/Name") or two ("//Name").
+		/// The empty path has no step. A path that does not start with a slash reads as if it did.
 		/// </summary>
 		public TagQuery(string query)
 		{
-			var steps = new List<string>();
-			if (!string.IsNullOrEmpty(query))
+			Steps = new List<TagQueryStep>();
+			if (string.IsNullOrEmpty(query)) return;
+			var parts = (query[0] == '/' ? query.Substring(1) : query).Split('/');
+			var anyDepth = false;
+			foreach (var part in parts)
 			{
-				steps.AddRange((query[0] == '/' ? query.Substring(1) : query).Split('/'));
+				// An empty part is the second slash of "//": the next name may be at any depth.
+				if (part.Length == 0)
+				{
+					anyDepth = true;
+					continue;
+				}
+				Steps.Add(new TagQueryStep(part, anyDepth));
+				anyDepth = false;
 			}
-			Steps = steps;
 		}
 
-		internal List<string> Steps { get; private set; }
+		internal List<TagQueryStep> Steps { get; private set; }
 	}
 }

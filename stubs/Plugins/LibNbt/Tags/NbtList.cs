@@ -36,6 +36,14 @@ namespace LibNbt.Tags
 			get { return Tags[index]; }
 		}
 
+		/// <summary>
+		/// The tag at that index as T; InvalidCastException when it is of another kind.
+		/// </summary>
+		public T Get<T>(int index) where T : NbtTag
+		{
+			return (T) Tags[index];
+		}
+
 		internal override NbtTagType TagType
 		{
 			get { return NbtTagType.TAG_List; }

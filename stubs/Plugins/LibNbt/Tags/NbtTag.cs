@@ -12,9 +12,13 @@ namespace LibNbt.Tags
 		internal abstract NbtTagType TagType { get; }
 
 		/// <summary>
-		/// Runs a path query from this tag (see TagQuery). The first step names this tag itself: a
-		/// tag of another name gives null. Each later step names a child of a compound; a missing
-		/// child throws KeyNotFoundException. A found tag of another kind than T gives null.
+		/// Runs a path query from this tag (see TagQuery) and gives the tag found as T, or null when
+		/// it is of another kind. The empty path gives this tag. A first "/Name" step takes this tag
+		/// when it has that name, else its child of that name, and gives null when neither is there,
+		/// so that testing every tag of a compound with Query("/Name") != null finds the tag of
+		/// that name. Any other step that finds nothing throws
+		/// KeyNotFoundException: "/Name" a missing child, "//Name" no tag of that name at or under
+		/// the current one.
 		/// </summary>
 		public T Query<T>(string query) where T : NbtTag
 		{
@@ -23,17 +27,47 @@ namespace LibNbt.Tags
 
 		public T Query<T>(TagQuery query) where T : NbtTag
 		{
-			var steps = query.Steps;
-			if (steps.Count == 0) return this as T;
-			if ((Name ?? string.Empty) != steps[0]) return null;
 			NbtTag current = this;
-			for (var i = 1; i < steps.Count; i++)
+			for (var i = 0; i < query.Steps.Count; i++)
 			{
-				var compound = current as NbtCompound;
-				if (compound == null) throw new KeyNotFoundException("'" + current.Name + "' holds no tag '" + steps[i] + "'");
-				current = compound.Get<NbtTag>(steps[i]);
+				var step = query.Steps[i];
+				if (step.AnyDepth)
+				{
+					current = current.FindAtAnyDepth(step.Name);
+					if (current == null) throw new KeyNotFoundException("No tag '" + step.Name + "' at or under '" + Name + "'");
+				}
+				else if (i == 0)
+				{
+					if (current.Name != step.Name)
+					{
+						var compound = current as NbtCompound;
+						current = compound == null ? null : compound.Tags.Find(t => t.Name == step.Name);
+						if (current == null) return null;
+					}
+				}
+				else
+				{
+					var compound = current as NbtCompound;
+					if (compound == null) throw new KeyNotFoundException("'" + current.Name + "' holds no tag '" + step.Name + "'");
+					current = compound.Get<NbtTag>(step.Name);
+				}
 			}
 			return current as T;
+		}
+
+		/// <summary>
+		/// True when the query finds a tag of kind T.
+		/// </summary>
+		public bool Contains<T>(string query) where T : NbtTag
+		{
+			try
+			{
+				return Query<T>(query) != null;
+			}
+			catch (KeyNotFoundException)
+			{
+				return false;
+			}
 		}
 
 		/// <summary>
@@ -44,6 +78,28 @@ namespace LibNbt.Tags
 			stream.WriteByte((byte) TagType);
 			NbtIo.WriteString(stream, Name);
 			WritePayload(stream);
+		}
+
+		/// <summary>
+		/// This tag or the first tag under it with that name, searched level by level.
+		/// </summary>
+		private NbtTag FindAtAnyDepth(string name)
+		{
+			var level = new List<NbtTag> { this };
+			while (level.Count > 0)
+			{
+				var next = new List<NbtTag>();
+				foreach (var tag in level)
+				{
+					if (tag.Name == name) return tag;
+					var compound = tag as NbtCompound;
+					if (compound != null) next.AddRange(compound.Tags);
+					var list = tag as NbtList;
+					if (list != null) next.AddRange(list.Tags);
+				}
+				level = next;
+			}
+			return null;
 		}
 
 		internal abstract void ReadPayload(Stream stream);

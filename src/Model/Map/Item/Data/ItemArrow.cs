@@ -4,6 +4,7 @@ using Planet.Model.Atlas;
 using Planet.Model.Map.Block;
 using Planet.Service.Map;
 using Planet.Enums;
+using Planet.Tools.Extensions;
 using UnityEngine;
 
 namespace Planet.Model.Map.Item.Data
