@@ -45,10 +45,5 @@ namespace Planet.Tools
                 }
             }
         }
-
-        public override string ToString()
-        {
-            return string.Format("[{0} - {1}]", Min, Max);
-        }
     }
 }

@@ -50,10 +50,5 @@ namespace Planet.Tools.Map
                 }
             }
         }
-
-        public override string ToString()
-        {
-            return string.Format("[{0} - {1}]", Min, Max);
-        }
     }
 }

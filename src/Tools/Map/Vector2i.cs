@@ -14,7 +14,7 @@ namespace Planet.Tools.Map
         public static readonly Vector2i Zero = new Vector2i(0, 0);
         public static readonly Vector2i One = new Vector2i(1, 1);
         public static readonly Vector2i Left = new Vector2i(-1, 0);
-        public static readonly Vector2i Right = new Vector2i(1, 0);
+        private static readonly Vector2i Right = new Vector2i(1, 0);
         public static readonly Vector2i Forward = new Vector2i(0, 1);
         public static readonly Vector2i Back = new Vector2i(0, -1);
         public static readonly Vector2i LeftForward = new Vector2i(-1, 1);

@@ -166,9 +166,12 @@ namespace Planet.Tools.Map
             return new Vector3i(-a.X, -a.Y, -a.Z);
         }
 
-        public static Vector3i operator *(Vector3i a, int scale)
+        /// <summary>
+        /// Each axis multiplied by the same axis of the other.
+        /// </summary>
+        public static Vector3i operator *(Vector3i a, Vector3i b)
         {
-            return new Vector3i(a.X * scale, a.Y * scale, a.Z * scale);
+            return new Vector3i(a.X * b.X, a.Y * b.Y, a.Z * b.Z);
         }
 
         /// <summary>

@@ -1,4 +1,4 @@
-using Uniject.Interface;
+using Uniject;
 
 namespace Planet.View.Game.Shared
 {

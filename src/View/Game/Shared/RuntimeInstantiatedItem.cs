@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Uniject;
-using Uniject.Impl;
 using Uniject.Interface;
 using UnityEngine;
 
