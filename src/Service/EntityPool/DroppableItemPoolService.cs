@@ -12,7 +12,7 @@ namespace Planet.Service.EntityPool
     using System.Collections.Generic;
     using Tools;
     using Planet.Tools;
-    using Tools.Map;
+    using Planet.Tools.Map;
     using UnityEngine;
     using View.Entity;
     using Vector3 = UnityEngine.Vector3;
