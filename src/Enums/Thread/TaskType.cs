@@ -13,6 +13,9 @@ namespace Planet.Enums.Thread {
 		Critical  	   = 1 << 6,
 		EnemyActivity  = 1 << 7,
 		AutoSave       = 1 << 8,
+		MeshBuilding   = 1 << 9,
+		BlockActivity  = 1 << 10,
+		ProcessEventService_ControlEnemyViews = 1 << 11,
 
 		All = ushort.MaxValue,
 
