@@ -90,23 +90,6 @@ namespace UnityEngine {
 
 		public T GetComponent<T> () { return (T)(object)GetComponent (typeof (T)); }
 
-		public Component GetComponent (string type)
-		{
-			foreach (Component c in m_Components)
-				if (!c.m_Destroyed && (c.GetType ().Name == type || c.GetType ().FullName == type))
-					return c;
-			return null;
-		}
-
-		public Component[] GetComponents (Type type)
-		{
-			List<Component> list = new List<Component> ();
-			foreach (Component c in m_Components)
-				if (type.IsInstanceOfType (c) && !c.m_Destroyed)
-					list.Add (c);
-			return list.ToArray ();
-		}
-
 		public T[] GetComponents<T> ()
 		{
 			List<T> list = new List<T> ();
@@ -116,9 +99,7 @@ namespace UnityEngine {
 			return list.ToArray ();
 		}
 
-		public Component GetComponentInChildren (Type type) { return GetComponentInChildren (type, false); }
-
-		public Component GetComponentInChildren (Type type, bool includeInactive)
+		Component GetComponentInChildren (Type type, bool includeInactive)
 		{
 			if (!includeInactive && !activeInHierarchy)
 				return null;
@@ -146,22 +127,15 @@ namespace UnityEngine {
 			return list.ToArray ();
 		}
 
-		public Component[] GetComponentsInChildren (Type type, bool includeInactive)
-		{
-			List<Component> list = new List<Component> ();
-			CollectInChildren (list, includeInactive, type);
-			return list.ToArray ();
-		}
-
-		void CollectInChildren<T> (List<T> list, bool includeInactive, Type type = null)
+		void CollectInChildren<T> (List<T> list, bool includeInactive)
 		{
 			if (!includeInactive && !activeInHierarchy)
 				return;
 			foreach (Component c in m_Components)
-				if (!c.m_Destroyed && (type == null ? c is T : type.IsInstanceOfType (c)))
+				if (!c.m_Destroyed && c is T)
 					list.Add ((T)(object)c);
 			foreach (Transform child in m_Transform.m_Children.ToArray ())
-				child.gameObject.CollectInChildren (list, includeInactive, type);
+				child.gameObject.CollectInChildren (list, includeInactive);
 		}
 
 		public T GetComponentInParent<T> ()
@@ -174,15 +148,6 @@ namespace UnityEngine {
 					return c;
 			}
 			return default (T);
-		}
-
-		public T[] GetComponentsInParent<T> (bool includeInactive = false)
-		{
-			List<T> list = new List<T> ();
-			for (Transform t = m_Transform; t != null; t = t.parent)
-				if (includeInactive || t.gameObject.activeInHierarchy)
-					list.AddRange (t.gameObject.GetComponents<T> ());
-			return list.ToArray ();
 		}
 
 		public void SendMessage (string methodName) { SendMessage (methodName, null, SendMessageOptions.RequireReceiver); }
@@ -227,27 +192,8 @@ namespace UnityEngine {
 		// Finds an active object by name, or by path when the name holds '/'.
 		public static GameObject Find (string name)
 		{
-			Transform t = EngineLoop.FindByPath (name, false);
+			Transform t = EngineLoop.FindByPath (name);
 			return t != null ? t.gameObject : null;
-		}
-
-		public static GameObject FindWithTag (string tag) { return FindGameObjectWithTag (tag); }
-
-		public static GameObject FindGameObjectWithTag (string tag)
-		{
-			foreach (GameObject go in EngineLoop.SceneObjects ())
-				if (go.m_Tag == tag && go.activeInHierarchy)
-					return go;
-			return null;
-		}
-
-		public static GameObject[] FindGameObjectsWithTag (string tag)
-		{
-			List<GameObject> list = new List<GameObject> ();
-			foreach (GameObject go in EngineLoop.SceneObjects ())
-				if (go.m_Tag == tag && go.activeInHierarchy)
-					list.Add (go);
-			return list.ToArray ();
 		}
 	}
 }
