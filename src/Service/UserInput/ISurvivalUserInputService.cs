@@ -1,0 +1,11 @@
+using Uniject.Interface;
+
+namespace Planet.Service.UserInput
+{
+    /// <summary>
+    /// User input for survival mode; it adds nothing to the base contract, the type tells the modes apart.
+    /// </summary>
+    public interface ISurvivalUserInputService : IUserInputService, IReleasable
+    {
+    }
+}
