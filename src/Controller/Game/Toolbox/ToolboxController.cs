@@ -86,7 +86,7 @@ namespace Planet.Controller.Game.Toolbox
             _inventoryShowIsBlocked = value;
         }
 
-        public void CalculateHotbarSize(NGUIExtensions.AnchorAdvanced anchor, Transform blockNameLabelParent)
+        public void CalculateHotbarSize(Tools.NGUIExtensions.AnchorAdvanced anchor, Transform blockNameLabelParent)
         {
             HotbarController.SetAnchor(anchor, blockNameLabelParent);
             // Subscribes to Ready; HotbarControllerOnReady removes the handler only on the first

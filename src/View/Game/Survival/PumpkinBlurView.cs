@@ -1,4 +1,5 @@
 using Planet.Service.Localization;
+using Planet.Tools.NGUIExtensions;
 using Planet.View.UIRootInheritor;
 using Uniject;
 using Uniject.Impl;

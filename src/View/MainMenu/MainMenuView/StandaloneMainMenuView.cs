@@ -2,6 +2,7 @@ using Planet.Enums;
 using Planet.Enums.View;
 using Planet.Model.Options;
 using Planet.Service.Localization;
+using Planet.Tools.NGUIExtensions;
 using Planet.View.Factory;
 using Planet.View.Shared.DropDown.DropDownItem;
 using Planet.View.UIRootInheritor;

@@ -2,7 +2,7 @@ using Planet.Ads;
 using Planet.Service.Localization;
 using Planet.Tools;
 using Planet.Tools.NGUIExtensions;
-using Planet.Tools.NGUIExtensions.NGUIExtensions;
+using static Planet.Tools.NGUIExtensions.NGUIExtensions;
 using Planet.View.UIRootInheritor;
 using Uniject;
 using Uniject.Impl;

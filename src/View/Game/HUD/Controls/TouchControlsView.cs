@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Planet.Ads;
 using Planet.Service.Localization;
 using Planet.Tools.NGUIExtensions;
-using Planet.Tools.NGUIExtensions.NGUIExtensions;
+using static Planet.Tools.NGUIExtensions.NGUIExtensions;
 using Planet.View.UIRootInheritor;
 using Uniject;
 using Uniject.Impl;

@@ -1,6 +1,6 @@
 using Planet.Service.Localization;
 using Planet.Tools.NGUIExtensions;
-using Planet.Tools.NGUIExtensions.NGUIExtensions;
+using static Planet.Tools.NGUIExtensions.NGUIExtensions;
 using Uniject;
 using Uniject.Impl;
 using UnityEngine;

@@ -1,0 +1,9 @@
+namespace Planet.Ads
+{
+    public enum OffsetDirection
+    {
+        None,
+        Top,
+        Bottom
+    }
+}
