@@ -6,7 +6,6 @@ using Ninject;
 using Planet.Facade;
 using Planet.Controller.Game;
 using Planet.Service;
-using Planet.View.MainMenu.Screen;
 using Planet.Service.Store;
 
 namespace Planet {

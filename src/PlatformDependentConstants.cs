@@ -1,5 +1,4 @@
 #if !PLANETCRAFT && !UNDERGROUND
-using Planet.Utils;
 
 
 public class PlatformDependentConstants

@@ -1,5 +1,4 @@
 using Planet.Enums;
-using Planet.Enums.Map;
 using Planet.Enums.View;
 using Planet.Model.Map;
 using Planet.Tools;

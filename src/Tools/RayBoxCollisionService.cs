@@ -1,12 +1,9 @@
 using Planet.Enums;
-using Planet.Messages.View;
 using Planet.Model.Map;
 using Planet.Model.Map.Block;
 using Planet.Model.View;
 using Planet.Service.Map;
 using Planet.Service.Tools;
-using Planet.Service.View;
-using Planet.Tools.Connector;
 using Planet.Tools.Map;
 using UnityEngine;
 

@@ -37,6 +37,8 @@ using UnityEngine;
 
 namespace Planet.Controller.Account
 {
+    using NotificationService = Planet.NotificationService.NotificationService;
+
     internal class AccountController : InteractableViewController, IAccountController
     {
         private const int BonusNotificationDefaultId = 123;

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Planet.Enums.Constants;
+using Planet.Enums;
 using Planet.Tools;
 using protocol;
 

@@ -4,7 +4,6 @@ using Planet.Controller.Entity;
 using Planet.Enums;
 using Planet.Enums.Thread;
 using Planet.Model.Inventory;
-using Planet.Model.Mining;
 using Planet.Service.Network;
 using protocol;
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Planet.Controller.Entity;
 using Planet.Enums;
-using Planet.Model.Mining;
 using Planet.Service.Network;
 using protocol;
 

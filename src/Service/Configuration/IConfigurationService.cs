@@ -4,7 +4,6 @@ namespace Planet.Service.Configuration
     using System.Collections.Generic;
     using Planet.Model.Network;
     using Planet.Model.View.GameConfiguration;
-    using Planet.Service.Logic;
 
     /// <summary>
     /// Gives the game configuration, its servers and modes, and the last played mode.

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Planet.Builder.Attribute;
 using Planet.Controller;
 using Planet.Controller.Entity;
 using Planet.Controller.Game;

@@ -24,7 +24,6 @@ using UnityEngine.Purchasing;
 using UnityEngine.Purchasing.Security;
 using protocol;
 using Uniject.Impl;
-using Planet.Service.Analytics;
 
 namespace Planet.Service.Store
 {

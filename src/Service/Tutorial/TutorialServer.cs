@@ -7,7 +7,6 @@ using Planet.Controller.Map;
 using Planet.Controller.Shared.Spinner;
 using Planet.Enums;
 using Planet.Enums.Thread;
-using Planet.Exceptions;
 using Planet.Model.Craft;
 using Planet.Model.Entity;
 using Planet.Model.Entity.TileEntity;

@@ -6,7 +6,6 @@ using Planet.Enums;
 using Planet.Model.Map;
 using Planet.Model.Map.Block;
 using Planet.Model.Tutorial;
-using Planet.Service.Level;
 using Planet.Service.Network;
 using Planet.Service.UserInput;
 using Uniject.Interface;

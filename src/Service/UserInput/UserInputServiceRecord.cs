@@ -5,7 +5,6 @@ using Uniject;
 using Uniject.Interface;
 using UnityEngine;
 using Planet.Service.Singleplayer.ActionProcessor;
-using Planet.Service.Singleplayer.Serialization;
 using Planet.Service.UserInput.Benchmark;
 
 namespace Planet.Service.UserInput

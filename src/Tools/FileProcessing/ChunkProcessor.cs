@@ -15,12 +15,9 @@ namespace Planet.Tools.FileProcessing
     using Planet.Enums.Thread;
     using Planet.Model.Map;
     using Planet.Model.Map.Block;
-    using Planet.Model.Player;
     using Planet.Model.Singleplayer.Entity;
     using Planet.Model.Singleplayer.TileEntity;
     using Planet.Service.ChunkContent;
-    using Planet.Service.Item;
-    using Planet.Service.Player;
     using Planet.Service.Singleplayer;
     using Planet.Service.Singleplayer.ChunkContent.Biome;
     using Planet.Service.Singleplayer.Difficulty;

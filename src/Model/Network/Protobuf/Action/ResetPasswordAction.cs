@@ -1,5 +1,4 @@
 using Planet.Enums;
-using Planet.Tools.Logger;
 using ProtoBuf;
 using protocol;
 

@@ -1,6 +1,5 @@
 using Planet.Enums;
 using Planet.Tools;
-using Planet.Tools.Logger;
 using ProtoBuf;
 using protocol;
 using UnityEngine;

@@ -1,4 +1,3 @@
-using Planet.Enums.Authentication;
 using Planet.Service.Network;
 using protocol;
 
