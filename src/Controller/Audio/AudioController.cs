@@ -628,9 +628,9 @@ namespace Planet.Controller.Audio
 
 			// The block id is read directly as a MaterialType; ids without a clip set fall back to
 			// Stone, and if Stone is also missing nothing plays.
-			if (!_audio.MaterialSounds.ContainsKey((MaterialType)blockId))
+			if (!_audio.MaterialSounds.ContainsKey((short)(MaterialType)blockId))
 			{
-				if (_audio.MaterialSounds.ContainsKey(MaterialType.Stone))
+				if (_audio.MaterialSounds.ContainsKey((short)MaterialType.Stone))
 				{
 					blockId = (byte)MaterialType.Stone;
 				}

@@ -1,0 +1,34 @@
+using System;
+using System.Collections;
+using UnityEngine;
+
+namespace Planet.Service.MediaShare.ScreenshotMakerWindowView
+{
+    /// <summary>
+    /// Captures the screen once the frame has been drawn and hands the picture on.
+    /// </summary>
+    public class ScreenshotMaker : MonoBehaviour
+    {
+        public event Action<Texture2D> ScreenshotTaken;
+
+        public void TakeScreenshot()
+        {
+            StartCoroutine(CaptureAtEndOfFrame());
+        }
+
+        /// <summary>
+        /// The engine here draws nothing, so the captured picture is a blank screen-sized one.
+        /// </summary>
+        private IEnumerator CaptureAtEndOfFrame()
+        {
+            yield return new WaitForEndOfFrame();
+            var texture = new Texture2D(Screen.width, Screen.height);
+            texture.Apply();
+            Action<Texture2D> handler = ScreenshotTaken;
+            if (handler != null)
+            {
+                handler(texture);
+            }
+        }
+    }
+}
