@@ -38,33 +38,26 @@ namespace Planet.Tools
             All = (1 << 20) - 1
         }
 
-        private static volatile bool _enabled;
-
-        private static volatile string _devicePin;
-
-        private static LogComponents _enabledComponents = LogComponents.All;
-
-        public static bool Enabled
+        static SLogger()
         {
-            get { return _enabled; }
-            set { _enabled = value; }
+            EnabledComponents = LogComponents.All;
         }
 
-        public static LogComponents EnabledComponents
-        {
-            get { return _enabledComponents; }
-            set { _enabledComponents = value; }
-        }
+        /// <summary>
+        /// Off until switched on; Log and LogWarning write nothing while it is off.
+        /// </summary>
+        public static bool Enabled { get; set; }
 
-        public static string DevicePin
-        {
-            get { return _devicePin; }
-            set { _devicePin = value; }
-        }
+        public static LogComponents EnabledComponents { get; set; }
+
+        /// <summary>
+        /// The device's identifier, written at the start of every line once set.
+        /// </summary>
+        public static string DevicePin { get; set; }
 
         public static void Log(Func<string> message)
         {
-            if (!_enabled)
+            if (!Enabled)
             {
                 return;
             }
@@ -86,7 +79,7 @@ namespace Planet.Tools
 
         public static void LogWarning(Func<string> message)
         {
-            if (!_enabled)
+            if (!Enabled)
             {
                 return;
             }
@@ -145,7 +138,7 @@ namespace Planet.Tools
 
         private static bool IsEnabled(LogComponents component)
         {
-            return _enabled && (_enabledComponents & component) != 0;
+            return Enabled && (EnabledComponents & component) != 0;
         }
 
         private static void Write(LogType type, LogComponents? component, string message)
@@ -154,7 +147,7 @@ namespace Planet.Tools
             {
                 return;
             }
-            var pin = _devicePin;
+            var pin = DevicePin;
             var text = (string.IsNullOrEmpty(pin) ? string.Empty : "[" + pin + "] ")
                        + (component.HasValue ? "[" + component.Value + "] " : string.Empty)
                        + message;
