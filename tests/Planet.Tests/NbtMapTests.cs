@@ -78,7 +78,7 @@ namespace Planet.Tests {
 			var coords = new NbtList ("Coords");
 			coords.Tags.Add (new NbtList (null, new List<NbtTag> { new NbtInt (null, 5), new NbtInt (null, -6) }, NbtTagType.TAG_Int));
 			file.RootTag.Tags.Add (new NbtCompound ("Data", new List<NbtTag> {
-				new NbtCompound ("Player", new List<NbtTag> ()),
+				new NbtCompound ("Player", new List<NbtTag> { new NbtInt ("RGB", 5) }),
 				new NbtInt ("Difficulty", 2),
 				new NbtString ("BuildVersion", "1.2_ü"),
 				coords
@@ -97,7 +97,9 @@ namespace Planet.Tests {
 			var data = loaded.RootTag.Query<NbtCompound> ("//Data");
 			// The game tests for an optional tag by running a one-step query on every child.
 			Assert.True (data.Tags.Exists (t => t.Query<NbtInt> ("/Difficulty") != null));
+			// A child's own tags do not count: RGB here is the player's, not Data's.
 			Assert.False (data.Tags.Exists (t => t.Query<NbtInt> ("/RGB") != null));
+			Assert.True (data.Contains<NbtInt> ("/Difficulty"));
 			Assert.False (data.Contains<NbtList> ("/StatusEffects"));
 			var pair = (NbtList) loaded.Query<NbtList> ("//Data/Coords").Tags [0];
 			Assert.Equal (new [] { 5, -6 }, pair.Tags.Select (t => ((NbtInt) t).Value));

@@ -8,7 +8,6 @@ namespace Planet.Tools.Map
     /// Z, as the map has no second horizontal axis called Y. Equality and hashing use both
     /// coordinates, so it keys the chunk dictionaries.
     /// </summary>
-    [Serializable]
     public struct Vector2i : IEquatable<Vector2i>
     {
         public static readonly Vector2i Zero = new Vector2i(0, 0);

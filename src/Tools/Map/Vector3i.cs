@@ -8,7 +8,6 @@ namespace Planet.Tools.Map
     /// A block position or step on the map in whole blocks. Equality and hashing use the three
     /// coordinates, so it can key dictionaries and sets of blocks and chunklets.
     /// </summary>
-    [Serializable]
     public struct Vector3i : IEquatable<Vector3i>
     {
         public static readonly Vector3i Zero = new Vector3i(0, 0, 0);

@@ -13,12 +13,12 @@ namespace LibNbt.Tags
 
 		/// <summary>
 		/// Runs a path query from this tag (see TagQuery) and gives the tag found as T, or null when
-		/// it is of another kind. The empty path gives this tag. A first "/Name" step takes this tag
-		/// when it has that name, else its child of that name, and gives null when neither is there,
-		/// so that testing every tag of a compound with Query("/Name") != null finds the tag of
-		/// that name. Any other step that finds nothing throws
-		/// KeyNotFoundException: "/Name" a missing child, "//Name" no tag of that name at or under
-		/// the current one.
+		/// it is of another kind. The empty path gives this tag. A first "/Name" step names this tag
+		/// itself and gives null when its name differs, so that testing every tag of a compound with
+		/// Query("/Name") != null finds the child of that name. A later "/Name" step takes the child
+		/// of that name and throws KeyNotFoundException when there is none; a "//Name" step takes
+		/// the first tag of that name at or under the current one, the shallowest first, and throws
+		/// KeyNotFoundException when there is none.
 		/// </summary>
 		public T Query<T>(string query) where T : NbtTag
 		{
@@ -38,12 +38,7 @@ namespace LibNbt.Tags
 				}
 				else if (i == 0)
 				{
-					if (current.Name != step.Name)
-					{
-						var compound = current as NbtCompound;
-						current = compound == null ? null : compound.Tags.Find(t => t.Name == step.Name);
-						if (current == null) return null;
-					}
+					if ((current.Name ?? string.Empty) != step.Name) return null;
 				}
 				else
 				{
@@ -56,13 +51,23 @@ namespace LibNbt.Tags
 		}
 
 		/// <summary>
-		/// True when the query finds a tag of kind T.
+		/// True when the query, run from this tag or from one of its children, finds a tag of
+		/// kind T: "/Name" asks for a child of that name, "//Data/Name" for Name under a Data at
+		/// or under this tag.
 		/// </summary>
 		public bool Contains<T>(string query) where T : NbtTag
 		{
+			var tagQuery = new TagQuery(query);
+			if (Finds<T>(this, tagQuery)) return true;
+			var compound = this as NbtCompound;
+			return compound != null && compound.Tags.Exists(t => Finds<T>(t, tagQuery));
+		}
+
+		private static bool Finds<T>(NbtTag tag, TagQuery query) where T : NbtTag
+		{
 			try
 			{
-				return Query<T>(query) != null;
+				return tag.Query<T>(query) != null;
 			}
 			catch (KeyNotFoundException)
 			{
