@@ -118,6 +118,14 @@ namespace Planet.Tools.Map
             return new Vector2i(v.X, v.Z);
         }
 
+        /// <summary>
+        /// The engine's plane vector (x, y) from (X, Z).
+        /// </summary>
+        public static explicit operator Vector2(Vector2i v)
+        {
+            return new Vector2(v.X, v.Z);
+        }
+
         public bool Equals(Vector2i other)
         {
             return this == other;
