@@ -21,7 +21,7 @@ using Planet.Service.Network;
 using Planet.Service.Singleplayer;
 using Planet.Service.Tools;
 using Planet.Service.TopNotification;
-using Planet.Tools.Extensions.Extensions;
+using static Planet.Tools.Extensions.Extensions;
 using protocol;
 using Uniject;
 using Uniject.Interface;
