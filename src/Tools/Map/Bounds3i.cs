@@ -7,8 +7,8 @@ namespace Planet.Tools.Map
     /// </summary>
     public struct Bounds3i
     {
-        public Vector3i Min;
-        public Vector3i Max;
+        private readonly Vector3i Min;
+        private readonly Vector3i Max;
 
         public Bounds3i(Vector3i min, Vector3i max)
         {
