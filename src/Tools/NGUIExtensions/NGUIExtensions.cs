@@ -225,19 +225,19 @@ namespace Planet.Tools.NGUIExtensions
         }
 
         /// <summary>
-        /// NGUI units to screen pixels.
+        /// NGUI units (of the UI root) to screen pixels.
         /// </summary>
         public static float ToScreenPixels(this float value)
         {
-            return value / Tools.NGUIScreenRatio;
+            return value * PixelsPerUnit();
         }
 
         /// <summary>
-        /// Screen pixels to NGUI units.
+        /// Screen pixels to NGUI units (of the UI root).
         /// </summary>
         public static float ToNGUIPixels(this float value)
         {
-            return value * Tools.NGUIScreenRatio;
+            return value / PixelsPerUnit();
         }
 
         /// <summary>
@@ -282,6 +282,24 @@ namespace Planet.Tools.NGUIExtensions
         private static float Margin(UIRect.AnchorPoint anchor, float nearSide)
         {
             return anchor.target != null && anchor.relative == nearSide ? Mathf.Abs(anchor.absolute) : 0f;
+        }
+
+        /// <summary>
+        /// How many screen pixels one unit of the UI root covers, as the root's camera draws it;
+        /// 1 while there is no root or camera.
+        /// </summary>
+        private static float PixelsPerUnit()
+        {
+            var root = Object.FindObjectOfType<UIRoot>();
+            if (root == null)
+                return 1f;
+            var camera = root.GetComponentInChildren<Camera>() ?? Camera.main;
+            if (camera == null)
+                return 1f;
+            var origin = camera.WorldToScreenPoint(root.transform.TransformPoint(Vector3.zero));
+            var unit = camera.WorldToScreenPoint(root.transform.TransformPoint(Vector3.up));
+            var pixels = Mathf.Abs(unit.y - origin.y);
+            return pixels > 0f ? pixels : 1f;
         }
 
         private static IEnumerator ResetAndUpdateAnchorsNextFrame(UIRect rect)

@@ -11,6 +11,7 @@ namespace Planet.Tools.NGUIExtensions
         private UISprite _background;
         private string _initialDefaultText;
         private UILabel _messageLabel;
+        private UISprite _validationFrameSprite;
 
         /// <summary>
         /// An inactive field takes no touches or focus.
@@ -42,6 +43,15 @@ namespace Planet.Tools.NGUIExtensions
         }
 
         /// <summary>
+        /// A disabled field is hidden (its object is inactive).
+        /// </summary>
+        public bool Enabled
+        {
+            get { return gameObject.activeSelf; }
+            set { gameObject.SetActive(value); }
+        }
+
+        /// <summary>
         /// The caption shown with the field: the label of the child "MessageLabel", made when the
         /// prefab has none.
         /// </summary>
@@ -50,18 +60,22 @@ namespace Planet.Tools.NGUIExtensions
             get
             {
                 if (_messageLabel == null)
-                {
-                    var child = transform.Find("MessageLabel");
-                    if (child == null)
-                    {
-                        var go = new GameObject("MessageLabel");
-                        go.transform.SetParent(transform, false);
-                        go.layer = gameObject.layer;
-                        child = go.transform;
-                    }
-                    _messageLabel = child.GetComponent<UILabel>() ?? child.gameObject.AddComponent<UILabel>();
-                }
+                    _messageLabel = ChildComponent<UILabel>("MessageLabel");
                 return _messageLabel;
+            }
+        }
+
+        /// <summary>
+        /// The frame shown around the field when its value is refused: the sprite of the child
+        /// "ValidationFrameSprite", made when the prefab has none.
+        /// </summary>
+        public UISprite ValidationFrameSprite
+        {
+            get
+            {
+                if (_validationFrameSprite == null)
+                    _validationFrameSprite = ChildComponent<UISprite>("ValidationFrameSprite");
+                return _validationFrameSprite;
             }
         }
 
@@ -114,6 +128,19 @@ namespace Planet.Tools.NGUIExtensions
             {
                 current = previous;
             }
+        }
+
+        private T ChildComponent<T>(string childName) where T : Component
+        {
+            var child = transform.Find(childName);
+            if (child == null)
+            {
+                var go = new GameObject(childName);
+                go.transform.SetParent(transform, false);
+                go.layer = gameObject.layer;
+                child = go.transform;
+            }
+            return child.GetComponent<T>() ?? child.gameObject.AddComponent<T>();
         }
     }
 }
