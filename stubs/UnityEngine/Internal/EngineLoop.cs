@@ -24,6 +24,8 @@ namespace UnityEngine.Internal {
 		static readonly List<Coroutine> s_Coroutines = new List<Coroutine> ();
 		static readonly List<Invocation> s_Invokes = new List<Invocation> ();
 		static readonly List<PendingDestroy> s_Destroys = new List<PendingDestroy> ();
+		// Objects whose OnDisable/OnDestroy are running: a Destroy from inside them does nothing more.
+		static readonly HashSet<Object> s_Destroying = new HashSet<Object> ();
 
 		/// <summary>Set by Application.Quit; the player stops when it sees it.</summary>
 		public static bool QuitRequested { get; internal set; }
@@ -43,7 +45,7 @@ namespace UnityEngine.Internal {
 				mb.m_Started = true;
 				IEnumerator routine = Messages.Call (mb, "Start") as IEnumerator;
 				if (routine != null && !mb.m_Destroyed)
-					StartCoroutine (mb, routine, null);
+					StartCoroutine (mb, routine);
 			}
 			CallEach (behaviours, "FixedUpdate");
 			CallEach (behaviours, "Update");
@@ -51,6 +53,7 @@ namespace UnityEngine.Internal {
 			RunInvokes ();
 			CallEach (behaviours, "LateUpdate");
 			RunDestroys ();
+			Render ();
 			RunCoroutines (true);
 			RunDestroys ();
 			s_Behaviours.RemoveAll (b => b.m_Destroyed);
@@ -62,7 +65,11 @@ namespace UnityEngine.Internal {
 		public static void Shutdown ()
 		{
 			CallEach (s_Behaviours.ToArray (), "OnApplicationQuit", false);
-			PlayerPrefs.Save ();
+			try {
+				PlayerPrefs.Save ();
+			} catch (Exception e) {
+				Debug.LogException (e);
+			}
 		}
 
 		/// <summary>What is held down from the next frame on: keys, and one finger (or mouse button 0) at a screen point.</summary>
@@ -71,31 +78,21 @@ namespace UnityEngine.Internal {
 			Input.SetNextFrame (keys, fingerDown, finger);
 		}
 
-		/// <summary>The scene's root objects, in creation order.</summary>
-		public static GameObject[] Roots ()
-		{
-			List<GameObject> roots = new List<GameObject> ();
-			foreach (GameObject go in s_Objects)
-				if (go.transform.parent == null && !go.m_Destroyed)
-					roots.Add (go);
-			return roots.ToArray ();
-		}
-
-		/// <summary>The object at a path of names ("A/B/C", the first a root), active or not when includeInactive.</summary>
-		public static Transform FindByPath (string path, bool includeInactive)
+		/// <summary>The active object at a path of names ("A/B/C"; a leading '/' makes the first a root).</summary>
+		public static Transform FindByPath (string path)
 		{
 			string trimmed = path.TrimStart ('/');
 			int slash = trimmed.IndexOf ('/');
 			string first = slash < 0 ? trimmed : trimmed.Substring (0, slash);
 			string rest = slash < 0 ? "" : trimmed.Substring (slash + 1);
 			foreach (GameObject go in s_Objects.ToArray ()) {
-				if (go.m_Destroyed || go.name != first || (!includeInactive && !go.activeInHierarchy))
+				if (go.m_Destroyed || go.name != first || !go.activeInHierarchy)
 					continue;
 				// A path that starts with '/' names a root; a plain name or path may start anywhere.
 				if (path.StartsWith ("/") && go.transform.parent != null)
 					continue;
 				Transform t = rest.Length == 0 ? go.transform : go.transform.Find (rest);
-				if (t != null && (includeInactive || t.gameObject.activeInHierarchy))
+				if (t != null && t.gameObject.activeInHierarchy)
 					return t;
 			}
 			return null;
@@ -202,6 +199,21 @@ namespace UnityEngine.Internal {
 			Messages.Call (mb, mb.m_Enabled ? "OnEnable" : "OnDisable");
 		}
 
+		// Nothing is drawn; each enabled camera still announces its render to Camera.onPreRender/onPostRender.
+		static void Render ()
+		{
+			foreach (Camera cam in Camera.allCameras) {
+				try {
+					if (Camera.onPreRender != null)
+						Camera.onPreRender (cam);
+					if (Camera.onPostRender != null)
+						Camera.onPostRender (cam);
+				} catch (Exception e) {
+					Debug.LogException (e, cam);
+				}
+			}
+		}
+
 		static void CallEach (MonoBehaviour[] behaviours, string method, bool activeOnly = true)
 		{
 			foreach (MonoBehaviour mb in behaviours) {
@@ -215,7 +227,7 @@ namespace UnityEngine.Internal {
 
 		// --- Coroutines ---
 
-		internal static Coroutine StartCoroutine (MonoBehaviour owner, IEnumerator routine, string methodName)
+		internal static Coroutine StartCoroutine (MonoBehaviour owner, IEnumerator routine)
 		{
 			if (routine == null)
 				return null;
@@ -223,7 +235,7 @@ namespace UnityEngine.Internal {
 				Debug.LogError ("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
 				return null;
 			}
-			Coroutine c = new Coroutine (owner, routine, methodName);
+			Coroutine c = new Coroutine (owner, routine);
 			s_Coroutines.Add (c);
 			Advance (c);
 			return c;
@@ -315,10 +327,10 @@ namespace UnityEngine.Internal {
 			}
 		}
 
-		internal static void StopCoroutines (MonoBehaviour owner, IEnumerator routine, Coroutine coroutine, string methodName)
+		internal static void StopCoroutines (MonoBehaviour owner, IEnumerator routine, Coroutine coroutine)
 		{
 			foreach (Coroutine c in s_Coroutines)
-				if (c.m_Owner == (object)owner && ((routine != null && c.m_Routine == routine) || (coroutine != null && c == coroutine) || (methodName != null && c.m_MethodName == methodName)))
+				if (c.m_Owner == (object)owner && ((routine != null && c.m_Routine == routine) || (coroutine != null && c == coroutine)))
 					c.m_Done = true;
 		}
 
@@ -341,14 +353,6 @@ namespace UnityEngine.Internal {
 			foreach (Invocation i in s_Invokes)
 				if (i.Owner == (object)owner && (method == null || i.Method == method))
 					i.Cancelled = true;
-		}
-
-		internal static bool IsInvoking (MonoBehaviour owner, string method)
-		{
-			foreach (Invocation i in s_Invokes)
-				if (!i.Cancelled && i.Owner == (object)owner && (method == null || i.Method == method))
-					return true;
-			return false;
 		}
 
 		static void RunInvokes ()
@@ -388,7 +392,7 @@ namespace UnityEngine.Internal {
 
 		internal static void DestroyNow (Object obj)
 		{
-			if (obj.m_Destroyed)
+			if (obj.m_Destroyed || s_Destroying.Contains (obj))
 				return;
 			GameObject go = obj as GameObject;
 			if (go != null) {
@@ -413,6 +417,7 @@ namespace UnityEngine.Internal {
 		static void DestroyTree (GameObject go, bool parentActive)
 		{
 			bool active = parentActive && go.activeSelf;
+			s_Destroying.Add (go);
 			foreach (Component c in go.m_Components.ToArray ())
 				if (!(c is Transform))
 					DestroyComponent (c, active);
@@ -420,13 +425,15 @@ namespace UnityEngine.Internal {
 				DestroyTree (child.gameObject, active);
 			go.m_Destroyed = true;
 			go.transform.m_Destroyed = true;
+			s_Destroying.Remove (go);
 			s_Objects.Remove (go);
 		}
 
 		static void DestroyComponent (Component c, bool active)
 		{
-			if (c.m_Destroyed)
+			if (c.m_Destroyed || s_Destroying.Contains (c))
 				return;
+			s_Destroying.Add (c);
 			MonoBehaviour mb = c as MonoBehaviour;
 			if (mb != null && c.gameObject.m_InScene) {
 				if (active && mb.m_Enabled && mb.m_Awoken)
@@ -436,6 +443,7 @@ namespace UnityEngine.Internal {
 				StopAllCoroutines (mb);
 				CancelInvoke (mb, null);
 			}
+			s_Destroying.Remove (c);
 			c.m_Destroyed = true;
 		}
 	}
