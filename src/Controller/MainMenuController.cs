@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using DG.Tweening;
-using J2P.Analytics;
-using Planet.Common.Extensions.Protocol;
 using Planet.Controller.GenderAgeSelectionWindow;
 using Planet.Controller.MainMenu.SinglePlayer;
 using Planet.Controller.MainMenu.Tips;
@@ -55,7 +53,6 @@ using Uniject.Impl;
 using Planet.Service.Mail;
 using Planet.Tools.NGUIExtensions;
 using Planet.View.Shared.LanguageButton;
-using Tools.Chronometer.Tick;
 using Uniject.Interface;
 using Planet.Controller.OwnedRooms;
 using OwnedRoomsController = Planet.Controller.OwnedRooms.OwnedRoomsController;
@@ -194,7 +191,7 @@ namespace Planet.Controller
             _view.UpdateCoins(_account.Coins);
 
             // The menu is capped at 30 frames per second.
-            Application.targetFrameRate = 30;
+            UnityEngine.Application.targetFrameRate = 30;
             SpinnerController.Close(SpinnerPriority.None);
 
             if (_crashWatcherService.CrashedLastTime)
@@ -511,7 +508,7 @@ namespace Planet.Controller
                     _connectionManager.CheckAndInvokeAction(InviteUserRequest);
                     break;
                 case MainMenuButtonType.Videos:
-                    Application.OpenURL("https://videos.example/game/home");
+                    UnityEngine.Application.OpenURL("https://videos.example/game/home");
                     break;
                 case MainMenuButtonType.Store:
                     _connectionManager.CheckAndInvokeAction(
