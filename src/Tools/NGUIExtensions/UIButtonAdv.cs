@@ -129,9 +129,11 @@ namespace Planet.Tools.NGUIExtensions
         /// </summary>
         public void SetColorsSelectedState(bool state)
         {
+            // Read before the first change, while the widget still shows its normal colour.
+            var normal = defaultColor;
             var widget = targetWidget;
             if (widget != null)
-                widget.color = state ? _selectedColor : defaultColor;
+                widget.color = state ? _selectedColor : normal;
         }
 
         public void SetSelectedState(bool state)
