@@ -78,6 +78,11 @@ namespace Planet.Tools.NGUIExtensions
             SetUnifiedAnchor(rect, target, new int[4]);
         }
 
+        public static void SetUnifiedAnchor(this UIRect rect, AnchorAdvanced anchor)
+        {
+            SetAnchorAdvanced(rect, anchor);
+        }
+
         public static void SetUnifiedAnchor(this UIRect rect, AnchorAbsolute anchor)
         {
             SetUnifiedAnchor(rect, anchor.Target, anchor.Absolute, anchor.Relative);
@@ -184,6 +189,14 @@ namespace Planet.Tools.NGUIExtensions
         public static void SetVector2Scale(this UIWidget widget, Vector2 size)
         {
             SetVector2Scale(widget, size.x, size.y);
+        }
+
+        /// <summary>
+        /// Makes the widget a square of the given side.
+        /// </summary>
+        public static void SetVector2Scale(this UIWidget widget, float size)
+        {
+            SetVector2Scale(widget, size, size);
         }
 
         public static void SetVector2Scale(this UIWidget widget, float width, float height)
