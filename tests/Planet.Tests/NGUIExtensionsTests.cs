@@ -39,6 +39,21 @@ namespace Planet.Tests {
 		}
 
 		[Fact]
+		public void SubmitInput_submits_from_inside_the_fields_own_change_handler ()
+		{
+			var input = new GameObject ("Input").AddComponent<UIInputAdvanced> ();
+			var submitted = 0;
+			EventDelegate.Add (input.onSubmit, () => submitted++);
+			EventDelegate.Add (input.onChange, () => {
+				if (input.value.Contains ("\n")) input.SubmitInput ();
+			});
+
+			input.value = "hello\n";
+
+			Assert.Equal (1, submitted);
+		}
+
+		[Fact]
 		public void A_positioned_table_lays_out_again_when_a_row_is_hidden ()
 		{
 			var table = new GameObject ("Table").AddComponent<UITablePositioned> ();
