@@ -78,6 +78,11 @@ namespace Planet.Tools.NGUIExtensions
             SetUnifiedAnchor(rect, target, new int[4]);
         }
 
+        public static void SetUnifiedAnchor(this UIRect rect, AnchorAdvanced anchor)
+        {
+            SetAnchorAdvanced(rect, anchor);
+        }
+
         public static void SetUnifiedAnchor(this UIRect rect, AnchorAbsolute anchor)
         {
             SetUnifiedAnchor(rect, anchor.Target, anchor.Absolute, anchor.Relative);
@@ -186,6 +191,14 @@ namespace Planet.Tools.NGUIExtensions
             SetVector2Scale(widget, size.x, size.y);
         }
 
+        /// <summary>
+        /// Makes the widget a square of the given side.
+        /// </summary>
+        public static void SetVector2Scale(this UIWidget widget, float size)
+        {
+            SetVector2Scale(widget, size, size);
+        }
+
         public static void SetVector2Scale(this UIWidget widget, float width, float height)
         {
             widget.width = Mathf.RoundToInt(width);
@@ -225,19 +238,19 @@ namespace Planet.Tools.NGUIExtensions
         }
 
         /// <summary>
-        /// NGUI units to screen pixels.
+        /// NGUI units (of the UI root) to screen pixels.
         /// </summary>
         public static float ToScreenPixels(this float value)
         {
-            return value / Tools.NGUIScreenRatio;
+            return value * PixelsPerUnit();
         }
 
         /// <summary>
-        /// Screen pixels to NGUI units.
+        /// Screen pixels to NGUI units (of the UI root).
         /// </summary>
         public static float ToNGUIPixels(this float value)
         {
-            return value * Tools.NGUIScreenRatio;
+            return value / PixelsPerUnit();
         }
 
         /// <summary>
@@ -282,6 +295,24 @@ namespace Planet.Tools.NGUIExtensions
         private static float Margin(UIRect.AnchorPoint anchor, float nearSide)
         {
             return anchor.target != null && anchor.relative == nearSide ? Mathf.Abs(anchor.absolute) : 0f;
+        }
+
+        /// <summary>
+        /// How many screen pixels one unit of the UI root covers, as the root's camera draws it;
+        /// 1 while there is no root or camera.
+        /// </summary>
+        private static float PixelsPerUnit()
+        {
+            var root = Object.FindObjectOfType<UIRoot>();
+            if (root == null)
+                return 1f;
+            var camera = root.GetComponentInChildren<Camera>() ?? Camera.main;
+            if (camera == null)
+                return 1f;
+            var origin = camera.WorldToScreenPoint(root.transform.TransformPoint(Vector3.zero));
+            var unit = camera.WorldToScreenPoint(root.transform.TransformPoint(Vector3.up));
+            var pixels = Mathf.Abs(unit.y - origin.y);
+            return pixels > 0f ? pixels : 1f;
         }
 
         private static IEnumerator ResetAndUpdateAnchorsNextFrame(UIRect rect)
