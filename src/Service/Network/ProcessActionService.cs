@@ -427,7 +427,7 @@ namespace Planet.Service.Network
 
         private List<Vector2i> RemoveOffset(List<Vector2i> chunkPositions)
         {
-            return chunkPositions.Select(RemoveOffset).ToList();
+            return chunkPositions.Select(position => RemoveOffset(position)).ToList();
         }
     }
 }
