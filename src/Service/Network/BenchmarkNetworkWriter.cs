@@ -83,7 +83,7 @@ namespace Planet.Service.Network
                                 foreach (pChunkPosition position in action.Msg.subscribe_chunks_action.chunk_positions)
                                 {
                                     ((IBenchmarkReplay)_benchmark).LoadChunk(
-                                        new Tools.Map.Vector2i(position.x, position.z));
+                                        new Planet.Tools.Map.Vector2i(position.x, position.z));
                                 }
                             }
                             if (action.ProtoActionType == pMessage.Type.RECORD_TELEPORT_INIT_CONSTRUCTION_ACTION)

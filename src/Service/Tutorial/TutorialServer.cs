@@ -354,7 +354,7 @@ namespace Planet.Service.Tutorial {
             ProcessEventService.ProcessProtoChatEvent(
                 new pPlayer {
                     user = new pUserInfo {
-                        language = Tools.Tools.LocalePrefix
+                        language = Planet.Tools.Tools.LocalePrefix
                     }
                 },
                 pAction.message);
