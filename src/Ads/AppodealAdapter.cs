@@ -90,7 +90,7 @@ namespace Planet.Ads
             // reuses it instead of making a duplicate.
             if (GameObject.Find("AppodealAdAgent") == null)
             {
-                Instantiate(Resources.Load("AppodealAdAgent"));
+                UnityEngine.Object.Instantiate(Resources.Load("AppodealAdAgent"));
             }
 
             AppodealAd.Instance().Initialize(FullscreenId, isTestMode, EnabledAdsTypes, gender, age, userId);

@@ -239,7 +239,7 @@ namespace Planet.Ads
             IsFullscreenAdsReady = false;
             if (GameObject.Find("MmediaAdAgent") == null)
             {
-                Object obj = Instantiate(Resources.Load("MmediaAdAgent"));
+                Object obj = UnityEngine.Object.Instantiate(Resources.Load("MmediaAdAgent"));
                 ((GameObject) obj).GetComponent<MmediaAdAgent>().bannerApIdAndroid = BannerId;
                 ((GameObject) obj).GetComponent<MmediaAdAgent>().interstitialApIdAndroid = FullscreenId;
             }

@@ -16,6 +16,15 @@ namespace Planet.Tools
             new Dictionary<string, Dictionary<string, string>>();
 
         /// <summary>
+        /// Whether the sheet of the current language has a text for the key.
+        /// </summary>
+        public static bool Exist(string key, string sheetTitle)
+        {
+            string value;
+            return TryGet(key, out value, sheetTitle);
+        }
+
+        /// <summary>
         /// The text of the key, or the key itself when the sheet has no such text.
         /// </summary>
         public static string Get(string key, string sheetTitle)

@@ -7,6 +7,7 @@ using System.Text;
 using Planet.Enums.View;
 using Planet.Tools;
 using Planet.Enums;
+using static Planet.Enums.Constants;
 using Planet.Model.Options;
 using Planet.Model.Store;
 using Planet.Service.Network;

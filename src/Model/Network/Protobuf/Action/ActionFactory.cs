@@ -59,12 +59,12 @@ namespace Planet.Model.Network.Protobuf.Action
       switch (sessionType)
       {
         case SessionType.Guest:
-          return (ProtoAction) new LoginAction(pCredentialsType.DEVICE_ID, this._options.UserAuthId, this._options.UserAuthKey, this._options.UniqueIdentifier, new long?());
+          return (ProtoAction) new LoginAction(pCredentialsType.DEVICE_ID, this._options.UserAuthId, this._options.UserAuthKey, this._options.UniqueIdentifier, null);
         case SessionType.Facebook:
           SLogger.Log(SLogger.LogComponents.Network, (System.Func<string>) (() => "Login action UserAuthId: " + this._options.UserAuthId + " FacebookId: " + this._options.FacebookId));
-          return (ProtoAction) new LoginAction(pCredentialsType.FACEBOOK, this._options.UserAuthId, this._options.UserAuthKey, this._options.UniqueIdentifier, new long?(this._options.FacebookId));
+          return (ProtoAction) new LoginAction(pCredentialsType.FACEBOOK, this._options.UserAuthId, this._options.UserAuthKey, this._options.UniqueIdentifier, this._options.FacebookId);
         case SessionType.Email:
-          return (ProtoAction) new LoginAction(pCredentialsType.EMAIL, this._options.UserAuthId, this._options.UserAuthKey, this._options.UniqueIdentifier, new long?());
+          return (ProtoAction) new LoginAction(pCredentialsType.EMAIL, this._options.UserAuthId, this._options.UserAuthKey, this._options.UniqueIdentifier, null);
         default:
           // A None or unknown session type cannot log in and throws.
           throw new System.Exception("Can`t login if session type is None");

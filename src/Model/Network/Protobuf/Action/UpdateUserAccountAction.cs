@@ -18,7 +18,7 @@ namespace Planet.Model.Network.Protobuf.Action
             if (age > 0) updateAction.age = age;
             // Gender is sent as a bool: true only for Male, any other known value is false, and
             // Unknown is not sent.
-            if (gender != Gender.Unknown) updateAction.gender = gender == Gender.Male;
+            if (gender != Gender.NotSpecified) updateAction.gender = gender == Gender.Male;
             if (skin.HasValue) updateAction.skin = skin.Value;
             if (!string.IsNullOrEmpty(nickname)) updateAction.nickname = nickname;
             if (!string.IsNullOrEmpty(fcmId)) updateAction.fcm_id = fcmId;

@@ -1,6 +1,7 @@
-using Planet.Enums;
+using Planet.Tools.Extensions;
+using UnityEngine;
 
-namespace Planet.Tools
+namespace Planet.Enums
 {
     /// <summary>
     /// The language the game's texts are shown in; English until another is chosen.
@@ -20,7 +21,15 @@ namespace Planet.Tools
         /// </summary>
         public static void SwitchLanguage(string language)
         {
-            _current = Tools.EnumTryParse(language, CurrentLanguage());
+            _current = Planet.Tools.Tools.EnumTryParse(language, CurrentLanguage());
+        }
+
+        /// <summary>
+        /// The code of a language the texts are written in; English for any other.
+        /// </summary>
+        public static LanguageCode LanguageNameToCode(SystemLanguage language)
+        {
+            return Planet.Tools.Tools.EnumTryParse(language.ToCountryCode().First, LanguageCode.EN);
         }
     }
 }
