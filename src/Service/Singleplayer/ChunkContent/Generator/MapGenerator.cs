@@ -11,9 +11,9 @@ namespace Planet.Service.Singleplayer.ChunkContent.Generator
 {
     using Controller;
     using Tools;
-    using Tools.Map;
+    using Planet.Tools.Map;
     using UnityEngine;
-    using Debug = Tools.SLogger;
+    using Debug = Planet.Tools.SLogger;
     using System;
     using System.Collections.Generic;
     using Uniject.Interface;
