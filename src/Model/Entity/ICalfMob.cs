@@ -1,0 +1,9 @@
+namespace Planet.Model.Entity
+{
+    /// <summary>
+    /// A cow's calf.
+    /// </summary>
+    public interface ICalfMob : ICowMob
+    {
+    }
+}

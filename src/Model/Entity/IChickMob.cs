@@ -1,0 +1,9 @@
+namespace Planet.Model.Entity
+{
+    /// <summary>
+    /// A chicken's chick.
+    /// </summary>
+    public interface IChickMob : IChickenMob
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Planet.Model.Entity
+{
+    /// <summary>
+    /// A cow.
+    /// </summary>
+    public interface ICowMob : IBreedableMobEntity
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Planet.Model.Entity
+{
+    /// <summary>
+    /// A creeper.
+    /// </summary>
+    public interface ICreeperMob : IMobEntity
+    {
+    }
+}

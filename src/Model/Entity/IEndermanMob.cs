@@ -1,0 +1,9 @@
+namespace Planet.Model.Entity
+{
+    /// <summary>
+    /// An enderman.
+    /// </summary>
+    public interface IEndermanMob : IMobEntity
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Planet.Model.Entity
+{
+    /// <summary>
+    /// A fireball shot by a ghast.
+    /// </summary>
+    public interface IGhastFireballEntity : IMapEntity
+    {
+    }
+}

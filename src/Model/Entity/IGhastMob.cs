@@ -1,0 +1,9 @@
+namespace Planet.Model.Entity
+{
+    /// <summary>
+    /// A ghast.
+    /// </summary>
+    public interface IGhastMob : IMobEntity
+    {
+    }
+}

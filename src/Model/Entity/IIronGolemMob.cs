@@ -1,0 +1,9 @@
+namespace Planet.Model.Entity
+{
+    /// <summary>
+    /// An iron golem.
+    /// </summary>
+    public interface IIronGolemMob : ITamableMobEntity
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Planet.Model.Entity
+{
+    /// <summary>
+    /// Flight physics of the fishing hook.
+    /// </summary>
+    public interface IMovingFishingHookComponent : IMovingProjectileEntityComponent
+    {
+    }
+}

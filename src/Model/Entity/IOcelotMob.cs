@@ -1,0 +1,9 @@
+namespace Planet.Model.Entity
+{
+    /// <summary>
+    /// An ocelot.
+    /// </summary>
+    public interface IOcelotMob : ITamableMobEntity
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Planet.Model.Entity
+{
+    /// <summary>
+    /// A pig.
+    /// </summary>
+    public interface IPigMob : IBreedableMobEntity
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Planet.Model.Entity
+{
+    /// <summary>
+    /// A pig's piglet.
+    /// </summary>
+    public interface IPigletMob : IPigMob
+    {
+    }
+}

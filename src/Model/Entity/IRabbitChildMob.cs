@@ -1,0 +1,9 @@
+namespace Planet.Model.Entity
+{
+    /// <summary>
+    /// A rabbit's young.
+    /// </summary>
+    public interface IRabbitChildMob : IRabbitMob
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Planet.Model.Entity
+{
+    /// <summary>
+    /// A silverfish.
+    /// </summary>
+    public interface ISilverfishMob : IMobEntity
+    {
+    }
+}

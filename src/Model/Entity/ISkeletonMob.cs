@@ -1,0 +1,9 @@
+namespace Planet.Model.Entity
+{
+    /// <summary>
+    /// A skeleton.
+    /// </summary>
+    public interface ISkeletonMob : IMobEntity
+    {
+    }
+}

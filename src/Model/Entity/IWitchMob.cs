@@ -1,0 +1,9 @@
+namespace Planet.Model.Entity
+{
+    /// <summary>
+    /// A witch.
+    /// </summary>
+    public interface IWitchMob : IMobEntity
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Planet.Model.Entity
+{
+    /// <summary>
+    /// A wolf.
+    /// </summary>
+    public interface IWolfMob : ITamableMobEntity
+    {
+    }
+}

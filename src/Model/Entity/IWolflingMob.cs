@@ -1,0 +1,9 @@
+namespace Planet.Model.Entity
+{
+    /// <summary>
+    /// A wolf's young.
+    /// </summary>
+    public interface IWolflingMob : IWolfMob
+    {
+    }
+}

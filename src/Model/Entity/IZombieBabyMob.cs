@@ -1,0 +1,9 @@
+namespace Planet.Model.Entity
+{
+    /// <summary>
+    /// A baby zombie.
+    /// </summary>
+    public interface IZombieBabyMob : IZombieMob
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Planet.Model.Entity
+{
+    /// <summary>
+    /// A zombie pigman.
+    /// </summary>
+    public interface IZombiePigmanMob : IMobEntity
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Planet.View.Entity
+{
+    /// <summary>
+    /// Mob view that holds an item in its hand.
+    /// </summary>
+    public interface IArmedMobEntityView : IMobEntityView
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Planet.View.Entity
+{
+    /// <summary>
+    /// Armed mob view that also wears armour.
+    /// </summary>
+    public interface IArmoredMobEntityView : IArmedMobEntityView
+    {
+    }
+}

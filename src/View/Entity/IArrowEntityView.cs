@@ -1,0 +1,9 @@
+namespace Planet.View.Entity
+{
+    /// <summary>
+    /// View of an arrow.
+    /// </summary>
+    public interface IArrowEntityView : IProjectileEntityView
+    {
+    }
+}

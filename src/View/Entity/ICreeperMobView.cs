@@ -1,0 +1,9 @@
+namespace Planet.View.Entity
+{
+    /// <summary>
+    /// View of a creeper.
+    /// </summary>
+    public interface ICreeperMobView : IMobEntityView
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Planet.View.Entity
+{
+    /// <summary>
+    /// View of an enderman.
+    /// </summary>
+    public interface IEndermanMobView : IArmedMobEntityView
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Planet.View.Entity
+{
+    /// <summary>
+    /// View of an iron golem.
+    /// </summary>
+    public interface IIronGolemMobView : IMobEntityView
+    {
+    }
+}

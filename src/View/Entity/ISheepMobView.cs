@@ -1,0 +1,9 @@
+namespace Planet.View.Entity
+{
+    /// <summary>
+    /// View of a sheep.
+    /// </summary>
+    public interface ISheepMobView : IBreedableMobEntityView
+    {
+    }
+}

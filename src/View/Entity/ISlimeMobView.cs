@@ -1,0 +1,9 @@
+namespace Planet.View.Entity
+{
+    /// <summary>
+    /// View of a slime.
+    /// </summary>
+    public interface ISlimeMobView : IMobEntityView
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Planet.View.Entity
+{
+    /// <summary>
+    /// View of a spider.
+    /// </summary>
+    public interface ISpiderMobView : IMobEntityView
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Planet.View.Entity
+{
+    /// <summary>
+    /// View of a zombie.
+    /// </summary>
+    public interface IZombieMobView : IArmoredMobEntityView
+    {
+    }
+}

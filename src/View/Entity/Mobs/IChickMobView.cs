@@ -1,0 +1,9 @@
+namespace Planet.View.Entity.Mobs
+{
+    /// <summary>
+    /// View of a chick.
+    /// </summary>
+    public interface IChickMobView : IChickenMobView
+    {
+    }
+}
