@@ -1,0 +1,9 @@
+namespace Planet.Model.Singleplayer.Entity
+{
+    /// <summary>
+    /// A hostile mob.
+    /// </summary>
+    public interface IAggresiveMob : IMob
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Planet.Model.Singleplayer.Entity
+{
+    /// <summary>
+    /// A fireball in flight.
+    /// </summary>
+    public interface ISingleplayerFireball : ISingleplayerProjectileEntity
+    {
+    }
+}

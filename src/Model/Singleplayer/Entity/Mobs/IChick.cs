@@ -1,0 +1,9 @@
+namespace Planet.Model.Singleplayer.Entity.Mobs
+{
+    /// <summary>
+    /// A chicken's chick.
+    /// </summary>
+    public interface IChick : IChicken
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Planet.Model.Singleplayer.Entity.Mobs
+{
+    /// <summary>
+    /// A skeleton.
+    /// </summary>
+    public interface ISkeleton : IAggresiveMob
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Planet.Service.Singleplayer.AITask
+{
+    /// <summary>
+    /// Makes an idle mob look around.
+    /// </summary>
+    public interface IEntityAILookIdle : IEntityAIBase
+    {
+    }
+}

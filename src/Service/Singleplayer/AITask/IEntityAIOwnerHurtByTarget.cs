@@ -1,0 +1,9 @@
+namespace Planet.Service.Singleplayer.AITask
+{
+    /// <summary>
+    /// Targets whatever hurt the mob's owner.
+    /// </summary>
+    public interface IEntityAIOwnerHurtByTarget : IEntityAITarget
+    {
+    }
+}

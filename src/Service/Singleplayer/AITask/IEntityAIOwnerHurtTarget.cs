@@ -1,0 +1,9 @@
+namespace Planet.Service.Singleplayer.AITask
+{
+    /// <summary>
+    /// Targets whatever the mob's owner hurt.
+    /// </summary>
+    public interface IEntityAIOwnerHurtTarget : IEntityAITarget
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Planet.Service.Singleplayer.AITask
+{
+    /// <summary>
+    /// Makes a hurt mob run away.
+    /// </summary>
+    public interface IEntityAIPanic : IEntityAIBase
+    {
+    }
+}

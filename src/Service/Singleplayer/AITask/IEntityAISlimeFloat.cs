@@ -1,0 +1,9 @@
+namespace Planet.Service.Singleplayer.AITask
+{
+    /// <summary>
+    /// Keeps a slime afloat in water.
+    /// </summary>
+    public interface IEntityAISlimeFloat : IEntityAIBase
+    {
+    }
+}

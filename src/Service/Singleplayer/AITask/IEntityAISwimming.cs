@@ -1,0 +1,9 @@
+namespace Planet.Service.Singleplayer.AITask
+{
+    /// <summary>
+    /// Keeps a mob afloat in water.
+    /// </summary>
+    public interface IEntityAISwimming : IEntityAIBase
+    {
+    }
+}

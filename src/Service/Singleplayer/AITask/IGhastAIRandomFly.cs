@@ -1,0 +1,9 @@
+namespace Planet.Service.Singleplayer.AITask
+{
+    /// <summary>
+    /// Makes a ghast fly to random points.
+    /// </summary>
+    public interface IGhastAIRandomFly : IEntityAIBase
+    {
+    }
+}
