@@ -2,16 +2,11 @@ namespace Planet.Service.EntityPool
 {
     using Controller.Audio;
     using Controller.Entity;
-    using Controller.Entity.Behaviour;
     using Controller.Environment;
     using Model.Audio;
-    using Model.Enums;
     using Model.Environment;
     using Model.Map;
-    using Model.Map.Chunklet;
     using Model.Options;
-    using Model.Particle;
-    using Model.Player;
     using Service.Friendship;
     using Service.Network;
     using Service.Tools;
@@ -19,7 +14,6 @@ namespace Planet.Service.EntityPool
     using UnityEngine;
     using View.Entity;
     using Vector3 = UnityEngine.Vector3;
-    using Planet.Controller.Creative;
     using Planet.Controller;
     using Uniject;
     using Uniject.Impl;

@@ -1,8 +1,6 @@
 namespace Planet.Service.EntityPool
 {
     using System.Collections.Generic;
-    using Planet.Fabrics;
-    using Planet.Game.Controllers;
     using Planet.Tools.Map;
     using Planet.View.Entity;
     using Uniject.Interface;

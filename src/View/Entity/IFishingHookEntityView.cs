@@ -1,5 +1,4 @@
 using System;
-using Planet.Model.InventoryItem.Fishing;
 using protocol;
 using Uniject;
 using Uniject.Interface;

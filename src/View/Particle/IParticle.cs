@@ -14,7 +14,7 @@ namespace Planet.View.Particle
     public interface IParticle : IPoolable, IRuntimeInstantiatedItem, IReleasable
     {
         ParticleSystem[] ParticleSystems { get; }
-        Enums.ParticleType ParticleType { get; }
+        ParticleType ParticleType { get; }
         Vector3 Position { get; set; }
         bool IsDestroyed { get; }
         /// <summary>

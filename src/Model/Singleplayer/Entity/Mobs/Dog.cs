@@ -20,5 +20,7 @@ namespace Planet.Model.Singleplayer.Entity.Mobs
 
         public override float Height => 1.2F;
         public override float Width => 0.9F;
+        public override float MaxHealth => 8F;
+        public override EntityType EntityType => EntityType.Dog;
     }
 }

@@ -26,5 +26,14 @@ namespace Planet.Model.Singleplayer.Entity.Mobs
         public override float ExpandWidthBoundingBox => 0.5F;
         public override float Height => 1.75F;
         public override EntityType EntityType => EntityType.Horse;
+        public override float MaxHealth => 15F;
+
+        /// <summary>
+        /// Horses do not breed: the entity factory makes no foals.
+        /// </summary>
+        public override IAgeableEntity CreateChild(IAgeableEntity ageableEntity)
+        {
+            throw new System.NotSupportedException();
+        }
     }
 }

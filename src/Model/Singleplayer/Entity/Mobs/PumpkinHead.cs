@@ -20,6 +20,8 @@ namespace Planet.Model.Singleplayer.Entity.Mobs
 
         public override EntityType EntityType { get { return EntityType.PumpkinHead; } }
 
+        public override float MaxHealth { get { return 20f; } }
+
         public void AttackEntityWithRangedAttack(ISingleplayerEntity livingEntity)
         {
 

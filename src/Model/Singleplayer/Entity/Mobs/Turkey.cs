@@ -26,5 +26,16 @@ namespace Planet.Model.Singleplayer.Entity.Mobs
         public override EntityType EntityType {
             get { return EntityType.Turkey; }
         }
+
+        public override float MaxHealth {
+            get { return 4f; }
+        }
+
+        /// <summary>
+        /// Turkeys do not breed: there is no young turkey.
+        /// </summary>
+        public override IAgeableEntity CreateChild(IAgeableEntity ageableEntity) {
+            throw new System.NotSupportedException();
+        }
     }
 }

@@ -1,0 +1,9 @@
+namespace Planet.View.Particle
+{
+    /// <summary>
+    /// The cloud of an explosion.
+    /// </summary>
+    public interface IExplosionParticle : IParticle
+    {
+    }
+}

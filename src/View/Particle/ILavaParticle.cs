@@ -1,0 +1,9 @@
+namespace Planet.View.Particle
+{
+    /// <summary>
+    /// Sparks over lava.
+    /// </summary>
+    public interface ILavaParticle : IParticle
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Planet.View.Particle
+{
+    /// <summary>
+    /// Flame and smoke over a torch.
+    /// </summary>
+    public interface ITorchParticle : IParticle
+    {
+    }
+}
