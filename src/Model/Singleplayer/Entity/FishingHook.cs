@@ -5,7 +5,6 @@ using Planet.Model.Map;
 using Planet.Model.Map.Block;
 using Planet.Service.Singleplayer.Physics;
 using Planet.Service.Tools;
-using Planet.Tools.Async;
 using Planet.Tools.Map;
 using UnityEngine;
 

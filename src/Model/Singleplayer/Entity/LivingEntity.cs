@@ -11,7 +11,7 @@ namespace Planet.Model.Singleplayer.Entity
 	using protocol;
 	using StatusEffects;
 	using Tools.Map;
-	using Map;
+	using Planet.Model.Map;
 	using Uniject.Interface;
 	using UnityEngine;
 

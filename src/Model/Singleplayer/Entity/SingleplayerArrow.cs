@@ -1,6 +1,7 @@
 using LibNbt.Tags;
 using Planet.Controller.Environment;
 using Planet.Enums;
+using Planet.Model.Entity;
 using Planet.Model.Map;
 using Planet.Model.Map.Block;
 using Planet.Model.Singleplayer.StatusEffects;

@@ -6,7 +6,6 @@ using protocol;
 using UnityEngine;
 using Planet.Model.Entity;
 using Planet.Model.Map;
-using Planet.Model.Singleplayer.Entity.Animal;
 
 namespace Planet.Model.Singleplayer.Entity
 {

@@ -2,7 +2,6 @@ using LibNbt.Tags;
 using Planet.Enums;
 using Planet.Model.Entity;
 using Planet.Model.Map;
-using Planet.Service.Singleplayer.Entity;
 using Planet.Service.Singleplayer.Physics;
 using Planet.Service.Tools;
 using Planet.Tools.Extensions;

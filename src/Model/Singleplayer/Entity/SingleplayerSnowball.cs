@@ -1,7 +1,6 @@
 using Planet.Enums;
 using Planet.Model.Entity;
 using Planet.Model.Map;
-using Planet.Service.Singleplayer.Entity;
 using Planet.Service.Singleplayer.Physics;
 using Planet.Service.Tools;
 

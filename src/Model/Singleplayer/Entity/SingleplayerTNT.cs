@@ -2,7 +2,6 @@ using Planet.Enums;
 using Planet.Model.Map;
 using Planet.Service.Network;
 using Planet.Service.Singleplayer;
-using Planet.Service.Singleplayer.Entity;
 using Planet.Service.Tools;
 using Planet.Tools.Map;
 using UnityEngine;

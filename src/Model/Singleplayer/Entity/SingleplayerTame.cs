@@ -1,13 +1,11 @@
 using System;
 using System.Collections.Generic;
 using LibNbt.Tags;
-using Planet.Core.Singleplayer.Mode;
 using Planet.Model.Entity;
 using Planet.Model.Map;
 using Planet.Model.Map.Item;
 using Planet.Service.Network;
 using Planet.Service.Singleplayer.Components;
-using Planet.Service.Singleplayer.Entity;
 using Planet.Service.Singleplayer.Physics;
 using Planet.Tools.Extensions;
 using UnityEngine;

@@ -2,14 +2,10 @@ using System.Collections.Generic;
 using LibNbt.Tags;
 using Planet.Model.Inventory;
 using Planet.Model.Map;
-using Planet.Model.Singleplayer.AI;
-using Planet.Model.Singleplayer.AI.Tasks;
 using Planet.Service.Singleplayer.AITask;
 using Planet.Service.Singleplayer.Components;
 using protocol;
 using UnityEngine;
-using Planet.Model.Singleplayer.AI.Targeting;
-using Planet.Model.Singleplayer.AI.Targeting.Selectors;
 using Planet.Service.Tools;
 
 namespace Planet.Model.Singleplayer.Entity

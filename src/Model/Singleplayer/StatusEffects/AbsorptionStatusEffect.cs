@@ -1,4 +1,3 @@
-using Planet.Model.EventArguments;
 using Planet.Model.Singleplayer.Entity;
 using Planet.Model.Singleplayer.Entity.Player;
 using Planet.Service.Tools;

@@ -1,7 +1,6 @@
 using System.Diagnostics.Contracts;
 using Planet.Service.Singleplayer.ActionProcessor;
 using Planet.Service.Singleplayer.Components;
-using Planet.Service.Singleplayer.Entity;
 using Uniject;
 using Uniject.Interface;
 

@@ -1,4 +1,3 @@
-using Planet.Builder.Attribute;
 using Planet.Model.Singleplayer.Entity;
 using Planet.Model.Singleplayer.Entity.Mobs;
 

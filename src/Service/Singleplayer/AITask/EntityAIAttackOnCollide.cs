@@ -1,5 +1,4 @@
 using System;
-using Planet.Builder.Attribute;
 using Planet.Model.Entity;
 using Planet.Model.Singleplayer.Entity;
 using Planet.Model.Singleplayer.Entity.Mobs;

@@ -1,8 +1,6 @@
 using Planet.Model.Map;
-using Planet.Model.Map.Explosion;
 using Planet.Model.Singleplayer.Entity;
 using Planet.Model.Singleplayer.Entity.Mobs;
-using Planet.Model.Singleplayer.Physics;
 using Planet.Service.Network;
 using Planet.Tools.Map;
 using protocol;

@@ -2,7 +2,6 @@ using System;
 using Planet.Model.Map.Block;
 using Planet.Model.Singleplayer.Entity;
 using Planet.Model.Singleplayer.Entity.Mobs;
-using Planet.Model.Singleplayer.Physics;
 using Planet.Tools;
 using Planet.Tools.Map;
 using protocol;

@@ -1,7 +1,6 @@
 using Planet.Model.Singleplayer.Entity;
 using Planet.Model.Singleplayer.Entity.Mobs;
 using Planet.Model.Singleplayer.Entity.Player;
-using Planet.Model.Singleplayer.Physics;
 using Planet.Service.Network;
 using Planet.Service.Singleplayer.Physics;
 using protocol;

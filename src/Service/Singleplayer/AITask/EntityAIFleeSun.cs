@@ -1,5 +1,4 @@
 using System;
-using Planet.Model.Game;
 using Planet.Model.Singleplayer.Entity;
 using Planet.Service.Tools;
 using Planet.Tools;

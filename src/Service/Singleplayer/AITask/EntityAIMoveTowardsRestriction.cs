@@ -36,7 +36,7 @@ namespace Planet.Service.Singleplayer.AITask
 
             // A mob outside its home distance is taken to have a home position, so Value is read
             // without a check.
-            Tools.Map.Vector3i pos = Mob.HomePosition.Value;
+            Planet.Tools.Map.Vector3i pos = Mob.HomePosition.Value;
 
             // Looks for a spot within 16 blocks sideways and 7 vertically that lies toward home.
             Vector3? test = _randomPositionGenerator.FindRandomTargetBlockTowards(Mob, 16, 7, (Vector3)pos, false);

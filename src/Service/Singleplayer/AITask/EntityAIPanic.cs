@@ -108,7 +108,7 @@ namespace Planet.Service.Singleplayer.AITask
                 randomResult.Value.y,
                 randomResult.Value.z,
                 Mob.Speed,
-                despawn: true);
+                ignoreOnGround: true);
         }
     }
 }

@@ -101,8 +101,8 @@ namespace Planet.Service.Singleplayer.AITask
             // Yaw is clamped to 70 and roll to 85 through ClampAngle before smoothing.
             dirEuler = new Vector3(
                 dirEuler.x,
-                Tools.Tools.ClampAngle(dirEuler.y, 70f),
-                Tools.Tools.ClampAngle(dirEuler.z, 85f));
+                Planet.Tools.Tools.ClampAngle(dirEuler.y, 70f),
+                Planet.Tools.Tools.ClampAngle(dirEuler.z, 85f));
 
             float targetRot = Mob.Rotation.y;
             // The turn is smoothed over about 0.1 with a speed cap of 250, so the mob turns

@@ -49,8 +49,8 @@ namespace Planet.Service.Singleplayer.AITask
                 var dirEuler = dirVec.eulerAngles;
                 dirEuler = new Vector3(
                     dirEuler.x,
-                    Tools.Tools.ClampAngle(dirEuler.y, 180f),
-                    Tools.Tools.ClampAngle(dirEuler.z, 85f));
+                    Planet.Tools.Tools.ClampAngle(dirEuler.y, 180f),
+                    Planet.Tools.Tools.ClampAngle(dirEuler.z, 85f));
 
                 float targetRot = Mob.Rotation.y;
                 targetRot = MathU.SmoothDampAngle(targetRot, dirEuler.y, ref _headYRotationVelocity, 0.1f, 250f);

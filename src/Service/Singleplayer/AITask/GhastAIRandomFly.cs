@@ -32,7 +32,7 @@ namespace Planet.Service.Singleplayer.AITask
             Vector3 xyz = new Vector3(Random.value * 2f - 1f, Random.value * 2f - 1f, Random.value * 2f - 1f) * 16f +
                           Mob.Position;
 
-            Mob.PathNavigate.TryMoveToXYZ(xyz.x, xyz.y, xyz.z, Mob.Speed, despawn: true);
+            Mob.PathNavigate.TryMoveToXYZ(xyz.x, xyz.y, xyz.z, Mob.Speed, ignoreOnGround: true);
         }
     }
 }

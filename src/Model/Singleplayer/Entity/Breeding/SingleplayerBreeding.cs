@@ -1,10 +1,8 @@
 using LibNbt.Tags;
 using Planet.Model.Map;
 using Planet.Model.Map.Item;
-using Planet.Model.Singleplayer.Entity.Drop;
 using Planet.Service.Network;
 using Planet.Service.Singleplayer.Components;
-using Planet.Service.Singleplayer.Item;
 using protocol;
 using System.Collections.Generic;
 using UnityEngine;

@@ -3,7 +3,6 @@ using LibNbt.Tags;
 using Planet.Enums;
 using Planet.Model.Map;
 using Planet.Model.Singleplayer.Entity.Player;
-using Planet.Reference.Sound;
 using Planet.Service.Singleplayer;
 using Planet.Service.Singleplayer.AITask;
 using Planet.Service.Singleplayer.Components;

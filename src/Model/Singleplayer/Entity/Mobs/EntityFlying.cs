@@ -5,7 +5,6 @@ using Planet.Model.Map;
 using Planet.Service.Singleplayer.AITask;
 using Planet.Service.Singleplayer.Components;
 using Planet.Service.Tools;
-using Planet.Tools.Async;
 using Planet.Tools.Extensions;
 using UnityEngine;
 

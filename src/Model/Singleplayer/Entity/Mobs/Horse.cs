@@ -1,7 +1,6 @@
 using LibNbt.Tags;
 using Planet.Enums;
 using Planet.Model.Map;
-using Planet.Reference.Sound;
 using Planet.Service.Singleplayer;
 using Planet.Service.Singleplayer.AITask;
 using Planet.Service.Singleplayer.Components;

@@ -1,5 +1,4 @@
 using Planet.Enums;
-using Planet.Map;
 using Planet.Model.Map;
 using Planet.Service.Singleplayer.AITask;
 using Planet.Service.Singleplayer.Components;

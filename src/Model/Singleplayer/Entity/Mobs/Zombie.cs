@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Planet.Enums;
-using Planet.Map;
 using Planet.Model.Map;
 using Planet.Model.Singleplayer.Entity.Player;
 using Planet.Service.Singleplayer.AITask;

@@ -1,5 +1,4 @@
 using Planet.Enums;
-using Planet.Map;
 using Planet.Model.Map;
 using Planet.Model.Singleplayer.Entity.Player;
 using Planet.Service.Singleplayer.AITask;

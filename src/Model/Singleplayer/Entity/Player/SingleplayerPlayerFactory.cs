@@ -1,6 +1,5 @@
 using Ninject;
 using Planet.Enums;
-using Planet.Model.Singleplayer.Entity.Player.Components;
 using System.Collections.Generic;
 using Uniject.Interface;
 
