@@ -404,7 +404,7 @@ namespace Planet.Controller.Entity
         void BowAnimation();
         void TryToLaunchArrow();
         void CancelShooting();
-        void CastHook(bool active, bool playAnimation);
+        void CastHook(bool active, bool playAnimation = false);
         void ResetAttackTicks();
 
         void SetFieldOfView(int value, bool immediate = true);

@@ -12,7 +12,7 @@ namespace Planet.Service.EntityPool
     using Service.Tools;
     using Tools;
     using UnityEngine;
-    using View.Entity;
+    using Planet.View.Entity;
     using Vector3 = UnityEngine.Vector3;
     using Planet.Controller;
     using Uniject;

@@ -14,7 +14,7 @@ namespace Planet.Service.EntityPool
     using Planet.Tools;
     using Planet.Tools.Map;
     using UnityEngine;
-    using View.Entity;
+    using Planet.View.Entity;
     using Vector3 = UnityEngine.Vector3;
     using Model.Map;
     using Uniject;

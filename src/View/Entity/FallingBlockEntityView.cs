@@ -7,7 +7,6 @@ using Uniject.Impl;
 using Uniject.Interface;
 
 using Planet.Tools;
-using Planet.Model.Configuration.Data;
 using Planet.Model.Entity;
 using Planet.Service.Tools;
 

@@ -6,7 +6,6 @@ using Uniject;
 using Uniject.Impl;
 using Uniject.Interface;
 
-using Planet.Model.Configuration.Data;
 using Planet.Model.Entity;
 using Planet.Service.Tools;
 using Planet.Tools;

@@ -36,7 +36,7 @@ namespace Planet.View.Entity
         /// <summary>
         /// With isInstant true the entity jumps to the target instead of moving over time.
         /// </summary>
-        void MoveTo(Vector3 mpPosition, Vector3 mpRotation, bool isInstant);
+        void MoveTo(Vector3 mpPosition, Vector3 mpRotation, bool isInstant = false);
 
         void ResetMovement();
 

@@ -148,7 +148,7 @@ namespace Planet.View.Entity
         /// <summary>
         /// With immediate false the field of view changes over time.
         /// </summary>
-        void SetFieldOfView(int value, bool immediate);
+        void SetFieldOfView(int value, bool immediate = true);
 
         void SetLight(Color32 lightColor);
 

@@ -5,7 +5,6 @@ using Uniject.Interface;
 using UnityEngine;
 
 using Planet.Model.Entity;
-using Planet.Model.Configuration.Data;
 using Planet.Service.Tools;
 
 namespace Planet.View.Entity

@@ -13,7 +13,6 @@ using Planet.Model.Map;
 using Planet.Service.Tools;
 using Planet.Tools;
 using Planet.Tools.Map;
-using Planet.Tools.Threading;
 using Planet.Tools.Extensions;
 
 using protocol;

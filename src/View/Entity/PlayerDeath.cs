@@ -1,7 +1,5 @@
 using Planet.Enums;
-using Planet.Enums.Map;
 using Planet.Enums.View;
-using Planet.Manager.Chat;
 using Planet.Model.Atlas;
 using Planet.Model.Entity;
 using Planet.Model.Map;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Planet.Enums.Map;
 using Planet.Enums.View;
 using Planet.Model.StatusEffects;
 using Planet.View.Game.Survival;

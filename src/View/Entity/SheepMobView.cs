@@ -1,6 +1,5 @@
 using DG.Tweening;
 using Planet.Controller.Audio;
-using Planet.View.Map.Interface;
 using UnityEngine;
 using Uniject;
 using Uniject.Impl;

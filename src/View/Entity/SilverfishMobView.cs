@@ -1,4 +1,3 @@
-using Planet.View.Map.Interface;
 using UnityEngine;
 using Uniject;
 using Uniject.Impl;

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
-using Planet.Model.Controller.Action;
 using Planet.Model.Map.Block.Builder;
-using Planet.View.Map.Interface;
 using UnityEngine;
 using Uniject;
 using Uniject.Impl;
@@ -16,7 +14,6 @@ using Planet.Tools;
 using Planet.View.Game.Toolbox.ArmorWindow.Components;
 using protocol;
 using Planet.Model.Atlas;
-using Planet.View.HUD;
 
 namespace Planet.View.Entity
 {

@@ -1,5 +1,4 @@
 using Planet.Model.Entity;
-using Planet.View.Map.Interface;
 using UnityEngine;
 using Uniject;
 using Uniject.Impl;

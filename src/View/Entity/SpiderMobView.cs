@@ -1,5 +1,3 @@
-using Planet.View.Map.Interface;
-using Planet.View.Atlas;
 using UnityEngine;
 using Uniject;
 using Uniject.Impl;

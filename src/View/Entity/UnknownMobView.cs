@@ -1,5 +1,4 @@
 using Planet.Enums;
-using Planet.View.Map.Interface;
 using UnityEngine;
 using UnityEngine.UI;
 using Uniject;

@@ -1,7 +1,5 @@
 using Planet.Controller.Audio;
-using Planet.Model.Controller.Action;
 using Planet.Model.Map.Block.Builder;
-using Planet.View.Map.Interface;
 using UnityEngine;
 using Uniject;
 using Uniject.Impl;

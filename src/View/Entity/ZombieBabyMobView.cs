@@ -5,7 +5,6 @@ using Planet.Model.Map.Block.Builder;
 using Planet.Model.Map.Item;
 using Planet.Model.Options;
 using Planet.Service.Tools;
-using Planet.View.Sound;
 using UnityEngine;
 using Uniject;
 using Uniject.Impl;

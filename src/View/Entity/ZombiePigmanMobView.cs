@@ -6,7 +6,6 @@ using Planet.Model.Map.Item;
 using Planet.Model.Options;
 using Planet.Service.Tools;
 using Planet.View.Game.Toolbox.ArmorWindow.Components;
-using Planet.View.Sound;
 using protocol;
 using UnityEngine;
 using Uniject;

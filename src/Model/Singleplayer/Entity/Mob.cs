@@ -317,7 +317,7 @@ namespace Planet.Model.Singleplayer.Entity
 		public virtual bool IsHeadInWater
 		{
 			// Checks the block at a quarter of the body height above the feet.
-			get { return Map.GetBlockMaterial(Position3I.X, MathU.RoundToInt(Position.y + Height / HeightDivider), Position3I.Z) == Block.Material.BlockMaterial.Water; }
+			get { return Map.GetBlockMaterial(Position3I.X, MathU.RoundToInt(Position.y + Height / HeightDivider), Position3I.Z) == Planet.Model.Map.Block.Material.BlockMaterial.Water; }
 		}
 
 		protected System.Random Random

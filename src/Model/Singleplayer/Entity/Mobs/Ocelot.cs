@@ -28,7 +28,7 @@ namespace Planet.Model.Singleplayer.Entity.Mobs
             _singleplayerEntityFactory = singleplayerEntityFactory;
             // Random.Range with ints leaves out the upper bound, so the skin id is 1, 2 or 3 and
             // never 0.
-            _tameSkinId = (byte)Random.Range(1, 4);
+            _tameSkinId = (byte)UnityEngine.Random.Range(1, 4);
         }
 
         public override HashSet<short> LuringItems
