@@ -145,6 +145,7 @@ using Planet.View.AccountView;
 using Planet.View.Audio;
 using Planet.View.Background;
 using Planet.View.Entity;
+using Planet.View.Entity.Mobs;
 using Planet.View.Environment;
 using Planet.View.Factory;
 using Planet.View.Factory.CraftListItemFactory;

@@ -8,7 +8,7 @@ namespace Planet.Model.Singleplayer.StatusEffects
     /// </summary>
     public class StatusEffectData
     {
-        public StatusEffectData(int duration, int level, float chance = 1)
+        public StatusEffectData(int duration, int level = 0, float chance = 1)
         {
             Duration = duration;
             Level = level;
