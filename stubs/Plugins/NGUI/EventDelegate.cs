@@ -15,14 +15,14 @@ public class EventDelegate
 		mCallback = call;
 	}
 
-	public bool Execute()
+	private bool Execute()
 	{
 		if (mCallback == null) return false;
 		mCallback();
 		return true;
 	}
 
-	public static void Execute(List<EventDelegate> list)
+	internal static void Execute(List<EventDelegate> list)
 	{
 		if (list == null) return;
 		// A callback may add to or remove from the list it is run from; each one present when
@@ -53,7 +53,7 @@ public class EventDelegate
 		list.Add(ev);
 	}
 
-	public static void Set(List<EventDelegate> list, EventDelegate del)
+	internal static void Set(List<EventDelegate> list, EventDelegate del)
 	{
 		if (list == null) return;
 		list.Clear();

@@ -1,4 +1,4 @@
-// Part of the NGUI stand-in: tints a target widget by the button's state (normal, hover, pressed, disabled).
+// Part of the NGUI stand-in: tints the widget of the button's object by its state (normal, hover, pressed, disabled).
 using UnityEngine;
 
 public class UIButtonColor : MonoBehaviour
@@ -10,9 +10,6 @@ public class UIButtonColor : MonoBehaviour
 		Pressed,
 		Disabled,
 	}
-
-	/// <summary>The object whose widget is tinted; the button's own object when null.</summary>
-	public GameObject tweenTarget;
 
 	public Color hover = new Color(0.88f, 0.78f, 0.59f, 1f);
 	public Color pressed = new Color(0.72f, 0.64f, 0.48f, 1f);
@@ -38,19 +35,9 @@ public class UIButtonColor : MonoBehaviour
 		}
 	}
 
-	public State state
-	{
-		get { return mState; }
-		set { SetState(value, false); }
-	}
-
 	protected UIWidget targetWidget
 	{
-		get
-		{
-			var go = tweenTarget != null ? tweenTarget : gameObject;
-			return go.GetComponent<UIWidget>();
-		}
+		get { return GetComponent<UIWidget>(); }
 	}
 
 	public virtual void SetState(State state, bool instant)

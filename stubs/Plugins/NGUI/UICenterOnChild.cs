@@ -15,8 +15,13 @@ public class UICenterOnChild : MonoBehaviour
 		get { return mCenteredObject; }
 	}
 
+	private void Start()
+	{
+		Recenter();
+	}
+
 	/// <summary>Centres the active child nearest to the region's centre.</summary>
-	public void Recenter()
+	private void Recenter()
 	{
 		var panel = NGUITools.FindInParents<UIPanel>(gameObject);
 		if (panel == null) return;
@@ -38,7 +43,7 @@ public class UICenterOnChild : MonoBehaviour
 	}
 
 	/// <summary>Springs the panel so that the target sits at the centre of the region, and raises onCenter.</summary>
-	public void CenterOn(Transform target)
+	private void CenterOn(Transform target)
 	{
 		var panel = NGUITools.FindInParents<UIPanel>(gameObject);
 		if (panel == null || target == null) return;

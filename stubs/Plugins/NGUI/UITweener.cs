@@ -4,17 +4,8 @@ using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour
 {
-	public enum Style
-	{
-		Once,
-		Loop,
-		PingPong,
-	}
-
 	/// <summary>The tween whose onFinished delegates are running.</summary>
 	public static UITweener current;
-
-	public Style style = Style.Once;
 
 	/// <summary>Seconds waited after the tween starts before the value moves.</summary>
 	public float delay;
@@ -77,26 +68,7 @@ public abstract class UITweener : MonoBehaviour
 		}
 
 		mFactor += (duration > 0f ? delta / duration : 1f) * mDirection;
-		if (style == Style.Loop)
-		{
-			if (mFactor > 1f) mFactor -= Mathf.Floor(mFactor);
-			else if (mFactor < 0f) mFactor += Mathf.Ceil(-mFactor);
-		}
-		else if (style == Style.PingPong)
-		{
-			if (mFactor > 1f)
-			{
-				mFactor = 2f - mFactor;
-				mDirection = -1f;
-			}
-			else if (mFactor < 0f)
-			{
-				mFactor = -mFactor;
-				mDirection = 1f;
-			}
-		}
-
-		if (style == Style.Once && (mFactor >= 1f || mFactor <= 0f))
+		if (mFactor >= 1f || mFactor <= 0f)
 		{
 			mFactor = Mathf.Clamp01(mFactor);
 			Sample(mFactor, true);
