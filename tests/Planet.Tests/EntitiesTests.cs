@@ -1,0 +1,66 @@
+using System.Collections.Generic;
+using Planet.Model.Singleplayer.StatusEffects;
+using Planet.Service.Singleplayer.Components;
+using protocol;
+using Uniject.Interface;
+using Xunit;
+
+namespace Planet.Tests {
+	public class EntitiesTests {
+		interface IPush : IComponent {
+		}
+
+		class Push : IPush {
+		}
+
+		class Burning : IComponent, IReleasable {
+			public IList<IReleasable> Release ()
+			{
+				return null;
+			}
+		}
+
+		[Fact]
+		public void A_potion_listed_by_duration_alone_lasts_that_long_at_level_zero_and_always_applies ()
+		{
+			// Most potion rows give only the duration (StatusEffectData(180)); level and chance take their defaults.
+			var data = new StatusEffectService ().GetEffectData (pStatusEffectType.FireResistance, 373, 8195);
+			Assert.Equal (180, data.Duration);
+			Assert.Equal (0, data.Level);
+			Assert.Equal (1f, data.Chance);
+			Assert.Equal (3600, data.DurationPerTicks);
+		}
+
+		[Fact]
+		public void A_reversed_splash_potion_heals_where_the_normal_one_harms_and_an_unknown_item_has_no_effect ()
+		{
+			var service = new StatusEffectService ();
+			Assert.Equal (pStatusEffectType.InstantDamage, service.GetEffectType (438, 8204));
+			Assert.Equal (pStatusEffectType.InstantHealth, service.GetEffectType (438, 8204, true));
+			// The last row for a key wins: rotten fish 349:3 is listed under hunger, poison and nausea.
+			Assert.Equal (pStatusEffectType.Nausea, service.GetEffectType (349, 3));
+			Assert.Null (service.GetEffectData (pStatusEffectType.Strength, 1));
+			Assert.Throws<KeyNotFoundException> (() => service.GetEffectType (1));
+		}
+
+		[Fact]
+		public void An_entity_finds_its_parts_by_class_or_interface_and_releases_only_the_releasable_ones ()
+		{
+			var push = new Push ();
+			var burning = new Burning ();
+			var compositor = new LivingEntityCompositor (new IComponent[] { push, burning });
+
+			Assert.Same (push, compositor.GetComponent<Push> ());
+			Assert.Same (push, compositor.GetComponent<IPush> ());
+			Assert.True (compositor.Contains<Burning> ());
+			Assert.Null (compositor.GetComponent<IMissing> ());
+			Assert.Equal (new IReleasable[] { burning }, compositor.Release ());
+
+			// One part of a class at a time: a second push is refused.
+			Assert.Throws<System.ArgumentException> (() => compositor.AddComponent (new Push ()));
+		}
+
+		interface IMissing : IComponent {
+		}
+	}
+}
