@@ -155,13 +155,6 @@ namespace Planet.View.Entity
             CheckPositionChange();
         }
 
-        public override System.Collections.Generic.IList<Uniject.Interface.IReleasable> Release()
-        {
-            CheckIntersection = null;
-
-            return base.Release();
-        }
-
         private void OnCheckIntersection(Ray ray, float distance)
         {
             if (CheckIntersection != null)

@@ -56,7 +56,7 @@ namespace Planet.View.Entity
         /// <summary>
         /// The item breaks: the model is hidden and the burst plays where it landed.
         /// </summary>
-        public virtual void PlayParticle()
+        public void PlayParticle()
         {
             _modelRenderer.gameObject.SetActive(false);
             _particle.Play();
