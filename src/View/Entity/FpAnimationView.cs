@@ -143,10 +143,10 @@ namespace Planet.View.Entity
 						}
 
 						var itemTextureRect = ItemStack.Item.GetFace(ItemStack.ItemDamage);
-						var lightColor = _environmentController.GetBlockLight(new Vector3(
+						var lightColor = _environmentController.GetBlockLight(Vector3i.Unity2MapPosition(new Vector3(
 								_player.BoundingBox.Center.x,
 								_player.BoundingBox.MinY,
-								_player.BoundingBox.Center.z).Unity2MapPosition());
+								_player.BoundingBox.Center.z)));
 
 						_eatingSfxView.ShowEatenParticles(
 								itemTextureRect,
