@@ -119,10 +119,10 @@ namespace Planet.Tools.NGUIExtensions
         public void SubmitInput()
         {
             var previous = current;
-            current = this;
+            current = null;
             try
             {
-                EventDelegate.Execute(onSubmit);
+                Submit();
             }
             finally
             {
