@@ -4,7 +4,6 @@ using Planet.Controller;
 using Planet.Controller.Environment;
 using Planet.Controller.Game.Survival;
 using Planet.Enums;
-using Planet.Enums.Factory;
 using Planet.Enums.View;
 using Planet.Model.Atlas;
 using Planet.Model.Entity;
@@ -12,7 +11,6 @@ using Planet.Model.Map;
 using Planet.Model.Map.Block.Builder;
 using Planet.Model.Map.Item;
 using Planet.Model.Map.Item.Data;
-using Planet.Service.Provide;
 using Planet.Tools;
 using Planet.Tools.Map;
 using Planet.View.SFX;
@@ -145,10 +143,10 @@ namespace Planet.View.Entity
 						}
 
 						var itemTextureRect = ItemStack.Item.GetFace(ItemStack.ItemDamage);
-						var lightColor = _environmentController.GetBlockLight(new Vector3(
+						var lightColor = _environmentController.GetBlockLight(Vector3i.Unity2MapPosition(new Vector3(
 								_player.BoundingBox.Center.x,
 								_player.BoundingBox.MinY,
-								_player.BoundingBox.Center.z).Unity2MapPosition());
+								_player.BoundingBox.Center.z)));
 
 						_eatingSfxView.ShowEatenParticles(
 								itemTextureRect,
