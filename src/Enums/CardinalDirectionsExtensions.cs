@@ -50,7 +50,7 @@ namespace Planet.Enums
 		/// direction owns a quarter turn centred on 0, π/2, π or 3π/2. Negative input falls into
 		/// North.
 		/// </summary>
-		public static CardinalDirections GetCardinalDirectionByRotation (float rotY)
+		public static CardinalDirections GetCardinalDirectionByRotation (this float rotY)
 		{
 			if (rotY < 0.785f)
 			{

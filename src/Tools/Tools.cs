@@ -167,9 +167,9 @@ namespace Planet.Tools
         }
 
         /// <summary>
-        /// One item of the list, each as likely as the others.
+        /// One item of the list or array, each as likely as the others.
         /// </summary>
-        public static T GetRandomItem<T>(IList<T> items)
+        public static T GetRandomItem<T>(this IList<T> items)
         {
             lock (RandomGenerator)
             {

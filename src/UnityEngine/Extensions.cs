@@ -1,11 +1,21 @@
 namespace UnityEngine
 {
     /// <summary>
-    /// The game's extension methods on engine values: rounding floats to ints and comparing
-    /// vectors.
+    /// The game's extension methods on engine values: rounding floats to ints, clamping ints
+    /// and comparing vectors.
     /// </summary>
     public static class Extensions
     {
+        public static int Clamp(this int value, int min, int max)
+        {
+            return MathU.Clamp(value, min, max);
+        }
+
+        public static int Clamp01(this int value)
+        {
+            return MathU.Clamp(value, 0, 1);
+        }
+
         public static int CeilToInt(this float value)
         {
             return MathU.CeilToInt(value);

@@ -726,7 +726,7 @@ namespace Planet.Tools.Extensions
         /// <summary>
         /// Convert Vector3 to 2D vector relative to axis
         /// </summary>
-        public static Vector2 ToV2ByAxis(this Vector3 point, Vector3 axis)
+        public static Vector2 ToV2ByAxis(this Vector3 point, Vector3 axis = default(Vector3))
         {
             // The y axis falls to the final case, the x/z plane. Unlike ToRectByAxis, a zero axis
             // also lands there and never gives null.

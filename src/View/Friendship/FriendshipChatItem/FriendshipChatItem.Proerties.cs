@@ -2,7 +2,6 @@ namespace Planet.View.Friendship.FriendshipChatItem
 {
     using System;
     using Enums.View;
-    using Extensions;
     using Factory.FriendshipChatItemFactory;
     using Game.Shared;
     using Game.Shared.ListItem;

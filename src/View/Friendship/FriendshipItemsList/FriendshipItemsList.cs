@@ -5,7 +5,6 @@ namespace Planet.View.Friendship.FriendshipItemsList
     using Planet.View.FriendshipListItem.Friendship;
     using Model.View.Friendship;
     using Game.Windows.ListWindows.ItemsList;
-    using Extensions;
     using Shared.SpinnerView;
     using Uniject;
 

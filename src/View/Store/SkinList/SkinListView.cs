@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using Planet.Enums;
-using Planet.Extensions;
 using Planet.Model.Store;
 using Planet.Service.Localization;
 using Planet.Tools.Extensions;

@@ -1,6 +1,5 @@
 using Planet.Enums;
 using Planet.Enums.View;
-using Planet.Extensions;
 using Planet.Service.Localization;
 using Planet.View.Shared.Windows.ThreeButtonDialogWindow;
 using Planet.View.UIRootInheritor;

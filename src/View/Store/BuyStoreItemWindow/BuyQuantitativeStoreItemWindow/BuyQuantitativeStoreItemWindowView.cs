@@ -2,7 +2,6 @@ using System;
 
 using Planet.Enums;
 using Planet.Enums.View;
-using Planet.Extensions;
 using Planet.Model.Store;
 using Planet.Service.Localization;
 using Planet.Tools.Extensions;
