@@ -1,6 +1,6 @@
 namespace Planet.Enums {
 	/// <summary>
-	/// Explicit ids from 0 to 45. Item, Player, projectiles and effects share this space with mobs.
+	/// Explicit ids from 0 to 46. Item, Player, projectiles and effects share this space with mobs.
 	/// </summary>
 	public enum EntityType {
 		Calf = 0,
@@ -51,6 +51,7 @@ namespace Planet.Enums {
 		/// Unknown is 44, and Wolfling follows it at 45, so Unknown is not the last value.
 		/// </summary>
 		Unknown = 44,
-		Wolfling = 45
+		Wolfling = 45,
+		WolflingChild = 46
 	}
 }

@@ -1338,7 +1338,7 @@ namespace Planet.Controller.Entity
 
                     // In first person the walk animation is stopped while in water and restarted
                     // below once the player leaves water and is still moving.
-                    if (_playerView.PlayerCameraMode == PlayerViewMode.FirstPerson)
+                    if (_playerView.PlayerCameraMode == PlayerViewMode.FirstPersonMode)
                         WalkAnimation(false);
                 }
                 else
@@ -1346,7 +1346,7 @@ namespace Planet.Controller.Entity
                     // Only the water bit is cleared here; the other contact bits below are
                     // recomputed independently, so order between these blocks does not matter.
                     BodyContactsData = (short)(BodyContactsData & ~8);
-                    if (_playerView.PlayerCameraMode == PlayerViewMode.FirstPerson && _player.Moving && !IsWalk)
+                    if (_playerView.PlayerCameraMode == PlayerViewMode.FirstPersonMode && _player.Moving && !IsWalk)
                         WalkAnimation(true);
                 }
             }
