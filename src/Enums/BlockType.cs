@@ -5,10 +5,11 @@ namespace Planet.Enums {
 	public enum BlockType {
 #pragma warning restore RECS0125 // Merge consecutive [Flags] attributes
 		/// <summary>
-		/// Implicit values 0 to 2.
+		/// Implicit values 0 to 3.
 		/// </summary>
 		Cube,
 		Flat,
-		Stairs
+		Stairs,
+		Custom
 	}
 }

@@ -10,5 +10,6 @@ namespace Planet.Enums {
 		Top = 4,
 		Bottom = 5,
 		None = 6,
+		All = 7,
 	}
 }

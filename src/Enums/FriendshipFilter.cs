@@ -10,6 +10,7 @@ namespace Planet.Enums {
 		Pending     = 1 << 3,
 		Online      = 1 << 4,
 		LocalSearch = 1 << 5,
+		Offline     = 1 << 6,
 
 		ViewFilters = Default |
 		              Friends |

@@ -10,6 +10,8 @@ namespace Planet.Enums {
 		SingleplayerSurvival = 2,
 		SingleplayerCreative = 3,
 		Tutorial = 4,
-		OwnedRooms = 5
+		OwnedRooms = 5,
+		GAME_TYPE_LOCAL_PLAY = 6,
+		MultipayerSwords = 7
 	}
 }

@@ -196,10 +196,10 @@ namespace Planet.Controller.Account
             long? skinId = null;
             // The skin is swapped to match the stated gender only when the player never changed
             // the skin and the gender is known.
-            if (skinGender != gender && _optionsService.Options.HasEverChangedSkin == false && gender != Gender.Unknown)
+            if (skinGender != gender && _optionsService.Options.HasEverChangedSkin == false && gender != Gender.NotSpecified)
                 skinId = _skinService.GetSkinIdByGender(gender);
             // Nothing is sent when there is no gender, no positive age and no skin change.
-            if (gender == Gender.Unknown && age <= 0 && !skinId.HasValue)
+            if (gender == Gender.NotSpecified && age <= 0 && !skinId.HasValue)
                 return;
             _processActionService.UpdateUserAccountAction(null, skinId, null, gender, age);
         }

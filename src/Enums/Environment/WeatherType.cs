@@ -8,6 +8,8 @@ namespace Planet.Enums.Environment {
 		Rain = 0,
 		Snow = 1,
 		Thunder = 2,
-		Clear = 3
+		Clear = 3,
+		// A chunk where nothing falls.
+		NoRaining = 4
 	}
 }

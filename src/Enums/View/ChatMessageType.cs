@@ -7,6 +7,8 @@ namespace Planet.Enums.View
     {
         Message,
         System,
-        Death
+        Death,
+        // The name the chat window uses for the players' own messages.
+        Say = Message
     }
 }

@@ -10,6 +10,10 @@ namespace Planet.Enums.View
         RentedByOtherPlayer,
         SpawnZone,
         NonRentable,
-        BonusChunk
+        BonusChunk,
+        // The names the creative game uses: a chunk free to rent, and a spawn chunk, which is
+        // marked Blank and tested as SpawnZone.
+        Free = AvailableForRent,
+        Blank = SpawnZone
     }
 }

@@ -44,6 +44,7 @@ namespace Planet.Enums.View
         EnableShadowProjector = 34359738368,
         UserAuthEmail = 68719476736,
         UserAuthPassword = 137438953472,
+        UserAuthKey = 274877906944,
         /// <summary>
         /// Values are not listed in order; check that a bit is free before adding a new one.
         /// </summary>

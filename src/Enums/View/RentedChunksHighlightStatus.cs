@@ -6,6 +6,9 @@ namespace Planet.Enums.View
     public enum RentedChunksHighlightStatus
     {
         HighlightHide,
-        HighlightShow
+        HighlightShow,
+        // The names the creative game uses for the same two states.
+        Disabled = HighlightHide,
+        Highlight = HighlightShow
     }
 }

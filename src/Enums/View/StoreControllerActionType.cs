@@ -6,6 +6,8 @@ namespace Planet.Enums.View
     public enum StoreControllerActionType
     {
         Close,
-        ShowRentChunk
+        ShowRentChunk,
+        // The name the options use for the store closing.
+        Closed = Close
     }
 }

@@ -7,6 +7,12 @@ namespace Planet.Enums.View
     {
         Positive,
         Negative,
-        Neutral
+        Neutral,
+        // The names some dialogs use: their first, confirming button is the positive one, and
+        // Cancel is the negative one.
+        Accept = Positive,
+        Yes = Positive,
+        First = Positive,
+        Cancel = Negative
     }
 }

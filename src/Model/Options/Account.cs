@@ -112,9 +112,9 @@ namespace Planet.Model.Options
             Room = userAccountInfo.user_info.room;
             if (userAccountInfo.user_info.genderSpecified)
             {
-                // true maps to Boy and false maps to Girl. If the field is absent, the gender is
+                // true maps to Male and false maps to Female. If the field is absent, the gender is
                 // NotSpecified.
-                Gender = userAccountInfo.user_info.gender ? Gender.Boy : Gender.Girl;
+                Gender = userAccountInfo.user_info.gender ? Gender.Male : Gender.Female;
             }
             else
             {

@@ -1,3 +1,4 @@
+using Planet.Enums;
 using Planet.Model.Entity;
 using UnityEngine;
 using Uniject;

@@ -345,16 +345,16 @@ namespace Planet.Controller.Shared.Options
 
             switch (clickableOptionsItemType)
             {
-                case OptionsItemType.Username:
+                case OptionsItemType.Nickname:
                     _connectionManager.CheckAndInvokeAction(ShowUsernameInputWindow);
                     break;
                 case OptionsItemType.UserAuthPassword:
                     ShowUserAuthPasswordInputWindow(null);
                     break;
-                case OptionsItemType.SkinPreview:
+                case OptionsItemType.Skin:
                     _connectionManager.CheckAndInvokeAction(ShowSkinList);
                     break;
-                case OptionsItemType.Sound:
+                case OptionsItemType.EnableSound:
                     _optionsService.SetSoundVolume(_optionsService.Options.IsSoundEnabled ? 0 : 0.3f);
                     if (!_optionsService.Options.IsSoundEnabled)
                     {

@@ -149,7 +149,7 @@ namespace Planet.Model.Singleplayer.Entity {
 			var block = _map.GetBlockData(position);
 			// Water is entered only while not immune and not already underwater; otherwise the
 			// block checks below run.
-			if(!IsImmunity && (block.Id == (int) BlockType.STILL_WATER || block.Id == (int) BlockType.WATER) && !IsUnderwater) {
+			if(!IsImmunity && (block.Id == BlockFactory.StillWaterId || block.Id == BlockFactory.WaterId) && !IsUnderwater) {
 				AtWater();
 			} else {
 				if(!IsUnderBlocks && block.IsObstacle) {

@@ -1,3 +1,4 @@
+using Planet.Enums;
 using Planet.Model.Atlas;
 using Planet.Model.Entity;
 using Planet.Service.Tools;
