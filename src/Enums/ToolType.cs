@@ -1,6 +1,6 @@
 namespace Planet.Enums {
 	/// <summary>
-	/// Bow and fishing rod stages have their own values. None is last, at 11.
+	/// Bow and fishing rod stages have their own values. None is at 11, and BowWithArrow follows it.
 	/// </summary>
 	public enum ToolType {
 		Sword,
@@ -14,6 +14,7 @@ namespace Planet.Enums {
 		BowStepThree,
 		FishingRod,
 		FishingRodCast,
-		None
+		None,
+		BowWithArrow
 	}
 }

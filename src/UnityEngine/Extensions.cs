@@ -6,6 +6,11 @@ namespace UnityEngine
     /// </summary>
     public static class Extensions
     {
+        public static float Abs(this float value)
+        {
+            return MathU.Abs(value);
+        }
+
         public static int Clamp(this int value, int min, int max)
         {
             return MathU.Clamp(value, min, max);

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -469,6 +470,28 @@ namespace Planet.Tools.Extensions
                 return countryCode;
             }
             return CountryCodes[SystemLanguage.Unknown];
+        }
+
+        /// <summary>
+        /// The language's own name for itself, as a language menu lists it ("Deutsch", "Русский"),
+        /// with a capital first letter; the enum's name when the system knows no such language.
+        /// </summary>
+        public static string ToLocalizedString(this SystemLanguage language)
+        {
+            string nativeName;
+            try
+            {
+                nativeName = CultureInfo.GetCultureInfo(language.ToCountryCode().First).NativeName;
+            }
+            catch (ArgumentException)
+            {
+                return language.ToString();
+            }
+            if (string.IsNullOrEmpty(nativeName))
+            {
+                return language.ToString();
+            }
+            return Char.ToUpper(nativeName[0]) + nativeName.Substring(1);
         }
 
         public static string ToHex(this Color color)
