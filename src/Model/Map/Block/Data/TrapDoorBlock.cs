@@ -201,7 +201,7 @@ namespace Planet.Model.Map.Block.Data
 				// Id 255 sets bit 7 instead of a face bit and adds no vertices.
 				if (neighBlockData.Id == 255)
 					visibleFaces |= 1 << 7;
-				else if (neighBlockData.Id == (byte)BlockType.None || (neighBlockData.IsTransparent && (neighBlockData.Id != blockData.Id || neighBlockData.Data != blockData.Data)))
+				else if (neighBlockData.Id == BlockFactory.AirId || (neighBlockData.IsTransparent && (neighBlockData.Id != blockData.Id || neighBlockData.Data != blockData.Data)))
 				{
 					visibleFaces |= faceValue;
 					vertexCount += 4;

@@ -48,8 +48,8 @@ namespace Planet.Model.Singleplayer.Entity.Mobs
 		/// </summary>
 		private static readonly List<Drop> DropCache = new List<Drop>()
 		{
-			new Drop(new ItemKey(BlockType.IRON_INGOT), 100f, 3, 5),
-			new Drop(new ItemKey(BlockType.Rose), 100f, 0, 2),
+			new Drop(new ItemKey((int) ItemId.IronIngot), 100f, 3, 5),
+			new Drop(new ItemKey(Planet.Model.Map.Block.BlockFactory.FlowersId), 100f, 0, 2),
 		};
 		
 		protected override List<Drop> Drops

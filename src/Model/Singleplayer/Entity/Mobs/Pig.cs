@@ -30,7 +30,7 @@ namespace Planet.Model.Singleplayer.Entity.Mobs
 	    {
 		    // A new list on each read; a pig that dies burning drops a cooked chop instead of a
 		    // raw one.
-		    get { return new List<Drop>{ new Drop(IsBurning ? new ItemKey(BlockType.Cooked_Pork_Chop) : new ItemKey(BlockType.Raw_Pork_Chop), 100f, 1)}; }
+		    get { return new List<Drop>{ new Drop(IsBurning ? new ItemKey((int) ItemId.CookedPorkchop) : new ItemKey((int) ItemId.RawPorkchop), 100f, 1)}; }
 	    }
 
 	    public override HashSet<short> LuringItems

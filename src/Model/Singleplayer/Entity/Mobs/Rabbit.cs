@@ -28,12 +28,12 @@ namespace Planet.Model.Singleplayer.Entity.Mobs
         protected override List<Drop> Drops
         {
             // Hide drops at 50 and meat at 100; meat is cooked if the rabbit dies burning.
-            get { return new List<Drop> { new Drop(new ItemKey(BlockType.Rabbit_Hide), 50f, 1), IsBurning ? new Drop(new ItemKey(BlockType.Cooked_Rabbit), 100f, 1) : new Drop(new ItemKey(BlockType.Raw_Rabbit), 100f, 1) }; }
+            get { return new List<Drop> { new Drop(new ItemKey((int) ItemId.RabbitHide), 50f, 1), IsBurning ? new Drop(new ItemKey((int) ItemId.CookedRabbit), 100f, 1) : new Drop(new ItemKey((int) ItemId.RawRabbit), 100f, 1) }; }
         }
         
         protected override List<Drop> RareDrops
         {
-            get { return new List<Drop> { new Drop(new ItemKey(BlockType.Rabbits_Foot)) }; }
+            get { return new List<Drop> { new Drop(new ItemKey((int) ItemId.RabbitFoot)) }; }
         }
 
         protected override float SafeHeightToFall
