@@ -11,7 +11,7 @@ namespace Planet.Model.Store
     internal class QuantitativeExchangeStoreItem : ExchangeStoreItem, IQuantitativeExchangeStoreItem
     {
         public QuantitativeExchangeStoreItem(pOldProduct exchange, string name, Item item)
-            : base(exchange, name)
+            : base(exchange, name, false)
         {
             InventoryItemType = (short) exchange.item.type;
             MetaData = (short) exchange.item.metadata;
