@@ -2,17 +2,7 @@ using System;
 using Planet.Enums;
 using Planet.Model.Atlas;
 using Planet.Tools.Map;
-using Planet.Tools.Threading;
 using UnityEngine;
-
-namespace Planet.Model.Map.Block
-{
-    public interface IChunkletBuilder
-    {
-        void Build(IChunklet chunklet, Action<IMeshData, IChunklet, bool> callback,
-            bool onlyLight = false, bool isPriority = false);
-    }
-}
 
 namespace Planet.Model.Map.Block.Builder
 {

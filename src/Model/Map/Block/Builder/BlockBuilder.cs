@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Planet.Enums;
 using Planet.Model.Atlas;
-using Planet.Model.Map.Block.Builder.Forms;
 using Planet.Model.Map.Block.Data;
 using Planet.Model.Options;
 using Planet.Service.Environment;
@@ -73,7 +72,7 @@ namespace Planet.Model.Map.Block.Builder
 		public virtual Vector3[][] Vertices => _simpleCubeVertices;
 
 		public virtual bool Build(Vector3i localPos, Vector3i worldPos, IMap map, IMeshData mesh, bool onlyLight,
-			BlockData blockData, Model.Block.Block block, int rgb = -1)
+			BlockData blockData, Block block, int rgb = -1)
 		{
 			var verts = block.Vertices;
 			var mask = blockData.FacesMask;
@@ -110,7 +109,7 @@ namespace Planet.Model.Map.Block.Builder
 			return true;
 		}
 
-		public virtual IMeshData BuildTool(Model.Block.Block block, byte metaData = 0)
+		public virtual IMeshData BuildTool(Block block, byte metaData = 0)
 		{
 			var res = MeshDataFactory.Create();
 			var verts = block.Vertices;
@@ -140,7 +139,7 @@ namespace Planet.Model.Map.Block.Builder
 			}
 		}
 
-		protected void BuildFace(CubeFace face, Model.Block.Block block, Vector3 position, IMeshData mesh,
+		protected void BuildFace(CubeFace face, Block block, Vector3 position, IMeshData mesh,
 			Vector3[] vertices, byte metaData = 0)
 		{
 			var indices = mesh.GetIndices(AtlasResources.GetAtlas(block));
@@ -165,7 +164,7 @@ namespace Planet.Model.Map.Block.Builder
             }
         }
 
-	    protected virtual void BuildFaceLight(IMap map, Model.Block.Block block, CubeFace face, Vector3i worldPos,
+	    protected virtual void BuildFaceLight(IMap map, Block block, CubeFace face, Vector3i worldPos,
 	        IMeshData mesh, int vertexCount, Dictionary<Vector3i, Vector2> calculatedLightPositions,
             bool onlyLight, Color color, byte metadata = 0)
 	{
@@ -203,7 +202,7 @@ namespace Planet.Model.Map.Block.Builder
             }
 	    }
 
-	    protected void FlipQuad(IMeshData mesh, Model.Block.Block block)
+	    protected void FlipQuad(IMeshData mesh, Block block)
 	    {
             var indices = mesh.GetIndices(AtlasResources.GetAtlas(block));
 

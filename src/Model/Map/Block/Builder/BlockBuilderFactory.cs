@@ -1,5 +1,4 @@
 using Ninject;
-using Planet.Model.Map.Block.Builder.Forms;
 
 namespace Planet.Model.Map.Block.Builder
 {

@@ -117,7 +117,7 @@ namespace Planet.Model.Map.Block.Builder
 		{
 		}
 
-		public override bool Build(Vector3i localPos, Vector3i worldPos, IMap map, IMeshData mesh, bool onlyLight, BlockData blockData, Block.Block block, int rgb = -1)
+		public override bool Build(Vector3i localPos, Vector3i worldPos, IMap map, IMeshData mesh, bool onlyLight, BlockData blockData, Block block, int rgb = -1)
 		{
 			// Vertices come from the block, not from this builder's own table, so a block may
 			// supply its own quad set.
@@ -190,7 +190,7 @@ namespace Planet.Model.Map.Block.Builder
 		/// <summary>
 		/// Fire has no held-item mesh.
 		/// </summary>
-		public override IMeshData BuildTool(Block.Block block, byte metaData = 0)
+		public override IMeshData BuildTool(Block block, byte metaData = 0)
 		{
 			return MeshData.Empty;
 		}

@@ -87,7 +87,7 @@ namespace Planet.Model.Map.Block.Builder
 		{
 		}
 
-		public override bool Build(Vector3i localPos, Vector3i worldPos, IMap map, IMeshData mesh, bool onlyLight, BlockData blockData, Block.Block block, int rgb = -1)
+		public override bool Build(Vector3i localPos, Vector3i worldPos, IMap map, IMeshData mesh, bool onlyLight, BlockData blockData, Block block, int rgb = -1)
 		{
 			FlowingBlock flowingBlock = (FlowingBlock)block;
 			byte facesMask = blockData.FacesMask;
@@ -121,7 +121,7 @@ namespace Planet.Model.Map.Block.Builder
 			return true;
 		}
 
-		public override IMeshData BuildTool(Block.Block block, byte metaData = 0)
+		public override IMeshData BuildTool(Block block, byte metaData = 0)
 		{
 			IMeshData meshData = MeshDataFactory.Create();
 			for (int i = 0; i < Faces.Length; i++)
@@ -153,7 +153,7 @@ namespace Planet.Model.Map.Block.Builder
 			return meshData;
 		}
 
-		private void BuildFace(CubeFace face, Block.Block block, Vector3 localPos, IMeshData mesh, Dictionary<Vector2i, float> heightCorrection, byte metaData = 0, Vector3i flowingDirection = default(Vector3i))
+		private void BuildFace(CubeFace face, Block block, Vector3 localPos, IMeshData mesh, Dictionary<Vector2i, float> heightCorrection, byte metaData = 0, Vector3i flowingDirection = default(Vector3i))
 		{
 			// Straight flow uses the plain water or lava atlas, diagonal flow uses the 45-degree
 			// atlas, and no flow uses the block's own atlas with an all-directions face.

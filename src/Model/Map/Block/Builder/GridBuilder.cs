@@ -78,7 +78,7 @@ namespace Planet.Model.Map.Block.Builder
 		{
 		}
 
-		public override bool Build(Vector3i localPos, Vector3i worldPos, IMap map, IMeshData mesh, bool onlyLight, BlockData blockData, Block.Block block, int rgb = -1)
+		public override bool Build(Vector3i localPos, Vector3i worldPos, IMap map, IMeshData mesh, bool onlyLight, BlockData blockData, Block block, int rgb = -1)
 		{
 			// Every panel is always emitted, whatever the face mask says.
 			for (int i = 0; i < _faces.Length; i++)

@@ -80,7 +80,7 @@ namespace Planet.Model.Map.Block.Builder
 		{
 		}
 
-		public override bool Build(Vector3i localPos, Vector3i worldPos, IMap map, IMeshData mesh, bool onlyLight, BlockData blockData, Block.Block block, int rgb = -1)
+		public override bool Build(Vector3i localPos, Vector3i worldPos, IMap map, IMeshData mesh, bool onlyLight, BlockData blockData, Block block, int rgb = -1)
 		{
 			byte facesMask = blockData.FacesMask;
 			// A zero mask returns false; 128 counts as built but adds no geometry.

@@ -41,7 +41,7 @@ namespace Planet.Model.Map.Block.Builder
         }
 
         public override bool Build(Vector3i localPos, Vector3i worldPos, IMap map, IMeshData mesh, bool onlyLight,
-            BlockData blockData, Data.Block block, int rgb = -1)
+            BlockData blockData, Block block, int rgb = -1)
         {
             // The inherited Vertices array is shared, so its Y range is lifted from -0.5..0.5 to
             // 0..1 here and put back at the end of Build; any early return between the two leaves

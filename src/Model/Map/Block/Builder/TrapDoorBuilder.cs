@@ -81,7 +81,7 @@ namespace Planet.Model.Map.Block.Builder
         public override Vector3[][] Vertices => _vertices;
 
         public override bool Build(Vector3i localPos, Vector3i worldPos, IMap map, IMeshData mesh, bool onlyLight,
-            BlockData blockData, Data.Block block, int rgb = -1)
+            BlockData blockData, Block block, int rgb = -1)
         {
             var trap = (TrapDoorBlock) block;
             var offset = block.GetOffset(blockData.Data);
@@ -124,7 +124,7 @@ namespace Planet.Model.Map.Block.Builder
             return true;
         }
 
-        public override IMeshData BuildTool(Data.Block block, byte metaData = 0)
+        public override IMeshData BuildTool(Block block, byte metaData = 0)
         {
             var mesh = base.BuildTool(block, metaData);
             // Lifted by half a block, e.g. the slab top at 0.5 ends up at 1.0 in the preview.

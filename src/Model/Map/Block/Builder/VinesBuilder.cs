@@ -75,7 +75,7 @@ namespace Planet.Model.Map.Block.Builder
         public override Vector3[][] Vertices => _vertices;
 
         public override bool Build(Vector3i localPos, Vector3i worldPos, IMap map, IMeshData mesh, bool onlyLight,
-            BlockData blockData, Data.Block block, int rgb = -1)
+            BlockData blockData, Block block, int rgb = -1)
         {
             var blockVertices = block.Vertices;
             var metadata = blockData.FacesMask;
@@ -115,7 +115,7 @@ namespace Planet.Model.Map.Block.Builder
             return true;
         }
 
-        public override IMeshData BuildTool(Data.Block block, byte metaData = 0)
+        public override IMeshData BuildTool(Block block, byte metaData = 0)
         {
             var previewMesh = MeshDataFactory.Create(0);
 

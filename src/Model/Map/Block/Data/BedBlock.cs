@@ -2,7 +2,6 @@ using Planet.Enums;
 using Planet.Model.Atlas;
 using Planet.Model.Map.Block.Builder;
 using Planet.Model.Map.Block.Material;
-using Planet.Service.Items;
 using Planet.Service.Map;
 using Planet.Tools.Map;
 using UnityEngine;

@@ -13,7 +13,7 @@ namespace Planet.Model.Map.Block.Data
     /// A thin pane that joins its four horizontal neighbours; its collision boxes, cursor box and
     /// visible faces all follow from which neighbours connect.
     /// </summary>
-    public abstract class CrossPaneBlock : Data.Block
+    public abstract class CrossPaneBlock : Block
     {
         #region public fields
 

@@ -10,7 +10,7 @@ namespace Planet.Model.Map.Block.Data
     /// <summary>
     /// A cube whose side faces turn with the direction stored in its metadata.
     /// </summary>
-    public class DirectionalBlock : Data.Block
+    public class DirectionalBlock : Block
     {
         #region internal fields
 

@@ -8,7 +8,7 @@ namespace Planet.Model.Map.Block.Data
     /// <summary>
     /// Metadata picks the variant: 0 dirt, 1 coarse, 2 podzol.
     /// </summary>
-    public class DirtBlock : Data.Block
+    public class DirtBlock : Block
     {
         #region ctor
 

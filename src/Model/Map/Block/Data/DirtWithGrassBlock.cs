@@ -10,7 +10,7 @@ namespace Planet.Model.Map.Block.Data
     /// <summary>
     /// Metadata 1 gives snowy sides. Top and bottom textures do not change with metadata.
     /// </summary>
-    public class DirtWithGrassBlock : Data.Block
+    public class DirtWithGrassBlock : Block
     {
         #region ctor
 

@@ -1,0 +1,6 @@
+namespace Planet.Model.Map.Block.Builder
+{
+	public interface IColoredCrossPaneBuilder : IBlockBuilder
+	{
+	}
+}
