@@ -26,7 +26,7 @@ namespace Planet.Model.Environment
 					var ny = y + indent;
 
 					// Dividing by 5 stretches the noise so one feature spans several pixels.
-					var perlinNoise = Tools.PerlinSimplexNoise.noise(nx / 5F, ny / 5F);
+					var perlinNoise = Tools.PerlinSimplexNoise.Noise(nx / 5F, ny / 5F);
 
 					// Make it 0 at window center
 					perlinNoise = UnityEngine.MathU.Clamp01(perlinNoise * (Tools.Map.Vector2i.DistanceSquared(windowCenterV2, new Tools.Map.Vector2i(x, y)) / (float)windowR) * 2);

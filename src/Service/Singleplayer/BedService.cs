@@ -9,7 +9,6 @@ using Planet.Model.Singleplayer.Entity.Player;
 using Planet.Service.Singleplayer.Physics;
 using Planet.Service.Tools;
 using Planet.Service.UserInput;
-using Planet.Service.Utils;
 using Planet.Tools.Map;
 using Planet.View;
 using Uniject.Interface;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Planet.Controller;
-using Planet.Controller.ControllersList;
 using Planet.Controller.Environment;
 using Planet.Enums.Thread;
 using Planet.Model.Map;
@@ -17,7 +16,6 @@ using Planet.Service.Singleplayer.Difficulty;
 using Planet.Service.Singleplayer.MobGenerator;
 using Planet.Service.Singleplayer.Physics;
 using Planet.Service.Tools;
-using Planet.Service.Tools.TimeController;
 using Planet.Tools;
 using Planet.Tools.Map;
 using Uniject.Interface;

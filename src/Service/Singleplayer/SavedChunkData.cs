@@ -1,5 +1,4 @@
 using Planet.Model.Map.Block;
-using Planet.Service.Singleplayer.ChunkContent.Writer;
 using Planet.Tools.Map;
 
 namespace Planet.Service.Singleplayer

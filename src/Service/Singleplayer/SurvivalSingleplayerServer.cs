@@ -12,7 +12,6 @@ using Planet.Model.Singleplayer.Entity;
 using Planet.Model.Singleplayer.Entity.Player;
 using Planet.Model.Singleplayer.Food;
 using Planet.Model.Singleplayer.Map;
-using Planet.Model.Singleplayer.Map.Block;
 using Planet.Model.Singleplayer.StatusEffects;
 using Planet.Service.Network;
 using Planet.Service.Options;
@@ -24,13 +23,11 @@ using Planet.Service.Singleplayer.UpdateBlockService;
 using Planet.Service.Singleplayer.Weather;
 using Planet.Tools.Map;
 using protocol;
-using Planet.Model.Singleplayer.Map.Bed;
 using Planet.Service.Singleplayer.TickBlocksService;
 using UnityEngine;
 using Uniject.Interface;
 using Random = UnityEngine.Random;
 using Planet.Service.Tools;
-using Planet.Tools.Thread;
 
 #pragma warning disable 0162
 

@@ -3,7 +3,6 @@ using Planet.Controller;
 using Planet.Enums.Thread;
 using Planet.Model.Map;
 using Planet.Model.Map.Block;
-using Planet.Model.Map.Tag;
 using Planet.Model.Network.Protobuf.Elements;
 using Planet.Service.Network;
 using Planet.Service.SinglePlayer;

@@ -11,7 +11,6 @@ using Planet.Model.Singleplayer.Map;
 using Planet.Model.Singleplayer.TileEntity;
 using Planet.Service.Network;
 using Planet.Service.Singleplayer.Physics;
-using Planet.Service.Singleplayer.TileEntity;
 using Planet.Service.SinglePlayer;
 using Planet.Service.SinglePlayer.CheckNeighborService;
 using Planet.Tools.Map;

@@ -8,7 +8,6 @@ using Planet.Tools.Map;
 using protocol;
 using System.Collections.Generic;
 using Planet.Model.Network.Protobuf.Elements;
-using Planet.Util;
 
 namespace Planet.Service.SinglePlayer.ActionProcessor
 {

@@ -7,7 +7,6 @@ using Planet.Service.Tools;
 using Planet.Tools.Map;
 using protocol;
 using System.Collections.Generic;
-using Planet.Util;
 using UnityEngine;
 
 namespace Planet.Service.Singleplayer.EntityProcessor

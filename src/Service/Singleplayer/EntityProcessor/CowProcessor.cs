@@ -8,7 +8,6 @@ using System.Collections.Generic;
 using Uniject.Interface;
 using UnityEngine;
 using Planet.Model.Singleplayer.TileEntity;
-using Planet.Util;
 
 namespace Planet.Service.Singleplayer.EntityProcessor
 {

@@ -8,7 +8,6 @@ using System.Collections.Generic;
 using Planet.Model.Map.Item;
 using Uniject.Interface;
 using UnityEngine;
-using Planet.Util;
 
 namespace Planet.Service.Singleplayer.EntityProcessor
 {

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Planet.Model.Map;
 using Planet.Service.Network;
-using Planet.Service.Shared;
 using Planet.Service.Singleplayer.Physics;
 using Planet.Service.Tools;
 using Planet.Tools;

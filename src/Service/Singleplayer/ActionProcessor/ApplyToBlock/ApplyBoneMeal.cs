@@ -4,7 +4,7 @@ using System.Linq;
 using Planet.Enums;
 using Planet.Model.Map;
 using Planet.Model.Map.Block;
-using Planet.Model.Map.Block.Data.PoppyBlock;
+using static Planet.Model.Map.Block.Data.PoppyBlock;
 using Planet.Model.Map.Item;
 using Planet.Model.Singleplayer.Entity.Player;
 using Planet.Model.Singleplayer.Map;

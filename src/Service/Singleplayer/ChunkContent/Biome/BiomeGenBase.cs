@@ -1,5 +1,4 @@
 using Planet.Service.Singleplayer.ChunkContent.Generator;
-using Planet.Tools.Noise;
 using Planet.Tools;
 
 namespace Planet.Service.Singleplayer.ChunkContent.Biome {

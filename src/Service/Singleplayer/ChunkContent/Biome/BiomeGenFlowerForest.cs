@@ -3,7 +3,6 @@ using Planet.Model.Map.Block;
 using Planet.Model.Singleplayer;
 using System.Collections.Generic;
 using Planet.Service.Singleplayer.ChunkContent.Generator;
-using Planet.Tools.Noise;
 
 namespace Planet.Service.Singleplayer.ChunkContent.Biome {
 	using Tools;

@@ -4,7 +4,6 @@ using Planet.Enums;
 using Planet.Model.Map;
 using Planet.Model.Map.Block;
 using Planet.Service.Singleplayer.ChunkContent.Biome;
-using Planet.Tools.Debugging;
 using Planet.Tools.Map;
 
 namespace Planet.Service.Singleplayer.ChunkContent.Generator {

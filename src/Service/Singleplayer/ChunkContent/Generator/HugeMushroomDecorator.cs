@@ -5,7 +5,6 @@ using Planet.Service.Map;
 using Planet.Model.Map;
 using Planet.Model.Map.Block;
 using Planet.Service.Singleplayer.ChunkContent.Biome;
-using Planet.Tools.Debugging;
 using Planet.Tools.Map;
 
 namespace Planet.Service.Singleplayer.ChunkContent.Generator {
