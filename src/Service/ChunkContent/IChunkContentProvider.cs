@@ -1,7 +1,6 @@
 namespace Planet.Service.ChunkContent
 {
     using System;
-    using Planet.Model.Logic;
     using Planet.Model.Map;
     using Planet.Tools.Map;
     using protocol;

@@ -4,6 +4,7 @@ using Planet.Controller.Environment;
 using Planet.Enums;
 using Planet.Service.Network;
 using Planet.Controller.Map;
+using Planet.Model.Map;
 using Planet.Model.Map.Item;
 using Planet.Model.Options;
 using Planet.Model.Singleplayer.Entity;
