@@ -1,0 +1,9 @@
+namespace Planet.View.Game.GameMenu
+{
+    /// <summary>
+    /// Singleplayer survival game menu.
+    /// </summary>
+    public interface ISingleplayerSurvivalGameMenuView : IGameMenuView
+    {
+    }
+}

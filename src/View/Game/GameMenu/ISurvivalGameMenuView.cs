@@ -1,0 +1,9 @@
+namespace Planet.View.Game.GameMenu
+{
+    /// <summary>
+    /// Survival game menu.
+    /// </summary>
+    public interface ISurvivalGameMenuView : IGameMenuView
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Planet.View.Game.HUD.Controls
+{
+    /// <summary>
+    /// Keyboard and mouse controls of the survival HUD.
+    /// </summary>
+    public interface ISurvivalStandaloneControlsView : IStandaloneControlsView
+    {
+    }
+}

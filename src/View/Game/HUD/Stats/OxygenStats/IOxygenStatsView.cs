@@ -1,0 +1,9 @@
+namespace Planet.View.Game.HUD.Stats.OxygenStats
+{
+    /// <summary>
+    /// Oxygen bar drawn as a row of bubble sprites.
+    /// </summary>
+    public interface IOxygenStatsView : IStatsViewBase
+    {
+    }
+}
