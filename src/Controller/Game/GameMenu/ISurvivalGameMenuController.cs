@@ -1,0 +1,9 @@
+namespace Planet.Controller.Game.GameMenu
+{
+    /// <summary>
+    /// Survival game menu.
+    /// </summary>
+    public interface ISurvivalGameMenuController : IGameMenuController
+    {
+    }
+}

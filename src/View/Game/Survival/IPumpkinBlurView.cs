@@ -1,0 +1,9 @@
+namespace Planet.View.Game.Survival
+{
+	/// <summary>
+	/// Pumpkin overlay drawn over the screen.
+	/// </summary>
+	public interface IPumpkinBlurView : IView
+	{
+	}
+}
