@@ -1,6 +1,6 @@
 using System;
 using Planet.View;
-using TimeController = Planet.Controller.Game.TimeController;
+using TimeController = Planet.Controller.TimeController;
 using Uniject.Impl;
 
 namespace Planet.Controller

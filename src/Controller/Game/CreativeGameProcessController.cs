@@ -14,7 +14,7 @@ using Planet.Controller.Shared.Block;
 using Planet.Controller.Shared.Spinner;
 using Planet.Controller.Shared.Windows.DialogWindow;
 using Planet.Enums;
-using Planet.Enums.LangResources;
+using static Planet.Enums.LangResources;
 using Planet.Enums.Thread;
 using Planet.Enums.View;
 using Planet.Model.Atlas;

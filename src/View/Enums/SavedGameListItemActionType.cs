@@ -1,4 +1,4 @@
-namespace Planet.View.Enums
+namespace Planet.Enums.View
 {
     /// <summary>
     /// Actions a saved-game list entry can ask for.

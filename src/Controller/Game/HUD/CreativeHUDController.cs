@@ -14,7 +14,7 @@ using Planet.Controller.Game.RentChunk;
 using Planet.Controller.Game.Toolbox;
 using Planet.Controller.Game.Windows.ListWindows.RentedChunksListWindow;
 using Planet.Controller.Game.Windows.MapWindow;
-using Planet.Enums.LangResources;
+using static Planet.Enums.LangResources;
 using Planet.Model.Map;
 using Planet.Model.Options;
 using Planet.Scripts.Enums.View;

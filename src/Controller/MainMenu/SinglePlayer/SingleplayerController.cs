@@ -12,7 +12,7 @@ namespace Planet.Controller.MainMenu.SinglePlayer
     using Planet.Service.Singleplayer.Difficulty;
     using Planet.Tools.FileProcessing;
     using Planet.View;
-    using Planet.View.Enums;
+    using Planet.Enums.View;
     using Planet.View.Factory;
     using Planet.View.MainMenu.Singleplayer.SavedGameListItem;
     using Planet.View.MainMenu.SinglePlayer;

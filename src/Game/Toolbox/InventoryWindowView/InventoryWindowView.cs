@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Planet.Enums.LangResources;
+using static Planet.Enums.LangResources;
 using Planet.Model.Inventory;
 using Planet.Model.Map.Item;
 using Planet.Service.Localization;

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using DG.Tweening;
 using Planet.Ads;
-using Planet.Enums.LangResources;
+using static Planet.Enums.LangResources;
 using Planet.Service.Localization;
 using Planet.Tools;
 using Planet.Tools.Extensions;

@@ -1,5 +1,5 @@
 using Planet.Controller.Audio;
-using Planet.Enums.LangResources;
+using static Planet.Enums.LangResources;
 using Planet.Tools.NGUIExtensions;
 using Planet.View.Game.HUD.Notifications;
 using Uniject.Interface;

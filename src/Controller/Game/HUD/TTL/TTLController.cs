@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Planet.Controller.Audio;
-using Planet.Enums.LangResources;
+using static Planet.Enums.LangResources;
 using Planet.Enums.View;
 using Planet.Model.RentChunk;
 using Planet.Service.RentChunk;

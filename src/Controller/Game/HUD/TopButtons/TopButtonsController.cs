@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Planet.Enums.LangResources;
+using static Planet.Enums.LangResources;
 using Planet.Enums.View;
 using Planet.Tools.Extensions;
 using Planet.View.Factory;

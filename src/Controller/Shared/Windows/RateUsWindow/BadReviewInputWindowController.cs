@@ -1,6 +1,6 @@
 using Planet.Controller.MultipleInputWindow;
 using Planet.Enums;
-using Planet.Enums.LangResources;
+using static Planet.Enums.LangResources;
 using Planet.Model.View.Windows;
 using Planet.Service.Tools;
 using Planet.Tools.NGUIExtensions;

@@ -1,7 +1,7 @@
 using Planet.Controller.Shared.AdsTools;
 using Planet.Controller.Shared.Windows.MessageWindow;
 using Planet.Enums;
-using Planet.Enums.LangResources;
+using static Planet.Enums.LangResources;
 using Planet.Service.Tools;
 using Planet.View;
 using Planet.View.Shared.Windows.MessageWindow;

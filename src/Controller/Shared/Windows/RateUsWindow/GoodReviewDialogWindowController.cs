@@ -1,6 +1,6 @@
 using Planet.Controller.Shared.AdsTools;
 using Planet.Controller.Shared.Windows.DialogWindow;
-using Planet.Enums.LangResources;
+using static Planet.Enums.LangResources;
 using Planet.View;
 using Planet.View.Shared.Windows.DialogWindow;
 

@@ -1,7 +1,7 @@
 using System;
 using Planet.Controller.Shared.Windows.InputWindow;
 using Planet.Enums;
-using Planet.Enums.LangResources;
+using static Planet.Enums.LangResources;
 using Planet.Enums.View;
 using Planet.Service.ModalWindowsService;
 using Planet.Tools;

@@ -1,7 +1,7 @@
 using System;
 using Planet.Controller.Shared.AdsTools;
 using Planet.Controller.Shared.Windows.InputWindow;
-using Planet.Enums.LangResources;
+using static Planet.Enums.LangResources;
 using Planet.Enums.View;
 using Planet.Model.Options;
 using Planet.Tools;

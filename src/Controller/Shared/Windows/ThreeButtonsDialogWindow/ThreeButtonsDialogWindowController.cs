@@ -1,7 +1,7 @@
 using Planet.Controller.Shared.AdsTools;
 using Planet.Controller.Shared.Windows.DialogWindow;
 using Planet.Enums;
-using Planet.Enums.LangResources;
+using static Planet.Enums.LangResources;
 using Planet.Enums.View;
 using Planet.Tools;
 using Planet.View;

@@ -1,4 +1,4 @@
-using Planet.Enums.LangResources;
+using static Planet.Enums.LangResources;
 using Planet.Enums.View;
 using Planet.Model.Entity.TileEntity;
 using Planet.Model.Inventory;

@@ -1,6 +1,6 @@
 using System;
 using Planet.Tools.FileProcessing;
-using Planet.View.Enums;
+using Planet.Enums.View;
 using Planet.View.Game.Shared.ListItem;
 using UnityEngine;
 using Uniject;

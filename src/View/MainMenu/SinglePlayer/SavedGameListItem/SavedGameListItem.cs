@@ -3,7 +3,6 @@ using Planet.Enums;
 using Planet.Enums.View;
 using Planet.Tools.FileProcessing;
 using Planet.Tools.NGUIExtensions;
-using Planet.View.Enums;
 using Planet.View.Game.Shared.ListItem;
 using Uniject;
 using Uniject.Impl;

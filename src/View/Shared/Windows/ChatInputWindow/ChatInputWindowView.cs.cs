@@ -1,6 +1,6 @@
 using System;
 using Planet.Controller;
-using Planet.Enums.LangResources;
+using static Planet.Enums.LangResources;
 using Planet.Service.Localization;
 using Planet.View.Shared.Windows.InputWindow;
 using Planet.View.UIRootInheritor;

@@ -1,6 +1,6 @@
 using System;
 using Planet.Controller.Model;
-using Planet.Enums.LangResources;
+using static Planet.Enums.LangResources;
 using Planet.Tools.NGUIExtensions;
 using Planet.View.Game.Shared;
 using Uniject;

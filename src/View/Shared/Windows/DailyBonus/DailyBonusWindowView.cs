@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Planet.Enums.LangResources;
+using static Planet.Enums.LangResources;
 using Planet.Service.Localization;
 using Planet.Tools;
 using Planet.Tools.Extensions;

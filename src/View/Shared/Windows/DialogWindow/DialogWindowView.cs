@@ -1,5 +1,5 @@
 using System;
-using Planet.Enums.LangResources;
+using static Planet.Enums.LangResources;
 using Planet.Service.Localization;
 using Planet.Tools.NGUIExtensions;
 using Planet.View.Shared.Windows.MessageWindow;
