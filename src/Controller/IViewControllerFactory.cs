@@ -42,9 +42,13 @@ namespace Planet.Controller
     /// </summary>
     public interface IViewControllerFactory
     {
+        IAdsToolsController CreateAdsToolsController();
+
         IBackgroundBlockController CreateBackgroundBlockController();
 
         IBadReviewInputWindowController CreateBadReviewInputWindowController();
+
+        IChatInputWindowController CreateChatInputWindowController();
 
         ITipsController CreateComicsController();
 
@@ -56,6 +60,10 @@ namespace Planet.Controller
 
         IFancyMessageWindowController CreateFancyMessageWindowController();
 
+        IFilterChatWindowController CreateFilterChatWindowController();
+
+        IFPSController CreateFPSController();
+
         IFriendshipController CreateFriendshipController();
 
         IGenderAgeSelectionWindowController CreateGenderAgeSelectionWindowController();
@@ -66,6 +74,8 @@ namespace Planet.Controller
 
         IMapWindowController CreateMapViewController();
 
+        IMediaShareController CreateMediaShareController();
+
         IMessageWindowController CreateMessageWindowController();
 
         IMultipleInputWindowController CreateMultipleInputWindowController();
@@ -75,6 +85,8 @@ namespace Planet.Controller
         IOptionsController CreateOptionsController(string gameType = null);
 
         IOwnedRoomsController CreateOwnedRoomsController();
+
+        IPlayersListWindowController CreatePlayersListViewController(string type);
 
         IRateUsWindowController CreateRateUsWindowController();
 
@@ -101,6 +113,8 @@ namespace Planet.Controller
         IThreeButtonsDialogWindowController CreateThreeButtonsDialogWindowController();
 
         IUpdateWindowController CreateUpdateWindowController();
+
+        IUserInfoWindowController CreateUserInfoWindowController(string gameType);
 
         void Release(IReleasable releasable);
     }
