@@ -17,6 +17,7 @@ using Planet.Service.ModalWindowsService;
 using Planet.Service.Network;
 using Planet.Service.Options;
 using Planet.Service.Tools;
+using Planet.View;
 using Planet.Tools;
 using Planet.View.Shared.Options;
 using protocol;
