@@ -8,7 +8,6 @@ namespace Planet.Tools.Map
     /// Z, as the map has no second horizontal axis called Y. Equality and hashing use both
     /// coordinates, so it keys the chunk dictionaries.
     /// </summary>
-    [Serializable]
     public struct Vector2i : IEquatable<Vector2i>
     {
         public static readonly Vector2i Zero = new Vector2i(0, 0);
@@ -117,6 +116,14 @@ namespace Planet.Tools.Map
         public static implicit operator Vector2i(Vector3i v)
         {
             return new Vector2i(v.X, v.Z);
+        }
+
+        /// <summary>
+        /// The engine's plane vector (x, y) from (X, Z).
+        /// </summary>
+        public static explicit operator Vector2(Vector2i v)
+        {
+            return new Vector2(v.X, v.Z);
         }
 
         public bool Equals(Vector2i other)
