@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using JetBrains.Annotations;
 using Ninject;
 using Planet.Ads;
 using Planet.Controller.Account;

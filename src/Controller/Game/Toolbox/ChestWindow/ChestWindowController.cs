@@ -1,12 +1,15 @@
+using System.Collections.Generic;
 using Planet.Controller.Entity;
 using Planet.Controller.Shared.AdsTools;
+using Planet.Model.Inventory;
 using Planet.View;
 using Planet.View.Game.Toolbox.ChestWindow;
 
 namespace Planet.Controller.Game.Toolbox.ChestWindow
 {
     /// <summary>
-    /// Chest window: the chest's slots beside every filled slot of the player's inventory.
+    /// Chest window: the chest's slots beside every slot of the player's inventory, empty ones
+    /// included, so that each inventory button stands for the slot of its position.
     /// </summary>
     public class ChestWindowController : TileEntityWindowController, IChestWindowController
     {
@@ -21,7 +24,12 @@ namespace Planet.Controller.Game.Toolbox.ChestWindow
 
         public override void UpdateView()
         {
-            _view.Refresh(GetPlayerSlots(itemStack => true));
+            var slots = new List<InventorySlot>(PlayerInventory.MaxInventorySize);
+            for (int i = 0; i < PlayerInventory.MaxInventorySize; i++)
+            {
+                slots.Add(new InventorySlot(i, i < PlayerInventory.MainInventory.Length ? PlayerInventory.MainInventory[i] : null));
+            }
+            _view.Refresh(slots);
         }
     }
 }
