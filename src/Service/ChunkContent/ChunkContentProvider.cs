@@ -18,26 +18,22 @@ namespace Planet.Service.ChunkContent
     /// </summary>
     public class ChunkContentProvider : IChunkContentProvider
     {
-        protected readonly IProcessEventService ProcessEventService;
-        protected readonly IChunkContentFactory ChunkContentFactory;
-        protected readonly IBlockDataFactory BlockDataFactory;
-        protected readonly IChunkletsController ChunkletsController;
+        private readonly IProcessEventService _processEventService;
+        private readonly IChunkContentFactory _chunkContentFactory;
+        private readonly IChunkletsController _chunkletsController;
+        private readonly IBlockSet _blockSet;
         protected readonly IMap Map;
-        protected readonly IThreadController ThreadController;
-        protected readonly IBlockSet BlockSet;
 
         public ChunkContentProvider(IProcessEventService processEventService, IChunkContentFactory chunkContentFactory,
             IBlockDataFactory blockDataFactory, IChunkletsController chunkletsController, IMap map,
             IThreadController threadController, IBlockSet blockSet)
         {
-            ProcessEventService = processEventService;
-            ChunkContentFactory = chunkContentFactory;
-            BlockDataFactory = blockDataFactory;
-            ChunkletsController = chunkletsController;
+            _processEventService = processEventService;
+            _chunkContentFactory = chunkContentFactory;
+            _chunkletsController = chunkletsController;
             Map = map;
-            ThreadController = threadController;
-            BlockSet = blockSet;
-            ProcessEventService.ChunkDataEvent += ProcessEventServiceOnChunkDataEvent;
+            _blockSet = blockSet;
+            _processEventService.ChunkDataEvent += ProcessEventServiceOnChunkDataEvent;
         }
 
         public event Action<IChunk> ChunkSet;
@@ -49,7 +45,7 @@ namespace Planet.Service.ChunkContent
         /// </summary>
         public void ResizeMap(uint loadDiameter)
         {
-            ChunkContentFactory.Resize(loadDiameter * loadDiameter);
+            _chunkContentFactory.Resize(loadDiameter * loadDiameter);
         }
 
         /// <summary>
@@ -67,12 +63,12 @@ namespace Planet.Service.ChunkContent
         /// </summary>
         public void PreCalculate()
         {
-            ChunkContentFactory.Recreate();
+            _chunkContentFactory.Recreate();
         }
 
         public virtual IList<IReleasable> Release()
         {
-            ProcessEventService.ChunkDataEvent -= ProcessEventServiceOnChunkDataEvent;
+            _processEventService.ChunkDataEvent -= ProcessEventServiceOnChunkDataEvent;
             ChunkSet = null;
             ChunkMetadataUpdated = null;
             return new List<IReleasable>();
@@ -90,7 +86,7 @@ namespace Planet.Service.ChunkContent
 
             var old = Map.GetChunkInstance(position);
             var chunk = new Chunk(position);
-            chunk.Initialize(position, chunkContent, ChunkletsController, BlockSet);
+            chunk.Initialize(position, chunkContent, _chunkletsController, _blockSet);
             Map.SetChunk(chunk);
             if (old != null && !ReferenceEquals(old, chunk))
                 old.Dispose();

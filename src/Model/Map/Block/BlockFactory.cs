@@ -425,7 +425,7 @@ namespace Planet.Model.Map.Block
         {
             // Stone uses the same resistance of 30 as the gold, iron and diamond storage blocks
             // and the stone stairs.
-            return new StoneBlock(StoneId)
+            return (StoneBlock) new StoneBlock(StoneId)
                 .SetHardness(1.5f)
                 .SetResistance(30)
                 .SetKeyName(LangResources.Blocks.StoneBlock)
@@ -439,7 +439,7 @@ namespace Planet.Model.Map.Block
         /// </summary>
         public DirtWithGrassBlock CreateDirtWithGrassBlock()
         {
-            return new DirtWithGrassBlock(DirtWithGrassId)
+            return (DirtWithGrassBlock) new DirtWithGrassBlock(DirtWithGrassId)
                 .SetHardness(0.6f)
                 .SetResistance(3f)
                 .SetKeyName(LangResources.Blocks.DirtWithGrassBlock)
@@ -448,7 +448,7 @@ namespace Planet.Model.Map.Block
 
         public DirtBlock CreateDirtBlock()
         {
-            return new DirtBlock(DirtId)
+            return (DirtBlock) new DirtBlock(DirtId)
                 .SetHardness(0.5f)
                 .SetResistance(2.5f)
                 .SetKeyName(LangResources.Blocks.Dirt)
@@ -477,7 +477,7 @@ namespace Planet.Model.Map.Block
         /// </summary>
         public WoodenPlanksBlock CreateWoodenPlanksBlock()
         {
-            return new WoodenPlanksBlock(WoodenPlanksId)
+            return (WoodenPlanksBlock) new WoodenPlanksBlock(WoodenPlanksId)
                 .SetHardness(2f)
                 .SetResistance(15)
                 .SetKeyName(LangResources.Blocks.WoodOakPlanks)
@@ -491,7 +491,7 @@ namespace Planet.Model.Map.Block
         /// </summary>
         public SaplingBlock CreateSaplingBlock()
         {
-            return new SaplingBlock(SaplingId, BlockMaterial.Plants)
+            return (SaplingBlock) new SaplingBlock(SaplingId, BlockMaterial.Plants)
                 .SetHardness(0.1f)
                 .SetResistance(5)
                 .SetKeyName(LangResources.Blocks.SaplingOak)
@@ -521,7 +521,7 @@ namespace Planet.Model.Map.Block
         public FlowingBlock CreateWaterBlock()
         {
             // No resistance is set for water, so it keeps whatever default Block provides.
-            return new FlowingBlock(WaterId, BlockMaterial.Water)
+            return (FlowingBlock) new FlowingBlock(WaterId, BlockMaterial.Water)
                 .SetHardness(500f)
                 .SetKeyName(LangResources.Blocks.Water)
                 .SetTextureName("water")
@@ -533,7 +533,7 @@ namespace Planet.Model.Map.Block
         /// </summary>
         public FlowingBlock CreateStillWaterBlock()
         {
-            return new FlowingBlock(StillWaterId, BlockMaterial.Water)
+            return (FlowingBlock) new FlowingBlock(StillWaterId, BlockMaterial.Water)
                 .SetHardness(500f)
                 .SetKeyName(LangResources.Blocks.StillWater)
                 .SetDontAddToPalette(true)
@@ -547,7 +547,7 @@ namespace Planet.Model.Map.Block
         /// </summary>
         public FlowingBlock CreateLavaBlock()
         {
-            return new FlowingBlock(LavaId, BlockMaterial.Lava)
+            return (FlowingBlock) new FlowingBlock(LavaId, BlockMaterial.Lava)
                 .SetHardness(0f)
                 .SetResistance(500f)
                 .SetKeyName(LangResources.Blocks.Lava)
@@ -561,7 +561,7 @@ namespace Planet.Model.Map.Block
         /// </summary>
         public FlowingBlock CreateStillLavaBlock()
         {
-            return new FlowingBlock(StillLavaId, BlockMaterial.Lava)
+            return (FlowingBlock) new FlowingBlock(StillLavaId, BlockMaterial.Lava)
                 .SetHardness(500f)
                 .SetKeyName(LangResources.Blocks.StillLava)
                 .SetDontAddToPalette(true)
@@ -571,7 +571,7 @@ namespace Planet.Model.Map.Block
 
         public SandBlock CreateSandBlock()
         {
-            return new SandBlock(SandId)
+            return (SandBlock) new SandBlock(SandId)
                 .SetHardness(0.5f)
                 .SetResistance(2.5f)
                 .SetKeyName(LangResources.Blocks.Sand)
@@ -580,7 +580,7 @@ namespace Planet.Model.Map.Block
 
         public GravelBlock CreateGravelBlock()
         {
-            return new GravelBlock(GravelId)
+            return (GravelBlock) new GravelBlock(GravelId)
                 .SetHardness(0.6f)
                 .SetResistance(3)
                 .SetKeyName(LangResources.Blocks.Gravel)
@@ -594,7 +594,7 @@ namespace Planet.Model.Map.Block
         /// </summary>
         public OreBlock CreateGoldOreBlock()
         {
-            return new OreBlock(GoldOreId)
+            return (OreBlock) new OreBlock(GoldOreId)
                 .SetHardness(3)
                 .SetResistance(15)
                 .SetKeyName(LangResources.Blocks.Gold)
@@ -604,7 +604,7 @@ namespace Planet.Model.Map.Block
 
         public OreBlock CreateIronOreBlock()
         {
-            return new OreBlock(IronOreId)
+            return (OreBlock) new OreBlock(IronOreId)
                 .SetHardness(3)
                 .SetResistance(15)
                 .SetKeyName(LangResources.Blocks.Iron)
@@ -614,7 +614,7 @@ namespace Planet.Model.Map.Block
 
         public OreBlock CreateCoalOreBlock()
         {
-            return new OreBlock(CoalOreId)
+            return (OreBlock) new OreBlock(CoalOreId)
                 .SetHardness(3)
                 .SetResistance(15)
                 .SetKeyName(LangResources.Blocks.Coal)
@@ -624,7 +624,7 @@ namespace Planet.Model.Map.Block
 
         public LogBlock CreateLogBlock()
         {
-            return new LogBlock(WoodId)
+            return (LogBlock) new LogBlock(WoodId)
                 .SetHardness(2f)
                 .SetResistance(10)
                 .SetKeyName(LangResources.Blocks.WoodOak)
@@ -634,7 +634,7 @@ namespace Planet.Model.Map.Block
 
         public LeavesBlock CreateLeavesBlock()
         {
-            return new LeavesBlock(LeavesId)
+            return (LeavesBlock) new LeavesBlock(LeavesId)
                 .SetHardness(0.2f)
                 .SetResistance(1)
                 .SetKeyName(LangResources.Blocks.OakLeaves)
@@ -643,7 +643,7 @@ namespace Planet.Model.Map.Block
 
         public SpongeBlock CreateSpongeBlock()
         {
-            return new SpongeBlock(SpongeId)
+            return (SpongeBlock) new SpongeBlock(SpongeId)
                 .SetHardness(0.6f)
                 .SetResistance(3)
                 .SetKeyName(LangResources.Blocks.Sponge)
@@ -653,7 +653,7 @@ namespace Planet.Model.Map.Block
 
         public GlassBlock CreateGlassBlock()
         {
-            return new GlassBlock(GlassId, BlockMaterial.Glass)
+            return (GlassBlock) new GlassBlock(GlassId, BlockMaterial.Glass)
                 .SetHardness(0.3f)
                 .SetResistance(1.5f)
                 .SetKeyName(LangResources.Blocks.Glass)
@@ -663,7 +663,7 @@ namespace Planet.Model.Map.Block
 
         public OreBlock CreateLapisLazuliOreBlock()
         {
-            return new OreBlock(LapisLazuliOreId)
+            return (OreBlock) new OreBlock(LapisLazuliOreId)
                 .SetHardness(3f)
                 .SetResistance(15)
                 .SetKeyName(LangResources.Blocks.LapisOre)
@@ -686,7 +686,7 @@ namespace Planet.Model.Map.Block
         /// </summary>
         public ContainerBlockDispenser CreateDispenserBlock()
         {
-            return new ContainerBlockDispenser(DispenserId)
+            return (ContainerBlockDispenser) new ContainerBlockDispenser(DispenserId)
                 .SetHardness(3.5f)
                 .SetResistance(17.5f)
                 .SetKeyName(LangResources.Blocks.Dispenser)
@@ -699,7 +699,7 @@ namespace Planet.Model.Map.Block
         /// </summary>
         public SandStoneBlock CreateSandStoneBlock()
         {
-            return new SandStoneBlock(SandStoneId)
+            return (SandStoneBlock) new SandStoneBlock(SandStoneId)
                 .SetHardness(0.8f)
                 .SetKeyName(LangResources.Blocks.SandStone)
                 .SetItemCategory(ItemCategory.Sand);
@@ -711,7 +711,7 @@ namespace Planet.Model.Map.Block
         /// </summary>
         public SandStoneBlock CreateRedSandStoneBlock()
         {
-            return new SandStoneBlock(RedSandstoneId)
+            return (SandStoneBlock) new SandStoneBlock(RedSandstoneId)
                 .SetHardness(0.8f)
                 .SetResistance(4f)
                 .SetKeyName(LangResources.Blocks.RedSandStone)
@@ -720,7 +720,7 @@ namespace Planet.Model.Map.Block
 
         public NoteBlock CreateNoteBlock()
         {
-            return new NoteBlock(NoteBlockId)
+            return (NoteBlock) new NoteBlock(NoteBlockId)
                 .SetHardness(0.8f)
                 .SetResistance(4f)
                 .SetKeyName(LangResources.Blocks.NoteBlock)
@@ -734,7 +734,7 @@ namespace Planet.Model.Map.Block
         /// </summary>
         public BedBlock CreateBedBlock()
         {
-            return new BedBlock(BedBlockId)
+            return (BedBlock) new BedBlock(BedBlockId)
                 .SetHardness(0.2f)
                 .SetResistance(1)
                 .SetKeyName(LangResources.Blocks.Bed)
@@ -747,7 +747,7 @@ namespace Planet.Model.Map.Block
         /// </summary>
         public GrassBlock CreateGrassBlock()
         {
-            return new GrassBlock(GrassId, BlockMaterial.Vines)
+            return (GrassBlock) new GrassBlock(GrassId, BlockMaterial.Vines)
                 .SetHardness(0.1f)
                 .SetKeyName(LangResources.Blocks.TallGrass)
                 .SetItemCategory(ItemCategory.Plant);
@@ -755,7 +755,7 @@ namespace Planet.Model.Map.Block
 
         public DoublePlantBlock CreateDoublePlantBlock()
         {
-            return new DoublePlantBlock(DoublePlantsId, BlockMaterial.Vines)
+            return (DoublePlantBlock) new DoublePlantBlock(DoublePlantsId, BlockMaterial.Vines)
                 .SetHardness(0.1f)
                 .SetKeyName(LangResources.Blocks.DoubleTallgrass)
                 .SetItemCategory(ItemCategory.Plant);
@@ -767,7 +767,7 @@ namespace Planet.Model.Map.Block
         /// </summary>
         public FlowerBlock CreateDeadBushBlock()
         {
-            return new DeadBushBlock(DeadBushId)
+            return (FlowerBlock) new DeadBushBlock(DeadBushId)
                 .SetHardness(0.1f)
                 .SetKeyName(LangResources.Blocks.DeadBush)
                 .SetTextureName("deadbush")
@@ -779,7 +779,7 @@ namespace Planet.Model.Map.Block
         /// </summary>
         public WoolBlock CreateWoolBlock()
         {
-            return new WoolBlock(WoolId)
+            return (WoolBlock) new WoolBlock(WoolId)
                 .SetHardness(0.8f)
                 .SetResistance(4f)
                 .SetKeyName(LangResources.Blocks.Wool)
@@ -789,7 +789,7 @@ namespace Planet.Model.Map.Block
 
         public FlowerBlock CreateDandelionBlock()
         {
-            return new FlowerBlock(DandelionId)
+            return (FlowerBlock) new FlowerBlock(DandelionId)
                 .SetHardness(0.1f)
                 .SetKeyName(LangResources.Blocks.Dandelion)
                 .SetTextureName("flower")
@@ -802,7 +802,7 @@ namespace Planet.Model.Map.Block
         /// </summary>
         public FlowerBlock CreatePoppyBlock()
         {
-            return new PoppyBlock(FlowersId)
+            return (FlowerBlock) new PoppyBlock(FlowersId)
                 .SetHardness(0.1f)
                 .SetKeyName(LangResources.Blocks.Rose)
                 .SetTextureName("poppy")
@@ -811,7 +811,7 @@ namespace Planet.Model.Map.Block
 
         public MushroomBlock CreateBrownMushroomBlock()
         {
-            return new MushroomBlock(BrownMushroomId)
+            return (MushroomBlock) new MushroomBlock(BrownMushroomId)
                 .SetHardness(0.1f)
                 .SetKeyName(LangResources.Blocks.BrownMushroom)
                 .SetTextureName("brown_mushroom")
@@ -820,7 +820,7 @@ namespace Planet.Model.Map.Block
 
         public MushroomBlock CreateRedMushroomBlock()
         {
-            return new MushroomBlock(RedMushroomId)
+            return (MushroomBlock) new MushroomBlock(RedMushroomId)
                 .SetHardness(0.1f)
                 .SetKeyName(LangResources.Blocks.RedMushroom)
                 .SetTextureName("red_mushroom")
@@ -832,7 +832,7 @@ namespace Planet.Model.Map.Block
         /// </summary>
         public HugeMushroomBlock CreateHugeRedMushroomBlock()
         {
-            return new HugeMushroomBlock(HugeRedMushroomId)
+            return (HugeMushroomBlock) new HugeMushroomBlock(HugeRedMushroomId)
                 .SetHardness(0.2f)
                 .SetKeyName(LangResources.Blocks.HugeRedMushroom)
                 .SetDontAddToPalette(true)
@@ -841,7 +841,7 @@ namespace Planet.Model.Map.Block
 
         public HugeMushroomBlock CreateHugeBrownMushroomBlock()
         {
-            return new HugeMushroomBlock(HugeBrownMushroomId)
+            return (HugeMushroomBlock) new HugeMushroomBlock(HugeBrownMushroomId)
                 .SetHardness(0.2f)
                 .SetKeyName(LangResources.Blocks.HugeBrownMushroom)
                 .SetDontAddToPalette(true)
@@ -854,7 +854,7 @@ namespace Planet.Model.Map.Block
         /// </summary>
         public OreStorageBlock CreateGoldBlock()
         {
-            return new OreStorageBlock(GoldBlockId)
+            return (OreStorageBlock) new OreStorageBlock(GoldBlockId)
                 .SetHardness(3)
                 .SetResistance(30)
                 .SetKeyName(LangResources.Blocks.GoldBlock)
@@ -864,7 +864,7 @@ namespace Planet.Model.Map.Block
 
         public OreStorageBlock CreateIronBlock()
         {
-            return new OreStorageBlock(IronBlockId)
+            return (OreStorageBlock) new OreStorageBlock(IronBlockId)
                 .SetHardness(5)
                 .SetResistance(30)
                 .SetKeyName(LangResources.Blocks.IronBlock)
@@ -880,7 +880,7 @@ namespace Planet.Model.Map.Block
         {
             // Stone, wood and red sandstone double slabs share the DoubleSlab key name, so they
             // show the same name. The same holds for the single slabs with the Slab key name.
-            return new DoubleStoneSlabBlock(DoubleSlabId)
+            return (DoubleStoneSlabBlock) new DoubleStoneSlabBlock(DoubleSlabId)
                 .SetHardness(2f)
                 .SetResistance(10)
                 .SetKeyName(LangResources.Blocks.DoubleSlab)
@@ -890,7 +890,7 @@ namespace Planet.Model.Map.Block
 
         public StoneSlabBlock CreateSlabBlock()
         {
-            return new StoneSlabBlock(SlabId)
+            return (StoneSlabBlock) new StoneSlabBlock(SlabId)
                 .SetHardness(2f)
                 .SetResistance(10)
                 .SetKeyName(LangResources.Blocks.Slab)
@@ -899,7 +899,7 @@ namespace Planet.Model.Map.Block
 
         public DoubleWoodSlabBlock CreateDoubleWoodSlabBlock()
         {
-            return new DoubleWoodSlabBlock(DoubleWoodSlabId)
+            return (DoubleWoodSlabBlock) new DoubleWoodSlabBlock(DoubleWoodSlabId)
                 .SetHardness(2f)
                 .SetResistance(15)
                 .SetKeyName(LangResources.Blocks.DoubleSlab)
@@ -909,7 +909,7 @@ namespace Planet.Model.Map.Block
 
         public WoodSlabBlock CreateWoodSlabBlock()
         {
-            return new WoodSlabBlock(WoodSlabId)
+            return (WoodSlabBlock) new WoodSlabBlock(WoodSlabId)
                 .SetHardness(2f)
                 .SetResistance(15)
                 .SetKeyName(LangResources.Blocks.Slab)
@@ -921,7 +921,7 @@ namespace Planet.Model.Map.Block
         /// </summary>
         public RedSandstoneSlabBlock CreateRedSandstoneSlabBlock()
         {
-            return new RedSandstoneSlabBlock(RedSandstoneSlabId)
+            return (RedSandstoneSlabBlock) new RedSandstoneSlabBlock(RedSandstoneSlabId)
                 .SetHardness(2f)
                 .SetResistance(15)
                 .SetKeyName(LangResources.Blocks.Slab)
@@ -930,7 +930,7 @@ namespace Planet.Model.Map.Block
 
         public DoubleRedSandstoneSlabBlock CreateDoubleRedSandstoneSlabBlock()
         {
-            return new DoubleRedSandstoneSlabBlock(DoubleRedSandstoneSlabId)
+            return (DoubleRedSandstoneSlabBlock) new DoubleRedSandstoneSlabBlock(DoubleRedSandstoneSlabId)
                 .SetHardness(2f)
                 .SetResistance(15)
                 .SetKeyName(LangResources.Blocks.DoubleSlab)
@@ -953,7 +953,7 @@ namespace Planet.Model.Map.Block
         /// </summary>
         public TNTBlock CreateTNTBlock()
         {
-            return new TNTBlock(TNTId)
+            return (TNTBlock) new TNTBlock(TNTId)
                 .SetHardness(0.1f)
                 .SetKeyName(LangResources.Blocks.TNTBlock)
                 .SetItemCategory(ItemCategory.TNT);
@@ -961,7 +961,7 @@ namespace Planet.Model.Map.Block
 
         public BookshelfBlock CreateBookshelfBlock()
         {
-            return new BookshelfBlock(BookshelfId)
+            return (BookshelfBlock) new BookshelfBlock(BookshelfId)
                 .SetHardness(1.5f)
                 .SetResistance(7.5f)
                 .SetKeyName(LangResources.Blocks.BookShelf)
@@ -986,7 +986,7 @@ namespace Planet.Model.Map.Block
         /// </summary>
         public ObsidianBlock CreateObsidianBlock()
         {
-            return new ObsidianBlock(ObsidianId)
+            return (ObsidianBlock) new ObsidianBlock(ObsidianId)
                 .SetHardness(50f)
                 .SetResistance(6000f)
                 .SetKeyName(LangResources.Blocks.Obsidian)
@@ -996,7 +996,7 @@ namespace Planet.Model.Map.Block
 
         public TorchBlock CreateTorchBlock()
         {
-            return new TorchBlock(TorchId)
+            return (TorchBlock) new TorchBlock(TorchId)
                 .SetHardness(0.1f)
                 .SetKeyName(LangResources.Blocks.Torch)
                 .SetTextureName("torch")
@@ -1005,7 +1005,7 @@ namespace Planet.Model.Map.Block
 
         public ChestBlock CreateChestBlock()
         {
-            return new ChestBlock(ChestId)
+            return (ChestBlock) new ChestBlock(ChestId)
                 .SetHardness(2.5f)
                 .SetResistance(12.5f)
                 .SetKeyName(LangResources.Blocks.Chest)
@@ -1019,7 +1019,7 @@ namespace Planet.Model.Map.Block
         /// </summary>
         public PrivateChestBlock CreatePrivateChestBlock()
         {
-            return new PrivateChestBlock(EnderChestId)
+            return (PrivateChestBlock) new PrivateChestBlock(EnderChestId)
                 .SetHardness(22.5f)
                 .SetKeyName(LangResources.Blocks.PrivateChest)
                 .SetItemCategory(ItemCategory.Chest)
@@ -1028,7 +1028,7 @@ namespace Planet.Model.Map.Block
 
         public OreBlock CreateDiamondOreBlock()
         {
-            return new OreBlock(DiamondOreId)
+            return (OreBlock) new OreBlock(DiamondOreId)
                 .SetHardness(3f)
                 .SetResistance(15)
                 .SetKeyName(LangResources.Blocks.DiamondOre)
@@ -1038,7 +1038,7 @@ namespace Planet.Model.Map.Block
 
         public OreStorageBlock CreateDiamondBlock()
         {
-            return new OreStorageBlock(DiamondBlockId)
+            return (OreStorageBlock) new OreStorageBlock(DiamondBlockId)
                 .SetHardness(1f)
                 .SetResistance(30)
                 .SetKeyName(LangResources.Blocks.DiamondBlock)
@@ -1048,7 +1048,7 @@ namespace Planet.Model.Map.Block
 
         public OreStorageBlock CreateEmeraldBlock()
         {
-            return new OreStorageBlock(EmeraldBlockId)
+            return (OreStorageBlock) new OreStorageBlock(EmeraldBlockId)
                 .SetHardness(1f)
                 .SetResistance(30)
                 .SetKeyName(LangResources.Blocks.EmeraldBlock)
@@ -1058,7 +1058,7 @@ namespace Planet.Model.Map.Block
 
         public WorkbenchBlock CreateWorkbenchBlock()
         {
-            return new WorkbenchBlock(WorkBenchId)
+            return (WorkbenchBlock) new WorkbenchBlock(WorkBenchId)
                 .SetHardness(2.5f)
                 .SetResistance(12.5f)
                 .SetKeyName(LangResources.Blocks.WorkBench)
@@ -1072,7 +1072,7 @@ namespace Planet.Model.Map.Block
         /// </summary>
         public CropsBlock CreateCropsBlock()
         {
-            return new CropsBlock(CropsBlockId)
+            return (CropsBlock) new CropsBlock(CropsBlockId)
                 .SetHardness(0.1f)
                 .SetKeyName(LangResources.Blocks.Crops)
                 .SetDontAddToPalette(true)
@@ -1081,7 +1081,7 @@ namespace Planet.Model.Map.Block
 
         public FarmlandBlock CreateFarmlandBlock()
         {
-            return new FarmlandBlock(FarmlandId)
+            return (FarmlandBlock) new FarmlandBlock(FarmlandId)
                 .SetHardness(.6f)
                 .SetResistance(3f)
                 .SetKeyName(LangResources.Blocks.Farmland)
@@ -1094,7 +1094,7 @@ namespace Planet.Model.Map.Block
         /// </summary>
         public FurnaceBlock CreateFurnaceBlock()
         {
-            return new FurnaceBlock(FurnaceId, false)
+            return (FurnaceBlock) new FurnaceBlock(FurnaceId, false)
                 .SetHardness(3.5f)
                 .SetResistance(17.5f)
                 .SetKeyName(LangResources.Blocks.Furnace)
@@ -1107,7 +1107,7 @@ namespace Planet.Model.Map.Block
         /// </summary>
         public FurnaceBlock CreateActiveFurnaceBlock()
         {
-            return new FurnaceBlock(FurnaceActiveId, true)
+            return (FurnaceBlock) new FurnaceBlock(FurnaceActiveId, true)
                 .SetHardness(3.5f)
                 .SetResistance(17.5f)
                 .SetKeyName(LangResources.Blocks.FurnaceActive)
@@ -1121,7 +1121,7 @@ namespace Planet.Model.Map.Block
         /// </summary>
         public DoorBlock CreateWoodDoorBlock()
         {
-            return new DoorBlock(WoodDoorId, BlockMaterial.Wood, _audioController)
+            return (DoorBlock) new DoorBlock(WoodDoorId, BlockMaterial.Wood, _audioController)
                 .SetHardness(3f)
                 .SetKeyName(LangResources.Blocks.WoodenDoor)
                 .SetDontAddToPalette(true)
@@ -1131,7 +1131,7 @@ namespace Planet.Model.Map.Block
 
         public LadderBlock CreateLadderBlock()
         {
-            return new LadderBlock(LadderId)
+            return (LadderBlock) new LadderBlock(LadderId)
                 .SetHardness(0.4f)
                 .SetResistance(2f)
                 .SetKeyName(LangResources.Blocks.Ladder)
@@ -1144,7 +1144,7 @@ namespace Planet.Model.Map.Block
         /// </summary>
         public DoorBlock CreateIronDoorBlock()
         {
-            return new DoorBlock(IronDoorId, BlockMaterial.Iron, _audioController)
+            return (DoorBlock) new DoorBlock(IronDoorId, BlockMaterial.Iron, _audioController)
                 .SetHardness(5f)
                 .SetKeyName(LangResources.Blocks.IronDoor)
                 .SetDontAddToPalette(true)
@@ -1158,7 +1158,7 @@ namespace Planet.Model.Map.Block
         /// </summary>
         public RedstoneOreBlock CreateRedstoneOreBlock()
         {
-            return new RedstoneOreBlock(RedstoneOreId, false)
+            return (RedstoneOreBlock) new RedstoneOreBlock(RedstoneOreId, false)
                 .SetHardness(3)
                 .SetResistance(15)
                 .SetKeyName(LangResources.Blocks.RedStoneOre)
@@ -1172,7 +1172,7 @@ namespace Planet.Model.Map.Block
         /// </summary>
         public SnowPlateBlock CreateSnowPlateBlock()
         {
-            return new SnowPlateBlock(SnowId, BlockMaterial.Snow)
+            return (SnowPlateBlock) new SnowPlateBlock(SnowId, BlockMaterial.Snow)
                 .SetHardness(0.2f)
                 .SetResistance(0.5f)
                 .SetKeyName(LangResources.Blocks.Snow)
@@ -1182,7 +1182,7 @@ namespace Planet.Model.Map.Block
 
         public IceBlock CreateIceBlock()
         {
-            return new IceBlock(IceId)
+            return (IceBlock) new IceBlock(IceId)
                 .SetHardness(.2f)
                 .SetResistance(2.5f)
                 .SetKeyName(LangResources.Blocks.Ice)
@@ -1192,7 +1192,7 @@ namespace Planet.Model.Map.Block
 
         public SnowBlock CreateSnowBlock()
         {
-            return new SnowBlock(SnowBlockId)
+            return (SnowBlock) new SnowBlock(SnowBlockId)
                 .SetHardness(.2f)
                 .SetResistance(1f)
                 .SetKeyName(LangResources.Blocks.SnowBlock)
@@ -1202,7 +1202,7 @@ namespace Planet.Model.Map.Block
 
         public CactusBlock CreateCactusBlock()
         {
-            return new CactusBlock(CactusId)
+            return (CactusBlock) new CactusBlock(CactusId)
                 .SetHardness(.4f)
                 .SetResistance(2f)
                 .SetKeyName(LangResources.Blocks.Cactus)
@@ -1214,7 +1214,7 @@ namespace Planet.Model.Map.Block
         /// </summary>
         public SlimeBlock CreateSlimeBlock()
         {
-            return new SlimeBlock(SlimeBlockId, BlockMaterial.Clay)
+            return (SlimeBlock) new SlimeBlock(SlimeBlockId, BlockMaterial.Clay)
                 .SetHardness(0.1f)
                 .SetKeyName(LangResources.Blocks.SlimeBlock)
                 .SetTextureName("slime")
@@ -1223,7 +1223,7 @@ namespace Planet.Model.Map.Block
 
         public ClayBlock CreateClayBlock()
         {
-            return new ClayBlock(ClayBlockId)
+            return (ClayBlock) new ClayBlock(ClayBlockId)
                 .SetHardness(0.6f)
                 .SetResistance(3)
                 .SetKeyName(LangResources.Blocks.Clay)
@@ -1236,7 +1236,7 @@ namespace Planet.Model.Map.Block
         /// </summary>
         public SugarCaneBlock CreateSugarCaneBlock()
         {
-            return new SugarCaneBlock(SugarCaneBlockId)
+            return (SugarCaneBlock) new SugarCaneBlock(SugarCaneBlockId)
                 .SetHardness(0.1f)
                 .SetKeyName(LangResources.Blocks.SugarCane)
                 .SetDontAddToPalette(true)
@@ -1246,7 +1246,7 @@ namespace Planet.Model.Map.Block
 
         public JukeBoxBlock CreateJukeBoxBlock()
         {
-            return new JukeBoxBlock(JukeboxId)
+            return (JukeBoxBlock) new JukeBoxBlock(JukeboxId)
                 .SetHardness(2f)
                 .SetResistance(30)
                 .SetKeyName(LangResources.Blocks.JukeBox)
@@ -1259,7 +1259,7 @@ namespace Planet.Model.Map.Block
         /// </summary>
         public PumpkinBlock CreatePumpkinBlock()
         {
-            return new PumpkinBlock(PumpkinId, false)
+            return (PumpkinBlock) new PumpkinBlock(PumpkinId, false)
                 .SetHardness(1f)
                 .SetResistance(5f)
                 .SetKeyName(LangResources.Blocks.Pumpkin)
@@ -1268,7 +1268,7 @@ namespace Planet.Model.Map.Block
 
         public NetherrackBlock CreateNetherrackBlock()
         {
-            return new NetherrackBlock(NetherrackId)
+            return (NetherrackBlock) new NetherrackBlock(NetherrackId)
                 .SetHardness(.4f)
                 .SetResistance(2f)
                 .SetKeyName(LangResources.Blocks.NetherRack)
@@ -1278,7 +1278,7 @@ namespace Planet.Model.Map.Block
 
         public SoulSandBlock CreateSoulSandBlock()
         {
-            return new SoulSandBlock(SoulSandId)
+            return (SoulSandBlock) new SoulSandBlock(SoulSandId)
                 .SetHardness(.5f)
                 .SetResistance(2.5f)
                 .SetKeyName(LangResources.Blocks.SoulSand)
@@ -1291,7 +1291,7 @@ namespace Planet.Model.Map.Block
         /// </summary>
         public GlowStoneBlock CreateGlowStoneBlock()
         {
-            return new GlowStoneBlock(GlowStoneId, BlockMaterial.Glass)
+            return (GlowStoneBlock) new GlowStoneBlock(GlowStoneId, BlockMaterial.Glass)
                 .SetHardness(.3f)
                 .SetResistance(1.5f)
                 .SetKeyName(LangResources.Blocks.GlowStone)
@@ -1313,7 +1313,7 @@ namespace Planet.Model.Map.Block
 
         public PumpkinBlock CreateJackOLanternBlock()
         {
-            return new PumpkinBlock(JackOLanternId, true)
+            return (PumpkinBlock) new PumpkinBlock(JackOLanternId, true)
                 .SetHardness(1f)
                 .SetResistance(5f)
                 .SetKeyName(LangResources.Blocks.LanternPumpkin)
@@ -1326,7 +1326,7 @@ namespace Planet.Model.Map.Block
         /// </summary>
         public MonsterEggBlock CreateMonsterEggBlock()
         {
-            return new MonsterEggBlock((byte) BlockFactory.SilverFishBlockId)
+            return (MonsterEggBlock) new MonsterEggBlock((byte) BlockFactory.SilverFishBlockId)
                 .SetHardness(1.5f)
                 .SetKeyName(LangResources.Blocks.StoneBrickMonsterEgg)
                 .SetDontAddToPalette(true)
@@ -1336,7 +1336,7 @@ namespace Planet.Model.Map.Block
         
         public StoneBrickBlock CreateStoneBrickBlock()
         {
-            return new StoneBrickBlock(StoneBrickId)
+            return (StoneBrickBlock) new StoneBrickBlock(StoneBrickId)
                 .SetHardness(1.5f)
                 .SetResistance(30)
                 .SetKeyName(LangResources.Blocks.StoneBrick)
@@ -1346,7 +1346,7 @@ namespace Planet.Model.Map.Block
 
         public MelonBlock CreateMelonBlock()
         {
-            return new MelonBlock(MelonBlockId)
+            return (MelonBlock) new MelonBlock(MelonBlockId)
                 .SetHardness(1f)
                 .SetResistance(5f)
                 .SetKeyName(LangResources.Blocks.MelonBlock)
@@ -1359,7 +1359,7 @@ namespace Planet.Model.Map.Block
         /// </summary>
         public StemBlock CreatePumpkinStemBlock()
         {
-            return new StemBlock(PumpkinStemId, PumpkinId)
+            return (StemBlock) new StemBlock(PumpkinStemId, PumpkinId)
                 .SetHardness(0.1f)
                 .SetKeyName(LangResources.Blocks.PumpkinStem)
                 .SetDontAddToPalette(true)
@@ -1372,7 +1372,7 @@ namespace Planet.Model.Map.Block
         /// </summary>
         public StemBlock CreateMeloneStemBlock()
         {
-            return new StemBlock(MelonStemId, MelonBlockId)
+            return (StemBlock) new StemBlock(MelonStemId, MelonBlockId)
                 .SetHardness(0.1f)
                 .SetKeyName(LangResources.Blocks.MelonStem)
                 .SetDontAddToPalette(true)
@@ -1382,7 +1382,7 @@ namespace Planet.Model.Map.Block
 
         public VinesBlock CreateVinesBlock()
         {
-            return new VinesBlock(VinesId)
+            return (VinesBlock) new VinesBlock(VinesId)
                 .SetHardness(0.2f)
                 .SetResistance(1f)
                 .SetKeyName(LangResources.Blocks.Vines)
@@ -1392,7 +1392,7 @@ namespace Planet.Model.Map.Block
 
         public MyceliumBlock CreateMyceliumBlock()
         {
-            return new MyceliumBlock(MyceliumId)
+            return (MyceliumBlock) new MyceliumBlock(MyceliumId)
                 .SetHardness(0.6f)
                 .SetResistance(2.5f)
                 .SetKeyName(LangResources.Blocks.MyceliumBlock)
@@ -1414,7 +1414,7 @@ namespace Planet.Model.Map.Block
         /// </summary>
         public OreBlock CreateEmeraldOreBlock()
         {
-            return new OreBlock(EmeraldOreId)
+            return (OreBlock) new OreBlock(EmeraldOreId)
                 .SetHardness(5f)
                 .SetResistance(10)
                 .SetKeyName(LangResources.Blocks.Emerald)
@@ -1424,7 +1424,7 @@ namespace Planet.Model.Map.Block
         
         public CarrotBlock CreateCarrotBlock()
         {
-            return new CarrotBlock(CarrotBlockId)
+            return (CarrotBlock) new CarrotBlock(CarrotBlockId)
                 .SetHardness(0.1f)
                 .SetKeyName(LangResources.Blocks.Carrot)
                 .SetDontAddToPalette(true)
@@ -1433,7 +1433,7 @@ namespace Planet.Model.Map.Block
 
         public PotatoBlock CreatePotatoBlock()
         {
-            return new PotatoBlock(PotatoBlockId)
+            return (PotatoBlock) new PotatoBlock(PotatoBlockId)
                 .SetHardness(0.1f)
                 .SetKeyName(LangResources.Blocks.Potato)
                 .SetDontAddToPalette(true)
@@ -1442,7 +1442,7 @@ namespace Planet.Model.Map.Block
         
         public BeetrootBlock CreateBeetrootBlock()
         {
-            return new BeetrootBlock(BeetrootStemId)
+            return (BeetrootBlock) new BeetrootBlock(BeetrootStemId)
                 .SetHardness(0.1f)
                 .SetKeyName(LangResources.Blocks.BeetrootCrops)
                 .SetDontAddToPalette(true)
@@ -1455,7 +1455,7 @@ namespace Planet.Model.Map.Block
         /// </summary>
         public TrapDoorBlock CreateTrapDoorBlock()
         {
-            return new TrapDoorBlock(TrapDoorId, BlockMaterial.Wood)
+            return (TrapDoorBlock) new TrapDoorBlock(TrapDoorId, BlockMaterial.Wood)
                 .SetHardness(3f)
                 .SetResistance(15f)
                 .SetKeyName(LangResources.Blocks.TrapDoor)
@@ -1464,7 +1464,7 @@ namespace Planet.Model.Map.Block
 
         public TrapDoorBlock CreateIronTrapDoorBlock()
         {
-            return new TrapDoorBlock(IronTrapDoorId, BlockMaterial.Iron)
+            return (TrapDoorBlock) new TrapDoorBlock(IronTrapDoorId, BlockMaterial.Iron)
                 .SetHardness(3f)
                 .SetResistance(25f)
                 .SetKeyName(LangResources.Blocks.IronTrapDoor)
@@ -1477,7 +1477,7 @@ namespace Planet.Model.Map.Block
         /// </summary>
         public FenceBlock CreateFenceBlock()
         {
-            return new FenceBlock(FenceId)
+            return (FenceBlock) new FenceBlock(FenceId)
                 .SetHardness(2f)
                 .SetResistance(15f)
                 .SetKeyName(LangResources.Blocks.Fence)
@@ -1488,7 +1488,7 @@ namespace Planet.Model.Map.Block
 
         public FenceBlock CreateSpruceFenceBlock()
         {
-            return new FenceBlock(SpruceFenceId)
+            return (FenceBlock) new FenceBlock(SpruceFenceId)
                 .SetHardness(2f)
                 .SetResistance(15f)
                 .SetKeyName(LangResources.Blocks.SpruceFence)
@@ -1499,7 +1499,7 @@ namespace Planet.Model.Map.Block
 
         public FenceBlock CreateBirchFenceBlock()
         {
-            return new FenceBlock(BirchFenceId)
+            return (FenceBlock) new FenceBlock(BirchFenceId)
                 .SetHardness(2f)
                 .SetResistance(15f)
                 .SetKeyName(LangResources.Blocks.BirchFence)
@@ -1510,7 +1510,7 @@ namespace Planet.Model.Map.Block
 
         public FenceBlock CreateJungleFenceBlock()
         {
-            return new FenceBlock(JungleFenceId)
+            return (FenceBlock) new FenceBlock(JungleFenceId)
                 .SetHardness(2f)
                 .SetResistance(15f)
                 .SetKeyName(LangResources.Blocks.JungleFence)
@@ -1525,7 +1525,7 @@ namespace Planet.Model.Map.Block
         /// </summary>
         public FenceGateBlock CreateFenceGateBlock()
         {
-            return new FenceGateBlock(FenceGateId)
+            return (FenceGateBlock) new FenceGateBlock(FenceGateId)
                 .SetHardness(2f)
                 .SetResistance(15f)
                 .SetKeyName(LangResources.Blocks.FenceGate)
@@ -1539,7 +1539,7 @@ namespace Planet.Model.Map.Block
         /// </summary>
         public HayBaleBlock CreateHayBaleBlock()
         {
-            return new HayBaleBlock(HayBale)
+            return (HayBaleBlock) new HayBaleBlock(HayBale)
                 .SetHardness(0.5f)
                 .SetResistance(2.5f)
                 .SetKeyName(LangResources.Blocks.HayBale)
@@ -1549,7 +1549,7 @@ namespace Planet.Model.Map.Block
 
         public FenceGateBlock CreateSpruceFenceGateBlock()
         {
-            return new FenceGateBlock(SpruceFenceGateId)
+            return (FenceGateBlock) new FenceGateBlock(SpruceFenceGateId)
                 .SetHardness(2f)
                 .SetResistance(15f)
                 .SetKeyName(LangResources.Blocks.SpruceFenceGate)
@@ -1560,7 +1560,7 @@ namespace Planet.Model.Map.Block
 
         public FenceGateBlock CreateBirchFenceGateBlock()
         {
-            return new FenceGateBlock(BirchFenceGateId)
+            return (FenceGateBlock) new FenceGateBlock(BirchFenceGateId)
                 .SetHardness(2f)
                 .SetResistance(15f)
                 .SetKeyName(LangResources.Blocks.BirchFenceGate)
@@ -1571,7 +1571,7 @@ namespace Planet.Model.Map.Block
 
         public FenceGateBlock CreateJungleFenceGateBlock()
         {
-            return new FenceGateBlock(JungleFenceGateId)
+            return (FenceGateBlock) new FenceGateBlock(JungleFenceGateId)
                 .SetHardness(2f)
                 .SetResistance(15f)
                 .SetKeyName(LangResources.Blocks.JungleFenceGate)
@@ -1586,7 +1586,7 @@ namespace Planet.Model.Map.Block
         /// </summary>
         public StainedClayBlock CreateStainedClayBlock()
         {
-            return new StainedClayBlock(StainedClayId)
+            return (StainedClayBlock) new StainedClayBlock(StainedClayId)
                 .SetHardness(1.25f)
                 .SetResistance(30f)
                 .SetTextureName("stained_clay_0")
@@ -1595,7 +1595,7 @@ namespace Planet.Model.Map.Block
         
         public HardenedClayBlock CreateHardenedClayBlock()
         {
-            return new HardenedClayBlock(HardenedClayId)
+            return (HardenedClayBlock) new HardenedClayBlock(HardenedClayId)
                 .SetHardness(1.25f)
                 .SetResistance(30f)
                 .SetKeyName(LangResources.Blocks.HardenedClay)
@@ -1609,7 +1609,7 @@ namespace Planet.Model.Map.Block
         /// </summary>
         public BrewingStandBlock CreateBrewingStandBlock()
         {
-            return new BrewingStandBlock(BrewingStandId, BlockMaterial.BrewingStand)
+            return (BrewingStandBlock) new BrewingStandBlock(BrewingStandId, BlockMaterial.BrewingStand)
                 .SetHardness(0.5f)
                 .SetResistance(2.5f)
                 .SetKeyName(LangResources.Blocks.BrewingStand)
@@ -1624,7 +1624,7 @@ namespace Planet.Model.Map.Block
         /// </summary>
         public StairsBlock CreateWoodStairsBlock()
         {
-            return new StairsBlock(WoodStairsId, BlockMaterial.Wood)
+            return (StairsBlock) new StairsBlock(WoodStairsId, BlockMaterial.Wood)
                 .SetHardness(2)
                 .SetResistance(15)
                 .SetKeyName(LangResources.Blocks.WoodStairs)
@@ -1635,7 +1635,7 @@ namespace Planet.Model.Map.Block
 
         public StairsBlock CreateStoneStairsBlock()
         {
-            return new StairsBlock(StoneStairsId, BlockMaterial.Stone)
+            return (StairsBlock) new StairsBlock(StoneStairsId, BlockMaterial.Stone)
                 .SetHardness(2)
                 .SetResistance(30)
                 .SetKeyName(LangResources.Blocks.StoneStairs)
@@ -1645,7 +1645,7 @@ namespace Planet.Model.Map.Block
 
         public StairsBlock CreateBrickStairsBlock()
         {
-            return new StairsBlock(BrickStairsId, BlockMaterial.Stone)
+            return (StairsBlock) new StairsBlock(BrickStairsId, BlockMaterial.Stone)
                 .SetHardness(2)
                 .SetResistance(30)
                 .SetKeyName(LangResources.Blocks.BrickStairs)
@@ -1655,7 +1655,7 @@ namespace Planet.Model.Map.Block
 
         public StairsBlock CreateNetherBrickStairsBlock()
         {
-            return new StairsBlock(NetherBrickStairsId, BlockMaterial.Stone)
+            return (StairsBlock) new StairsBlock(NetherBrickStairsId, BlockMaterial.Stone)
                 .SetHardness(2)
                 .SetResistance(30)
                 .SetKeyName(LangResources.Blocks.NetherBrickStairs)
@@ -1665,7 +1665,7 @@ namespace Planet.Model.Map.Block
 
         public StairsBlock CreateStoneBrickStairsBlock()
         {
-            return new StairsBlock(StoneBrickStairsId, BlockMaterial.Stone)
+            return (StairsBlock) new StairsBlock(StoneBrickStairsId, BlockMaterial.Stone)
                 .SetHardness(2)
                 .SetResistance(30)
                 .SetKeyName(LangResources.Blocks.StoneBrickStairs)
@@ -1679,7 +1679,7 @@ namespace Planet.Model.Map.Block
         /// </summary>
         public SandStoneStairs CreateSandstoneStairsBlock()
         {
-	        return new SandStoneStairs(SandstoneStairsId, BlockMaterial.Stone)
+	        return (SandStoneStairs) new SandStoneStairs(SandstoneStairsId, BlockMaterial.Stone)
 		        .SetHardness(0.8f)
 		        .SetResistance(4)
 		        .SetKeyName(LangResources.Blocks.SandstoneStairs)
@@ -1689,7 +1689,7 @@ namespace Planet.Model.Map.Block
 
         public SandStoneStairs CreateRedSandstoneStairsBlock()
         {
-	        return new SandStoneStairs(RedSandstoneStairsId, BlockMaterial.Stone)
+	        return (SandStoneStairs) new SandStoneStairs(RedSandstoneStairsId, BlockMaterial.Stone)
 		        .SetHardness(0.8f)
 		        .SetResistance(4)
 		        .SetKeyName(LangResources.Blocks.RedSandstoneStairs)
@@ -1699,7 +1699,7 @@ namespace Planet.Model.Map.Block
 
         public StairsBlock CreateSpruceWoodStairsBlock()
         {
-            return new StairsBlock(SpruceWoodStairsId, BlockMaterial.Wood)
+            return (StairsBlock) new StairsBlock(SpruceWoodStairsId, BlockMaterial.Wood)
                 .SetHardness(2)
                 .SetResistance(15)
                 .SetKeyName(LangResources.Blocks.SpruceWoodStairs)
@@ -1710,7 +1710,7 @@ namespace Planet.Model.Map.Block
 
         public StairsBlock CreateBirchWoodStairsBlock()
         {
-            return new StairsBlock(BirchWoodStairsId, BlockMaterial.Wood)
+            return (StairsBlock) new StairsBlock(BirchWoodStairsId, BlockMaterial.Wood)
                 .SetHardness(2)
                 .SetResistance(15)
                 .SetKeyName(LangResources.Blocks.BirchWoodStairs)
@@ -1721,7 +1721,7 @@ namespace Planet.Model.Map.Block
 
         public StairsBlock CreateJungleWoodStairsBlock()
         {
-            return new StairsBlock(JungleWoodStairsId, BlockMaterial.Wood)
+            return (StairsBlock) new StairsBlock(JungleWoodStairsId, BlockMaterial.Wood)
                 .SetHardness(2)
                 .SetResistance(15)
                 .SetKeyName(LangResources.Blocks.JungleWoodStairs)
@@ -1736,7 +1736,7 @@ namespace Planet.Model.Map.Block
         /// </summary>
         public DoorBlock CreateSpruceDoorBlock()
         {
-            return new DoorBlock(SpruceDoorId, BlockMaterial.Wood, _audioController)
+            return (DoorBlock) new DoorBlock(SpruceDoorId, BlockMaterial.Wood, _audioController)
                 .SetHardness(5f)
                 .SetKeyName(LangResources.Blocks.SpruceDoor)
                 .SetDontAddToPalette(true)
@@ -1746,7 +1746,7 @@ namespace Planet.Model.Map.Block
 
         public DoorBlock CreateBirchDoorBlock()
         {
-            return new DoorBlock(BirchDoorId, BlockMaterial.Wood, _audioController)
+            return (DoorBlock) new DoorBlock(BirchDoorId, BlockMaterial.Wood, _audioController)
                 .SetHardness(5f)
                 .SetKeyName(LangResources.Blocks.BirchDoor)
                 .SetDontAddToPalette(true)
@@ -1756,7 +1756,7 @@ namespace Planet.Model.Map.Block
 
         public DoorBlock CreateJungleDoorBlock()
         {
-            return new DoorBlock(JungleDoorId, BlockMaterial.Wood, _audioController)
+            return (DoorBlock) new DoorBlock(JungleDoorId, BlockMaterial.Wood, _audioController)
                 .SetHardness(5f)
                 .SetKeyName(LangResources.Blocks.JungleDoor)
                 .SetDontAddToPalette(true)
@@ -1769,7 +1769,7 @@ namespace Planet.Model.Map.Block
         /// </summary>
         public IronBars CreateIronBarsBlock()
         {
-            return new IronBars(IronBarsId, BlockMaterial.Iron)
+            return (IronBars) new IronBars(IronBarsId, BlockMaterial.Iron)
                 .SetHardness(5f)
                 .SetKeyName(LangResources.Blocks.IronBars)
                 .SetItemCategory(ItemCategory.IronBars)
@@ -1778,7 +1778,7 @@ namespace Planet.Model.Map.Block
 
         public GlassPane CreateGlassPaneBlock()
         {
-            return new GlassPane(GlassPaneId, BlockMaterial.Glass)
+            return (GlassPane) new GlassPane(GlassPaneId, BlockMaterial.Glass)
                 .SetHardness(0.3f)
                 .SetResistance(1.5f)
                 .SetKeyName(LangResources.Blocks.GlassPane)
@@ -1788,7 +1788,7 @@ namespace Planet.Model.Map.Block
 
         public LilyPadBlock CreateLilyPadBlock()
         {
-            return new LilyPadBlock(LilyPadId, BlockMaterial.Plants)
+            return (LilyPadBlock) new LilyPadBlock(LilyPadId, BlockMaterial.Plants)
                 .SetHardness(0.1f)
                 .SetKeyName(LangResources.Blocks.LilyPad)
                 .SetDontAddToPalette(true)
@@ -1801,7 +1801,7 @@ namespace Planet.Model.Map.Block
         /// </summary>
         public CobwebBlock CreateCobwebBlock()
         {
-            return new CobwebBlock(WebId, BlockMaterial.Web)
+            return (CobwebBlock) new CobwebBlock(WebId, BlockMaterial.Web)
                 .SetHardness(4f)
                 .SetResistance(20)
                 .SetKeyName(LangResources.Blocks.Cobweb)
@@ -1815,7 +1815,7 @@ namespace Planet.Model.Map.Block
         /// </summary>
         public CauldronBlock CreateCauldronBlock()
         {
-            return new CauldronBlock(CauldronId, BlockMaterial.Iron)
+            return (CauldronBlock) new CauldronBlock(CauldronId, BlockMaterial.Iron)
                 .SetHardness(2)
                 .SetResistance(10)
                 .SetDontAddToPalette(true)
@@ -1829,7 +1829,7 @@ namespace Planet.Model.Map.Block
         /// </summary>
         public GrassPathBlock CreateGrassPathBlock()
         {
-            return new GrassPathBlock(GrassPath)
+            return (GrassPathBlock) new GrassPathBlock(GrassPath)
                 .SetHardness(.5f)
                 .SetResistance(3.25f)
                 .SetKeyName(LangResources.Blocks.GrassPath)
@@ -1839,7 +1839,7 @@ namespace Planet.Model.Map.Block
         
         public CobbleStoneWallBlock CreateCobbleStoneWallBlock()
         {
-            return new CobbleStoneWallBlock(CobbleStoneWallId, BlockMaterial.Stone)
+            return (CobbleStoneWallBlock) new CobbleStoneWallBlock(CobbleStoneWallId, BlockMaterial.Stone)
                 .SetHardness(2f)
                 .SetResistance(30)
                 .SetKeyName(LangResources.Blocks.CobbleStoneWall)
@@ -1851,7 +1851,7 @@ namespace Planet.Model.Map.Block
         /// </summary>
         public CakeBlock CreateCakeBlock()
         {
-            return new CakeBlock(CakeId)
+            return (CakeBlock) new CakeBlock(CakeId)
                 .SetHardness(.5f)
                 .SetKeyName(LangResources.Blocks.Cake)
                 .SetDontAddToPalette(true)
@@ -1864,7 +1864,7 @@ namespace Planet.Model.Map.Block
         /// </summary>
         public FireBlock CreateFireBlock()
         {
-            return new FireBlock(FireId)
+            return (FireBlock) new FireBlock(FireId)
                 .SetHardness(.1f)
                 .SetKeyName(LangResources.Blocks.Fire)
                 .SetDontAddToPalette(true)
@@ -1889,7 +1889,7 @@ namespace Planet.Model.Map.Block
 
         public BoneBlock CreateBoneBlock()
         {
-            return new BoneBlock(BoneBlockId, BlockMaterial.Stone)
+            return (BoneBlock) new BoneBlock(BoneBlockId, BlockMaterial.Stone)
                 .SetHardness(2.0f)
                 .SetResistance(10)
                 .SetKeyName(LangResources.Blocks.BoneBlock)
@@ -1898,7 +1898,7 @@ namespace Planet.Model.Map.Block
 
         public StainedGlassBlock CreateStainedGlassBlock()
         {
-            return new StainedGlassBlock(StainedGlassId)
+            return (StainedGlassBlock) new StainedGlassBlock(StainedGlassId)
                 .SetHardness(0.3f)
                 .SetTextureName("stained_glass")
                 .SetItemCategory(ItemCategory.StainedGlassBlock);
@@ -1906,7 +1906,7 @@ namespace Planet.Model.Map.Block
 
         public StainedGlassPane CreateStainedGlassPane()
         {
-            return new StainedGlassPane(StainedGlassPaneId)
+            return (StainedGlassPane) new StainedGlassPane(StainedGlassPaneId)
                 .SetHardness(0.3f)
                 .SetResistance(1.5f)
                 .SetTextureName("stained_glass")
@@ -1915,7 +1915,7 @@ namespace Planet.Model.Map.Block
 
         public CarpetBlock CreateCarpetBlock()
         {
-            return new CarpetBlock(CarpetId, BlockMaterial.Carpet)
+            return (CarpetBlock) new CarpetBlock(CarpetId, BlockMaterial.Carpet)
                 .SetHardness(0.1f)
                 .SetResistance(0.5f)
                 .SetTextureName("wool_0")
@@ -1927,7 +1927,7 @@ namespace Planet.Model.Map.Block
         /// </summary>
         public HeadBlock CreateHeadBlock()
         {
-            return new HeadBlock(HeadId, BlockMaterial.Circuits)
+            return (HeadBlock) new HeadBlock(HeadId, BlockMaterial.Circuits)
                 .SetHardness(1f)
                 .SetResistance(5f)
                 .SetKeyName(LangResources.Blocks.Pumpkin)

@@ -30,7 +30,7 @@ namespace Planet.Model.Map.Item
         {
             // The chained setters must keep returning the concrete item type, or this expression
             // would no longer convert to ItemShears. The same holds for every typed method below.
-            return new ItemShears(359)
+            return (ItemShears) new ItemShears(359)
                 .SetKeyName(LangResources.Items.Shears)
                 .SetDontAddToPalette(true)
                 .SetTextureName("shears")
@@ -41,7 +41,7 @@ namespace Planet.Model.Map.Item
         {
             // The bow takes ToolMaterial.Wood like the arrow. The material argument is part of its
             // constructor, not a setter.
-            return new ItemBow(261, ToolMaterial.Wood)
+            return (ItemBow) new ItemBow(261, ToolMaterial.Wood)
                 .SetKeyName(LangResources.Items.Bow)
                 .SetDontAddToPalette(true)
                 .SetTextureName("bow")
@@ -52,7 +52,7 @@ namespace Planet.Model.Map.Item
         {
             // The fishing rod is the only tool here with an extra integer argument ahead of its
             // material.
-            return new ItemFishingRod(346, 1, ToolMaterial.Wood)
+            return (ItemFishingRod) new ItemFishingRod(346, 1, ToolMaterial.Wood)
                 .SetKeyName(LangResources.Items.FishingRod)
                 .SetDontAddToPalette(true)
                 .SetTextureName("fishing_rod")
@@ -61,7 +61,7 @@ namespace Planet.Model.Map.Item
 
         public ItemArrow CreateArrow()
         {
-            return new ItemArrow(262, ToolMaterial.Wood)
+            return (ItemArrow) new ItemArrow(262, ToolMaterial.Wood)
                 .SetKeyName(LangResources.Items.Arrow)
                 .SetDontAddToPalette(true)
                 .SetTextureName("arrow")
@@ -72,7 +72,7 @@ namespace Planet.Model.Map.Item
         {
             // The snowball sets no item category, unlike the bow and arrow, so it gets whatever
             // category ItemSnowball starts with.
-            return new ItemSnowball(332)
+            return (ItemSnowball) new ItemSnowball(332)
                 .SetKeyName(LangResources.Items.Snowball)
                 .SetDontAddToPalette(true)
                 .SetTextureName("snowball");
@@ -84,7 +84,7 @@ namespace Planet.Model.Map.Item
         /// </summary>
         public ItemSword CreateWoodSword()
         {
-            return new ItemSword(268, ToolMaterial.Wood)
+            return (ItemSword) new ItemSword(268, ToolMaterial.Wood)
                 .SetKeyName(LangResources.Items.WoodSword)
                 .SetDontAddToPalette(true)
                 .SetTextureName("wood_sword")
@@ -94,7 +94,7 @@ namespace Planet.Model.Map.Item
 
         public ItemShovel CreateWoodShovel()
         {
-            return new ItemShovel(269, ToolMaterial.Wood)
+            return (ItemShovel) new ItemShovel(269, ToolMaterial.Wood)
                 .SetKeyName(LangResources.Items.WoodShovel)
                 .SetDontAddToPalette(true)
                 .SetTextureName("wood_shovel")
@@ -104,7 +104,7 @@ namespace Planet.Model.Map.Item
 
         public ItemPickaxe CreateWoodPickaxe()
         {
-            return new ItemPickaxe(270, ToolMaterial.Wood)
+            return (ItemPickaxe) new ItemPickaxe(270, ToolMaterial.Wood)
                 .SetKeyName(LangResources.Items.WoodPickAxe)
                 .SetDontAddToPalette(true)
                 .SetTextureName("wood_pickaxe")
@@ -114,7 +114,7 @@ namespace Planet.Model.Map.Item
 
         public ItemAxe CreateWoodAxe()
         {
-            return new ItemAxe(271, ToolMaterial.Wood)
+            return (ItemAxe) new ItemAxe(271, ToolMaterial.Wood)
                 .SetKeyName(LangResources.Items.WoodAxe)
                 .SetDontAddToPalette(true)
                 .SetTextureName("wood_axe")
@@ -124,7 +124,7 @@ namespace Planet.Model.Map.Item
 
         public ItemHoe CreateWoodHoe()
         {
-            return new ItemHoe(290, ToolMaterial.Wood)
+            return (ItemHoe) new ItemHoe(290, ToolMaterial.Wood)
                 .SetKeyName(LangResources.Items.WoodHoe)
                 .SetDontAddToPalette(true)
                 .SetTextureName("wood_hoe")
@@ -137,7 +137,7 @@ namespace Planet.Model.Map.Item
         /// </summary>
         public ItemSword CreateStoneSword()
         {
-            return new ItemSword(272, ToolMaterial.Stone)
+            return (ItemSword) new ItemSword(272, ToolMaterial.Stone)
                 .SetKeyName(LangResources.Items.StoneSword)
                 .SetDontAddToPalette(true)
                 .SetTextureName("stone_sword")
@@ -146,7 +146,7 @@ namespace Planet.Model.Map.Item
 
         public ItemShovel CreateStoneShovel()
         {
-            return new ItemShovel(273, ToolMaterial.Stone)
+            return (ItemShovel) new ItemShovel(273, ToolMaterial.Stone)
                 .SetKeyName(LangResources.Items.StoneShovel)
                 .SetDontAddToPalette(true)
                 .SetTextureName("stone_shovel")
@@ -155,7 +155,7 @@ namespace Planet.Model.Map.Item
 
         public ItemPickaxe CreateStonePickAxe()
         {
-            return new ItemPickaxe(274, ToolMaterial.Stone)
+            return (ItemPickaxe) new ItemPickaxe(274, ToolMaterial.Stone)
                 .SetKeyName(LangResources.Items.StonePickAxe)
                 .SetDontAddToPalette(true)
                 .SetTextureName("stone_pickaxe")
@@ -164,7 +164,7 @@ namespace Planet.Model.Map.Item
 
         public ItemAxe CreateStoneAxe()
         {
-            return new ItemAxe(275, ToolMaterial.Stone)
+            return (ItemAxe) new ItemAxe(275, ToolMaterial.Stone)
                 .SetKeyName(LangResources.Items.StoneAxe)
                 .SetDontAddToPalette(true)
                 .SetTextureName("stone_axe")
@@ -173,7 +173,7 @@ namespace Planet.Model.Map.Item
 
         public ItemHoe CreateStoneHoe()
         {
-            return new ItemHoe(291, ToolMaterial.Stone)
+            return (ItemHoe) new ItemHoe(291, ToolMaterial.Stone)
                 .SetKeyName(LangResources.Items.StoneHoe)
                 .SetDontAddToPalette(true)
                 .SetTextureName("stone_hoe")
@@ -185,7 +185,7 @@ namespace Planet.Model.Map.Item
             // Iron tool ids are not contiguous: the sword is 267, the shovel, pickaxe and axe are
             // 256 to 258, and the hoe is 292. Hoes for every material sit in the 290s rather than
             // next to their other tools.
-            return new ItemSword(267, ToolMaterial.Iron)
+            return (ItemSword) new ItemSword(267, ToolMaterial.Iron)
                 .SetKeyName(LangResources.Items.IronSword)
                 .SetDontAddToPalette(true)
                 .SetTextureName("iron_sword")
@@ -194,7 +194,7 @@ namespace Planet.Model.Map.Item
 
         public ItemShovel CreateIronShovel()
         {
-            return new ItemShovel(256, ToolMaterial.Iron)
+            return (ItemShovel) new ItemShovel(256, ToolMaterial.Iron)
                 .SetKeyName(LangResources.Items.IronShovel)
                 .SetDontAddToPalette(true)
                 .SetTextureName("iron_shovel")
@@ -203,7 +203,7 @@ namespace Planet.Model.Map.Item
 
         public ItemPickaxe CreateIronPickAxe()
         {
-            return new ItemPickaxe(257, ToolMaterial.Iron)
+            return (ItemPickaxe) new ItemPickaxe(257, ToolMaterial.Iron)
                 .SetKeyName(LangResources.Items.IronPickAxe)
                 .SetDontAddToPalette(true)
                 .SetTextureName("iron_pickaxe")
@@ -212,7 +212,7 @@ namespace Planet.Model.Map.Item
 
         public ItemAxe CreateIronAxe()
         {
-            return new ItemAxe(258, ToolMaterial.Iron)
+            return (ItemAxe) new ItemAxe(258, ToolMaterial.Iron)
                 .SetKeyName(LangResources.Items.IronAxe)
                 .SetDontAddToPalette(true)
                 .SetTextureName("iron_axe")
@@ -221,7 +221,7 @@ namespace Planet.Model.Map.Item
 
         public ItemHoe CreateIronHoe()
         {
-            return new ItemHoe(292, ToolMaterial.Iron)
+            return (ItemHoe) new ItemHoe(292, ToolMaterial.Iron)
                 .SetKeyName(LangResources.Items.IronHoe)
                 .SetDontAddToPalette(true)
                 .SetTextureName("iron_hoe")
@@ -230,7 +230,7 @@ namespace Planet.Model.Map.Item
 
         public ItemSword CreateGoldSword()
         {
-            return new ItemSword(283, ToolMaterial.Gold)
+            return (ItemSword) new ItemSword(283, ToolMaterial.Gold)
                 .SetKeyName(LangResources.Items.GoldSword)
                 .SetDontAddToPalette(true)
                 .SetTextureName("gold_sword")
@@ -239,7 +239,7 @@ namespace Planet.Model.Map.Item
 
         public ItemShovel CreateGoldShovel()
         {
-            return new ItemShovel(284, ToolMaterial.Gold)
+            return (ItemShovel) new ItemShovel(284, ToolMaterial.Gold)
                 .SetKeyName(LangResources.Items.GoldShovel)
                 .SetDontAddToPalette(true)
                 .SetTextureName("gold_shovel")
@@ -248,7 +248,7 @@ namespace Planet.Model.Map.Item
 
         public ItemPickaxe CreateGoldPickAxe()
         {
-            return new ItemPickaxe(285, ToolMaterial.Gold)
+            return (ItemPickaxe) new ItemPickaxe(285, ToolMaterial.Gold)
                 .SetKeyName(LangResources.Items.GoldPickAxe)
                 .SetDontAddToPalette(true)
                 .SetTextureName("gold_pickaxe")
@@ -257,7 +257,7 @@ namespace Planet.Model.Map.Item
 
         public ItemAxe CreateGoldAxe()
         {
-            return new ItemAxe(286, ToolMaterial.Gold)
+            return (ItemAxe) new ItemAxe(286, ToolMaterial.Gold)
                 .SetKeyName(LangResources.Items.GoldAxe)
                 .SetDontAddToPalette(true)
                 .SetTextureName("gold_axe")
@@ -266,7 +266,7 @@ namespace Planet.Model.Map.Item
 
         public ItemHoe CreateGoldHoe()
         {
-            return new ItemHoe(294, ToolMaterial.Gold)
+            return (ItemHoe) new ItemHoe(294, ToolMaterial.Gold)
                 .SetKeyName(LangResources.Items.GoldHoe)
                 .SetDontAddToPalette(true)
                 .SetTextureName("gold_hoe")
@@ -277,7 +277,7 @@ namespace Planet.Model.Map.Item
         {
             // The diamond tools are built with ToolMaterial.Emerald. Their names, texture names
             // and key names all say diamond, so any lookup by material sees Emerald.
-            return new ItemSword(276, ToolMaterial.Emerald)
+            return (ItemSword) new ItemSword(276, ToolMaterial.Emerald)
                 .SetKeyName(LangResources.Items.DiamondSword)
                 .SetDontAddToPalette(true)
                 .SetTextureName("diamond_sword")
@@ -286,7 +286,7 @@ namespace Planet.Model.Map.Item
 
         public ItemShovel CreateDiamondShovel()
         {
-            return new ItemShovel(277, ToolMaterial.Emerald)
+            return (ItemShovel) new ItemShovel(277, ToolMaterial.Emerald)
                 .SetKeyName(LangResources.Items.DiamondShovel)
                 .SetDontAddToPalette(true)
                 .SetTextureName("diamond_shovel")
@@ -295,7 +295,7 @@ namespace Planet.Model.Map.Item
 
         public ItemPickaxe CreateDiamondPickAxe()
         {
-            return new ItemPickaxe(278, ToolMaterial.Emerald)
+            return (ItemPickaxe) new ItemPickaxe(278, ToolMaterial.Emerald)
                 .SetKeyName(LangResources.Items.DiamondPickAxe)
                 .SetDontAddToPalette(true)
                 .SetTextureName("diamond_pickaxe")
@@ -304,7 +304,7 @@ namespace Planet.Model.Map.Item
 
         public ItemAxe CreateDiamondAxe()
         {
-            return new ItemAxe(279, ToolMaterial.Emerald)
+            return (ItemAxe) new ItemAxe(279, ToolMaterial.Emerald)
                 .SetKeyName(LangResources.Items.DiamondAxe)
                 .SetDontAddToPalette(true)
                 .SetTextureName("diamond_axe")
@@ -313,7 +313,7 @@ namespace Planet.Model.Map.Item
 
         public ItemHoe CreateDiamondHoe()
         {
-            return new ItemHoe(293, ToolMaterial.Emerald)
+            return (ItemHoe) new ItemHoe(293, ToolMaterial.Emerald)
                 .SetKeyName(LangResources.Items.DiamondHoe)
                 .SetDontAddToPalette(true)
                 .SetTextureName("diamond_hoe")
@@ -325,35 +325,35 @@ namespace Planet.Model.Map.Item
             // Doors are the only tool-free group that skips SetDontAddToPalette. They also set no
             // item category. The cake, sugar cane, cauldron and brewing stand skip the palette
             // flag too.
-            return new ItemDoor(324)
+            return (ItemDoor) new ItemDoor(324)
                 .SetKeyName(LangResources.Items.WoodDoor)
                 .SetTextureName("wooddoor_item");
         }
 
         public ItemDoor CreateIronDoorItem()
         {
-            return new ItemDoor(330)
+            return (ItemDoor) new ItemDoor(330)
                 .SetKeyName(LangResources.Items.IronDoor)
                 .SetTextureName("irondoor_item");
         }
 
         public ItemDoor CreateBirchDoorItem()
         {
-            return new ItemDoor(428)
+            return (ItemDoor) new ItemDoor(428)
                 .SetKeyName(LangResources.Items.BirchDoor)
                 .SetTextureName("birchdoor_item");
         }
 
         public ItemDoor CreateJungleDoorItem()
         {
-            return new ItemDoor(429)
+            return (ItemDoor) new ItemDoor(429)
                 .SetKeyName(LangResources.Items.JungleDoor)
                 .SetTextureName("jungledoor_item");
         }
 
         public ItemDoor CreateSpruceDoorItem()
         {
-            return new ItemDoor(427)
+            return (ItemDoor) new ItemDoor(427)
                 .SetKeyName(LangResources.Items.SpruceDoor)
                 .SetTextureName("sprucedoor_item");
         }
@@ -361,7 +361,7 @@ namespace Planet.Model.Map.Item
         public ItemBed CreateBedItem()
         {
             // The bed, unlike the doors, is kept off the palette.
-            return new ItemBed(355)
+            return (ItemBed) new ItemBed(355)
                 .SetKeyName(LangResources.Items.Bed)
                 .SetDontAddToPalette(true)
                 .SetTextureName("bed_item");
@@ -371,7 +371,7 @@ namespace Planet.Model.Map.Item
         {
             // The stick is the smallest fuel value here at 100. Coal at 1600 equals 16 sticks, and
             // a wooden tool at 200 equals 2 sticks.
-            return new ItemRawMaterial(280)
+            return (ItemRawMaterial) new ItemRawMaterial(280)
                 .SetKeyName(LangResources.Items.Stick)
                 .SetDontAddToPalette(true)
                 .SetTextureName("stick")
@@ -381,7 +381,7 @@ namespace Planet.Model.Map.Item
 
         public ItemRawMaterial CreateIronIngot()
         {
-            return new ItemRawMaterial(265)
+            return (ItemRawMaterial) new ItemRawMaterial(265)
                 .SetKeyName(LangResources.Items.IronIngot)
                 .SetDontAddToPalette(true)
                 .SetTextureName("iron_ingot")
@@ -390,7 +390,7 @@ namespace Planet.Model.Map.Item
 
         public ItemRawMaterial CreateGoldIngot()
         {
-            return new ItemRawMaterial(266)
+            return (ItemRawMaterial) new ItemRawMaterial(266)
                 .SetKeyName(LangResources.Items.GoldIngot)
                 .SetDontAddToPalette(true)
                 .SetTextureName("gold_ingot")
@@ -401,7 +401,7 @@ namespace Planet.Model.Map.Item
         {
             // The diamond is created as an ItemRawMaterial in the Ingots category alongside iron
             // and gold.
-            return new ItemRawMaterial(264)
+            return (ItemRawMaterial) new ItemRawMaterial(264)
                 .SetKeyName(LangResources.Items.DiamondIngot)
                 .SetDontAddToPalette(true)
                 .SetTextureName("diamond_ingot")
@@ -412,7 +412,7 @@ namespace Planet.Model.Map.Item
         {
             // CreateDye builds the generic ItemDye id but names and textures it as lapis lazuli.
             // Any other dye variant must be handled inside ItemDye.
-            return new ItemDye(351)
+            return (ItemDye) new ItemDye(351)
                 .SetKeyName(LangResources.Items.LapisLazuli)
                 .SetDontAddToPalette(true)
                 .SetTextureName("lapis_lazuli")
@@ -422,7 +422,7 @@ namespace Planet.Model.Map.Item
         public ItemCoal CreateCoal()
         {
             // Coal sets a fuel time but no item category.
-            return new ItemCoal(263)
+            return (ItemCoal) new ItemCoal(263)
                 .SetKeyName(LangResources.Items.Coal)
                 .SetDontAddToPalette(true)
                 .SetTextureName("coal")
@@ -433,7 +433,7 @@ namespace Planet.Model.Map.Item
         {
             // The cake constructor takes a second integer and a bool, and the cake stays off the
             // palette-exclusion list. The numbers are passed through unchanged.
-            return new ItemCake(354, 92, false)
+            return (ItemCake) new ItemCake(354, 92, false)
                 .SetKeyName(LangResources.Items.Cake)
                 .SetTextureName("cake")
                 .SetItemCategory(ItemCategory.Cake);
@@ -444,7 +444,7 @@ namespace Planet.Model.Map.Item
             // The bool given to ItemFood is true for every meat here, both raw and cooked,
             // including rotten flesh. It is false for apples, bread, vegetables, stews and sweets.
             // Keep that split when adding new food.
-            return new ItemFood(363, true)
+            return (ItemFood) new ItemFood(363, true)
                 .SetKeyName(LangResources.Items.RawBeef)
                 .SetDontAddToPalette(true)
                 .SetTextureName("raw_beef");
@@ -452,7 +452,7 @@ namespace Planet.Model.Map.Item
 
         public ItemFood CreateRawRabbit()
         {
-            return new ItemFood(411, true)
+            return (ItemFood) new ItemFood(411, true)
                 .SetKeyName(LangResources.Items.RawRabbit)
                 .SetDontAddToPalette(true)
                 .SetTextureName("raw_rabbit");
@@ -460,7 +460,7 @@ namespace Planet.Model.Map.Item
 
         public ItemRawMaterial CreateRabbitHide()
         {
-            return new ItemRawMaterial(415)
+            return (ItemRawMaterial) new ItemRawMaterial(415)
                 .SetKeyName(LangResources.Items.RabbitHide)
                 .SetDontAddToPalette(true)
                 .SetTextureName("rabbit_hide");
@@ -468,7 +468,7 @@ namespace Planet.Model.Map.Item
 
         public ItemFood CreateRawPorkchop()
         {
-            return new ItemFood(319, true)
+            return (ItemFood) new ItemFood(319, true)
                 .SetKeyName(LangResources.Items.RawPorkchop)
                 .SetDontAddToPalette(true)
                 .SetTextureName("raw_porkchop");
@@ -476,7 +476,7 @@ namespace Planet.Model.Map.Item
 
         public ItemFood CreateApple()
         {
-            return new ItemFood(260, false)
+            return (ItemFood) new ItemFood(260, false)
                 .SetKeyName(LangResources.Items.Apple)
                 .SetDontAddToPalette(true)
                 .SetTextureName("apple");
@@ -486,7 +486,7 @@ namespace Planet.Model.Map.Item
         {
             // ItemGoldApple takes the same bool as ItemFood and is false here, matching the plain
             // apple.
-            return new ItemGoldApple(322, false)
+            return (ItemGoldApple) new ItemGoldApple(322, false)
                 .SetKeyName(LangResources.Items.GoldenApple)
                 .SetDontAddToPalette(true)
                 .SetTextureName("golden_apple")
@@ -497,7 +497,7 @@ namespace Planet.Model.Map.Item
         {
             // Stews and the beetroot soup are built as UnstackableItemFood but returned as
             // ItemFood. Callers only see the base type unless they check the runtime type.
-            return new UnstackableItemFood(282, false)
+            return (ItemFood) new UnstackableItemFood(282, false)
                 .SetKeyName(LangResources.Items.MushroomStew)
                 .SetDontAddToPalette(true)
                 .SetTextureName("mushroom_stew")
@@ -506,7 +506,7 @@ namespace Planet.Model.Map.Item
 
         public ItemFood CreateRabbitStew()
         {
-            return new UnstackableItemFood(413, false)
+            return (ItemFood) new UnstackableItemFood(413, false)
                 .SetKeyName(LangResources.Items.RabbitStew)
                 .SetDontAddToPalette(true)
                 .SetTextureName("rabbit_stew")
@@ -515,7 +515,7 @@ namespace Planet.Model.Map.Item
 
         public ItemFood CreatePumpkinPie()
         {
-            return new ItemFood(400, false)
+            return (ItemFood) new ItemFood(400, false)
                 .SetKeyName(LangResources.Items.PumpkinPie)
                 .SetDontAddToPalette(true)
                 .SetTextureName("pumpkin_pie")
@@ -524,7 +524,7 @@ namespace Planet.Model.Map.Item
 
         public ItemFood CreateRottenFlesh()
         {
-            return new ItemFood(367, true)
+            return (ItemFood) new ItemFood(367, true)
                 .SetKeyName(LangResources.Items.RottenFlash)
                 .SetDontAddToPalette(true)
                 .SetTextureName("rotten_flesh");
@@ -532,7 +532,7 @@ namespace Planet.Model.Map.Item
 
         public ItemFood CreateSteak()
         {
-            return new ItemFood(364, true)
+            return (ItemFood) new ItemFood(364, true)
                 .SetKeyName(LangResources.Items.Steak)
                 .SetDontAddToPalette(true)
                 .SetTextureName("steak");
@@ -540,7 +540,7 @@ namespace Planet.Model.Map.Item
 
         public ItemFood CreateCookedPorkchop()
         {
-            return new ItemFood(320, true)
+            return (ItemFood) new ItemFood(320, true)
                 .SetKeyName(LangResources.Items.CookedPorkchop)
                 .SetDontAddToPalette(true)
                 .SetTextureName("cooked_porkchop");
@@ -548,7 +548,7 @@ namespace Planet.Model.Map.Item
 
         public ItemEgg CreateEgg()
         {
-            return new ItemEgg(344)
+            return (ItemEgg) new ItemEgg(344)
                 .SetKeyName(LangResources.Items.Egg)
                 .SetDontAddToPalette(true)
                 .SetTextureName("egg");
@@ -559,14 +559,14 @@ namespace Planet.Model.Map.Item
             // Sugar cane is an ItemSeeds with a second integer argument, as are the wheat,
             // pumpkin, melon, beetroot and nether wart seeds. It is the only one of them left on
             // the palette.
-            return new ItemSeeds(338, 83)
+            return (ItemSeeds) new ItemSeeds(338, 83)
                 .SetKeyName(LangResources.Items.SugarCane)
                 .SetTextureName("sugar_cane_item");
         }
 
         public ItemFood CreateBread()
         {
-            return new ItemFood(297, false)
+            return (ItemFood) new ItemFood(297, false)
                 .SetKeyName(LangResources.Items.Bread)
                 .SetDontAddToPalette(true)
                 .SetTextureName("bread")
@@ -575,7 +575,7 @@ namespace Planet.Model.Map.Item
 
         public ItemFood CreateRawChicken()
         {
-            return new ItemFood(365, true)
+            return (ItemFood) new ItemFood(365, true)
                 .SetKeyName(LangResources.Items.RawChiken)
                 .SetDontAddToPalette(true)
                 .SetTextureName("raw_chicken");
@@ -583,7 +583,7 @@ namespace Planet.Model.Map.Item
 
         public ItemFood CreateCookedChicken()
         {
-            return new ItemFood(366, true)
+            return (ItemFood) new ItemFood(366, true)
                 .SetKeyName(LangResources.Items.CookedChiken)
                 .SetDontAddToPalette(true)
                 .SetTextureName("cooked_chicken");
@@ -591,7 +591,7 @@ namespace Planet.Model.Map.Item
 
         public ItemFood CreateRawMutton()
         {
-            return new ItemFood(423, true)
+            return (ItemFood) new ItemFood(423, true)
                 .SetKeyName(LangResources.Items.RawMutton)
                 .SetDontAddToPalette(true)
                 .SetTextureName("raw_mutton");
@@ -599,7 +599,7 @@ namespace Planet.Model.Map.Item
 
         public ItemFood CreateCookedMutton()
         {
-            return new ItemFood(424, true)
+            return (ItemFood) new ItemFood(424, true)
                 .SetKeyName(LangResources.Items.CookedMutton)
                 .SetDontAddToPalette(true)
                 .SetTextureName("cooked_mutton");
@@ -609,7 +609,7 @@ namespace Planet.Model.Map.Item
         {
             // The carrot and potato are ItemSeedFood, which also takes a second integer, unlike
             // the beetroot, which is plain ItemFood and has its own separate seeds item.
-            return new ItemSeedFood(391, 141)
+            return (ItemSeedFood) new ItemSeedFood(391, 141)
                 .SetKeyName(LangResources.Items.Carrot)
                 .SetDontAddToPalette(true)
                 .SetTextureName("carrot_item");
@@ -617,7 +617,7 @@ namespace Planet.Model.Map.Item
 
         public ItemSeedFood CreatePotato()
         {
-            return new ItemSeedFood(392, 142)
+            return (ItemSeedFood) new ItemSeedFood(392, 142)
                 .SetKeyName(LangResources.Items.Potato)
                 .SetDontAddToPalette(true)
                 .SetTextureName("potato_item");
@@ -626,7 +626,7 @@ namespace Planet.Model.Map.Item
         public ItemFood CreateBeetroot()
         {
             // The beetroot is food only. Planting goes through CreateBeetrootSeeds.
-            return new ItemFood(434, false)
+            return (ItemFood) new ItemFood(434, false)
                 .SetKeyName(LangResources.Items.Beetroot)
                 .SetDontAddToPalette(true)
                 .SetTextureName("beetroot");
@@ -634,7 +634,7 @@ namespace Planet.Model.Map.Item
 
         public ItemSeeds CreateBeetrootSeeds()
         {
-            return new ItemSeeds(435, 207)
+            return (ItemSeeds) new ItemSeeds(435, 207)
                 .SetKeyName(LangResources.Items.BeetrootSeeds)
                 .SetDontAddToPalette(true)
                 .SetTextureName("beetroot_seed");
@@ -642,7 +642,7 @@ namespace Planet.Model.Map.Item
 
         public ItemFood CreateCookedPotato()
         {
-            return new ItemFood(393, false)
+            return (ItemFood) new ItemFood(393, false)
                 .SetKeyName(LangResources.Items.CookedPotato)
                 .SetDontAddToPalette(true)
                 .SetTextureName("cooked_potato");
@@ -650,7 +650,7 @@ namespace Planet.Model.Map.Item
 
         public ItemFood CreateBeetrootSoup()
         {
-            return new UnstackableItemFood(436, false)
+            return (ItemFood) new UnstackableItemFood(436, false)
                 .SetKeyName(LangResources.Items.BeetrootSoup)
                 .SetDontAddToPalette(true)
                 .SetTextureName("beetroot_soup")
@@ -659,7 +659,7 @@ namespace Planet.Model.Map.Item
 
         public ItemFood CreateCookedRabbit()
         {
-            return new ItemFood(412, true)
+            return (ItemFood) new ItemFood(412, true)
                 .SetKeyName(LangResources.Items.CookedRabbit)
                 .SetDontAddToPalette(true)
                 .SetTextureName("cooked_rabbit");
@@ -667,7 +667,7 @@ namespace Planet.Model.Map.Item
 
         public ItemFood CreatePoisonousPotato()
         {
-            return new ItemFood(394, false)
+            return (ItemFood) new ItemFood(394, false)
                 .SetKeyName(LangResources.Items.PoisonousPotato)
                 .SetDontAddToPalette(true)
                 .SetTextureName("poisonous_potato");
@@ -678,7 +678,7 @@ namespace Planet.Model.Map.Item
             // The spider eye is food that is also flagged as a potion ingredient.
             // SetPotionIngredient comes first in this chain, and the order differs between methods
             // without any shown effect.
-            return new ItemFood(375, false)
+            return (ItemFood) new ItemFood(375, false)
                 .SetPotionIngredient(true)
                 .SetKeyName(LangResources.Items.SpiderEye)
                 .SetDontAddToPalette(true)
@@ -687,7 +687,7 @@ namespace Planet.Model.Map.Item
 
         public ItemFood CreateMelon()
         {
-            return new ItemFood(360, false)
+            return (ItemFood) new ItemFood(360, false)
                 .SetKeyName(LangResources.Items.MelonSlice)
                 .SetDontAddToPalette(true)
                 .SetTextureName("melon_slice");
@@ -698,7 +698,7 @@ namespace Planet.Model.Map.Item
             // Armour takes its slot and material in the constructor. The item category must match
             // the slot by hand: Helmet goes to Helmets, ChestPlate to Chestplates, Leggins to
             // Leggings, and Boots to Boots.
-            return new ItemArmor(298, ArmorType.Helmet, ArmorMaterial.Leather)
+            return (ItemArmor) new ItemArmor(298, ArmorType.Helmet, ArmorMaterial.Leather)
                 .SetKeyName(LangResources.Items.LeatherHelmet)
                 .SetDontAddToPalette(true)
                 .SetTextureName("leather_helmet")
@@ -707,7 +707,7 @@ namespace Planet.Model.Map.Item
 
         public ItemArmor CreateLeatherChestPlate()
         {
-            return new ItemArmor(299, ArmorType.ChestPlate, ArmorMaterial.Leather)
+            return (ItemArmor) new ItemArmor(299, ArmorType.ChestPlate, ArmorMaterial.Leather)
                 .SetKeyName(LangResources.Items.LeatherChest)
                 .SetDontAddToPalette(true)
                 .SetTextureName("leather_chest_plate")
@@ -716,7 +716,7 @@ namespace Planet.Model.Map.Item
 
         public ItemArmor CreateLeatherLeggins()
         {
-            return new ItemArmor(300, ArmorType.Leggins, ArmorMaterial.Leather)
+            return (ItemArmor) new ItemArmor(300, ArmorType.Leggins, ArmorMaterial.Leather)
                 .SetKeyName(LangResources.Items.LeatherLegs)
                 .SetDontAddToPalette(true)
                 .SetTextureName("leather_leggins")
@@ -725,7 +725,7 @@ namespace Planet.Model.Map.Item
 
         public ItemArmor CreateLeatherBoots()
         {
-            return new ItemArmor(301, ArmorType.Boots, ArmorMaterial.Leather)
+            return (ItemArmor) new ItemArmor(301, ArmorType.Boots, ArmorMaterial.Leather)
                 .SetKeyName(LangResources.Items.LeatherBoots)
                 .SetDontAddToPalette(true)
                 .SetTextureName("leather_boots")
@@ -736,7 +736,7 @@ namespace Planet.Model.Map.Item
         {
             // Gold armour uses ids 314 to 317, after the diamond set at 310 to 313, even though
             // gold is created earlier in this file.
-            return new ItemArmor(314, ArmorType.Helmet, ArmorMaterial.Gold)
+            return (ItemArmor) new ItemArmor(314, ArmorType.Helmet, ArmorMaterial.Gold)
                 .SetKeyName(LangResources.Items.GoldHelmet)
                 .SetDontAddToPalette(true)
                 .SetTextureName("gold_helmet")
@@ -745,7 +745,7 @@ namespace Planet.Model.Map.Item
 
         public ItemArmor CreateGoldChestPlate()
         {
-            return new ItemArmor(315, ArmorType.ChestPlate, ArmorMaterial.Gold)
+            return (ItemArmor) new ItemArmor(315, ArmorType.ChestPlate, ArmorMaterial.Gold)
                 .SetKeyName(LangResources.Items.GoldChest)
                 .SetDontAddToPalette(true)
                 .SetTextureName("gold_chest_plate")
@@ -754,7 +754,7 @@ namespace Planet.Model.Map.Item
 
         public ItemArmor CreateGoldLeggins()
         {
-            return new ItemArmor(316, ArmorType.Leggins, ArmorMaterial.Gold)
+            return (ItemArmor) new ItemArmor(316, ArmorType.Leggins, ArmorMaterial.Gold)
                 .SetKeyName(LangResources.Items.GoldLegs)
                 .SetDontAddToPalette(true)
                 .SetTextureName("gold_leggins")
@@ -763,7 +763,7 @@ namespace Planet.Model.Map.Item
 
         public ItemArmor CreateGoldBoots()
         {
-            return new ItemArmor(317, ArmorType.Boots, ArmorMaterial.Gold)
+            return (ItemArmor) new ItemArmor(317, ArmorType.Boots, ArmorMaterial.Gold)
                 .SetKeyName(LangResources.Items.GoldBoots)
                 .SetDontAddToPalette(true)
                 .SetTextureName("gold_boots")
@@ -773,7 +773,7 @@ namespace Planet.Model.Map.Item
         public ItemArmor CreateChainHelmet()
         {
             // Chain armour fills 302 to 305, between leather at 298 to 301 and iron at 306 to 309.
-            return new ItemArmor(302, ArmorType.Helmet, ArmorMaterial.Chain)
+            return (ItemArmor) new ItemArmor(302, ArmorType.Helmet, ArmorMaterial.Chain)
                 .SetKeyName(LangResources.Items.ChainHelmet)
                 .SetDontAddToPalette(true)
                 .SetTextureName("chain_helmet")
@@ -782,7 +782,7 @@ namespace Planet.Model.Map.Item
 
         public ItemArmor CreateChainChestPlate()
         {
-            return new ItemArmor(303, ArmorType.ChestPlate, ArmorMaterial.Chain)
+            return (ItemArmor) new ItemArmor(303, ArmorType.ChestPlate, ArmorMaterial.Chain)
                 .SetKeyName(LangResources.Items.ChainChest)
                 .SetDontAddToPalette(true)
                 .SetTextureName("chain_chest_plate")
@@ -791,7 +791,7 @@ namespace Planet.Model.Map.Item
 
         public ItemArmor CreateChainLeggins()
         {
-            return new ItemArmor(304, ArmorType.Leggins, ArmorMaterial.Chain)
+            return (ItemArmor) new ItemArmor(304, ArmorType.Leggins, ArmorMaterial.Chain)
                 .SetKeyName(LangResources.Items.ChainLegs)
                 .SetDontAddToPalette(true)
                 .SetTextureName("chain_leggins")
@@ -800,7 +800,7 @@ namespace Planet.Model.Map.Item
 
         public ItemArmor CreateChainBoots()
         {
-            return new ItemArmor(305, ArmorType.Boots, ArmorMaterial.Chain)
+            return (ItemArmor) new ItemArmor(305, ArmorType.Boots, ArmorMaterial.Chain)
                 .SetKeyName(LangResources.Items.ChainBoots)
                 .SetDontAddToPalette(true)
                 .SetTextureName("chain_boots")
@@ -809,7 +809,7 @@ namespace Planet.Model.Map.Item
 
         public ItemArmor CreateIronHelmet()
         {
-            return new ItemArmor(306, ArmorType.Helmet, ArmorMaterial.Iron)
+            return (ItemArmor) new ItemArmor(306, ArmorType.Helmet, ArmorMaterial.Iron)
                 .SetKeyName(LangResources.Items.IronHelmet)
                 .SetDontAddToPalette(true)
                 .SetTextureName("iron_helmet")
@@ -818,7 +818,7 @@ namespace Planet.Model.Map.Item
 
         public ItemArmor CreateIronChestPlate()
         {
-            return new ItemArmor(307, ArmorType.ChestPlate, ArmorMaterial.Iron)
+            return (ItemArmor) new ItemArmor(307, ArmorType.ChestPlate, ArmorMaterial.Iron)
                 .SetKeyName(LangResources.Items.IronChest)
                 .SetDontAddToPalette(true)
                 .SetTextureName("iron_chest_plate")
@@ -827,7 +827,7 @@ namespace Planet.Model.Map.Item
 
         public ItemArmor CreateIronLeggins()
         {
-            return new ItemArmor(308, ArmorType.Leggins, ArmorMaterial.Iron)
+            return (ItemArmor) new ItemArmor(308, ArmorType.Leggins, ArmorMaterial.Iron)
                 .SetKeyName(LangResources.Items.IronLegs)
                 .SetDontAddToPalette(true)
                 .SetTextureName("iron_leggins")
@@ -836,7 +836,7 @@ namespace Planet.Model.Map.Item
 
         public ItemArmor CreateIronBoots()
         {
-            return new ItemArmor(309, ArmorType.Boots, ArmorMaterial.Iron)
+            return (ItemArmor) new ItemArmor(309, ArmorType.Boots, ArmorMaterial.Iron)
                 .SetKeyName(LangResources.Items.IronBoots)
                 .SetDontAddToPalette(true)
                 .SetTextureName("iron_boots")
@@ -847,7 +847,7 @@ namespace Planet.Model.Map.Item
         {
             // Diamond armour uses ArmorMaterial.Diamond, while the diamond tools above use
             // ToolMaterial.Emerald.
-            return new ItemArmor(310, ArmorType.Helmet, ArmorMaterial.Diamond)
+            return (ItemArmor) new ItemArmor(310, ArmorType.Helmet, ArmorMaterial.Diamond)
                 .SetKeyName(LangResources.Items.DiamondHelmet)
                 .SetDontAddToPalette(true)
                 .SetTextureName("diamond_helmet")
@@ -856,7 +856,7 @@ namespace Planet.Model.Map.Item
 
         public ItemArmor CreateDiamondChestPlate()
         {
-            return new ItemArmor(311, ArmorType.ChestPlate, ArmorMaterial.Diamond)
+            return (ItemArmor) new ItemArmor(311, ArmorType.ChestPlate, ArmorMaterial.Diamond)
                 .SetKeyName(LangResources.Items.DiamondChest)
                 .SetDontAddToPalette(true)
                 .SetTextureName("diamond_chest_plate")
@@ -865,7 +865,7 @@ namespace Planet.Model.Map.Item
 
         public ItemArmor CreateDiamondLeggins()
         {
-            return new ItemArmor(312, ArmorType.Leggins, ArmorMaterial.Diamond)
+            return (ItemArmor) new ItemArmor(312, ArmorType.Leggins, ArmorMaterial.Diamond)
                 .SetKeyName(LangResources.Items.DiamondLegs)
                 .SetDontAddToPalette(true)
                 .SetTextureName("diamond_leggins")
@@ -874,7 +874,7 @@ namespace Planet.Model.Map.Item
 
         public ItemArmor CreateDiamondBoots()
         {
-            return new ItemArmor(313, ArmorType.Boots, ArmorMaterial.Diamond)
+            return (ItemArmor) new ItemArmor(313, ArmorType.Boots, ArmorMaterial.Diamond)
                 .SetKeyName(LangResources.Items.DiamondBoots)
                 .SetDontAddToPalette(true)
                 .SetTextureName("diamond_boots")
@@ -883,7 +883,7 @@ namespace Planet.Model.Map.Item
 
         public ItemRawMaterial CreateLeatherItem()
         {
-            return new ItemRawMaterial(334)
+            return (ItemRawMaterial) new ItemRawMaterial(334)
                 .SetKeyName(LangResources.Items.Leather)
                 .SetDontAddToPalette(true)
                 .SetTextureName("leather")
@@ -894,7 +894,7 @@ namespace Planet.Model.Map.Item
         {
             // Wheat seeds have no category, while the harvested wheat below is in the Wheat
             // category.
-            return new ItemSeeds(295, 59)
+            return (ItemSeeds) new ItemSeeds(295, 59)
                 .SetKeyName(LangResources.Items.Seeds)
                 .SetDontAddToPalette(true)
                 .SetTextureName("seeds");
@@ -902,7 +902,7 @@ namespace Planet.Model.Map.Item
 
         public ItemRawMaterial CreateWheat()
         {
-            return new ItemRawMaterial(296)
+            return (ItemRawMaterial) new ItemRawMaterial(296)
                 .SetKeyName(LangResources.Items.Wheat)
                 .SetDontAddToPalette(true)
                 .SetTextureName("wheat")
@@ -911,7 +911,7 @@ namespace Planet.Model.Map.Item
 
         public ItemSeeds CreatePumpkinSeeds()
         {
-            return new ItemSeeds(361, 104)
+            return (ItemSeeds) new ItemSeeds(361, 104)
                 .SetKeyName(LangResources.Items.PumpkinSeeds)
                 .SetDontAddToPalette(true)
                 .SetTextureName("pumpkin_seeds");
@@ -919,7 +919,7 @@ namespace Planet.Model.Map.Item
 
         public ItemSeeds CreateMelonSeeds()
         {
-            return new ItemSeeds(362, 105)
+            return (ItemSeeds) new ItemSeeds(362, 105)
                 .SetKeyName(LangResources.Items.MelonSeeds)
                 .SetDontAddToPalette(true)
                 .SetTextureName("melon_seeds");
@@ -930,7 +930,7 @@ namespace Planet.Model.Map.Item
             // All three ItemBucket instances take two integers after the id. The empty bucket
             // passes 0 and 16, and the water and lava buckets pass 1 as their second number. Milk
             // uses its own ItemBucketMilk type with no such arguments.
-            return new ItemBucket(325, 0, 16)
+            return (ItemBucket) new ItemBucket(325, 0, 16)
                 .SetKeyName(LangResources.Items.BucketEmpty)
                 .SetDontAddToPalette(true)
                 .SetTextureName("bucket")
@@ -941,7 +941,7 @@ namespace Planet.Model.Map.Item
         {
             // This is the only item built with _audioController, so audio on placing or filling
             // goes through this bucket alone.
-            return new ItemBucket(326, 8, 1, _audioController)
+            return (ItemBucket) new ItemBucket(326, 8, 1, _audioController)
                 .SetKeyName(LangResources.Items.BucketWater)
                 .SetDontAddToPalette(true)
                 .SetTextureName("water_bucket");
@@ -951,7 +951,7 @@ namespace Planet.Model.Map.Item
         {
             // The lava bucket has the largest fuel value here: 20000, which is 12.5 coal at 1600
             // or 200 sticks at 100. It sets no item category, unlike the empty bucket.
-            return new ItemBucket(327, 10, 1)
+            return (ItemBucket) new ItemBucket(327, 10, 1)
                 .SetKeyName(LangResources.Items.BucketLava)
                 .SetDontAddToPalette(true)
                 .SetTextureName("lava_bucket")
@@ -960,7 +960,7 @@ namespace Planet.Model.Map.Item
 
         public ItemBucketMilk CreateBucketMilk()
         {
-            return new ItemBucketMilk(335)
+            return (ItemBucketMilk) new ItemBucketMilk(335)
                 .SetKeyName(LangResources.Items.BucketMilk)
                 .SetDontAddToPalette(true)
                 .SetTextureName("milk_bucket");
@@ -968,7 +968,7 @@ namespace Planet.Model.Map.Item
 
         public ItemRawMaterial CreateFeather()
         {
-            return new ItemRawMaterial(288)
+            return (ItemRawMaterial) new ItemRawMaterial(288)
                 .SetKeyName(LangResources.Items.Feather)
                 .SetDontAddToPalette(true)
                 .SetTextureName("feather");
@@ -976,7 +976,7 @@ namespace Planet.Model.Map.Item
 
         public ItemRawMaterial CreateString()
         {
-            return new ItemRawMaterial(287)
+            return (ItemRawMaterial) new ItemRawMaterial(287)
                 .SetKeyName(LangResources.Items.String)
                 .SetDontAddToPalette(true)
                 .SetTextureName("string");
@@ -984,7 +984,7 @@ namespace Planet.Model.Map.Item
 
         public ItemRawMaterial CreateClay()
         {
-            return new ItemRawMaterial(337)
+            return (ItemRawMaterial) new ItemRawMaterial(337)
                 .SetKeyName(LangResources.Items.Clay)
                 .SetDontAddToPalette(true)
                 .SetTextureName("clay_item");
@@ -992,7 +992,7 @@ namespace Planet.Model.Map.Item
 
         public ItemRawMaterial CreateBrick()
         {
-            return new ItemRawMaterial(336)
+            return (ItemRawMaterial) new ItemRawMaterial(336)
                 .SetKeyName(LangResources.Items.Brick)
                 .SetDontAddToPalette(true)
                 .SetTextureName("brick_item");
@@ -1000,7 +1000,7 @@ namespace Planet.Model.Map.Item
 
         public ItemRawMaterial CreateBone()
         {
-            return new ItemRawMaterial(352)
+            return (ItemRawMaterial) new ItemRawMaterial(352)
                 .SetKeyName(LangResources.Items.Bone)
                 .SetDontAddToPalette(true)
                 .SetTextureName("bone");
@@ -1008,7 +1008,7 @@ namespace Planet.Model.Map.Item
 
         public ItemRawMaterial CreateBlazePowder()
         {
-            return new ItemRawMaterial(377)
+            return (ItemRawMaterial) new ItemRawMaterial(377)
                 .SetKeyName(LangResources.Items.BlazePowder)
                 .SetPotionIngredient(true)
                 .SetDontAddToPalette(true)
@@ -1017,7 +1017,7 @@ namespace Planet.Model.Map.Item
 
         public ItemBowl CreateBowl()
         {
-            return new ItemBowl(281)
+            return (ItemBowl) new ItemBowl(281)
                 .SetKeyName(LangResources.Items.Bowl)
                 .SetDontAddToPalette(true)
                 .SetTextureName("bowl")
@@ -1028,14 +1028,14 @@ namespace Planet.Model.Map.Item
         {
             // The cauldron and brewing stand both pass a second integer and stay on the palette.
             // Only the brewing stand gets a category.
-            return new ItemCauldron(380, 118)
+            return (ItemCauldron) new ItemCauldron(380, 118)
                 .SetKeyName(LangResources.Items.Cauldron)
                 .SetTextureName("cauldron_item");
         }
 
         public ItemGlassBottle CreateGlassBottle()
         {
-            return new ItemGlassBottle(374)
+            return (ItemGlassBottle) new ItemGlassBottle(374)
                 .SetKeyName(LangResources.Items.GlassBottle)
                 .SetDontAddToPalette(true)
                 .SetTextureName("bottle_empty")
@@ -1046,7 +1046,7 @@ namespace Planet.Model.Map.Item
         {
             // The potion and splash items set no key name and no texture. Anything that shows
             // their name or icon must get it from ItemPotion and ItemSplash themselves.
-            return new ItemPotion(373)
+            return (ItemPotion) new ItemPotion(373)
                 .SetDontAddToPalette(true)
                 .SetItemCategory(ItemCategory.Potions);
         }
@@ -1055,14 +1055,14 @@ namespace Planet.Model.Map.Item
         {
             // The splash shares the Potions category with the plain potion, so the two appear
             // together wherever the category is used.
-            return new ItemSplash(438)
+            return (ItemSplash) new ItemSplash(438)
                 .SetDontAddToPalette(true)
                 .SetItemCategory(ItemCategory.Potions);
         }
 
         public ItemBrewingStand CreateBrewingStand()
         {
-            return new ItemBrewingStand(379, 117)
+            return (ItemBrewingStand) new ItemBrewingStand(379, 117)
                 .SetKeyName(LangResources.Items.BrewingStand)
                 .SetTextureName("brewing_stand")
                 .SetItemCategory(ItemCategory.BrewingStand);
@@ -1072,7 +1072,7 @@ namespace Planet.Model.Map.Item
         {
             // Nether wart is a seed item and also a potion ingredient, so the same object serves
             // both planting and brewing.
-            return new ItemSeeds(372, 115)
+            return (ItemSeeds) new ItemSeeds(372, 115)
                 .SetPotionIngredient(true)
                 .SetKeyName(LangResources.Items.NetherWart)
                 .SetDontAddToPalette(true)
@@ -1081,7 +1081,7 @@ namespace Planet.Model.Map.Item
 
         public ItemRawMaterial CreateGhastTear()
         {
-            return new ItemRawMaterial(370)
+            return (ItemRawMaterial) new ItemRawMaterial(370)
                 .SetPotionIngredient(true)
                 .SetKeyName(LangResources.Items.GhastTear)
                 .SetDontAddToPalette(true)
@@ -1090,7 +1090,7 @@ namespace Planet.Model.Map.Item
 
         public ItemRawMaterial CreateRabbitFoot()
         {
-            return new ItemRawMaterial(414)
+            return (ItemRawMaterial) new ItemRawMaterial(414)
                 .SetPotionIngredient(true)
                 .SetKeyName(LangResources.Items.RabbitFoot)
                 .SetDontAddToPalette(true)
@@ -1102,7 +1102,7 @@ namespace Planet.Model.Map.Item
             // Magma cream, fermented spider eye, blaze rod, slimeball and gunpowder share the
             // Ingredients category. Of those, the blaze rod and slimeball are not flagged as
             // potion ingredients, so the category and the flag are independent.
-            return new ItemRawMaterial(378)
+            return (ItemRawMaterial) new ItemRawMaterial(378)
                 .SetPotionIngredient(true)
                 .SetKeyName(LangResources.Items.MagmaCream)
                 .SetDontAddToPalette(true)
@@ -1112,7 +1112,7 @@ namespace Planet.Model.Map.Item
 
         public ItemRawMaterial CreateFermentedSpiderEye()
         {
-            return new ItemRawMaterial(376)
+            return (ItemRawMaterial) new ItemRawMaterial(376)
                 .SetPotionIngredient(true)
                 .SetKeyName(LangResources.Items.FermentedSpiderEye)
                 .SetDontAddToPalette(true)
@@ -1124,7 +1124,7 @@ namespace Planet.Model.Map.Item
         {
             // The golden carrot is food, a potion ingredient and has its own category. It keeps
             // the false food flag like the other non-meat food.
-            return new ItemFood(396, false)
+            return (ItemFood) new ItemFood(396, false)
                 .SetPotionIngredient(true)
                 .SetKeyName(LangResources.Items.GoldenCarrot)
                 .SetDontAddToPalette(true)
@@ -1134,7 +1134,7 @@ namespace Planet.Model.Map.Item
 
         public ItemRawMaterial CreateGlisteringMelon()
         {
-            return new ItemRawMaterial(382)
+            return (ItemRawMaterial) new ItemRawMaterial(382)
                 .SetPotionIngredient(true)
                 .SetKeyName(LangResources.Items.GlisteringMelon)
                 .SetDontAddToPalette(true)
@@ -1145,7 +1145,7 @@ namespace Planet.Model.Map.Item
         public ItemRawMaterial CreateGoldNugget()
         {
             // The gold nugget has its own GoldenNugget category and no potion flag.
-            return new ItemRawMaterial(371)
+            return (ItemRawMaterial) new ItemRawMaterial(371)
                 .SetKeyName(LangResources.Items.GoldNugget)
                 .SetDontAddToPalette(true)
                 .SetTextureName("gold_nugget")
@@ -1154,7 +1154,7 @@ namespace Planet.Model.Map.Item
 
         public ItemRawMaterial CreateSlimeball()
         {
-            return new ItemRawMaterial(341)
+            return (ItemRawMaterial) new ItemRawMaterial(341)
                 .SetKeyName(LangResources.Items.Slimeball)
                 .SetDontAddToPalette(true)
                 .SetTextureName("slimeball")
@@ -1164,7 +1164,7 @@ namespace Planet.Model.Map.Item
         public ItemRawMaterial CreateRedstoneDust()
         {
             // Redstone and glowstone dust are potion ingredients with no category set.
-            return new ItemRawMaterial(331)
+            return (ItemRawMaterial) new ItemRawMaterial(331)
                 .SetPotionIngredient(true)
                 .SetKeyName(LangResources.Items.RedstoneDust)
                 .SetDontAddToPalette(true)
@@ -1173,7 +1173,7 @@ namespace Planet.Model.Map.Item
 
         public ItemRawMaterial CreateGlowstoneDust()
         {
-            return new ItemRawMaterial(348)
+            return (ItemRawMaterial) new ItemRawMaterial(348)
                 .SetPotionIngredient(true)
                 .SetKeyName(LangResources.Items.GlowstoneDust)
                 .SetDontAddToPalette(true)
@@ -1184,7 +1184,7 @@ namespace Planet.Model.Map.Item
         {
             // Raw fish is the only ItemFish here and carries the potion flag. The cooked fish, as
             // ItemCookedFish, does not.
-            return new ItemFish(349)
+            return (ItemFish) new ItemFish(349)
                 .SetPotionIngredient(true)
                 .SetKeyName(LangResources.Items.RawFish)
                 .SetDontAddToPalette(true)
@@ -1193,7 +1193,7 @@ namespace Planet.Model.Map.Item
 
         public ItemCookedFish CreateCookedFish()
         {
-            return new ItemCookedFish(350)
+            return (ItemCookedFish) new ItemCookedFish(350)
                 .SetKeyName(LangResources.Items.CookedFish)
                 .SetDontAddToPalette(true)
                 .SetTextureName("cooked_fish");
@@ -1201,7 +1201,7 @@ namespace Planet.Model.Map.Item
 
         public ItemRawMaterial CreateFlint()
         {
-            return new ItemRawMaterial(318)
+            return (ItemRawMaterial) new ItemRawMaterial(318)
                 .SetKeyName(LangResources.Items.Flint)
                 .SetDontAddToPalette(true)
                 .SetTextureName("flint");
@@ -1209,7 +1209,7 @@ namespace Planet.Model.Map.Item
 
         public ItemRawMaterial CreateBlazeRod()
         {
-            return new ItemRawMaterial(369)
+            return (ItemRawMaterial) new ItemRawMaterial(369)
                 .SetKeyName(LangResources.Items.BlazeRod)
                 .SetDontAddToPalette(true)
                 .SetTextureName("blaze_rod")
@@ -1219,7 +1219,7 @@ namespace Planet.Model.Map.Item
         public ItemFlintAndSteel CreateFlintAndSteel()
         {
             // Flint and steel gets its own category, while the flint used to craft it has none.
-            return new ItemFlintAndSteel(259)
+            return (ItemFlintAndSteel) new ItemFlintAndSteel(259)
                 .SetKeyName(LangResources.Items.FlintAndSteel)
                 .SetDontAddToPalette(true)
                 .SetTextureName("flint_and_steel")
@@ -1231,7 +1231,7 @@ namespace Planet.Model.Map.Item
             // In this chain the potion flag is set after the palette flag, the reverse of most
             // ingredients. Only the setter calls are shown, and none of them takes another's
             // value.
-            return new ItemRawMaterial(289)
+            return (ItemRawMaterial) new ItemRawMaterial(289)
                 .SetKeyName(LangResources.Items.Gunpowder)
                 .SetDontAddToPalette(true)
                 .SetPotionIngredient(true)
@@ -1241,7 +1241,7 @@ namespace Planet.Model.Map.Item
 
         public ItemRawMaterial CreateSugar()
         {
-            return new ItemRawMaterial(353)
+            return (ItemRawMaterial) new ItemRawMaterial(353)
                 .SetKeyName(LangResources.Items.Sugar)
                 .SetPotionIngredient(true)
                 .SetDontAddToPalette(true)
@@ -1251,7 +1251,7 @@ namespace Planet.Model.Map.Item
         public ItemFood CreateCookie()
         {
             // The cookie is non-meat food with its own Cookie category.
-            return new ItemFood(357, false)
+            return (ItemFood) new ItemFood(357, false)
                 .SetKeyName(LangResources.Items.Cookie)
                 .SetDontAddToPalette(true)
                 .SetTextureName("cookie")

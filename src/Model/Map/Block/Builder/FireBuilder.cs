@@ -153,7 +153,7 @@ namespace Planet.Model.Map.Block.Builder
 					{
 						BuildFace(face, block, localPos, mesh, vertices[i], blockData.Metadata);
 					}
-					BuildFaceLight(map, block, face, worldPos, mesh, vertices[i].Length, dictionary, onlyLight);
+					BuildFaceLight(map, block, face, worldPos, mesh, vertices[i].Length, dictionary, onlyLight, Color.white);
 				}
 				return true;
 			}

@@ -1,3 +1,4 @@
+using Planet.Enums;
 using Planet.Model.Atlas;
 using Planet.Model.Environment;
 using Planet.Model.Options;

@@ -1,5 +1,6 @@
 using Planet.Enums;
 using Planet.Model.Atlas;
+using Planet.Model.Map.Block.Data;
 using Planet.Model.Options;
 using Planet.Service.Environment;
 using Planet.Service.Map;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Planet.Enums;
+using Planet.Model.Map;
 using Planet.Model.Map.Block;
 using Planet.Service.Singleplayer.ChunkContent.Biome;
 using Planet.Tools.Map;
@@ -53,7 +54,7 @@ namespace Planet.Service.Singleplayer.ChunkContent.Generator {
                 for (var z = blockZ; z <= blockZ + 1; z++) {
                     // Each trunk log needs the biome's top block under it and clear space above.
                     var ground = GetBlock(x, blockY - 1, z);
-                    if (ground.Id == Block.Air.Id || ground.Id != BiomeLibrary.BiomesList[GetBiome(x, z)].TopBlock.Id)
+                    if (ground.IsEmpty || ground.Id != BiomeLibrary.BiomesList[GetBiome(x, z)].TopBlock.Id)
                         return false;
 
                     for (var y = blockY; y < blockY + TrunkLengthMin + 2; y++) {
