@@ -439,7 +439,7 @@ namespace Planet.Service.Map
             {
                 // Outside any valid chunk the full height is returned, so those positions never
                 // count as open to the sky.
-                return Chunk.SIZE_Y;
+                return (short) Chunk.SIZE_Y;
             }
 
             Vector3i localPos = Chunk.ToLocalPosition(worldPos);

@@ -50,6 +50,14 @@ namespace Planet.Model.Map.Block
         }
 
         /// <summary>
+        /// With the default light of a new block.
+        /// </summary>
+        public BlockData CreateBlockData(byte blockId, byte data)
+        {
+            return CreateBlockData(blockId, data, 1, 1);
+        }
+
+        /// <summary>
         /// The flags are ORed into the caller's data, so flags the caller already set stay set.
         /// </summary>
         public BlockData CreateBlockData(byte blockId, byte data, byte skyLight, byte blockLight)

@@ -166,7 +166,7 @@ namespace Planet.Model.Map.Block.Builder
 					{
 						BuildFace(CubeFace.Top, block, localPos, mesh, _topVertices[j], blockData.Metadata);
 					}
-					BuildFaceLight(map, block, CubeFace.Top, worldPos, mesh, _topVertices[j].Length, dictionary, onlyLight);
+					BuildFaceLight(map, block, CubeFace.Top, worldPos, mesh, _topVertices[j].Length, dictionary, onlyLight, Color.white);
 				}
 			}
 			// Bits 0 to 3 pick single side faces; quad k is taken from the first four entries of
@@ -181,7 +181,7 @@ namespace Planet.Model.Map.Block.Builder
 					{
 						BuildFace(face2, block, localPos, mesh, vertices[k], blockData.Metadata);
 					}
-					BuildFaceLight(map, block, face2, worldPos, mesh, vertices[k].Length, dictionary, onlyLight);
+					BuildFaceLight(map, block, face2, worldPos, mesh, vertices[k].Length, dictionary, onlyLight, Color.white);
 				}
 			}
 			return true;

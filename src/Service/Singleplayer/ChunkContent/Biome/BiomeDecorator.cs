@@ -127,12 +127,12 @@ namespace Planet.Service.Singleplayer.ChunkContent.Biome
 			var chunkRandom = decoratorData.Random;
 			// Biome 2 never gets water lakes; elsewhere the chance is 1 in 4.
 			if (_biome.BiomeId != 2 && chunkRandom.Next(4) == 0) {
-				int liquidY = chunkRandom.Next(Map.MaxBlockY - 2) + 1;
+				int liquidY = chunkRandom.Next(Model.Map.Map.MaxBlockY - 2) + 1;
 				_waterLakesGenerator.Decorate(decoratorData.Blocks, decoratorData.Heights, decoratorData.Biomes, chunkRandom, 0, liquidY, 0, blockDataFactory);
 			}
 
 			if (chunkRandom.Next(8) == 0) {
-				int lavaY = chunkRandom.Next(Map.MaxBlockY - 2) + 1;
+				int lavaY = chunkRandom.Next(Model.Map.Map.MaxBlockY - 2) + 1;
 				// Lava lakes need a 1 in 8 roll, a height below 63, and a further 1 in 10 roll.
 				if (lavaY < 63 && chunkRandom.Next(10) == 0) {
 					_lavaLakesGenerator.Decorate(decoratorData.Blocks, decoratorData.Heights, decoratorData.Biomes, chunkRandom, 0, lavaY, 0, blockDataFactory);
@@ -171,7 +171,7 @@ namespace Planet.Service.Singleplayer.ChunkContent.Biome
 				// neighbours in the chunk.
 				int randomX = chunkRandom.Next(14) + 1;
 				int randomZ = chunkRandom.Next(14) + 1;
-				int randomY = chunkRandom.Next(Map.MaxBlockY - 8) + 8;
+				int randomY = chunkRandom.Next(Model.Map.Map.MaxBlockY - 8) + 8;
 				int liqY = -1;
 				try
 				{
@@ -192,7 +192,7 @@ namespace Planet.Service.Singleplayer.ChunkContent.Biome
 				int randomX = chunkRandom.Next(14) + 1;
 				int randomZ = chunkRandom.Next(14) + 1;
 				// Nested draws push water sources toward low heights.
-				int randomY = chunkRandom.Next(chunkRandom.Next(chunkRandom.Next(Map.MaxBlockY - 16) + 8) + 8);
+				int randomY = chunkRandom.Next(chunkRandom.Next(chunkRandom.Next(Model.Map.Map.MaxBlockY - 16) + 8) + 8);
 				_waterLiquidGenerator.Decorate(decoratorData.Blocks, decoratorData.Heights, decoratorData.Biomes, chunkRandom, randomX, randomY, randomZ, blockDataFactory);
 			}
 

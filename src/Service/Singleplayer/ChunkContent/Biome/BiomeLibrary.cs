@@ -22,12 +22,12 @@ namespace Planet.Service.Singleplayer.ChunkContent.Biome
 			// Biomes from these ids are the ones kept in BiomesToSpawn.
 			_biomesToSpawn = new HashSet<int>
 			{
-				BiomeGenBase.forest.biomeID,
-				BiomeGenBase.forestHills.biomeID,
-				BiomeGenBase.roofedForest.biomeID,
-				BiomeGenBase.taiga.biomeID,
-				BiomeGenBase.taigaHills.biomeID,
-				BiomeGenBase.megaTaiga.biomeID
+				(int) BiomeType.Forest,
+				(int) BiomeType.ForestHills,
+				(int) BiomeType.RoofedForest,
+				(int) BiomeType.Taiga,
+				(int) BiomeType.TaigaHills,
+				(int) BiomeType.MegaTaiga
 			};
 			Array biomes = Enum.GetValues(typeof(BiomeType));
 
