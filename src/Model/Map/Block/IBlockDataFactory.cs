@@ -8,6 +8,7 @@ namespace Planet.Model.Map.Block
 		BlockData CreateBlockData(byte blockId);
 
 		BlockData CreateBlockData(byte blockId, byte data);
+
 		BlockData CreateBlockData(byte blockId, byte data, byte skyLight, byte blockLight);
 
 		BlockData CreateBlockData(Block block, byte data = 0x0);

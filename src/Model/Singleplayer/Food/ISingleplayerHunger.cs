@@ -1,7 +1,6 @@
 using System;
 using protocol;
 using System.Collections.Generic;
-using Planet.Service.Singleplayer.Entity;
 using LibNbt.Tags;
 using Planet.Service.Singleplayer.Components;
 
