@@ -13,6 +13,11 @@ namespace Planet.Controller
 
         int WorkerThreads { get; }
 
+        /// <summary>
+        /// Tasks waiting for the worker threads.
+        /// </summary>
+        int TasksCount { get; }
+
         void AddTask(Action task, Priority priority = Priority.Normal, TaskType type = TaskType.Default, bool immediate = false);
 
         void AddTaskToMainThread(Action task, bool immediate = false, TaskType taskType = TaskType.Default);
@@ -22,5 +27,15 @@ namespace Planet.Controller
         void Clear(TaskType type);
 
         void Destroy();
+
+        /// <summary>
+        /// Tasks waiting for the worker threads at one priority.
+        /// </summary>
+        int TasksCountByPriority(Priority priority);
+
+        /// <summary>
+        /// Tasks waiting in one queue of the workers, or of the main thread.
+        /// </summary>
+        int TasksCountByPriority(int priorityIndex, bool mainThread = false);
     }
 }
