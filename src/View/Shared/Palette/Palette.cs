@@ -13,13 +13,12 @@ namespace Planet.View.Shared.Palette
 {
     /// <summary>
     /// Scrolled grid of tool buttons for inventory slots. Buttons are made once; Refresh shows a
-    /// list of slots in them in order and empties the rest. A tap moves one item (progress 0); a
-    /// held press moves a share of the stack that grows to the whole stack over FullStackPressTime
-    /// seconds.
+    /// list of slots in them in order and empties the rest. A press on a button of a changeable
+    /// inventory reports, when it ends, how far it went towards a long press: the share of the
+    /// stack to move.
     /// </summary>
     public class Palette : TestableComponent
     {
-        private const float FullStackPressTime = 1f;
         private const string ButtonNamePrefix = "Slot";
 
         [Specify("Panel")]
@@ -179,7 +178,6 @@ namespace Planet.View.Shared.Palette
             {
                 ToolButtonClicked(button);
             }
-            OnToolButtonPressed(button, 0f);
         }
 
         private void ButtonOnLongPress(IToolButton button)
@@ -190,12 +188,7 @@ namespace Planet.View.Shared.Palette
             }
         }
 
-        private void ButtonOnPressed(IToolButton button, float pressTime)
-        {
-            OnToolButtonPressed(button, Mathf.Clamp01(pressTime / FullStackPressTime));
-        }
-
-        private void OnToolButtonPressed(IToolButton button, float progress)
+        private void ButtonOnPressed(IToolButton button, float progress)
         {
             // An empty slot has nothing to move.
             if (button.ItemStack == null || button.ItemStack.Item == null)
@@ -204,7 +197,7 @@ namespace Planet.View.Shared.Palette
             }
             if (ToolButtonPressed != null)
             {
-                ToolButtonPressed(button, progress);
+                ToolButtonPressed(button, Mathf.Clamp01(progress));
             }
         }
     }
