@@ -55,7 +55,7 @@ namespace Planet.Controller.Game.HUD.ChatMessagesWindow
         {
             // Say messages are dropped when chat is off; only the warning shows that a caller sent
             // one anyway.
-            if (messageType == ChatMessageType.Say && !_options.EnableChat)
+            if (messageType == ChatMessageType.Message && !_options.EnableChat)
             {
                 SLogger.LogWarning(SLogger.LogComponents.GUI, () => "This shouldn't happen [ChatMessageWindowController.Add]");
                 return;
