@@ -26,7 +26,7 @@ namespace Planet.Model.Map.Block.Data
 			BlockBuilder = blockBuilderFactory.CreateHayBaleBlockBuilder();
 			// Vertices are built from the default size right after the builder is set, because
 			// Bounds2Vertices needs the builder.
-			Vertices = BlockBuilder.Bounds2Vertices(DefaultSize);
+			Vertices = Builder.BlockBuilder.Bounds2Vertices(DefaultSize);
 		}
 
 		public override Rect GetFace(CubeFace face, CardinalDirections dir = CardinalDirections.North, byte metaData = 0)

@@ -23,7 +23,7 @@ namespace Planet.Model.Map.Block.Data
 		private readonly Rect[] _textures = new Rect[4];
 
 		public LeavesBlock(byte id)
-			: base(id, Material.BlockMaterial.Leaves)
+			: base(id, Model.Map.Block.Material.BlockMaterial.Leaves)
 		{
 			LightOpacity = 1;
 			IsSolid = false;

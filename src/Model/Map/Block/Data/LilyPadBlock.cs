@@ -74,7 +74,7 @@ namespace Planet.Model.Map.Block.Data
 
 			// Only ids 8 and 9 with metadata 0 are accepted, and the cell above must be air.
 			return (blockData.Id == 8 || blockData.Id == 9) && blockData.Metadata == 0 &&
-			       map.GetBlockMaterial(onPosition.X, onPosition.Y, onPosition.Z) == Material.BlockMaterial.Air && base.CanBePlaced(map, side, onPosition);
+			       map.GetBlockMaterial(onPosition.X, onPosition.Y, onPosition.Z) == Model.Map.Block.Material.BlockMaterial.Air && base.CanBePlaced(map, side, onPosition);
 		}
 
 		public override byte GetVisibleFaces(BlockData blockData, Vector3i worldPos, IMap map, out int vertexCount,

@@ -32,7 +32,7 @@ namespace Planet.Model.Map.Block.Data
 		private readonly Rect[] _sideTextures = new Rect[4];
 
 		public LogBlock(byte id)
-			: base(id, Material.BlockMaterial.Wood)
+			: base(id, Model.Map.Block.Material.BlockMaterial.Wood)
 		{
 		}
 

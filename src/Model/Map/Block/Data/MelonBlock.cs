@@ -12,7 +12,7 @@ namespace Planet.Model.Map.Block.Data
 		private Rect _melonTop;
 
 		public MelonBlock(byte id)
-			: base(id, Material.BlockMaterial.Gourd)
+			: base(id, Model.Map.Block.Material.BlockMaterial.Gourd)
 		{
 		}
 

@@ -34,7 +34,7 @@ namespace Planet.Model.Map.Block.Data
 		private readonly Rect[] _textures = new Rect[6];
 
 		public MonsterEggBlock(byte id)
-			: base(id, Material.BlockMaterial.Stone)
+			: base(id, Model.Map.Block.Material.BlockMaterial.Stone)
 		{
 		}
 

@@ -17,7 +17,7 @@ namespace Planet.Model.Map.Block.Data
 		private static readonly Vector3 BrownMushroomHalfSize = BrownMushroomSize / 2f;
 
 		public MushroomBlock(byte id)
-			: base(id, Material.BlockMaterial.Plants)
+			: base(id, Model.Map.Block.Material.BlockMaterial.Plants)
 		{
 		}
 

@@ -13,7 +13,7 @@ namespace Planet.Model.Map.Block.Data
 		private Rect _textureSide;
 
 		public MyceliumBlock(byte id)
-			: base(id, Material.BlockMaterial.Grass)
+			: base(id, Model.Map.Block.Material.BlockMaterial.Grass)
 		{
 		}
 

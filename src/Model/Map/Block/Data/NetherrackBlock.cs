@@ -9,7 +9,7 @@ namespace Planet.Model.Map.Block.Data
 	public class NetherrackBlock : Block
 	{
 		public NetherrackBlock(byte id)
-			: base(id, Material.BlockMaterial.Stone)
+			: base(id, Model.Map.Block.Material.BlockMaterial.Stone)
 		{
 		}
 	}

@@ -10,7 +10,7 @@ namespace Planet.Model.Map.Block.Data
 	public class NoteBlock : ContainerBlock
 	{
 		public NoteBlock(byte id)
-			: base(id, Material.BlockMaterial.Wood)
+			: base(id, Model.Map.Block.Material.BlockMaterial.Wood)
 		{
 		}
 	}

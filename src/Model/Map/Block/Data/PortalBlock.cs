@@ -19,7 +19,7 @@ namespace Planet.Model.Map.Block.Data
 		};
 
 
-		public PortalBlock(byte id) : base(id, Material.BlockMaterial.Portal)
+		public PortalBlock(byte id) : base(id, Model.Map.Block.Material.BlockMaterial.Portal)
 		{
 			IsSolid = false;
 		}

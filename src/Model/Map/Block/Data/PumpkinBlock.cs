@@ -15,7 +15,7 @@ namespace Planet.Model.Map.Block.Data
 		private Rect _pumpkinSide;
 
 		public PumpkinBlock(byte id, bool blockType)
-			: base(id, Material.BlockMaterial.Gourd)
+			: base(id, Model.Map.Block.Material.BlockMaterial.Gourd)
 		{
 			_blockType = blockType;
 		}

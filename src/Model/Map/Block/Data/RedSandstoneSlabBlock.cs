@@ -38,7 +38,7 @@ namespace Planet.Model.Map.Block.Data
 
 
 		public RedSandstoneSlabBlock(byte id)
-			: base(id, Material.BlockMaterial.Stone)
+			: base(id, Model.Map.Block.Material.BlockMaterial.Stone)
 		{
 		}
 

@@ -6,7 +6,7 @@ namespace Planet.Model.Map.Block.Data
     public class RedstoneOreBlock : Block
     {
 		public RedstoneOreBlock(byte id, bool glowing)
-			: base(id, Material.BlockMaterial.Stone)
+			: base(id, Model.Map.Block.Material.BlockMaterial.Stone)
 		{
         }
     }

@@ -28,7 +28,7 @@ namespace Planet.Model.Map.Block.Data
 		private readonly Rect[] _textures = new Rect[SandTypes.Length];
 
 		public SandBlock(byte id)
-			: base(id, Material.BlockMaterial.Sand)
+			: base(id, Model.Map.Block.Material.BlockMaterial.Sand)
 		{
 		}
 

@@ -33,7 +33,7 @@ namespace Planet.Model.Map.Block.Data
         {
             base.InitBuilder(blockBuilderFactory);
             // The mesh is always built from the half-height size, whatever the metadata.
-            Vertices = BlockBuilder.Bounds2Vertices(GetSize(0));
+            Vertices = Builder.BlockBuilder.Bounds2Vertices(GetSize(0));
         }
 
         public override string GetName(byte metaData = 0)

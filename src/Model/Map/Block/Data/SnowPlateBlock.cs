@@ -34,7 +34,7 @@ namespace Planet.Model.Map.Block.Data
         public override void InitBuilder(IBlockBuilderFactory blockBuilderFactory)
         {
             BlockBuilder = blockBuilderFactory.CreateSnowPlateBuilder();
-            Vertices = BlockBuilder.Bounds2Vertices(GetSize(0));
+            Vertices = Builder.BlockBuilder.Bounds2Vertices(GetSize(0));
         }
 
         public override Vector3 GetCollisionSize(byte metaData, IMap map, Vector3i position)

@@ -39,7 +39,7 @@ namespace Planet.Model.Map.Block.Data
 		public override void InitBuilder(IBlockBuilderFactory blockBuilderFactory)
 		{
 			BlockBuilder = blockBuilderFactory.CreateTrapBlockBuilder();
-			Vertices = BlockBuilder.Bounds2Vertices(DefaultSize);
+			Vertices = Builder.BlockBuilder.Bounds2Vertices(DefaultSize);
 		}
 
 		public override Vector3 GetSize(byte metaData)
