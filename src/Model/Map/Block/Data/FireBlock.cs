@@ -137,7 +137,7 @@ namespace Planet.Model.Map.Block.Data
 
         public override ParticleProperty GetParticleProperty(IMap map, Vector3i pos)
         {
-            return new ParticleProperty(pos, ParticleType.FireBlock);
+            return new ParticleProperty(pos, 0, ParticleType.FireBlock);
         }
     }
 }

@@ -45,7 +45,7 @@ namespace Planet.Model.Map.Block.Data
             // Jitters x and z by whole tenths from -0.5 to 0.5 around the block.
             var position = new Vector3(pos.X + random.Next(-5, 6) * .1f, pos.Y + 0.5f, pos.Z + random.Next(-5, 6) * .1f);
 
-            return new ParticleProperty(position, ParticleType.Lava);
+            return new ParticleProperty(position, 0, ParticleType.Lava);
         }
 
         public override Rect GetFace(CubeFace face, CardinalDirections dir = CardinalDirections.North, byte metaData = 0)
