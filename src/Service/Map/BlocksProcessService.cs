@@ -100,9 +100,9 @@ namespace Planet.Service.Map
 			var globalPosition = Chunk.ToWorldPosition(chunkPosition, new Vector3i((int) blockInfo.x, (int) blockInfo.y, (int) blockInfo.z));
 			var blockData = _map.GetBlockData(globalPosition.X, globalPosition.Y, globalPosition.Z);
 			var block = _map.GetBlock(blockData.Id);
-			if (blockInfo.blockType != BlockTypeEnum.Empty)
+			if (blockInfo.blockType != BlockFactory.AirId)
 			{ 
-				if(blockInfo.blockType == BlockTypeEnum.Leaves1 || blockInfo.blockType == BlockTypeEnum.SnowBlockLayer){ 
+				if(blockInfo.blockType == BlockFactory.LeavesId || blockInfo.blockType == BlockFactory.SnowId){ 
 					// For these two types, metadata with bit 0x8 set is ignored and the local
 					// block is left unchanged.
 					if((blockInfo.BlockData & 0x8) == 0x8)  return;
@@ -129,7 +129,7 @@ namespace Planet.Service.Map
 			var blockDataToBuild = _blockDataFactory.CreateBlockData(blockId, metaData, 1, 1);
 			
 			// An empty id is never put here. Removal goes through RemoveBlockData.
-			if(blockDataToBuild.Id == (byte)BlockTypeEnum.Empty) return;
+			if(blockDataToBuild.Id == BlockFactory.AirId) return;
 			
 			var blockData = _map.GetBlockData(pos.X, pos.Y, pos.Z);
 			// Indestructible blocks are never replaced. An identical block is skipped only when no
@@ -198,7 +198,7 @@ namespace Planet.Service.Map
 			
 			if (chunkInstance.IsDisposed) return;
 			chunkInstance.SetBlockData(emptyBlock, localPosition);
-			if ((BlockTypeEnum)blockData.Id == BlockTypeEnum.Cauldron)
+			if (blockData.Id == BlockFactory.CauldronId)
 			{
 				// Each chunklet is 16 blocks high, so Y >> 4 picks it. For example, Y 37 gives
 				// chunklet 2.

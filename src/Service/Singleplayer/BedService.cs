@@ -53,7 +53,7 @@ namespace Planet.Service.Singleplayer
 			_notificationsController = notificationsController;
 			// If the block set has no BedBlock here, no handlers are attached; Release then
 			// expects _bedBlock to be non-null.
-			_bedBlock = blockSet[TiledMap.Bed26] as BedBlock;
+			_bedBlock = blockSet[BlockFactory.BedBlockId] as BedBlock;
 			if (_bedBlock == null) {
 				return;
 			}
@@ -78,7 +78,7 @@ namespace Planet.Service.Singleplayer
 			var positionsToCheck = new HashSet<Vector3i>();
 			AddNeighbourBlocks(positionsToCheck, spawnBlockPosition);
 			var bedBlockData = _map.GetBlockData(spawnBlockPosition);
-			if (bedBlockData.Id == TiledMap.Bed26)
+			if (bedBlockData.Id == BlockFactory.BedBlockId)
 			{
 				// A bed covers two blocks, so the neighbours of the other half are also tried, and
 				// vertical distance is measured from that half.

@@ -71,8 +71,8 @@ namespace Planet.Service.Singleplayer.TickBlocksService
 			_newBlockPositions = new List<Vector3i>();
 			_staticDynamicBlocksMap = new Dictionary<byte, byte>
 			{
-				{ BlockType.STATIC_WATER, BlockType.DYNAMIC_WATER },
-				{ BlockType.STATIC_LAVA, BlockType.DYNAMIC_LAVA }
+				{ BlockFactory.StillWaterId, BlockFactory.WaterId },
+				{ BlockFactory.StillLavaId, BlockFactory.LavaId }
 			};
 
 			// A background thread does not keep the process alive on exit.

@@ -130,7 +130,7 @@ namespace Planet.Model.Map.Block.Data
             if (map.GetBlock(position.X, position.Y, position.Z)==null)
             {
                 // The cake breaks with no drop once its support block is gone.
-                BreakBlock(map, blockProcessService, position + Vector3i.Up, dropItemForPlayerHand: false);
+                BreakBlock(map, blockProcessService, position + Vector3i.Up, sendEvent: false);
             }
         }
 
@@ -150,7 +150,7 @@ namespace Planet.Model.Map.Block.Data
             // The cake is removed without a drop after the eighth bite, when the count reaches 7.
             if (blockData.Metadata == 7)
             {
-                BreakBlock(map, blockProcessService, position, dropItemForPlayerHand: false);
+                BreakBlock(map, blockProcessService, position, sendEvent: false);
             }
             return position;
         }

@@ -44,8 +44,8 @@ namespace Planet.Model.Map.Block.Data
 			{
 				return true;
 			}
-			else if (blockData.Id == (byte) BlocksEnum.Grass || blockData.Id == (byte) BlocksEnum.Dirt ||
-			         blockData.Id == (byte) BlocksEnum.Sand)
+			else if (blockData.Id == BlockFactory.DirtWithGrassId || blockData.Id == BlockFactory.DirtId ||
+			         blockData.Id == BlockFactory.SandId)
 			{
 				// Only the first four directions are checked, the horizontal ones; the last two
 				// are assumed to be up and down.

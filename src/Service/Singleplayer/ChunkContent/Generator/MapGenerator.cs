@@ -45,7 +45,7 @@ namespace Planet.Service.Singleplayer.ChunkContent.Generator
         /// <summary>
         /// Blocks a player may not stand on: liquids, air and ids 18, 17, 81.
         /// </summary>
-        private readonly List<byte> _nonspawnableBlocks = new List<byte> { 18, 17, (byte)BlockType.Air, (byte)BlockType.Water, (byte)BlockType.StationaryWater, (byte)BlockType.Lava, (byte)BlockType.StationaryLava, 81 };
+        private readonly List<byte> _nonspawnableBlocks = new List<byte> { 18, 17, BlockFactory.AirId, BlockFactory.WaterId, BlockFactory.StillWaterId, BlockFactory.LavaId, BlockFactory.StillLavaId, 81 };
 
         public MapGenerator(IMap map, IBlockSet blockSet, IBlockDataFactory blockDataFactory, IMapSeedHolder mapSeedHolder, 
                             IBiomeLibrary biomeLibrary, IThreadController threadController)

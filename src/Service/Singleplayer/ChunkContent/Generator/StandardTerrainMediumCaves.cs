@@ -241,17 +241,17 @@ namespace Planet.Service.Singleplayer.ChunkContent.Generator
 									// below sea level and air above it.
 									if ((d21 += d20) > 0.0f)
 									{
-										BlockData blockData = _blockDataFactory.CreateBlockData((byte) Block.Stone.Id, 0);
+										BlockData blockData = _blockDataFactory.CreateBlockData(BlockFactory.StoneId, 0);
 										blocks[z + (x << 4) + (y << Chunk.SIZE_YZ_BITS)] = blockData;
 									}
 									else if ((j4 * 8) + k4 < SeaLevel)
 									{
-										BlockData blockData = _blockDataFactory.CreateBlockData((byte) Block.StillWater.Id, 0);
+										BlockData blockData = _blockDataFactory.CreateBlockData(BlockFactory.StillWaterId, 0);
 										blocks[z + (x << 4) + (y << Chunk.SIZE_YZ_BITS)] = blockData;
 									}
 									else
 									{
-										BlockData blockData = _blockDataFactory.CreateBlockData((byte) Block.Air.Id, 0);
+										BlockData blockData = _blockDataFactory.CreateBlockData(BlockFactory.AirId, 0);
 										blocks[z + (x << 4) + (y << Chunk.SIZE_YZ_BITS)] = blockData;
 									}
 								}

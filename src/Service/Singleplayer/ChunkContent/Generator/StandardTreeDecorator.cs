@@ -58,7 +58,7 @@ namespace Planet.Service.Singleplayer.ChunkContent.Generator
 			}
 
 			// Trees only grow on the top block of their own biome.
-			if (GetBlock(blockX, blockY - 1, blockZ).Id == (int) Block.Air.Id || GetBlock(blockX, blockY - 1, blockZ).Id != BiomeLibrary.BiomesList[GetBiome(blockX, blockZ)].TopBlock.Id)
+			if (GetBlock(blockX, blockY - 1, blockZ).Id == BlockFactory.AirId || GetBlock(blockX, blockY - 1, blockZ).Id != BiomeLibrary.BiomesList[GetBiome(blockX, blockZ)].TopBlock.Id)
 			{
 				return false;
 			}

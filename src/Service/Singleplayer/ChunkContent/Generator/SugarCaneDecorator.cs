@@ -21,7 +21,7 @@ namespace Planet.Service.Singleplayer.ChunkContent.Generator
 			}
 			// The checked block is the ground itself; cane is placed from blockY + 1 upward.
 			BlockData blockData = blocks[blockZ + (blockY << 4) + (blockX << Chunk.SIZE_YZ_BITS)];
-			if (blockData.Id == (int) Block.Grass.Id || blockData.Id == (int) Block.Dirt.Id || blockData.Id == (int) Block.Sand.Id)
+			if (blockData.Id == BlockFactory.DirtWithGrassId || blockData.Id == BlockFactory.DirtId || blockData.Id == BlockFactory.SandId)
 			{
 				// The last two directions are skipped; only the horizontal neighbours are expected
 				// before them.
@@ -30,14 +30,14 @@ namespace Planet.Service.Singleplayer.ChunkContent.Generator
 					Vector3i vector3i = Vector3i.Directions[i];
 					blockData = blocks[blockZ + vector3i.Z + (blockY << 4) + ((blockX + vector3i.X) << Chunk.SIZE_YZ_BITS)];
 
-					if (blockData.Id == (int) Block.WaterStill.Id || blockData.Id == (int) Block.WaterFlow.Id)
+					if (blockData.Id == BlockFactory.StillWaterId || blockData.Id == BlockFactory.WaterId)
 					{
 						// growHeight is 2 to 4, which gives 1 to 3 cane blocks.
 						int growHeight = 2 + random.Next(random.Next(3) + 1);
 
 						for (int j = 1; j < growHeight; ++j)
 						{
-							blocks[blockZ + ((blockY + j) << 4) + (blockX << Chunk.SIZE_YZ_BITS)] = blockDataFactory.CreateBlockData((byte) Block.Reed.Id, 0);
+							blocks[blockZ + ((blockY + j) << 4) + (blockX << Chunk.SIZE_YZ_BITS)] = blockDataFactory.CreateBlockData(BlockFactory.SugarCaneBlockId, 0);
 						}
 
 						return;

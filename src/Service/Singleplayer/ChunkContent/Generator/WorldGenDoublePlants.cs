@@ -30,7 +30,7 @@ namespace Planet.Service.Singleplayer.ChunkContent.Generator
 			BlockData blockData2 = blocks[z + ((y + 1) << 4) + (x << Chunk.SIZE_YZ_BITS)];
 			BlockData blockData3 = blocks[z + ((y - 1) << 4) + (x << Chunk.SIZE_YZ_BITS)];
 
-			if (blockData.IsEmpty && blockData2.IsEmpty && (blockData3.Id == (int) Block.Grass.Id || blockData3.Id == (int) Block.Dirt.Id || blockData3.Id == (int) Block.Farmland.Id))
+			if (blockData.IsEmpty && blockData2.IsEmpty && (blockData3.Id == BlockFactory.DirtWithGrassId || blockData3.Id == BlockFactory.DirtId || blockData3.Id == BlockFactory.FarmlandId))
 			{
 				var grassId = biome.PickRandomDoubleGrass(random, new Vector3i(x, y, z));
 

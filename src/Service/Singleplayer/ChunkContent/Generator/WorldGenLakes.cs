@@ -108,7 +108,7 @@ namespace Planet.Service.Singleplayer.ChunkContent.Generator
 					{
 						if (aboolean[(l3 * 16 + j4) * 8 + k4])
 						{
-							blocks[blockZ + j4 + ((blockY + k4) << 4) + ((blockX + l3) << Chunk.SIZE_YZ_BITS)] = k4 >= 4 ? blockDataFactory.CreateBlockData((byte) Block.Air.Id) : blockDataFactory.CreateBlockData(_blockId);
+							blocks[blockZ + j4 + ((blockY + k4) << 4) + ((blockX + l3) << Chunk.SIZE_YZ_BITS)] = k4 >= 4 ? blockDataFactory.CreateBlockData(BlockFactory.AirId) : blockDataFactory.CreateBlockData(_blockId);
 						}
 					}
 				}

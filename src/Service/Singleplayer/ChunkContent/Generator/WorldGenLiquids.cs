@@ -19,19 +19,19 @@ namespace Planet.Service.Singleplayer.ChunkContent.Generator
 		{
 			// A spring forms only with stone both above and below.
 			int aboveY = blockZ + ((blockY + 1) << 4) + (blockX << Chunk.SIZE_YZ_BITS);
-			if (blocks[aboveY].Id != (int) Block.Stone.Id)
+			if (blocks[aboveY].Id != BlockFactory.StoneId)
 			{
 				return;
 			}
 
 			int belowY = blockZ + ((blockY - 1) << 4) + (blockX << Chunk.SIZE_YZ_BITS);
-			if (blocks[belowY].Id != (int) Block.Stone.Id)
+			if (blocks[belowY].Id != BlockFactory.StoneId)
 			{
 				return;
 			}
 
 			int centerY = blockZ + (blockY << 4) + (blockX << Chunk.SIZE_YZ_BITS);
-			if (blocks[centerY].Id != (int) Block.Air.Id && blocks[centerY].Id != (int) Block.Stone.Id)
+			if (blocks[centerY].Id != BlockFactory.AirId && blocks[centerY].Id != BlockFactory.StoneId)
 			{
 				return;
 			}
@@ -39,44 +39,44 @@ namespace Planet.Service.Singleplayer.ChunkContent.Generator
 			var obstacleCount = 0;
 
 			var xPlusDirection = blockZ + ((blockY) << 4) + ((blockX + 1) << Chunk.SIZE_YZ_BITS);
-			if (blocks[xPlusDirection].Id == (int) Block.Stone.Id)
+			if (blocks[xPlusDirection].Id == BlockFactory.StoneId)
 			{
 				obstacleCount++;
 			}
 
 			var xMinusDirection = blockZ + ((blockY) << 4) + ((blockX - 1) << Chunk.SIZE_YZ_BITS);
-			if (blocks[xMinusDirection].Id == (int) Block.Stone.Id)
+			if (blocks[xMinusDirection].Id == BlockFactory.StoneId)
 			{
 				obstacleCount++;
 			}
 
 			var zPlusDirection = blockZ + 1 + ((blockY) << 4) + (blockX << Chunk.SIZE_YZ_BITS);
-			if (blocks[zPlusDirection].Id == (int) Block.Stone.Id)
+			if (blocks[zPlusDirection].Id == BlockFactory.StoneId)
 			{
 				obstacleCount++;
 			}
 
 			var zMinusDirection = blockZ - 1 + ((blockY) << 4) + (blockX << Chunk.SIZE_YZ_BITS);
-			if (blocks[zMinusDirection].Id == (int) Block.Stone.Id)
+			if (blocks[zMinusDirection].Id == BlockFactory.StoneId)
 			{
 				obstacleCount++;
 			}
 
 			var liquidCount = 0;
 
-			if (blocks[xPlusDirection].Id == (int) Block.Air.Id)
+			if (blocks[xPlusDirection].Id == BlockFactory.AirId)
 			{
 				liquidCount++;
 			}
-			if (blocks[xMinusDirection].Id == (int) Block.Air.Id)
+			if (blocks[xMinusDirection].Id == BlockFactory.AirId)
 			{
 				liquidCount++;
 			}
-			if (blocks[zPlusDirection].Id == (int) Block.Air.Id)
+			if (blocks[zPlusDirection].Id == BlockFactory.AirId)
 			{
 				liquidCount++;
 			}
-			if (blocks[zMinusDirection].Id == (int) Block.Air.Id)
+			if (blocks[zMinusDirection].Id == BlockFactory.AirId)
 			{
 				liquidCount++;
 			}

@@ -82,7 +82,7 @@ namespace Planet.Service.Singleplayer.ChunkContent.Generator
 									BlockData blockData4 = blocks[index];
 
 									// Ore replaces only stone.
-									if (xcoord5 + ycoord5 + zcoord5 < 1.0F && blockData4.Id == (int) Block.Stone.Id)
+									if (xcoord5 + ycoord5 + zcoord5 < 1.0F && blockData4.Id == BlockFactory.StoneId)
 									{
 										blocks[index] = blockDataFactory.CreateBlockData(_minableBlockId, _minableBlockMetadata);
 									}

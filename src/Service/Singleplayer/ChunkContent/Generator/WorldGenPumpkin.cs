@@ -29,9 +29,9 @@ namespace Planet.Service.Singleplayer.ChunkContent.Generator
 				BlockData blockData4 = blocks[z + (y << 4) + (x << Chunk.SIZE_YZ_BITS)];
 				BlockData blockData5 = blocks[z + ((y - 1) << 4) + (x << Chunk.SIZE_YZ_BITS)];
 
-				if (blockData4.IsEmpty && blockData5.Id == (int) Block.Grass.Id)
+				if (blockData4.IsEmpty && blockData5.Id == BlockFactory.DirtWithGrassId)
 				{
-					blocks[z + (y << 4) + (x << Chunk.SIZE_YZ_BITS)] = blockDataFactory.CreateBlockData((byte) Block.Pumpkin.Id, 0);
+					blocks[z + (y << 4) + (x << Chunk.SIZE_YZ_BITS)] = blockDataFactory.CreateBlockData(BlockFactory.PumpkinId, 0);
 				}
 			}
 		}
