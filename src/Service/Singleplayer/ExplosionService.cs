@@ -104,7 +104,7 @@ namespace Planet.Service.Singleplayer
 								    {
 									    blockList.Add(worldPosition);
 									    var blockDecorator = _blockSet[blockData.Id];
-										if (blockData.Id == (byte)BlockId.TNT)
+										if (blockData.Id == BlockFactory.TNTId)
 									    {
 											// Hit TNT is spawned as a live entity instead of
 											// dropping.

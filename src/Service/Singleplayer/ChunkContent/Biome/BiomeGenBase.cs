@@ -187,12 +187,12 @@ namespace Planet.Service.Singleplayer.ChunkContent.Biome {
                 // surface.
                 if (b.Id == 0) {
                     j = -1;
-                } else if (b.Id == BlockList.Stone) {
+                } else if (b.Id == BlockFactory.StoneId) {
                     if (j == -1) {
                         // With no depth the surface is bare stone.
                         if (deep <= 0) {
                             topBlock = new ItemKey(0);
-                            fillerBlock = new ItemKey(BlockList.Stone);
+                            fillerBlock = new ItemKey(BlockFactory.StoneId);
                         } else if (y >= i - 4 && y <= i + 1) {
                             fillerBlock = FillerBlock;
                             topBlock = TopBlock;
@@ -208,7 +208,7 @@ namespace Planet.Service.Singleplayer.ChunkContent.Biome {
                             blocks[z1 + (y << 4) + (x1 << Chunk.SIZE_YZ_BITS)] = b;
                         } else if (y < i - 7 - deep) {
                             topBlock = new ItemKey(0);
-                            fillerBlock = new ItemKey(BlockList.Stone);
+                            fillerBlock = new ItemKey(BlockFactory.StoneId);
                             b = BlockDataFactory.CreateBlockData(13, 0, 31);
                             blocks[z1 + (y << 4) + (x1 << Chunk.SIZE_YZ_BITS)] = b;
                         } else {

@@ -15,9 +15,9 @@ namespace Planet.Service.Singleplayer.ChunkContent.Biome {
 			// Cleared after the base constructor filled it, so no passive animals spawn here.
 			SpawnableCreatureList.Clear();
 
-			TopBlock = new ItemKey(BlockList.Sand);
+			TopBlock = new ItemKey(BlockFactory.SandId);
 
-			FillerBlock = new ItemKey(BlockList.Sand);
+			FillerBlock = new ItemKey(BlockFactory.SandId);
 		}
 	}
 }

@@ -15,7 +15,7 @@ namespace Planet.Service.Singleplayer.ChunkContent.Biome {
 			Temperature = -0.5f;
 
 			// Grass with metadata 1, which sets it apart from the default grass top.
-			TopBlock = new ItemKey(BlockList.Grass, 1);
+			TopBlock = new ItemKey(BlockFactory.DirtWithGrassId, 1);
 			
 			// Replaces the taiga decorations; snow runs first, before any trees are placed.
 			BiomeDecorator.Decorations = new List<DecoratorsPerChunk> {

@@ -14,9 +14,9 @@ namespace Planet.Service.Singleplayer.ChunkContent.Biome {
 			: base(blockDataFactory, blockSet, decoratorFactory, id, baseHeight, heightVariation) {
 			Temperature = 1f;
 			
-			TopBlock = new ItemKey(BlockList.Sand);
+			TopBlock = new ItemKey(BlockFactory.SandId);
 
-			FillerBlock = new ItemKey(BlockList.Sand);
+			FillerBlock = new ItemKey(BlockFactory.SandId);
 
 			// Set to false explicitly, although a bool property already defaults to false.
 			IsCanPrecipitate = false;

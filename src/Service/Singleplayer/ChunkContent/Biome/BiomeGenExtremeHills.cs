@@ -22,7 +22,7 @@ namespace Planet.Service.Singleplayer.ChunkContent.Biome {
 		/// <summary>
 		/// Vein size is 9.
 		/// </summary>
-		private readonly IDecorator _silverfishGenerator = new WorldGenMinable(BlockList.Infestedstone, 9);
+		private readonly IDecorator _silverfishGenerator = new WorldGenMinable(BlockFactory.SilverFishBlockId, 9);
 
 		public BiomeGenExtremeHills(IBlockDataFactory blockDataFactory, IBlockSet blockSet,
 			IDecoratorFactory decoratorFactory, byte id, float baseHeight, float heightVariation)

@@ -24,7 +24,7 @@ namespace Planet.Service.Singleplayer.ChunkContent.Biome {
 		/// one in three comes out as 13.
 		/// </summary>
 		public override ItemKey TopBlock {
-			get { return Rand.Next(3) == 0 ? new ItemKey(13) : new ItemKey(BlockList.Grass); }
+			get { return Rand.Next(3) == 0 ? new ItemKey(13) : new ItemKey(BlockFactory.DirtWithGrassId); }
 		}
 
 		/// <summary>
@@ -32,7 +32,7 @@ namespace Planet.Service.Singleplayer.ChunkContent.Biome {
 		/// differ.
 		/// </summary>
 		public override ItemKey FillerBlock {
-			get { return Rand.Next(3) == 0 ? new ItemKey(13) : new ItemKey(BlockList.Dirt);}
+			get { return Rand.Next(3) == 0 ? new ItemKey(13) : new ItemKey(BlockFactory.DirtId);}
 		}
 	}
 }

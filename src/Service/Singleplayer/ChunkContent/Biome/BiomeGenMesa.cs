@@ -36,8 +36,8 @@ namespace Planet.Service.Singleplayer.ChunkContent.Biome
 			// Rebuilds noise B and C when the seed changes; the band table and noise A are only
 			// rebuilt while _blocks is null.
 			_mapSeedHolder.SeedChanged += MapSeedHolderOnSeedChanged;
-			TopBlock = new ItemKey(Blocks.Sand, 1);
-			FillerBlock = new ItemKey(Blocks.StainedHardenedClay, 0);
+			TopBlock = new ItemKey(BlockFactory.SandId, 1);
+			FillerBlock = new ItemKey(BlockFactory.StainedClayId, 0);
 			Temperature = 2f;
 			IsCanPrecipitate = false;
 			BiomeDecorator.Decorations = new System.Collections.Generic.List<DecoratorsPerChunk>
@@ -121,7 +121,7 @@ namespace Planet.Service.Singleplayer.ChunkContent.Biome
 			int l = z & 0xF;
 			// Sea level used for the water, sand and band limits below.
 			int i1 = 63;
-			BlockData bedRock = BlockDataFactory.CreateBlockData(Blocks.StainedHardenedClay, 1, BlockConstants.SOLID);
+			BlockData bedRock = BlockDataFactory.CreateBlockData(BlockFactory.StainedClayId, 1, BlockConstants.SOLID);
 			// Depth of the surface layer. For example, noiseValue 3 gives 1 + 3 + up to 0.25,
 			// truncated to 4.
 			int j1 = (int) (noiseValue / 3.0D + 3.0D + random.NextDouble() * 0.25D);
@@ -131,7 +131,7 @@ namespace Planet.Service.Singleplayer.ChunkContent.Biome
 			// Picks between the striped clay cap and the seeded bands per column.
 			bool flag1 = Mathf.Cos(noiseValue / 3f * Mathf.PI) > 0.0D;
 			bool flag2 = false;
-			BlockData blockToComplete = BlockDataFactory.CreateBlockData(Blocks.StainedHardenedClay);
+			BlockData blockToComplete = BlockDataFactory.CreateBlockData(BlockFactory.StainedClayId);
 			BlockData blockToGenerate = blockToComplete;
 
 			// Scans from the top down so each run of stone starts with its surface block.
@@ -141,22 +141,22 @@ namespace Planet.Service.Singleplayer.ChunkContent.Biome
 
 				// Fills air under the raised height with stone; the checks below still see the
 				// value read before this write.
-				if (block.Id == Blocks.Air && l1 < (int) f)
+				if (block.Id == BlockFactory.AirId && l1 < (int) f)
 				{
-					SetBlock(chunkContent, l, l1, k, Blocks.Stone);
+					SetBlock(chunkContent, l, l1, k, BlockFactory.StoneId);
 				}
 
 				// The bottom one to five layers become bedrock, chosen at random per block.
 				if (l1 <= random.Next(5))
 				{
-					SetBlock(chunkContent, l, l1, k, Blocks.Bedrock);
+					SetBlock(chunkContent, l, l1, k, BlockFactory.BedrockId);
 				}
-				else if (block.Id == Blocks.Air)
+				else if (block.Id == BlockFactory.AirId)
 				{
 					// Air resets the run, so the next stone below starts a new surface.
 					k1 = -1;
 				}
-				else if (block.Id == Blocks.Stone)
+				else if (block.Id == BlockFactory.StoneId)
 				{
 					if (k1 == -1)
 					{
@@ -165,12 +165,12 @@ namespace Planet.Service.Singleplayer.ChunkContent.Biome
 						// With no surface depth, the layer is left as stone, with air above it.
 						if (j1 <= 0)
 						{
-							blockToComplete = BlockDataFactory.CreateBlockData(Blocks.Air);
-							blockToGenerate = BlockDataFactory.CreateBlockData(Blocks.Stone);
+							blockToComplete = BlockDataFactory.CreateBlockData(BlockFactory.AirId);
+							blockToGenerate = BlockDataFactory.CreateBlockData(BlockFactory.StoneId);
 						}
 						else if (l1 >= i1 - 4 && l1 <= i1 + 1)
 						{
-							blockToComplete = BlockDataFactory.CreateBlockData(Blocks.StainedHardenedClay);
+							blockToComplete = BlockDataFactory.CreateBlockData(BlockFactory.StainedClayId);
 							blockToGenerate = blockToComplete;
 						}
 
@@ -178,7 +178,7 @@ namespace Planet.Service.Singleplayer.ChunkContent.Biome
 						// itself as empty.
 						if (l1 < i1 && block.IsEmpty)
 						{
-							blockToComplete = BlockDataFactory.CreateBlockData(Blocks.StationaryWater);
+							blockToComplete = BlockDataFactory.CreateBlockData(BlockFactory.StillWaterId);
 						}
 
 						// Above sea level the layer gets thicker by one block per block of height.
@@ -190,7 +190,7 @@ namespace Planet.Service.Singleplayer.ChunkContent.Biome
 
 							// Below sea level the clay just placed is replaced at once with the
 							// clay held in bedRock.
-							if (blockToGenerate.Id == Blocks.StainedHardenedClay)
+							if (blockToGenerate.Id == BlockFactory.StainedClayId)
 							{
 								SetBlock(chunkContent, l, l1, k, bedRock.Id, bedRock.Metadata);
 							}
@@ -199,16 +199,16 @@ namespace Planet.Service.Singleplayer.ChunkContent.Biome
 						{
 							if (flag1)
 							{
-								SetBlock(chunkContent, l, l1, k, Blocks.Dirt, 1);
+								SetBlock(chunkContent, l, l1, k, BlockFactory.DirtId, 1);
 							}
 							else
 							{
-								SetBlock(chunkContent, l, l1, k, Blocks.GrassBlock);
+								SetBlock(chunkContent, l, l1, k, BlockFactory.DirtWithGrassId);
 							}
 						}
 						else if (l1 <= i1 + 3 + j1)
 						{
-							SetBlock(chunkContent, l, l1, k, Blocks.Sand, 1);
+							SetBlock(chunkContent, l, l1, k, BlockFactory.SandId, 1);
 							flag2 = true;
 						}
 						else
@@ -220,7 +220,7 @@ namespace Planet.Service.Singleplayer.ChunkContent.Biome
 							{
 								if (flag1)
 								{
-									state = BlockDataFactory.CreateBlockData(Blocks.HardenedClayStiped);
+									state = BlockDataFactory.CreateBlockData(BlockFactory.HardenedClayId);
 								}
 								else
 								{
@@ -291,11 +291,11 @@ namespace Planet.Service.Singleplayer.ChunkContent.Biome
 		/// </summary>
 		private void GenerateBlocks(int seed)
 		{
-			BlockData orange = BlockDataFactory.CreateBlockData(Blocks.HardenedClayStiped);
-			BlockData brown = BlockDataFactory.CreateBlockData(Blocks.StainedHardenedClay, 4, BlockConstants.SOLID);
-			BlockData yellow = BlockDataFactory.CreateBlockData(Blocks.StainedHardenedClay, 14, BlockConstants.SOLID);
-			BlockData orange2 = BlockDataFactory.CreateBlockData(Blocks.StainedHardenedClay, 0, BlockConstants.SOLID);
-			BlockData lightGray = BlockDataFactory.CreateBlockData(Blocks.StainedHardenedClay, 6, BlockConstants.SOLID);
+			BlockData orange = BlockDataFactory.CreateBlockData(BlockFactory.HardenedClayId);
+			BlockData brown = BlockDataFactory.CreateBlockData(BlockFactory.StainedClayId, 4, BlockConstants.SOLID);
+			BlockData yellow = BlockDataFactory.CreateBlockData(BlockFactory.StainedClayId, 14, BlockConstants.SOLID);
+			BlockData orange2 = BlockDataFactory.CreateBlockData(BlockFactory.StainedClayId, 0, BlockConstants.SOLID);
+			BlockData lightGray = BlockDataFactory.CreateBlockData(BlockFactory.StainedClayId, 6, BlockConstants.SOLID);
 			int i = 0;
 			_blocks = new BlockData[64];
 

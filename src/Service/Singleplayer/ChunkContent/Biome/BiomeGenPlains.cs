@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Planet.Enums;
 using Planet.Model.Map.Block;
+using Planet.Model.Map.Block.Data;
 using Planet.Service.Singleplayer.ChunkContent.Generator;
 using Planet.Tools;
 using Planet.Tools.Map;
@@ -35,13 +36,13 @@ namespace Planet.Service.Singleplayer.ChunkContent.Biome
 				switch (rand.Next(4))
 				{
 					case 0:
-						return new Couple<byte, byte>(Blocks.Flower, Flower.Orange_Tulip);
+						return new Couple<byte, byte>(BlockFactory.FlowersId, (byte) PoppyBlock.PoppyMetadata.OrangeTulip);
 					case 1:
-						return new Couple<byte, byte>(Blocks.Flower, Flower.Red_Tulip);
+						return new Couple<byte, byte>(BlockFactory.FlowersId, (byte) PoppyBlock.PoppyMetadata.RedTulip);
 					case 2:
-						return new Couple<byte, byte>(Blocks.Flower, 7);
+						return new Couple<byte, byte>(BlockFactory.FlowersId, 7);
 					default:
-						return new Couple<byte, byte>(Blocks.Flower, 6);
+						return new Couple<byte, byte>(BlockFactory.FlowersId, 6);
 				}
 			}
 
@@ -49,7 +50,7 @@ namespace Planet.Service.Singleplayer.ChunkContent.Biome
 			if (rand.Next(3) > 0)
 			{
 				int i = rand.Next(3);
-				return i == 0 ? new Couple<byte, byte>(Blocks.Flower, Flower.Poppy) : (i == 1 ? new Couple<byte, byte>(Blocks.Flower, 3) : new Couple<byte, byte>(Blocks.Flower, 8));
+				return i == 0 ? new Couple<byte, byte>(BlockFactory.FlowersId, (byte) PoppyBlock.PoppyMetadata.Poppy) : (i == 1 ? new Couple<byte, byte>(BlockFactory.FlowersId, 3) : new Couple<byte, byte>(BlockFactory.FlowersId, 8));
 			}
 
 			return new Couple<byte, byte>(37, 0);

@@ -21,19 +21,19 @@ namespace Planet.Service.Singleplayer.ChunkContent.Biome
 		{
 			// Both blocks are reset on every call, so no value set for one column carries over to
 			// the next.
-			TopBlock = new ItemKey(Blocks.GrassBlock, 0);
-			FillerBlock = new ItemKey(Blocks.Dirt, 0);
+			TopBlock = new ItemKey(BlockFactory.DirtWithGrassId, 0);
+			FillerBlock = new ItemKey(BlockFactory.DirtId, 0);
 
 			// Above 1.75 the surface is stone; from -0.5 to 1.75 it is the dirt variant, and grass
 			// below that.
 			if (noiseValue > 1.75f)
 			{
-				TopBlock = new ItemKey(Blocks.Stone, 0);
-				FillerBlock = new ItemKey(Blocks.Stone, 0);
+				TopBlock = new ItemKey(BlockFactory.StoneId, 0);
+				FillerBlock = new ItemKey(BlockFactory.StoneId, 0);
 			}
 			else if (noiseValue > -0.5f)
 			{
-				TopBlock = new ItemKey(Blocks.Dirt, 1);
+				TopBlock = new ItemKey(BlockFactory.DirtId, 1);
 			}
 
 			base.GenTerrainBlocks(random, chunkContent, x, z, noiseValue);

@@ -13,8 +13,8 @@ namespace Planet.Service.Singleplayer.ChunkContent.Biome
 		{
 			Temperature = 0f;
 			IsCanPrecipitate = true;
-			TopBlock = new ItemKey(Blocks.SnowBlock, 0);
-			FillerBlock = new ItemKey(Blocks.Dirt, 1);
+			TopBlock = new ItemKey(BlockFactory.SnowBlockId, 0);
+			FillerBlock = new ItemKey(BlockFactory.DirtId, 1);
 			SpawnableCreatureList.Clear();
 			// Only rabbit groups of two to three spawn here.
 			SpawnableCreatureList.Add(new SpawnListEntry(EntityType.Rabbit, 25, 2, 3));

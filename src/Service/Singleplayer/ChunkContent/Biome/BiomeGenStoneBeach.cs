@@ -14,8 +14,8 @@ namespace Planet.Service.Singleplayer.ChunkContent.Biome
 			Temperature = 0.2f;
 			IsCanPrecipitate = true;
 			SpawnableCreatureList.Clear();
-			TopBlock = new ItemKey(Blocks.Stone, 0);
-			FillerBlock = new ItemKey(Blocks.Stone, 0);
+			TopBlock = new ItemKey(BlockFactory.StoneId, 0);
+			FillerBlock = new ItemKey(BlockFactory.StoneId, 0);
 		}
 	}
 }

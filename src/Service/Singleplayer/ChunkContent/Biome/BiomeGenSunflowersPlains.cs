@@ -19,7 +19,7 @@ namespace Planet.Service.Singleplayer.ChunkContent.Biome
 		public override Couple<byte, byte> PickRandomDoubleGrass(System.Random rand, Vector3i position)
 		{
 			// Ignores random and position; every double plant gets the same fixed value.
-			return new Couple<byte, byte>(Blocks.TallPlant, 0);
+			return new Couple<byte, byte>(BlockFactory.DoublePlantsId, 0);
 		}
 	}
 }

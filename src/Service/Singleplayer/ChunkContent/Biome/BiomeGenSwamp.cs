@@ -32,7 +32,7 @@ namespace Planet.Service.Singleplayer.ChunkContent.Biome
 		public override Couple<byte, byte> PickRandomFlower(System.Random rand, Vector3i position)
 		{
 			// Every flower in a swamp is the same fixed kind.
-			return new Couple<byte, byte>(Blocks.Flower, 1);
+			return new Couple<byte, byte>(BlockFactory.FlowersId, 1);
 		}
 	}
 }

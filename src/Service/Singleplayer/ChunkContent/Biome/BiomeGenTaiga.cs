@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Planet.Enums;
 using Planet.Model.Map.Block;
+using Planet.Model.Map.Block.Data;
 using Planet.Service.Singleplayer.ChunkContent.Generator;
 using Planet.Tools;
 using Planet.Tools.Map;
@@ -30,7 +31,7 @@ namespace Planet.Service.Singleplayer.ChunkContent.Biome
 		public override Couple<byte, byte> PickRandomGrass(System.Random rand, Vector3i position)
 		{
 			// One grass in five is a fern.
-			return rand.Next(5) == 0 ? new Couple<byte, byte>(Blocks.Grass, Grass.Fern) : new Couple<byte, byte>(Blocks.Grass, Grass.Not_Withered);
+			return rand.Next(5) == 0 ? new Couple<byte, byte>(BlockFactory.GrassId, (byte) GrassBlock.GrassMetadata.Fern) : new Couple<byte, byte>(BlockFactory.GrassId, (byte) GrassBlock.GrassMetadata.Grass);
 		}
 
 		public override TreeData PickRandomTree(System.Random rand, Vector3i position)
