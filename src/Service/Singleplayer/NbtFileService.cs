@@ -87,7 +87,7 @@ namespace Planet.Service.Singleplayer
         [NotNull]
         public List<ISavedGame> GetSavedGames(bool onlyCreative = false)
         {
-            var dir = new DirectoryInfo(Path.Combine(_optionsService.Options.PersistentDataPath, "Saved"));
+            var dir = new DirectoryInfo(System.IO.Path.Combine(_optionsService.Options.PersistentDataPath, "Saved"));
             var resultDirSet = new List<ISavedGame>();
 
             if (dir.Exists)
@@ -190,7 +190,7 @@ namespace Planet.Service.Singleplayer
             try
             {
                 var screenshotSavePath = GetScreenshotSavePath(_savedGame);
-                var screenDir = Path.GetDirectoryName(screenshotSavePath);
+                var screenDir = System.IO.Path.GetDirectoryName(screenshotSavePath);
                 if (screenDir == null)
                 {
                     return;

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Planet.Model.Map;
+using Planet.Model.Map.Block;
 using Planet.Model.Map.Item;
 using Planet.Model.Singleplayer.Entity;
 using Planet.Model.Singleplayer.Map;

@@ -41,7 +41,7 @@ namespace Planet.Service.Singleplayer.ActionProcessor
             {
                 ItemStack itemStack;
                 // Any entity that is not an Item is cast as an arrow.
-                if (droppedEntity.EntityType == EntityType.Item)
+                if (droppedEntity.EntityType == Enums.EntityType.Item)
                 {
                     var droppedItemStack = ((ISingleplayerDroppableItem)_entityPhysicsService.GetEntity(pickItemAction.entity_id)).ItemStack;
                     // A copy is made, so the dropped entity's own stack is not placed in the
