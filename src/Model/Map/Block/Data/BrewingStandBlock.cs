@@ -192,7 +192,7 @@ namespace Planet.Model.Map.Block.Data
                 {
                     result |= 128;
                 }
-                else if (siblingBlockData.Id == BlockTypes.Air || siblingBlockData.IsTransparentTexture)
+                else if (siblingBlockData.Id == BlockFactory.AirId || siblingBlockData.IsTransparentTexture)
                 {
                     result |= faceValue;
                     vertexCount += 16;

@@ -89,7 +89,7 @@ namespace Planet.Model.Map.Block.Data
         {
             var aboveBlock = map.GetBlock(position.X, position.Y - 1, position.Z);
             // Needs sand or another cactus directly below it.
-            if (aboveBlock == null || (aboveBlock.Id != BlockTypes.Sand && aboveBlock.Id != Id))
+            if (aboveBlock == null || (aboveBlock.Id != BlockFactory.SandId && aboveBlock.Id != Id))
             {
                 return false;
             }

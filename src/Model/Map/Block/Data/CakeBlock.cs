@@ -70,7 +70,7 @@ namespace Planet.Model.Map.Block.Data
             vertexCount = 20;
 
             var blockDataDown = map.GetBlockData(worldPos+Vector3i.Down);
-            if (blockDataDown.Id == BlockTypes.Air || blockDataDown.IsTransparentTexture)
+            if (blockDataDown.Id == BlockFactory.AirId || blockDataDown.IsTransparentTexture)
             {
                 result |= 32;
                 vertexCount += 4;

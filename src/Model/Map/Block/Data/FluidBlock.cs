@@ -78,12 +78,12 @@ namespace Planet.Model.Map.Block.Data
         {
             switch (Id)
             {
-                case (byte)BlocksList.Id.FlowingWater:
-                case (byte)BlocksList.Id.Water:
-                    return nearBlockId == (byte)BlocksList.Id.FlowingWater || nearBlockId == (byte)BlocksList.Id.Water;
-                case (byte)BlocksList.Id.Lava:
-                case (byte)BlocksList.Id.FlowingLava:
-                    return nearBlockId == (byte)BlocksList.Id.Lava || nearBlockId == (byte)BlocksList.Id.FlowingLava;
+                case BlockFactory.WaterId:
+                case BlockFactory.StillWaterId:
+                    return nearBlockId == BlockFactory.WaterId || nearBlockId == BlockFactory.StillWaterId;
+                case BlockFactory.StillLavaId:
+                case BlockFactory.LavaId:
+                    return nearBlockId == BlockFactory.StillLavaId || nearBlockId == BlockFactory.LavaId;
             }
 
             return false;
