@@ -48,11 +48,16 @@ public class UIInput : MonoBehaviour
 	public int characterLimit;
 	public OnValidate onValidate;
 
+	/// <summary>The label's colour while it shows the value (it keeps its own colour for the default text).</summary>
+	public Color activeTextColor = Color.white;
+
 	public List<EventDelegate> onSubmit = new List<EventDelegate>();
 	public List<EventDelegate> onChange = new List<EventDelegate>();
 
 	private string mValue = "";
 	private string mDefaultText = "";
+	private Color mDefaultColor;
+	private bool mDefaultColorRead;
 
 	public string value
 	{
@@ -119,12 +124,23 @@ public class UIInput : MonoBehaviour
 		}
 	}
 
-	private void UpdateLabel()
+	/// <summary>Shows the value (starred for a password) in activeTextColor, or the default text in the label's own colour.</summary>
+	public void UpdateLabel()
 	{
 		if (label == null) return;
-		if (string.IsNullOrEmpty(mValue)) label.text = mDefaultText;
-		else if (inputType == InputType.Password) label.text = new string('*', mValue.Length);
-		else label.text = mValue;
+		if (!mDefaultColorRead)
+		{
+			mDefaultColor = label.color;
+			mDefaultColorRead = true;
+		}
+		if (string.IsNullOrEmpty(mValue))
+		{
+			label.text = mDefaultText;
+			label.color = mDefaultColor;
+			return;
+		}
+		label.text = inputType == InputType.Password ? new string('*', mValue.Length) : mValue;
+		label.color = activeTextColor;
 	}
 
 	private void OnDisable()
