@@ -11,8 +11,8 @@ public abstract class UIBasicSprite : UIWidget
 		Both,
 	}
 
-	protected Flip mFlip = Flip.Nothing;
-	protected float mFillAmount = 1f;
+	private Flip mFlip = Flip.Nothing;
+	private float mFillAmount = 1f;
 
 	public Flip flip
 	{

@@ -27,12 +27,12 @@ public class UIWidget : UIRect
 	/// <summary>Raised after the widget's geometry is rebuilt (in the frame after a change).</summary>
 	public OnPostFillCallback onPostFill;
 
-	protected Color mColor = Color.white;
-	protected Pivot mPivot = Pivot.Center;
+	private Color mColor = Color.white;
+	private Pivot mPivot = Pivot.Center;
 	protected int mWidth = 100;
 	protected int mHeight = 100;
-	protected int mDepth;
-	protected bool mChanged = true;
+	private int mDepth;
+	private bool mChanged = true;
 
 	public Color color
 	{
