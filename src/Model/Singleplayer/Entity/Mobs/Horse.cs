@@ -1,7 +1,6 @@
 using LibNbt.Tags;
 using Planet.Enums;
 using Planet.Model.Map;
-using Planet.Reference.Sound;
 using Planet.Service.Singleplayer;
 using Planet.Service.Singleplayer.AITask;
 using Planet.Service.Singleplayer.Components;
@@ -26,5 +25,14 @@ namespace Planet.Model.Singleplayer.Entity.Mobs
         public override float ExpandWidthBoundingBox => 0.5F;
         public override float Height => 1.75F;
         public override EntityType EntityType => EntityType.Horse;
+        public override float MaxHealth => 15F;
+
+        /// <summary>
+        /// Horses do not breed: the entity factory makes no foals.
+        /// </summary>
+        public override IAgeableEntity CreateChild(IAgeableEntity ageableEntity)
+        {
+            throw new System.NotSupportedException();
+        }
     }
 }
