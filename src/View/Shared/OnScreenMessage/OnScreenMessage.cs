@@ -3,6 +3,7 @@ using Planet.Controller;
 using Planet.Enums;
 using Planet.Model.Network.Multiplayer;
 using Planet.Tools;
+using Planet.Tools.Extensions;
 using Planet.Tools.NGUIExtensions;
 using Planet.Tools.Pool;
 using Planet.View.Game.Shared;
