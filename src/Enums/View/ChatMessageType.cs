@@ -7,8 +7,6 @@ namespace Planet.Enums.View
     {
         Message,
         System,
-        Death,
-        // The name the chat window uses for the players' own messages.
-        Say = Message
+        Death
     }
 }
