@@ -429,9 +429,9 @@ namespace Planet.Service.Tutorial {
                             x = PlayerController.Position3I.ToChunkPosition().X,
                             z = PlayerController.Position3I.ToChunkPosition().Z
                         },
-                        x = (PlayerController.Position + new Vector3(0, 0.5f, 0)).ToLocalPosition().x,
-                        y = (PlayerController.Position + new Vector3(0, 0.5f, 0)).ToLocalPosition().y,
-                        z = (PlayerController.Position + new Vector3(0, 0.5f, 0)).ToLocalPosition().z
+                        x = Chunk.ToLocalPosition(PlayerController.Position + new Vector3(0, 0.5f, 0)).x,
+                        y = Chunk.ToLocalPosition(PlayerController.Position + new Vector3(0, 0.5f, 0)).y,
+                        z = Chunk.ToLocalPosition(PlayerController.Position + new Vector3(0, 0.5f, 0)).z
                     },
                     item_entity = new pItemEntity {
                         item_stack = EventServiceFactory.CreatePItemStack(
@@ -1014,9 +1014,9 @@ namespace Planet.Service.Tutorial {
                                 x = blockPos.ToChunkPosition().X,
                                 z = blockPos.ToChunkPosition().Z
                             },
-                            x = ((Vector3) blockPos + new Vector3(.5f, .5f, .5f)).ToLocalPosition().x,
-                            y = ((Vector3) blockPos + new Vector3(.5f, .5f, .5f)).ToLocalPosition().y,
-                            z = ((Vector3) blockPos + new Vector3(.5f, .5f, .5f)).ToLocalPosition().z
+                            x = Chunk.ToLocalPosition((Vector3) blockPos + new Vector3(.5f, .5f, .5f)).x,
+                            y = Chunk.ToLocalPosition((Vector3) blockPos + new Vector3(.5f, .5f, .5f)).y,
+                            z = Chunk.ToLocalPosition((Vector3) blockPos + new Vector3(.5f, .5f, .5f)).z
                         },
                         item_entity = new pItemEntity {
                             item_stack = EventServiceFactory.CreatePItemStack(

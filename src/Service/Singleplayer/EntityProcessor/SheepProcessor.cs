@@ -108,7 +108,7 @@ namespace Planet.Service.Singleplayer.EntityProcessor
 			sheep.IsSheared = true;
 
 			pMapEntityUpdatedEvent mapEntityUpdatedEvent = EventServiceFactory.CreateMapEntityUpdatedEvent(
-				sheep.Id, pMapEntityType.Sheep, sheep.Position3I.ToChunkPosition(), sheep.Position.ToLocalPosition(),
+				sheep.Id, pMapEntityType.Sheep, sheep.Position3I.ToChunkPosition(), Chunk.ToLocalPosition(sheep.Position),
 				sheep.GetCurrentRotationY(), 0, false);
 			EventServiceFactory.SpecifySheared(mapEntityUpdatedEvent, true);
 			mapEntityUpdatedEvent.entity.color = sheep.SkinId;
@@ -131,7 +131,7 @@ namespace Planet.Service.Singleplayer.EntityProcessor
 			sheep.SkinId = (byte)(SheepColorCount - color);
 
 			var mapEntityUpdatedEvent = EventServiceFactory.CreateMapEntityUpdatedEvent(
-				sheep.Id, pMapEntityType.Sheep, sheep.Position3I.ToChunkPosition(), sheep.Position.ToLocalPosition(),
+				sheep.Id, pMapEntityType.Sheep, sheep.Position3I.ToChunkPosition(), Chunk.ToLocalPosition(sheep.Position),
 				sheep.GetCurrentRotationY(), 0, false);
 			// The event is given the same reversed value that was stored in SkinId.
 			mapEntityUpdatedEvent.entity.color = SheepColorCount - color;
