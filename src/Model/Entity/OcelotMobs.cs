@@ -1,5 +1,6 @@
 using Planet.Enums;
 using Planet.Model.Map;
+using Planet.Model.Map.Block;
 using Planet.Model.Map.Item;
 using LangResources = Planet.Enums.LangResources.Mobs;
 
@@ -60,7 +61,7 @@ namespace Planet.Model.Entity
         {
             // Raw fish only interacts while wild or tamed by this player; other items and states
             // fall to the base rule.
-            bool isInteractApply = itemId == (short) ItemId.RawFish
+            bool isInteractApply = itemId == BlockFactory.Fish
                 && (TamingState == TamingState.Wild || TamingState == TamingState.TamedByMe);
             return isInteractApply ? ApplyItemResult.Interact : base.ApplyItem(itemId, metadata);
         }

@@ -1,5 +1,6 @@
 using Planet.Enums;
 using Planet.Model.Map;
+using Planet.Model.Map.Block;
 using LangResources = Planet.Enums.LangResources.Mobs;
 
 namespace Planet.Model.Entity
@@ -31,8 +32,8 @@ namespace Planet.Model.Entity
 
         public override ApplyItemResult ApplyItem(short itemId, short metadata)
         {
-            bool isInteractApply = itemId == (short)ItemId.Carrot || itemId == (short)ItemId.Potato
-                || itemId == (short)ItemId.Beetroot;
+            bool isInteractApply = itemId == BlockFactory.CarrotId || itemId == BlockFactory.PotatoId
+                || itemId == BlockFactory.BeetrootId;
             // Feed crops give Interact only when hungry and Interaction otherwise; any other item
             // gives Nothing.
             return isInteractApply ? IsHungry ? ApplyItemResult.Interact : ApplyItemResult.Interaction

@@ -3,6 +3,7 @@ using LibNbt.Tags;
 using Planet.Controller.Network;
 using Planet.Enums;
 using Planet.Model.Map;
+using Planet.Model.Map.Block;
 using Planet.Model.Singleplayer.Entity.Age;
 using Planet.Model.Singleplayer.Entity.Breeding;
 using Planet.Service.Singleplayer.AITask;
@@ -46,7 +47,7 @@ namespace Planet.Model.Singleplayer.Entity
         /// </summary>
         public virtual HashSet<short> LuringItems
         {
-            get { return new HashSet<short> {(short) FoodItems.Seeds}; }
+            get { return new HashSet<short> {BlockFactory.SeedsId}; }
         }
 
         /// <summary>
