@@ -8,7 +8,5 @@ namespace Planet.Enums {
 		Teleporting = 2,
 		Respawning = 3,
 		Saving = 4,
-		// Chunks being built after a teleport: the spinner shows the teleport text.
-		BuildChunks = Teleporting,
 	}
 }

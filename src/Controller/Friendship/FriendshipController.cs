@@ -433,7 +433,7 @@ namespace Planet.Controller.Friendship
                         _windowsService.DialogWindowController.Closed -= action;
                         // Only the first dialog button confirms. Any other way of closing the
                         // dialog leaves the friendship untouched.
-                        if (type == WindowButtonType.First)
+                        if (type == WindowButtonType.Positive)
                         {
                             DeselectUser();
                             _friendshipService.CancelFriendship(userInfo.Id);

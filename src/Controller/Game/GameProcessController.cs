@@ -1610,7 +1610,7 @@ namespace Planet.Controller.Game
             MapController.AllRequestedChunksLoaded += MapControllerOnAllRequestedChunksLoadedAfterRestoreSession;
             // The spinner reflects whether chunks are being built for a teleport or the connection
             // is still being restored.
-            SpinnerController.Show(TeleportService.IsTeleporting ? WaitingType.BuildChunks : WaitingType.Connecting, 3, SpinnerPriority.None);
+            SpinnerController.Show(TeleportService.IsTeleporting ? WaitingType.Teleporting : WaitingType.Connecting, 3, SpinnerPriority.None);
             PlayerController.SetMinTimeBetweenMoveActionInMilliseconds(ToolsService.SetupProtocolSettings.MinTimeBetweenMoveAction);
         }
 

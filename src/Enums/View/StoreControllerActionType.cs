@@ -6,8 +6,6 @@ namespace Planet.Enums.View
     public enum StoreControllerActionType
     {
         Close,
-        ShowRentChunk,
-        // The name the options use for the store closing.
-        Closed = Close
+        ShowRentChunk
     }
 }

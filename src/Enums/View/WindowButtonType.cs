@@ -7,12 +7,6 @@ namespace Planet.Enums.View
     {
         Positive,
         Negative,
-        Neutral,
-        // The names some dialogs use: their first, confirming button is the positive one, and
-        // Cancel is the negative one.
-        Accept = Positive,
-        Yes = Positive,
-        First = Positive,
-        Cancel = Negative
+        Neutral
     }
 }

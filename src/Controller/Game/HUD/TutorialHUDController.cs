@@ -385,7 +385,7 @@ namespace Planet.Controller.Game.HUD
             WindowsService.DialogWindowController.Closed -= DialogWindowControllerOnClosed;
             switch (windowButtonType)
             {
-                case WindowButtonType.Yes:
+                case WindowButtonType.Positive:
                     OnSkipTutorialClicked();
                     break;
                 default:

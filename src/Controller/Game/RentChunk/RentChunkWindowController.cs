@@ -287,7 +287,7 @@ namespace Planet.Controller.Game.RentChunk
             // Unsubscribes first, because ShowSlider subscribes again on every call and would
             // otherwise stack handlers.
             _windowsService.SliderWindowController.Closed -= SliderWindowControllerOnClosed;
-            if (windowButtonType != WindowButtonType.Accept)
+            if (windowButtonType != WindowButtonType.Positive)
             {
                 return;
             }
@@ -308,7 +308,7 @@ namespace Planet.Controller.Game.RentChunk
         void SuccessfullChunkRentDialogOnClosed(WindowButtonType windowButtonType)
         {
             _windowsService.DialogWindowController.Closed -= SuccessfullChunkRentDialogOnClosed;
-            if (windowButtonType != WindowButtonType.Accept)
+            if (windowButtonType != WindowButtonType.Positive)
             {
                 return;
             }
@@ -358,7 +358,7 @@ namespace Planet.Controller.Game.RentChunk
             // one that fires on every later dialog close.
             _windowsService.DialogWindowController.Closed += windowButtonType =>
             {
-                if (windowButtonType != WindowButtonType.Accept)
+                if (windowButtonType != WindowButtonType.Positive)
                 {
                     return;
                 }

@@ -152,7 +152,7 @@ namespace Planet.Controller.Shared.Options
         private void StoreControllerOnClosed(StoreControllerActionType storeControllerActionType)
         {
             StoreController.Closed -= StoreControllerOnClosed;
-            if (storeControllerActionType != StoreControllerActionType.Closed)
+            if (storeControllerActionType != StoreControllerActionType.Close)
             {
                 SLogger.LogWarning(() => string.Format("Such StoreControllerActionType {0}", storeControllerActionType));
             }

@@ -419,7 +419,7 @@ namespace Planet.Controller.Shared.Windows.DialogWindow
         /// </summary>
         protected virtual void ViewOnClosed(WindowButtonType windowButtonType)
         {
-            if (windowButtonType == WindowButtonType.Cancel)
+            if (windowButtonType == WindowButtonType.Negative)
             {
                 Close(false);
             }

@@ -134,7 +134,7 @@ namespace Planet.Controller.Shared.Windows.InputWindow
         /// </summary>
         protected virtual void ViewOnClosed(WindowButtonType windowButtonType)
         {
-            if (windowButtonType == WindowButtonType.Cancel)
+            if (windowButtonType == WindowButtonType.Negative)
             {
                 Close(false);
             }
