@@ -50,6 +50,11 @@ namespace UnityEngine
 			_bools[id] = value;
 		}
 
+		public void SetBool(string name, bool value)
+		{
+			SetBool(StringToHash(name), value);
+		}
+
 		public bool GetBool(int id)
 		{
 			bool value;
@@ -61,10 +66,20 @@ namespace UnityEngine
 			_integers[id] = value;
 		}
 
+		public void SetInteger(string name, int value)
+		{
+			SetInteger(StringToHash(name), value);
+		}
+
 		public int GetInteger(int id)
 		{
 			int value;
 			return _integers.TryGetValue(id, out value) ? value : 0;
+		}
+
+		public int GetInteger(string name)
+		{
+			return GetInteger(StringToHash(name));
 		}
 
 		public void SetFloat(int id, float value)
@@ -81,6 +96,11 @@ namespace UnityEngine
 		public void SetTrigger(int id)
 		{
 			_triggers.Add(id);
+		}
+
+		public void SetTrigger(string name)
+		{
+			SetTrigger(StringToHash(name));
 		}
 
 		public void ResetTrigger(int id)

@@ -17,6 +17,16 @@ namespace UnityEngine {
 		public static int Min (int a, int b) { return a < b ? a : b; }
 		public static float Max (float a, float b) { return a > b ? a : b; }
 		public static int Max (int a, int b) { return a > b ? a : b; }
+		// The largest of the values; 0 when there are none.
+		public static float Max (params float[] values) {
+			if (values.Length == 0)
+				return 0f;
+			float max = values[0];
+			for (int i = 1; i < values.Length; i++)
+				if (values[i] > max)
+					max = values[i];
+			return max;
+		}
 		public static float Ceil (float f) { return (float)Math.Ceiling (f); }
 		public static float Floor (float f) { return (float)Math.Floor (f); }
 		// Halves go to the even neighbour, as the engine rounds.

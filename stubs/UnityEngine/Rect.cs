@@ -21,7 +21,7 @@ namespace UnityEngine {
 			get { return new Vector2 (m_XMin + m_Width / 2f, m_YMin + m_Height / 2f); }
 			set { m_XMin = value.x - m_Width / 2f; m_YMin = value.y - m_Height / 2f; }
 		}
-		public Vector2 min { get { return new Vector2 (xMin, yMin); } }
+		public Vector2 min { get { return new Vector2 (xMin, yMin); } set { xMin = value.x; yMin = value.y; } }
 		public Vector2 max { get { return new Vector2 (xMax, yMax); } }
 		public float xMin { get { return m_XMin; } set { float old = xMax; m_XMin = value; m_Width = old - m_XMin; } }
 		public float yMin { get { return m_YMin; } set { float old = yMax; m_YMin = value; m_Height = old - m_YMin; } }
@@ -29,6 +29,14 @@ namespace UnityEngine {
 		public float yMax { get { return m_Height + m_YMin; } set { m_Height = value - m_YMin; } }
 
 		public bool Contains (Vector2 point) { return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax; }
+		// With allowInverse a rect of negative width or height is tested as its mirrored, positive one.
+		public bool Contains (Vector2 point, bool allowInverse) {
+			if (!allowInverse)
+				return Contains (point);
+			bool inX = m_Width < 0f ? point.x <= xMin && point.x > xMax : point.x >= xMin && point.x < xMax;
+			bool inY = m_Height < 0f ? point.y <= yMin && point.y > yMax : point.y >= yMin && point.y < yMax;
+			return inX && inY;
+		}
 
 		public static bool operator == (Rect a, Rect b) { return a.m_XMin == b.m_XMin && a.m_YMin == b.m_YMin && a.m_Width == b.m_Width && a.m_Height == b.m_Height; }
 		public static bool operator != (Rect a, Rect b) { return !(a == b); }
