@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using JetBrains.Annotations;
 using Ninject;
 using Planet.Ads;
 using Planet.Controller.Account;
@@ -14,7 +15,7 @@ using Planet.Controller.Shared.Block;
 using Planet.Controller.Shared.Spinner;
 using Planet.Controller.Shared.Windows.DialogWindow;
 using Planet.Enums;
-using Planet.Enums.LangResources;
+using static Planet.Enums.LangResources;
 using Planet.Enums.Thread;
 using Planet.Enums.View;
 using Planet.Model.Atlas;

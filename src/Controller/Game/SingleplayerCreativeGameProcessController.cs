@@ -5,6 +5,7 @@ using Planet.Model.Atlas;
 using Planet.Model.Entity;
 using Planet.Model.Map;
 using Planet.Model.Map.Item;
+using Planet.Model.Options;
 using Planet.Ads;
 using Planet.View;
 using Planet.View.Entity;

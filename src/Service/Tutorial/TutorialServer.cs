@@ -7,7 +7,6 @@ using Planet.Controller.Map;
 using Planet.Controller.Shared.Spinner;
 using Planet.Enums;
 using Planet.Enums.Thread;
-using Planet.Exceptions;
 using Planet.Model.Craft;
 using Planet.Model.Entity;
 using Planet.Model.Entity.TileEntity;
@@ -355,7 +354,7 @@ namespace Planet.Service.Tutorial {
             ProcessEventService.ProcessProtoChatEvent(
                 new pPlayer {
                     user = new pUserInfo {
-                        language = Tools.Tools.LocalePrefix
+                        language = Planet.Tools.Tools.LocalePrefix
                     }
                 },
                 pAction.message);
