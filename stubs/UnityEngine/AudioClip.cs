@@ -3,5 +3,7 @@ namespace UnityEngine
 {
 	public sealed class AudioClip : Object
 	{
+		// A blank clip holds no samples.
+		public float length { get { return 0f; } }
 	}
 }

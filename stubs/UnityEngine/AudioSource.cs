@@ -7,7 +7,19 @@ namespace UnityEngine
 
 		public float spatialBlend { get; set; }
 
+		public bool loop { get; set; }
+
+		public float volume { get; set; } = 1f;
+
+		public float pitch { get; set; } = 1f;
+
+		public float maxDistance { get; set; } = 500f;
+
 		public bool isPlaying { get { return false; } }
+
+		public void Play()
+		{
+		}
 
 		public void PlayOneShot(AudioClip clip, float volumeScale)
 		{
