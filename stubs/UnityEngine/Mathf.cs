@@ -9,6 +9,8 @@ namespace UnityEngine {
 		public const float Epsilon = float.Epsilon;
 
 		public static float Cos (float f) { return (float)Math.Cos (f); }
+		public static float Asin (float f) { return (float)Math.Asin (f); }
+		public static float Atan2 (float y, float x) { return (float)Math.Atan2 (y, x); }
 		public static float Exp (float power) { return (float)Math.Exp (power); }
 		public static float Sqrt (float f) { return (float)Math.Sqrt (f); }
 		public static float Abs (float f) { return Math.Abs (f); }
