@@ -194,7 +194,8 @@ namespace Planet.Controller.Game
                 return ProcessBlockResult.Failed;
             }
 
-            if (hitBlock.CanBeOpen)
+            // The workbench opens the crafting window, as blocks with a window of their own do.
+            if (hitBlock.CanBeOpen || hitBlock.Id == BlockFactory.WorkBenchId)
             {
                 if (OpenEntity != null)
                 {

@@ -1,0 +1,363 @@
+using System.Collections.Generic;
+using Planet.Ads;
+using Planet.Controller.Account;
+using Planet.Controller.Audio;
+using Planet.Controller.Entity;
+using Planet.Controller.Environment;
+using Planet.Controller.Game.HUD;
+using Planet.Controller.Game.Survival;
+using Planet.Controller.Map;
+using Planet.Controller.ProgressBar;
+using Planet.Controller.Shared.Spinner;
+using Planet.Enums;
+using Planet.Enums.View;
+using Planet.Model.Atlas;
+using Planet.Model.DamageSource;
+using Planet.Model.Entity;
+using Planet.Model.Entity.TileEntity;
+using Planet.Model.Map;
+using Planet.Model.Map.Block;
+using Planet.Model.Map.Item;
+using Planet.Model.Options;
+using Planet.Service.Audio;
+using Planet.Service.CrashWatcher;
+using Planet.Service.EntityPool;
+using Planet.Service.Facebook;
+using Planet.Service.Map;
+using Planet.Service.MediaShare;
+using Planet.Service.ModalWindowsService;
+using Planet.Service.Network;
+using Planet.Service.Options;
+using Planet.Service.ParticleGenerator;
+using Planet.Service.Rewards;
+using Planet.Service.Survival;
+using Planet.Service.Tools;
+using Planet.Service.TopNotification;
+using Planet.Service.UserInput;
+using Planet.Tools;
+using Planet.Tools.Extensions;
+using Planet.Tools.Map;
+using Planet.View;
+using Planet.View.Shared.ToolButton;
+using protocol;
+using Uniject;
+using Uniject.Interface;
+using UnityEngine;
+
+namespace Planet.Controller.Game
+{
+    /// <summary>
+    /// Survival game: the player's life, food, air, armour and battle state from the server are
+    /// shown on the HUD; a dead player is offered a respawn. Blocks with a window (chests,
+    /// furnaces, brewing stands) are opened through the server, the workbench and the private
+    /// chest on the spot; items are moved, dropped and worn through the HUD's toolbox. A tap on a
+    /// living entity strikes it.
+    /// </summary>
+    public class SurvivalGameProcessController : GameProcessController
+    {
+        private readonly IEntityInteractionService _entityInteractionService;
+        private readonly ITileEntityFactory _tileEntityFactory;
+        private ISurvivalHUDController _hudController;
+        private ITileEntity _openedTileEntity;
+
+        public SurvivalGameProcessController(IProcessEventService processEventService, IProcessActionService processActionService,
+            IEntityPoolService entityPoolService, IEnvironmentController environmentController,
+            IMapController mapController, IProgressBarController progressBarController,
+            IUserInputService userInputService, IBlockInteractionController blockInteractionController,
+            ITeleportService teleportService, IConnectionManager connectionManager, IPlayerController playerController,
+            ISurvivalHUDController hudController, IWindowsService windowsService, IOptionsService optionsService,
+            IBlocksProcessService blocksProcessService, IMap map, IAccount account,
+            IAudioListenerService audioListenerService, IModalViewStack modalViewStack, IViewStack viewStack,
+            ISpinnerController spinnerController, IThreadController threadController,
+            IViewControllerFactory viewControllerFactory, IItemStackFactory itemStackFactory,
+            IEntityInteractionService entityInteractionService, IPortalActivationService portalActivationService,
+            IDamageSpriteController damageSpriteController, IMediaShareService mediaShareService,
+            ITileEntityFactory tileEntityFactory, ICraftRecipesService craftRecipesService,
+            IFacebookService facebookService, IParticleGeneratorService particleGeneratorService,
+            IAtlasResources atlasResources,
+            IAccountController accountController, IAnimateTexturesService animateTexturesService,
+            IGenericFactory<IDirectionArrowController> directionArrowControllerFactory,
+            IDelayedStartLauncher delayedStartLauncher, ICrashWatcherService crashWatcherService,
+            IDamageSourceLibrary damageSourceLibrary, IAudioController audioController, IAverageFPS averageFps,
+            IToolsService toolsService,
+            IAdsManager adsManager, ITopNotificationService topNotificationService, IRewardService rewardService)
+            : base(processEventService, processActionService, entityPoolService, environmentController, mapController,
+                progressBarController, userInputService, toolsService, blockInteractionController, teleportService,
+                connectionManager, playerController, hudController, windowsService, optionsService, blocksProcessService,
+                map, account, audioListenerService, modalViewStack, viewStack, spinnerController, threadController,
+                mediaShareService, facebookService, itemStackFactory, particleGeneratorService, atlasResources, accountController,
+                animateTexturesService, directionArrowControllerFactory, delayedStartLauncher, audioController, averageFps,
+                adsManager, topNotificationService, rewardService)
+        {
+            _hudController = hudController;
+            _entityInteractionService = entityInteractionService;
+            _tileEntityFactory = tileEntityFactory;
+        }
+
+        protected override GameType Type
+        {
+            get { return GameType.Survival; }
+        }
+
+        public override IList<IReleasable> Release()
+        {
+            Unsubscribe();
+            IList<IReleasable> releasable = base.Release();
+            _hudController = null;
+            _openedTileEntity = null;
+            return releasable;
+        }
+
+        protected override void Subscribe()
+        {
+            base.Subscribe();
+            _hudController.DropItem += HUDControllerOnDropItem;
+            _hudController.ArmorChanged += HUDControllerOnArmorChanged;
+            _hudController.TileEntitySlotClicked += HUDControllerOnTileEntitySlotClicked;
+            _hudController.ToolboxWindowClosed += HUDControllerOnToolboxWindowClosed;
+            _hudController.PlayerRespawn += HUDControllerOnPlayerRespawn;
+            BlockInteractionController.OpenEntity += BlockInteractionControllerOnOpenEntity;
+            ProcessEventService.MyPlayerUpdated += ProcessEventServiceOnMyPlayerUpdated;
+            ProcessEventService.BlockEntityOpened += ProcessEventServiceOnBlockEntityOpened;
+            ProcessEventService.BlockEntityUpdated += ProcessEventServiceOnBlockEntityUpdated;
+            ProcessEventService.PrivateChestUpdated += ProcessEventServiceOnPrivateChestUpdated;
+            ProcessEventService.CraftingSucceeded += ProcessEventServiceOnCraftingSucceeded;
+            ProcessEventService.InventoryUpdated += ProcessEventServiceOnInventoryUpdated;
+        }
+
+        /// <summary>
+        /// Dead, the player may come back where the world puts them, or leave the game.
+        /// </summary>
+        protected virtual void ShowRespawnDialog(Vector2i correctedChunkPosition)
+        {
+            WindowsService.DialogWindowController.ShowRespawnDialog(string.Format("({0},{1})",
+                correctedChunkPosition.X, correctedChunkPosition.Z));
+            WindowsService.DialogWindowController.Closed += RespawnDialogWindowControllerOnClosed;
+        }
+
+        protected void RespawnDialogWindowControllerOnClosed(WindowButtonType buttonType)
+        {
+            WindowsService.DialogWindowController.Closed -= RespawnDialogWindowControllerOnClosed;
+            if (buttonType == WindowButtonType.Positive)
+            {
+                ProcessActionService.RespawnAction();
+            }
+            else
+            {
+                LeaveGame();
+            }
+        }
+
+        protected override bool CheckIntersectionBetweenBlockAndEnemies(Vector2 fingerPosition)
+        {
+            return _entityInteractionService.CheckIntersectionBetweenBlockAndEnemies(fingerPosition);
+        }
+
+        /// <summary>
+        /// True when a living entity is under the touch; with sendAction the player strikes it, or
+        /// uses the item in hand on it, once the attack has cooled down.
+        /// </summary>
+        protected override bool CheckOnEntityClicked(Vector2 fingerPosition, bool sendAction = false)
+        {
+            ILivingMapEntity entity = _entityInteractionService.FindEntityInteraction(fingerPosition);
+            bool living = entity != null && !entity.Dead;
+            if (!sendAction || !living || PlayerController.CurrentAttackTicks != 0)
+            {
+                return living;
+            }
+
+            IChunk chunk = Map.GetChunk(PlayerController.ChunkPosition);
+            PlayerController.AttackAnimation();
+            if (entity.CanBeAttacked(chunk.AttackMobsAllowed))
+            {
+                ItemStack item = PlayerController.CurrentItem;
+                var mob = entity as IMobEntity;
+                if (mob != null && item != null && item.Item != null &&
+                    mob.ApplyItem(item.Item.Id, item.ItemDamage) == ApplyItemResult.Apply)
+                {
+                    ProcessActionService.ApplyItemToEntityAction(entity.Id, entity.ServerChunkPosition, item.ToPItem());
+                }
+                else
+                {
+                    ProcessActionService.HitEntityAction(entity.Id, entity.ServerChunkPosition);
+                }
+            }
+            PlayerController.ResetAttackTicks();
+            return true;
+        }
+
+        protected override void ShowSpawnZoneRestrictionMessage()
+        {
+            HUDController.AddSystemMessage(LangResources.ActionErrors.SpawnZoneRestriction, SystemMessagesType.Error);
+        }
+
+        private void Unsubscribe()
+        {
+            if (_hudController != null)
+            {
+                _hudController.DropItem -= HUDControllerOnDropItem;
+                _hudController.ArmorChanged -= HUDControllerOnArmorChanged;
+                _hudController.TileEntitySlotClicked -= HUDControllerOnTileEntitySlotClicked;
+                _hudController.ToolboxWindowClosed -= HUDControllerOnToolboxWindowClosed;
+                _hudController.PlayerRespawn -= HUDControllerOnPlayerRespawn;
+            }
+            if (BlockInteractionController != null)
+            {
+                BlockInteractionController.OpenEntity -= BlockInteractionControllerOnOpenEntity;
+            }
+            ProcessEventService.MyPlayerUpdated -= ProcessEventServiceOnMyPlayerUpdated;
+            ProcessEventService.BlockEntityOpened -= ProcessEventServiceOnBlockEntityOpened;
+            ProcessEventService.BlockEntityUpdated -= ProcessEventServiceOnBlockEntityUpdated;
+            ProcessEventService.PrivateChestUpdated -= ProcessEventServiceOnPrivateChestUpdated;
+            ProcessEventService.CraftingSucceeded -= ProcessEventServiceOnCraftingSucceeded;
+            ProcessEventService.InventoryUpdated -= ProcessEventServiceOnInventoryUpdated;
+        }
+
+        /// <summary>
+        /// Shows the player's state on the HUD; a player whose life runs out dies.
+        /// </summary>
+        private void ProcessEventServiceOnMyPlayerUpdated(pPlayer player)
+        {
+            if (player.healthSpecified)
+            {
+                PlayerController.Health = player.health;
+                _hudController.SetHealth(player.health, PlayerController.IsPoisoned);
+            }
+            PlayerController.FoodPoints = player.food_points;
+            _hudController.SetHunger(player.food_points, PlayerController.IsFoodPoisoned);
+            PlayerController.OxygenValue = player.oxygen_points;
+            _hudController.SetOxygen(player.oxygen_points);
+            PlayerController.ArmorValue = player.armor_points;
+            _hudController.SetArmor(player.armor_points);
+            PlayerController.Absorption = player.absorption;
+            _hudController.SetAbsorption(player.absorption);
+            if (player.in_battle_till_tickSpecified)
+            {
+                long ticks = ToolsService.TimeController.Ticks;
+                _hudController.SetBattleMode(player.in_battle_till_tick > ticks, player.in_battle_till_tick - ticks);
+            }
+
+            if (player.healthSpecified && player.health <= 0 && PlayerController.IsAlive)
+            {
+                PlayerController.Die();
+                ShowRespawnDialog(PlayerController.ChunkPosition);
+            }
+        }
+
+        /// <summary>
+        /// The workbench and the private chest open at once; other blocks ask the server.
+        /// </summary>
+        private void BlockInteractionControllerOnOpenEntity(Block block, Vector3i position)
+        {
+            if (block.Id == BlockFactory.WorkBenchId)
+            {
+                _hudController.ShowWorkbenchWindow();
+                return;
+            }
+            if (block.Id == BlockFactory.EnderChestId)
+            {
+                IPrivateChestTileEntity privateChest = _tileEntityFactory.CreatePrivateChestTileEntity();
+                privateChest.Initialize(PlayerController.InventoryController.Inventory.PrivateChestInventory);
+                _openedTileEntity = privateChest;
+                _hudController.ShowTileEntityWindow(privateChest);
+                return;
+            }
+            ProcessActionService.OpenEntityAction(Chunk.ToLocalPosition(position), Chunk.ToChunkPosition(position));
+        }
+
+        private void ProcessEventServiceOnBlockEntityOpened(pBlockEntity blockEntity)
+        {
+            ITileEntity tileEntity = _tileEntityFactory.CreateTileEntity(blockEntity.type);
+            tileEntity.Initialize(blockEntity);
+            _openedTileEntity = tileEntity;
+            _hudController.ShowTileEntityWindow(tileEntity);
+        }
+
+        private void ProcessEventServiceOnBlockEntityUpdated(pBlockEntity blockEntity)
+        {
+            if (_openedTileEntity == null || _openedTileEntity.Type == TileEntityType.PrivateChest)
+            {
+                return;
+            }
+            _openedTileEntity.Initialize(blockEntity);
+            _hudController.UpdateTileEntityView(_openedTileEntity);
+        }
+
+        private void ProcessEventServiceOnPrivateChestUpdated(int slot, pItemStack itemStack)
+        {
+            var privateChest = _openedTileEntity as IPrivateChestTileEntity;
+            if (privateChest == null)
+            {
+                return;
+            }
+            // An item type of 0 is an empty slot.
+            ItemStack stack = itemStack == null || itemStack.item == null || itemStack.item.type == 0
+                ? null
+                : ItemStackFactory.CreateItemStack(itemStack.item.type, (byte) itemStack.size, itemStack.item.metadata, itemStack.item.rgb);
+            privateChest.UpdateSlot(stack, slot);
+            _hudController.UpdateTileEntityView(privateChest);
+        }
+
+        private void ProcessEventServiceOnCraftingSucceeded()
+        {
+            _hudController.UpdateCraftWindow();
+        }
+
+        private void ProcessEventServiceOnInventoryUpdated(List<int> slots, List<pItemStack> itemStacks, bool needToRemove)
+        {
+            _hudController.UpdateCraftWindow();
+            _hudController.UpdateWeaponInArmorWindow();
+            if (_openedTileEntity != null)
+            {
+                _hudController.UpdateTileEntityView(_openedTileEntity);
+            }
+        }
+
+        private void HUDControllerOnDropItem(ItemStack itemStack, int slot)
+        {
+            ProcessActionService.DropItemAction(slot, itemStack.StackSize);
+        }
+
+        private void HUDControllerOnArmorChanged(IToolButton toolButton)
+        {
+            ProcessActionService.ChangeArmorAction(toolButton.Index);
+        }
+
+        /// <summary>
+        /// Moves the stack between the block's window and the player's inventory.
+        /// </summary>
+        private void HUDControllerOnTileEntitySlotClicked(ITileEntity tileEntity, ItemStack itemStack, int index, bool toPlayerInventory, int targetSlot)
+        {
+            if (tileEntity.Type == TileEntityType.PrivateChest)
+            {
+                ProcessActionService.MovePrivateChestItemAction(index, itemStack.Item.Id, itemStack.StackSize, toPlayerInventory, targetSlot);
+            }
+            else
+            {
+                ProcessActionService.MoveInventoryItemAction(tileEntity.ChunkPosition, tileEntity.BlockPosition, index, itemStack.Item.Id,
+                    itemStack.StackSize, toPlayerInventory, targetSlot);
+            }
+        }
+
+        /// <summary>
+        /// Closing the window of a block tells the server the block is closed.
+        /// </summary>
+        private void HUDControllerOnToolboxWindowClosed()
+        {
+            if (_openedTileEntity == null)
+            {
+                return;
+            }
+            if (_openedTileEntity.Type != TileEntityType.PrivateChest)
+            {
+                ProcessActionService.CloseEntityAction(_openedTileEntity.BlockPosition, _openedTileEntity.ChunkPosition);
+            }
+            _openedTileEntity = null;
+        }
+
+        private void HUDControllerOnPlayerRespawn()
+        {
+            ProcessActionService.RespawnAction();
+        }
+    }
+}
