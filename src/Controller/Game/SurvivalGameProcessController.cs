@@ -51,12 +51,13 @@ namespace Planet.Controller.Game
     /// shown on the HUD; a dead player is offered a respawn. Blocks with a window (chests,
     /// furnaces, brewing stands) are opened through the server, the workbench and the private
     /// chest on the spot; items are moved, dropped and worn through the HUD's toolbox. A tap on a
-    /// living entity strikes it.
+    /// living entity strikes it. A recipe crafted in the craft window is sent to the server.
     /// </summary>
     public class SurvivalGameProcessController : GameProcessController
     {
         private readonly IEntityInteractionService _entityInteractionService;
         private readonly ITileEntityFactory _tileEntityFactory;
+        private readonly ICraftRecipesService _craftRecipesService;
         private ISurvivalHUDController _hudController;
         private ITileEntity _openedTileEntity;
 
@@ -92,6 +93,7 @@ namespace Planet.Controller.Game
             _hudController = hudController;
             _entityInteractionService = entityInteractionService;
             _tileEntityFactory = tileEntityFactory;
+            _craftRecipesService = craftRecipesService;
         }
 
         protected override GameType Type
@@ -123,6 +125,7 @@ namespace Planet.Controller.Game
             ProcessEventService.PrivateChestUpdated += ProcessEventServiceOnPrivateChestUpdated;
             ProcessEventService.CraftingSucceeded += ProcessEventServiceOnCraftingSucceeded;
             ProcessEventService.InventoryUpdated += ProcessEventServiceOnInventoryUpdated;
+            _craftRecipesService.CraftRecipe += CraftRecipesServiceOnCraftRecipe;
         }
 
         /// <summary>
@@ -211,6 +214,7 @@ namespace Planet.Controller.Game
             ProcessEventService.PrivateChestUpdated -= ProcessEventServiceOnPrivateChestUpdated;
             ProcessEventService.CraftingSucceeded -= ProcessEventServiceOnCraftingSucceeded;
             ProcessEventService.InventoryUpdated -= ProcessEventServiceOnInventoryUpdated;
+            _craftRecipesService.CraftRecipe -= CraftRecipesServiceOnCraftRecipe;
         }
 
         /// <summary>
@@ -311,6 +315,11 @@ namespace Planet.Controller.Game
             {
                 _hudController.UpdateTileEntityView(_openedTileEntity);
             }
+        }
+
+        private void CraftRecipesServiceOnCraftRecipe(int recipeId)
+        {
+            ProcessActionService.CraftItemAction(recipeId);
         }
 
         private void HUDControllerOnDropItem(ItemStack itemStack, int slot)
