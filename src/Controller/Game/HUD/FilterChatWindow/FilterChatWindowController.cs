@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using Planet.Enums.View;
 using Planet.Tools;
 using Planet.Tools.Extensions;
 using Planet.View;
@@ -72,7 +73,7 @@ namespace Planet.Controller.Game.HUD.FilterChatWindow
 
         public override void Close(bool forcibly = false)
         {
-            if (_view.Result == OkCancelResult.Ok)
+            if (_view.Result == WindowButtonType.Positive)
             {
                 List<string> unselectedCountryCodes = new List<string>();
                 foreach (IFilterChatItem filterChatItem in _dropDownItemFactory)
