@@ -176,7 +176,7 @@ namespace Planet.Controller.MainMenu.SinglePlayer
             }
         }
 
-        private void ListItemOnClicked(SavedGameListItemActionType actionType, View.Game.Shared.ListItem.IListItem listItem)
+        private void ListItemOnClicked(SavedGameListItemActionType actionType, Planet.View.Game.Shared.ListItem.IListItem listItem)
         {
             var savedGame = listItem.GetValue<ISavedGame>();
 
