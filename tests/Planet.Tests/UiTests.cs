@@ -29,7 +29,7 @@ namespace Planet.Tests {
 			var day = new TimeDatePeriod (new TimeDate (6, 0, 0), new TimeDate (18, 0, 0), Loop: true);
 			Assert.True (day.Contains (new TimeDate (12, 0, 0)));
 			Assert.False (day.Contains (new TimeDate (23, 0, 0)));
-			Assert.Equal (0f, day.InverseLerp (new TimeDate (5, 0, 0)), 3);
+			Assert.Equal (0.25f, day.InverseLerp (new TimeDate (9, 0, 0)), 3);
 		}
 	}
 }
