@@ -117,7 +117,7 @@ namespace Planet.Model.Map.Block.Builder
 		{
 		}
 
-		public override bool Build(Vector3i localPos, Vector3i worldPos, IMap map, IMeshData mesh, bool onlyLight, BlockData blockData, Block.Block block, int rgb = -1)
+		public override bool Build(Vector3i localPos, Vector3i worldPos, IMap map, IMeshData mesh, bool onlyLight, BlockData blockData, Block block, int rgb = -1)
 		{
 			// Vertices come from the block, not from this builder's own table, so a block may
 			// supply its own quad set.
@@ -153,7 +153,7 @@ namespace Planet.Model.Map.Block.Builder
 					{
 						BuildFace(face, block, localPos, mesh, vertices[i], blockData.Metadata);
 					}
-					BuildFaceLight(map, block, face, worldPos, mesh, vertices[i].Length, dictionary, onlyLight);
+					BuildFaceLight(map, block, face, worldPos, mesh, vertices[i].Length, dictionary, onlyLight, Color.white);
 				}
 				return true;
 			}
@@ -166,7 +166,7 @@ namespace Planet.Model.Map.Block.Builder
 					{
 						BuildFace(CubeFace.Top, block, localPos, mesh, _topVertices[j], blockData.Metadata);
 					}
-					BuildFaceLight(map, block, CubeFace.Top, worldPos, mesh, _topVertices[j].Length, dictionary, onlyLight);
+					BuildFaceLight(map, block, CubeFace.Top, worldPos, mesh, _topVertices[j].Length, dictionary, onlyLight, Color.white);
 				}
 			}
 			// Bits 0 to 3 pick single side faces; quad k is taken from the first four entries of
@@ -181,7 +181,7 @@ namespace Planet.Model.Map.Block.Builder
 					{
 						BuildFace(face2, block, localPos, mesh, vertices[k], blockData.Metadata);
 					}
-					BuildFaceLight(map, block, face2, worldPos, mesh, vertices[k].Length, dictionary, onlyLight);
+					BuildFaceLight(map, block, face2, worldPos, mesh, vertices[k].Length, dictionary, onlyLight, Color.white);
 				}
 			}
 			return true;
@@ -190,7 +190,7 @@ namespace Planet.Model.Map.Block.Builder
 		/// <summary>
 		/// Fire has no held-item mesh.
 		/// </summary>
-		public override IMeshData BuildTool(Block.Block block, byte metaData = 0)
+		public override IMeshData BuildTool(Block block, byte metaData = 0)
 		{
 			return MeshData.Empty;
 		}
