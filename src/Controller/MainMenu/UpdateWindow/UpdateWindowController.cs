@@ -9,7 +9,7 @@ namespace Planet.Controller.MainMenu.UpdateWindow
     using Planet.Controller.Shared.Windows.ThreeButtonsDialogWindow;
     using Planet.View;
     using Planet.View.MainMenu.UpdateWindow;
-    using Shared.Windows.ThreeButtonDialogWindow;
+    using Planet.View.Shared.Windows.ThreeButtonDialogWindow;
 
     internal class UpdateWindowController : ThreeButtonsDialogWindowController, IUpdateWindowController
     {
