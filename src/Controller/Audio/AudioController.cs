@@ -350,6 +350,22 @@ namespace Planet.Controller.Audio
             _audioService.PlaySoundAudioClip(_audio.FireExtinguishing, position);
         }
 
+        public void PlaySnowball(Vector3 position = new Vector3())
+        {
+            if (!Enabled)
+                return;
+
+            _audioService.PlaySoundAudioClip(_audio.Snowball, position);
+        }
+
+        public void PlayTensioningBow(Vector3 position = new Vector3())
+        {
+            if (!Enabled)
+                return;
+
+            _audioService.PlaySoundAudioClip(_audio.TensioningBow, position);
+        }
+
         public void PlayAttack(MobType mobType, Vector3 position = new Vector3())
         {
             if (!Enabled)

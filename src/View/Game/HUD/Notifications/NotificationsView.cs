@@ -7,7 +7,7 @@ using Uniject.Impl;
 
 namespace Planet.View.Game.HUD.Notifications
 {
-    public class NotificationsView : View.View, INotificationsView
+    public class NotificationsView : View, INotificationsView
     {
         [Specify("CenterLabel")]
         private UILabel _centerLabel;

@@ -9,6 +9,7 @@ using Planet.Tools.Extensions;
 using Planet.Tools.NGUIExtensions;
 using Planet.View.Factory;
 using Planet.View.Game.HotbarView;
+using Planet.View.Shared.Palette;
 using Planet.View.Shared.ToolButton;
 using Planet.View.UIRootInheritor;
 using UnityEngine;

@@ -42,7 +42,7 @@ namespace Planet.Controller.Game.Windows.ListWindows.RentedChunksListWindow
         /// <summary>
         /// Backing field for Closed; the add accessor keeps at most one subscriber.
         /// </summary>
-        private Action<RentedChunksListWindowActionType, List<Vector2i>, int, long, string, bool> _closed;
+        private Planet.View.Entity.Action<RentedChunksListWindowActionType, List<Vector2i>, int, long, string, bool> _closed;
         /// <summary>
         /// _eventToBeFired, _position and _totalPriceOfSelectedChunks are set just before
         /// ShowSlider and read when the slider closes, so they must be written in that order.
@@ -91,7 +91,7 @@ namespace Planet.Controller.Game.Windows.ListWindows.RentedChunksListWindow
             }
         }
 
-        public event Action<RentedChunksListWindowActionType, List<Vector2i>, int, long, string, bool> Closed
+        public event Planet.View.Entity.Action<RentedChunksListWindowActionType, List<Vector2i>, int, long, string, bool> Closed
         {
             add
             {
@@ -316,7 +316,7 @@ namespace Planet.Controller.Game.Windows.ListWindows.RentedChunksListWindow
         /// </summary>
         private void OnClosed(RentedChunksListWindowActionType rentedChunksListWindowActionType, List<Vector2i> chunkPositions = null, int rentDays = 0, long price = 0, string title = null)
         {
-            Action<RentedChunksListWindowActionType, List<Vector2i>, int, long, string, bool> handler = _closed;
+            Planet.View.Entity.Action<RentedChunksListWindowActionType, List<Vector2i>, int, long, string, bool> handler = _closed;
 
             if (handler != null)
             {
