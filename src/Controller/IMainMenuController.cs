@@ -20,7 +20,7 @@ namespace Planet.Controller
         event Action<GameConfigurationMode> UpdateNeeded;
 
         string AuthNickname { get; }
-        string AuthPassword { get; }
+        string AuthPassword { get; set; }
 
         void CloseToChangeServer();
         void ForceJoinMap(pPlayer player, List<pChunkPosition> pChunkPositions, long tick, pRoom room);

@@ -48,8 +48,8 @@ namespace Planet.View.AccountView
 
         protected override void UpdateLocalization()
         {
-            _guestButton.Text = LangResources.MainMenu.PlayAsGuest;
-            _facebookButton.Text = LangResources.MainMenu.LoginAsFacebook;
+            _guestButton.Text = LangResources.Messages.PlayAsGuest;
+            _facebookButton.Text = LangResources.Messages.LoginAsFacebook;
         }
 
         private void OnButtonClicked(AccountButtonType buttonType)

@@ -2,6 +2,7 @@ using System;
 using Planet.Enums;
 using Planet.Enums.View;
 using Planet.Service.Localization;
+using Planet.Tools.NGUIExtensions;
 using Planet.View.Shared.Windows.DialogWindow;
 using Planet.View.UIRootInheritor;
 using Uniject;
@@ -39,7 +40,7 @@ namespace Planet.View.GenderAgeSelection
 
 		public override void Show()
 		{
-			SetParameters(LangResources.MainMenu.GenderSelection, LangResources.MainMenu.GenderSelectionMessage);
+			SetParameters(LangResources.Messages.GenderSelection, LangResources.Messages.GenderSelectionMessage);
 			_maleButton.Text = LangResources.Windows.Male;
 			_femaleButton.Text = LangResources.Windows.Female;
 			base.Show();

@@ -412,7 +412,7 @@ namespace Planet.Controller.Game.HUD
             TopButtonsController.SetScale(ScaleToolbox);
             _toolboxController.SetScale(ScaleToolbox);
             _toolboxController.Initialize(inventory);
-            _toolboxController.CalculateHotbarSize(new AnchorAdvanced(_uiRootInheritor.Transform, new[] { 0, 0, 0, 0 }, NGUIExtensions.AnchorRelative.Bottom), _uiRootInheritor.Transform);
+            _toolboxController.CalculateHotbarSize(new AnchorAdvanced(_uiRootInheritor.Transform, new[] { 0, 0, 0, 0 }, NGUIExtensions.AnchorRelative.LeftRightBottom), _uiRootInheritor.Transform);
             _positionInfoController.SetScale(ScaleToolbox);
             MediaShareController.SetScale(ScaleToolbox);
             MediaShareController.SetParent(TopButtonsController.MenuButtonsBackground);
@@ -1352,7 +1352,7 @@ namespace Planet.Controller.Game.HUD
             }
         }
 
-        private void OnMainViewsStateChanged(bool state)
+        protected void OnMainViewsStateChanged(bool state)
         {
             if (MainViewsStateChanged != null)
             {

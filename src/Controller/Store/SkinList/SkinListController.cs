@@ -318,7 +318,7 @@ namespace Planet.Controller.Store.SkinList
             if (_account.Coins >= exchangeStoreItem.Cost)
             {
                 // The spinner is closed again by the ExchangeSuccess or ExchangeFailed handler.
-                _spinnerController.Show(showTutorial: WaitingType.None, timeout: 3, priority: SpinnerPriority.None);
+                _spinnerController.Show(WaitingType.None, 3, SpinnerPriority.None);
                 _storeService.Exchange(exchangeStoreItem.Id, 1);
             }
             else
@@ -333,7 +333,7 @@ namespace Planet.Controller.Store.SkinList
         /// </summary>
         private void GoBack()
         {
-            _connectionService.ProcessSpinnerInterrupt(needSendActions: true);
+            _connectionService.ProcessSpinnerInterrupt(true);
             _optionsService.ChangeSkinSucceeded -= OptionsServiceOnChangeSkinSucceeded;
             _optionsService.UpdateUserAccountFailed -= OptionsServiceOnUpdateUserAccountFailed;
             _spinnerController.Close(SpinnerPriority.None);
@@ -428,7 +428,7 @@ namespace Planet.Controller.Store.SkinList
 
         private void UpdateSkin(long skinId)
         {
-            _spinnerController.Show(showTutorial: WaitingType.None, timeout: 3, priority: SpinnerPriority.None);
+            _spinnerController.Show(WaitingType.None, 3, SpinnerPriority.None);
             _optionsService.ChangeSkinSucceeded += OptionsServiceOnChangeSkinSucceeded;
             _optionsService.UpdateUserAccountFailed += OptionsServiceOnUpdateUserAccountFailed;
             _optionsService.ChangeSkin(skinId);

@@ -18,6 +18,6 @@ namespace Planet.Model.View.Windows
         /// <summary>
         /// Errors defaults to Ok, so a plain initialization shows no error.
         /// </summary>
-        void Initialize(string inputText, string secondInputText, string thirdInputText, MultipleInputWindowController.Errors errors = MultipleInputWindowController.Errors.Ok);
+        void Initialize(string inputText, string secondInputText, string thirdInputText = null, MultipleInputWindowController.Errors errors = MultipleInputWindowController.Errors.Ok);
     }
 }

@@ -20,7 +20,7 @@ namespace Planet.Model.View.Windows
         /// <summary>
         /// All three texts are replaced on every call; when errors is not passed, it resets to Ok.
         /// </summary>
-        public void Initialize(string inputText, string secondInputText, string thirdInputText, MultipleInputWindowController.Errors errors = MultipleInputWindowController.Errors.Ok)
+        public void Initialize(string inputText, string secondInputText, string thirdInputText = null, MultipleInputWindowController.Errors errors = MultipleInputWindowController.Errors.Ok)
         {
             FirstInputText = inputText;
             SecondInputText = secondInputText;

@@ -1,5 +1,6 @@
 using Planet.Enums.View;
 using Planet.Service.Localization;
+using Planet.Tools.NGUIExtensions;
 using Planet.View.UIRootInheritor;
 using Uniject;
 using Uniject.Impl;

@@ -68,7 +68,7 @@ namespace Planet.View.Game.Survival
         
         public void OnPostRender(Camera camera)
         {
-            if (!enabled || _statusEffect == null)
+            if (!Enabled || _statusEffect == null)
             {
                 return;
             }
@@ -81,7 +81,7 @@ namespace Planet.View.Game.Survival
 
         public void OnPreRender(Camera camera)
         {
-            if (!enabled || _statusEffect == null)
+            if (!Enabled || _statusEffect == null)
             {
                 return;
             }
@@ -95,7 +95,7 @@ namespace Planet.View.Game.Survival
 
         private void ProcessImage()
         {
-            if (!enabled || _statusEffect == null)
+            if (!Enabled || _statusEffect == null)
             {
                 return;
             }

@@ -33,7 +33,7 @@ namespace Planet.View.Shared.Outline
 
         public void OnPutToPool()
         {
-            _sprite.SetUnifiedAnchor(null);
+            _sprite.SetUnifiedAnchor((UnityEngine.Transform) null);
             Enabled = false;
         }
     }

@@ -65,7 +65,7 @@ namespace Planet.View.Game.Toolbox.FurnaceWindow {
     }
 
     private void TimeControllerOnTick() {
-      if (!this._isInitialized || !this.enabled || this._furnaceTileEntity == null)
+      if (!this._isInitialized || !this.Enabled || this._furnaceTileEntity == null)
         return;
 
       if (this._furnaceTileEntity.FuelBurningProcess.IsActive) {
@@ -171,7 +171,7 @@ namespace Planet.View.Game.Toolbox.FurnaceWindow {
       windowScaleSize.y -= topToolStripHeight;
       // The right section takes its width plus three small margins. The items area gets the rest,
       // minus one more margin.
-      var rightOfItemsWidth = this._rightSection.width + 3 * Tools.Tools.SmallMargin;
+      float rightOfItemsWidth = this._rightSection.width + 3 * Tools.Tools.SmallMargin;
       var leftOfItemsWidth = windowScaleSize.x - (rightOfItemsWidth + Tools.Tools.SmallMargin);
       var leftItemsPanelAreaVector2 = new Vector2(leftOfItemsWidth, windowScaleSize.y);
       // Picks a square cell so the palette items would just fill the left area. For example,
@@ -236,7 +236,7 @@ namespace Planet.View.Game.Toolbox.FurnaceWindow {
     }
 
     protected override void UpdateLocalization() {
-      this.Label.text = Survival.Furnace;
+      this.Label.text = Planet.Enums.LangResources.Survival.Furnace;
     }
 
     private void OnNotifySlotUpdated(ItemStack itemStack, FurnaceButtonType slot) {

@@ -1,5 +1,4 @@
 using System;
-using Planet.Controller.Model;
 using static Planet.Enums.LangResources;
 using Planet.Tools.NGUIExtensions;
 using Planet.View.Game.Shared;
