@@ -325,7 +325,7 @@ namespace Planet.Controller.Game
 
         private void ProcessEventServiceOnRewardActivitySucceeded(long coins)
         {
-            TopNotificationService.ShowNotification(string.Format(LangResources.Store.RewardSucceeded, coins),  TopNotificationSource.None, iconResourceName: "GiftBox");
+            TopNotificationService.ShowNotification(string.Format(LangResources.Store.RewardSucceeded, coins),  TopNotificationSource.None, iconPath: "GiftBox");
             _audioController.PlayBonusReceive();
         }
 

@@ -15,6 +15,6 @@ namespace Planet.Controller.ProgressBar
         /// Handles the escape key according to the back-button state.
         /// </summary>
         void ProcessEscapePress(bool state);
-        void EnableBackButton(bool value);
+        void EnableBackButton(bool value = true);
     }
 }

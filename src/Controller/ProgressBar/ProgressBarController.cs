@@ -56,7 +56,7 @@ namespace Planet.Controller.ProgressBar
         {
             SetProgress(ProgressBarValue + diff);
         }
-        public void EnableBackButton(bool value)
+        public void EnableBackButton(bool value = true)
         {
             _view.EnableBackButton(value);
             // The back button and escape handling are switched together.

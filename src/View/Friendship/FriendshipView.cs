@@ -291,7 +291,7 @@ namespace Planet.View.Friendship
         /// </summary>
         private void MessageInputOnChange()
         {
-            if (_messageInput.value.Contains(Environment.NewLine))
+            if (_messageInput.value.Contains(System.Environment.NewLine))
             {
                 _messageInput.SubmitInput();
             }
@@ -301,7 +301,7 @@ namespace Planet.View.Friendship
         {
             // Trim first removes outer whitespace, including a trailing newline; Replace then
             // removes any newlines left inside.
-            _messageInput.value = _messageInput.value.Trim().Replace(Environment.NewLine, string.Empty);
+            _messageInput.value = _messageInput.value.Trim().Replace(System.Environment.NewLine, string.Empty);
             OnMessageInputSubmit(_messageInput.value);
         }
 

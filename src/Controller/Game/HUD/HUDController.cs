@@ -301,6 +301,7 @@ namespace Planet.Controller.Game.HUD
             get { return ToolsService.CoordinatesOffsetService; }
         }
 
+        protected IAccount Account { get { return _account; } }
         protected IViewControllerFactory ViewControllerFactory { get; private set; }
         protected IUserInputService UserInputService { get; private set; }
         protected ITopButtonsController TopButtonsController { get; private set; }

@@ -29,6 +29,19 @@ namespace Planet.View.Game.Shared
             Obj.Transform.LocalScale = Vector3.one;
         }
 
+        protected Vector3 GetLocalScale()
+        {
+            return Obj.Transform.LocalScale;
+        }
+
+        /// <summary>
+        /// Scales the object evenly on all three axes.
+        /// </summary>
+        protected void SetLocalScale(float scale)
+        {
+            Obj.Transform.LocalScale = Vector3.one * scale;
+        }
+
         /// <summary>
         /// Nothing more to release at this level; derived views detach their handlers first.
         /// </summary>

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Planet.Enums;
 using Planet.Service.Localization;
 using Planet.Tools.Extensions;
 using Planet.Tools.NGUIExtensions;

@@ -66,7 +66,7 @@ namespace Planet.Controller.Game.HUD.TopButtons
 		private ITopButtonsView _view;
 		private readonly List<ChatDropDownItem> _dropDownItems = new List<ChatDropDownItem>
 																 {
-		                                                            new ChatDropDownItem(ChatButtonType.Friendship, Friendship.Friends),
+		                                                            new ChatDropDownItem(ChatButtonType.Friendship, Planet.Enums.LangResources.Friendship.Friends),
 		                                                            new ChatDropDownItem(ChatButtonType.Show, Common.ShowChat),
 		                                                            new ChatDropDownItem(ChatButtonType.Hide, Common.HideChat),
 		                                                            new ChatDropDownItem(ChatButtonType.Clear, Common.ClearChat),

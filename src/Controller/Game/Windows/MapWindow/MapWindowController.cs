@@ -79,7 +79,7 @@ namespace Planet.Controller.Game.Windows.MapWindow
                 var dropDownItem = _dropDownItemFactory.Create();
                 // Uses only the first language of each zone; a zone with an empty language list
                 // would throw here.
-                var multiLangString = Tools.Tools.GetCountryPrefix(item.language[0]);
+                var multiLangString = Planet.Tools.Tools.GetCountryPrefix(item.language[0]);
                 dropDownItem.Initialize(_view.DropDownTransform, item, item.name, multiLangString);
                 items.Add(dropDownItem);
             }
@@ -92,7 +92,7 @@ namespace Planet.Controller.Game.Windows.MapWindow
             {
                 // Without a forced zone, the first zone matching the current locale is the
                 // default, then the first zone of all.
-                defaultSpawnZone = _toolsService.SetupProtocolSettings.SpawnZones.FirstOrDefault(p => p.language.Contains(Tools.Tools.LocalePrefix));
+                defaultSpawnZone = _toolsService.SetupProtocolSettings.SpawnZones.FirstOrDefault(p => p.language.Contains(Planet.Tools.Tools.LocalePrefix));
                 if (defaultSpawnZone == null)
                 {
                     if (_toolsService.SetupProtocolSettings.SpawnZones.Count > 0)

@@ -34,7 +34,7 @@ namespace Planet.Controller.Shared.Windows.RateUsWindow
         /// </summary>
         public void ShowInput(IMultipleInputWindowViewModel model = null)
         {
-            _view.SetParameters(Messages.BadReviewMessage, MainMenu.EnterEmailLabel, MainMenu.EnterEmailMessage,
+            _view.SetParameters(Messages.BadReviewMessage, Planet.Enums.LangResources.MainMenu.EnterEmailLabel, Planet.Enums.LangResources.MainMenu.EnterEmailMessage,
                 Planet.Enums.LangResources.Windows.Send);
 
             // Only the keyboard type is set for e-mail; validation stays None on both fields, so

@@ -33,7 +33,7 @@ namespace Planet.View.Game.Shared.ListItem
 
       // Child widgets are stored in reverse hierarchy order, so SetWidth re-anchors them
       // last-found first.
-      _componentsInChildren = Widget.GetComponentsInChildren<UIWidget>().Reverse().ToArray();
+      _componentsInChildren = Enumerable.Reverse(Widget.GetComponentsInChildren<UIWidget>()).ToArray();
     }
 
 

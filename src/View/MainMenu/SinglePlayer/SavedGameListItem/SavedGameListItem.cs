@@ -1,6 +1,7 @@
 using System;
 using Planet.Enums;
 using Planet.Enums.View;
+using Planet.Service.Singleplayer.Difficulty;
 using Planet.Tools.FileProcessing;
 using Planet.Tools.NGUIExtensions;
 using Planet.View.Game.Shared.ListItem;
@@ -65,7 +66,7 @@ namespace Planet.View.MainMenu.Singleplayer.SavedGameListItem
                                       : LangResources.Common.SingleplayerCreativeMode;
             _deleteButton.Label.text = LangResources.Common.Delete;
             _uploadOnlineButton.Label.text = LangResources.SinglePlayer.UploadOnline;
-            _difficultyLabel.text = savedGame.Difficulty == Difficulty.Normal
+            _difficultyLabel.text = savedGame.Difficulty == DifficultyType.Normal
                                         ? LangResources.SinglePlayer.Normal
                                         : LangResources.SinglePlayer.Peaceful;
 

@@ -198,7 +198,7 @@ namespace Planet.Controller.Game.Windows.ListWindows.RentedChunksListWindow
                     // opened the slider.
                     for (int i = 0; i < _viewModel.Items.Count; i++)
                     {
-                        var rentedChunk = _viewModel.Items[i].Second;
+                        var rentedChunk = (IRentedChunk) _viewModel.Items[i].Second;
                         if (rentedChunk.TimeLeft.Ticks <= 0)
                         {
                             listPos.Add(rentedChunk.Position);

@@ -1,0 +1,18 @@
+using Planet.Model.View.Game.Windows.ListWindows.PlayersListWindow;
+using Planet.View.Factory.IconListItemFactory;
+using Planet.View.Game.Shared.ListItem.IconListItem;
+using Uniject;
+
+namespace Planet.View.Game.Windows.ListWindows.ItemsList
+{
+	/// <summary>
+	/// List of the players on the map; the icon factory gives each row its player's skin.
+	/// </summary>
+	internal class PlayersListItemsList : ItemsList<IIconListItem, IPlayersListWindowViewModel>, IPlayersListItemsList
+	{
+		public PlayersListItemsList(TestableGameObject obj, IIconListItemFactory listItemFactory)
+			: base(obj, listItemFactory)
+		{
+		}
+	}
+}
