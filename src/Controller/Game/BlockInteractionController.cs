@@ -437,8 +437,8 @@ namespace Planet.Controller.Game
             Vector3 eyePosition = _playerController.EyePosition;
             Vector2i chunkPosition = Chunk.ToChunkPosition(Vector3i.Unity2MapPosition(eyePosition));
             // Angles go over the network in bytes: a full turn is 256.
-            float yaw = (float) Math.Atan2(direction.x, direction.z);
-            float pitch = (float) Math.Asin(-direction.y);
+            float yaw = Mathf.Atan2(direction.x, direction.z);
+            float pitch = Mathf.Asin(-direction.y);
             _processActionService.ShootAction(chunkPosition, chunkPosition.ToLocalPosition(eyePosition),
                 (byte) Mathf.RoundToInt(yaw * 256f / (2f * Mathf.PI)), (byte) Mathf.RoundToInt(pitch * 256f / (2f * Mathf.PI)),
                 direction * speed);

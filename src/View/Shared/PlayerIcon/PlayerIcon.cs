@@ -36,7 +36,7 @@ namespace Planet.View.Shared.PlayerIcon
         /// </summary>
         public bool Blackened
         {
-            set { SetColor(value ? new Color(0f, 0f, 0f, 1f) : Color.white); }
+            set { SetColor(value ? Color.black : Color.white); }
         }
 
         protected IPlayerBody PlayerBody { get; private set; }
