@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using JetBrains.Annotations;
-using Planet.Controller.Camera;
 using Planet.CustomShader;
 using Planet.Enums.Environment;
 using Planet.Enums.Global;

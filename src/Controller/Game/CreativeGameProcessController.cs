@@ -11,7 +11,6 @@ using Planet.Controller.Game.HUD;
 using Planet.Controller.Game.Survival;
 using Planet.Controller.Map;
 using Planet.Controller.ProgressBar;
-using Planet.Controller.Shared.Block;
 using Planet.Controller.Shared.Spinner;
 using Planet.Controller.Shared.Windows.DialogWindow;
 using Planet.Enums;

@@ -37,7 +37,6 @@ using Planet.Service.TopNotification;
 using Planet.Service.UserInput;
 using Uniject.Interface;
 using UnityEngine;
-using Planet.Controller.Game.Toolbox.Transplant;
 using Planet.Scripts.Enums.View;
 using Planet.Controller.Game.DebugPanel;
 

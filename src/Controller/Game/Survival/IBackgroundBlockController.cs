@@ -1,5 +1,4 @@
 using Planet.Model.Map.Block;
-using Planet.View.Survival;
 using Uniject.Interface;
 using UnityEngine;
 

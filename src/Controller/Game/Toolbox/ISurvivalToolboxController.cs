@@ -6,7 +6,6 @@ using Planet.Model.Entity.TileEntity;
 using Planet.Model.Inventory;
 using Planet.Model.Map.Item;
 using Planet.Model.StatusEffects;
-using Planet.Scripts.Controller.Game.Windows.TileEntityWindow.Item;
 using Planet.View.Shared.ToolButton;
 using UnityEngine;
 using Uniject;

@@ -4,7 +4,6 @@ namespace Planet.Controller.MainMenu.SinglePlayer
     using System.Collections.Generic;
     using System.IO;
     using Enums;
-    using Planet.Controller.MainMenu.Singleplayer.SavedGameListItem;
     using Planet.Controller.Shared.AdsTools;
     using Planet.Service.ModalWindowsService;
     using Planet.Service.Multiplayer;

@@ -4,7 +4,6 @@ namespace Planet.Controller.MainMenu.Tips
     using Planet.Controller.Slider;
     using Planet.View;
     using Planet.View.MainMenu.Tips;
-    using Shared.Tools.Parameters;
 
     internal sealed class TipsController : SliderController, ITipsController
     {

@@ -3,7 +3,6 @@ namespace Planet.Controller.Shared.Options
     using Uniject.Interface;
 
     using Planet.Controller.Audio;
-    using Planet.Controller.ModalWindows;
     using Planet.Controller.Store;
     using Planet.Controller.Shared.AdsTools;
     using Planet.Enums;

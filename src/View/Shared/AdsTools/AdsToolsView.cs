@@ -4,7 +4,6 @@ using Planet.Service.Localization;
 using Planet.Tools;
 using Planet.Tools.Map;
 using Planet.Tools.NGUIExtensions;
-using Planet.View.Shared.Button;
 using Planet.View.UIRootInheritor;
 using Uniject;
 using Uniject.Impl;

@@ -3,7 +3,6 @@ using Planet.Enums;
 using Planet.Model.Network.Multiplayer;
 using Planet.Tools.Pool;
 using Planet.View.Game.Shared;
-using Planet.View.Network;
 using UnityEngine;
 using Uniject;
 using Uniject.Interface;

@@ -4,7 +4,6 @@ using Planet.Controller.Shared.AdsTools;
 using Planet.Model.Inventory;
 using Planet.View;
 using Planet.View.Game.Toolbox.PrivateChestWindow;
-using Planet.View.Shared.CustomInventory;
 using UnityEngine;
 using Uniject.Interface;
 
