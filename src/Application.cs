@@ -131,7 +131,7 @@ namespace Planet
             // appears to be flag values combined with '|'.
             if (_processActionService.CheckState(GameState.MainMenu | GameState.OnMap))
             {
-                _processActionService.UpdateUserAccountAction(isPaused: isPaused);
+                _processActionService.UpdateUserAccountAction(isAway: isPaused);
             }
         }
 
@@ -362,7 +362,7 @@ namespace Planet
                     _windowsService.MessageWindowController.Closed += ShowLicenseVerificationFailedOnClosed;
                     _windowsService.MessageWindowController.ShowLicenseVerificationFailed();
                 }
-            }, addUnique: false);
+            }, immediate: false);
         }
 
         private void ExceptionHandler(string condition, string stacktrace, LogType type)

@@ -54,6 +54,22 @@ namespace protocol
 			get { return _open_block_entities; }
 		}
 
+		private int _changes_ttl;
+		[ProtoMember(7, Name = @"changes_ttl", DataFormat = DataFormat.TwosComplement)]
+		public int changes_ttl
+		{
+			get { return _changes_ttl; }
+			set { _changes_ttl = value; }
+		}
+
+		private byte[] _packed_tdls;
+		[ProtoMember(8, Name = @"packed_tdls")]
+		public byte[] packed_tdls
+		{
+			get { return _packed_tdls; }
+			set { _packed_tdls = value; }
+		}
+
 		private IExtension extensionObject;
 		IExtension IExtensible.GetExtensionObject(bool createIfMissing)
 		{

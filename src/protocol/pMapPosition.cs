@@ -14,25 +14,25 @@ namespace protocol
 			set { _chunk_position = value; }
 		}
 
-		private int _x;
-		[ProtoMember(2, Name = @"x", DataFormat = DataFormat.TwosComplement)]
-		public int x
+		private float _x;
+		[ProtoMember(2, Name = @"x")]
+		public float x
 		{
 			get { return _x; }
 			set { _x = value; }
 		}
 
-		private int _y;
-		[ProtoMember(3, Name = @"y", DataFormat = DataFormat.TwosComplement)]
-		public int y
+		private float _y;
+		[ProtoMember(3, Name = @"y")]
+		public float y
 		{
 			get { return _y; }
 			set { _y = value; }
 		}
 
-		private int _z;
-		[ProtoMember(4, Name = @"z", DataFormat = DataFormat.TwosComplement)]
-		public int z
+		private float _z;
+		[ProtoMember(4, Name = @"z")]
+		public float z
 		{
 			get { return _z; }
 			set { _z = value; }
