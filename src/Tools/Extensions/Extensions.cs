@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -471,6 +472,28 @@ namespace Planet.Tools.Extensions
             return CountryCodes[SystemLanguage.Unknown];
         }
 
+        /// <summary>
+        /// The language's own name for itself, as a language menu lists it ("Deutsch", "Русский"),
+        /// with a capital first letter; the enum's name when the system knows no such language.
+        /// </summary>
+        public static string ToLocalizedString(this SystemLanguage language)
+        {
+            string nativeName;
+            try
+            {
+                nativeName = CultureInfo.GetCultureInfo(language.ToCountryCode().First).NativeName;
+            }
+            catch (ArgumentException)
+            {
+                return language.ToString();
+            }
+            if (string.IsNullOrEmpty(nativeName))
+            {
+                return language.ToString();
+            }
+            return Char.ToUpper(nativeName[0]) + nativeName.Substring(1);
+        }
+
         public static string ToHex(this Color color)
         {
             // Channels are scaled to 0..255 and cut down, not rounded, then written as "[RRGGBB]".
@@ -726,7 +749,7 @@ namespace Planet.Tools.Extensions
         /// <summary>
         /// Convert Vector3 to 2D vector relative to axis
         /// </summary>
-        public static Vector2 ToV2ByAxis(this Vector3 point, Vector3 axis)
+        public static Vector2 ToV2ByAxis(this Vector3 point, Vector3 axis = default(Vector3))
         {
             // The y axis falls to the final case, the x/z plane. Unlike ToRectByAxis, a zero axis
             // also lands there and never gives null.
