@@ -656,7 +656,7 @@ namespace Planet.Controller.Audio
 				}
 			}
 					
-			var sound = _audio.MaterialSounds[(MaterialType)blockId];
+			var sound = _audio.MaterialSounds[(short)(MaterialType)blockId];
 				
 			// A material may be mapped to a null array; treat it like a missing entry.
 			if (sound == null)

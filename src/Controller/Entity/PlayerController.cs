@@ -646,7 +646,7 @@ namespace Planet.Controller.Entity
             {
                 var pos = Position3I;
 
-                while (_player.Map.GetBlockData(pos).Id == BlockId.Air)
+                while (_player.Map.GetBlockData(pos).Id == BlockFactory.AirId)
                     pos += Vector3i.Down;
 
                 SetPosition(new Vector3(pos.X, pos.Y + 1, pos.Z));

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Planet.Enums;
+using Planet.Model.Map.Block;
 using Planet.Model.Map.Block.Material;
 using Planet.Model.Options;
 using Planet.Service.Tools;
@@ -65,7 +66,7 @@ namespace Planet.Model.Entity
                 // The block checked is the one just under the box's bottom, at its centre column.
                 return _map.GetBlockData(UnityEngine.MathU.FloorToInt(_owner.BoundingBox.Center.x), 
                     UnityEngine.MathU.FloorToInt(_owner.BoundingBox.MinY) - 1,
-                    UnityEngine.MathU.FloorToInt(_owner.BoundingBox.Center.z)).Id == (short)BlockId.Slime;
+                    UnityEngine.MathU.FloorToInt(_owner.BoundingBox.Center.z)).Id == (short)BlockFactory.SlimeBlockId;
             }
         }
 
@@ -129,7 +130,7 @@ namespace Planet.Model.Entity
                 int x = UnityEngine.MathU.FloorToInt(_owner.Position.x);
                 int y = UnityEngine.MathU.FloorToInt(_owner.BoundingBox.MinY);
                 int z = UnityEngine.MathU.FloorToInt(_owner.Position.z);
-                return _map.GetBlockData(x, y, z).Id == (short)BlockId.Ladder;
+                return _map.GetBlockData(x, y, z).Id == (short)BlockFactory.LadderId;
             }
         }
 

@@ -270,7 +270,7 @@ namespace Planet.Service.EntityPool
                 return;
             }
 
-            EntitiesPool[id].MoveTo(pMapPosition.ToWorldPosition(), EntitiesPool[id].MapEntity.Rotation, isInstant);
+            EntitiesPool[id].MoveTo(Chunk.ToWorldPosition(pMapPosition), EntitiesPool[id].MapEntity.Rotation, isInstant);
             // The server position is stored after the visual move starts, so the view has the
             // target position when the server next updates it.
             EntitiesPool[id].MapEntity.SetServerPosition(pMapPosition);

@@ -5,6 +5,7 @@ using Planet.Controller.Audio;
 using Planet.Controller.Entity;
 using Planet.Controller.Environment;
 using Planet.Model.Map;
+using Planet.Model.Map.Block;
 using Planet.Model.Map.Block.Builder;
 using Planet.Model.Map.Block.Material;
 using Planet.Model.Map.Item;
@@ -72,7 +73,7 @@ namespace Planet.Service.EntityPool
 			ISplashEntityView entityView = EntityFactory.CreateSplashPotion();
 			// Every splash is shown as a single SplashPotion item; its metadata comes from the
 			// server entity.
-			entityView.Initialize(_itemStackFactory.CreateItemStack((int)ItemEnum.SplashPotion, 1, mapEntity.metadata), mapEntity, _itemBuilder);
+			entityView.Initialize(_itemStackFactory.CreateItemStack((int)BlockFactory.SplashItemId, 1, mapEntity.metadata), mapEntity, _itemBuilder);
 			entityView.CheckIntersection += OnCheckIntersection;
 			Vector3i chunkletPosition = Chunklet.ToChunkletPosition(entityView.MapEntity.Position3I);
 			if (EntitiesInChunklets.ContainsKey(chunkletPosition))

@@ -51,7 +51,7 @@ namespace Planet.Model.Singleplayer.Entity
                         // The local position steps up one block per y, in step with y, starting
                         // from yMin.
                         e += Vector3i.Up;
-                        if (blockData.Id == FullBlockId.Cactus)
+                        if (blockData.Id == BlockFactory.CactusId)
                         {
                             // When several cacti are touched, the last one scanned is kept.
                             CactusPosition = new Vector3(x, y, z);

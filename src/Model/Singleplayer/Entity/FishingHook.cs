@@ -64,7 +64,7 @@ namespace Planet.Model.Singleplayer.Entity
                 var block = Map.GetBlockData(Position3I + Vector3i.Down);
                 // Only checked while stuck, and checked every tick, so WaterTouched fires on every
                 // update while it stays over water.
-                if (block.Id == FullBlockId.Water || block.Id == FullBlockId.FlowingWater)
+                if (block.Id == BlockFactory.StillWaterId || block.Id == BlockFactory.WaterId)
                 {
                     IsInWater = true;
                     OnWaterTouched();

@@ -43,7 +43,7 @@ namespace Planet.Model.Singleplayer.Entity {
 			// effect to the living entity hit.
 			if(Metadata != 0) {
 				var livingEntity = (ILivingEntity) entity;
-				var damageType = _statusEffectService.GetEffectType((short) BlockType.ARROW, Metadata, livingEntity.StatusEffectsFactory.IsReverse);
+				var damageType = _statusEffectService.GetEffectType((short) BlockFactory.ArrowId, Metadata, livingEntity.StatusEffectsFactory.IsReverse);
 				livingEntity.ApplySplashStatusEffects(Metadata, 0f, new List<pStatusEffectType> { damageType });
 			}
 			base.MovingProjectileEntityComponentOnHitEntity(entity);

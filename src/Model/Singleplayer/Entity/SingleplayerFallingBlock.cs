@@ -88,7 +88,7 @@ namespace Planet.Model.Singleplayer.Entity
                 // is air it stays where it is.
                 foreach (var vector3I in Vector3i.DirectionsAround)
                 {
-                    if (mob.Map.GetBlockData(mob.Position3I + vector3I).Id == FullBlockId.Air)
+                    if (mob.Map.GetBlockData(mob.Position3I + vector3I).Id == BlockFactory.AirId)
                     {
                         mob.SetPosition(mob.Position + (Vector3) vector3I);
                         break;
@@ -112,7 +112,7 @@ namespace Planet.Model.Singleplayer.Entity
 
             // Once the block below is solid, the falling block becomes a placed block and the
             // entity is destroyed.
-            if (Map.GetBlockData(Position3I + Vector3i.Down).Id != FullBlockId.Air)
+            if (Map.GetBlockData(Position3I + Vector3i.Down).Id != BlockFactory.AirId)
             {
                 var localPosition = Chunk.ToLocalPosition(Position);
                 var chunkletPosition = Chunklet.ToChunkletPosition(Position3I);

@@ -14,7 +14,7 @@ namespace Planet.Model.Singleplayer.Entity
     /// </summary>
     public class SingleplayerFallingBlocksService : ISingleplayerFallingBlocksService
     {
-        private readonly HashSet<int> _fallingBlocks = new HashSet<int> {FullBlockId.Sand, FullBlockId.Gravel};
+        private readonly HashSet<int> _fallingBlocks = new HashSet<int> {BlockFactory.SandId, BlockFactory.GravelId};
         private IMap _map;
         private IEntityPhysicsService _entityPhysicsService;
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Planet.Enums;
 using Planet.Model.Map;
+using Planet.Model.Map.Block;
 using Planet.Model.Singleplayer.Entity.Player;
 using Planet.Service.Singleplayer.AITask;
 using Planet.Service.Singleplayer.Components;
@@ -48,8 +49,8 @@ namespace Planet.Model.Singleplayer.Entity.Mobs
 		/// </summary>
 		private static readonly List<Drop> DropCache = new List<Drop>()
 		{
-			new Drop(new ItemKey(BlockType.IRON_INGOT), 100f, 3, 5),
-			new Drop(new ItemKey(BlockType.Rose), 100f, 0, 2),
+			new Drop(new ItemKey(BlockFactory.IronIngotId), 100f, 3, 5),
+			new Drop(new ItemKey(BlockFactory.FlowersId), 100f, 0, 2),
 		};
 		
 		protected override List<Drop> Drops

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Planet.Enums;
 using Planet.Model.Map;
+using Planet.Model.Map.Block;
 using Planet.Model.Singleplayer.Entity.Player;
 using Planet.Service.Singleplayer.AITask;
 using Planet.Service.Singleplayer.Components;
@@ -30,7 +31,7 @@ namespace Planet.Model.Singleplayer.Entity.Mobs
 	    {
 		    // A new list on each read; a pig that dies burning drops a cooked chop instead of a
 		    // raw one.
-		    get { return new List<Drop>{ new Drop(IsBurning ? new ItemKey(BlockType.Cooked_Pork_Chop) : new ItemKey(BlockType.Raw_Pork_Chop), 100f, 1)}; }
+		    get { return new List<Drop>{ new Drop(IsBurning ? new ItemKey(BlockFactory.CookedPorkchopId) : new ItemKey(BlockFactory.RawPorkchopId), 100f, 1)}; }
 	    }
 
 	    public override HashSet<short> LuringItems

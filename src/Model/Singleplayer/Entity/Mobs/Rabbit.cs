@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Planet.Enums;
 using Planet.Model.Map;
+using Planet.Model.Map.Block;
 using Planet.Model.Singleplayer.Entity.Player;
 using Planet.Service.Singleplayer.AITask;
 using Planet.Service.Singleplayer.Components;
@@ -28,12 +29,12 @@ namespace Planet.Model.Singleplayer.Entity.Mobs
         protected override List<Drop> Drops
         {
             // Hide drops at 50 and meat at 100; meat is cooked if the rabbit dies burning.
-            get { return new List<Drop> { new Drop(new ItemKey(BlockType.Rabbit_Hide), 50f, 1), IsBurning ? new Drop(new ItemKey(BlockType.Cooked_Rabbit), 100f, 1) : new Drop(new ItemKey(BlockType.Raw_Rabbit), 100f, 1) }; }
+            get { return new List<Drop> { new Drop(new ItemKey(BlockFactory.RabbitHide), 50f, 1), IsBurning ? new Drop(new ItemKey(BlockFactory.CookedRabbit), 100f, 1) : new Drop(new ItemKey(BlockFactory.RawRabbit), 100f, 1) }; }
         }
         
         protected override List<Drop> RareDrops
         {
-            get { return new List<Drop> { new Drop(new ItemKey(BlockType.Rabbits_Foot)) }; }
+            get { return new List<Drop> { new Drop(new ItemKey(BlockFactory.RabbitFoot)) }; }
         }
 
         protected override float SafeHeightToFall
