@@ -66,7 +66,7 @@ namespace Planet.Model.Entity
                 // The block checked is the one just under the box's bottom, at its centre column.
                 return _map.GetBlockData(UnityEngine.MathU.FloorToInt(_owner.BoundingBox.Center.x), 
                     UnityEngine.MathU.FloorToInt(_owner.BoundingBox.MinY) - 1,
-                    UnityEngine.MathU.FloorToInt(_owner.BoundingBox.Center.z)).Id == (short)BlockFactory.SlimeBlockId;
+                    UnityEngine.MathU.FloorToInt(_owner.BoundingBox.Center.z)).Id == BlockFactory.SlimeBlockId;
             }
         }
 
@@ -130,7 +130,7 @@ namespace Planet.Model.Entity
                 int x = UnityEngine.MathU.FloorToInt(_owner.Position.x);
                 int y = UnityEngine.MathU.FloorToInt(_owner.BoundingBox.MinY);
                 int z = UnityEngine.MathU.FloorToInt(_owner.Position.z);
-                return _map.GetBlockData(x, y, z).Id == (short)BlockFactory.LadderId;
+                return _map.GetBlockData(x, y, z).Id == BlockFactory.LadderId;
             }
         }
 
