@@ -133,13 +133,13 @@ namespace Planet.Service.Singleplayer
 			// The monster check runs before the time check, so that message wins when both apply.
 			if (IsEnemyNearby(bedPosition))
 			{
-				_notificationsController.ShowTopLabelMessage(LangResources.Messages.YouCantSleepMonstersNearby, addToLog: true, flush: true);
+				_notificationsController.ShowTopLabelMessage(LangResources.Messages.YouCantSleepMonstersNearby);
 				return;
 			}
 
 			if (_toolsService.TimeController.IsSleepingTime == false)
 			{
-				_notificationsController.ShowTopLabelMessage(LangResources.Messages.YouCanOnlySleepAtNight, addToLog: true, flush: true);
+				_notificationsController.ShowTopLabelMessage(LangResources.Messages.YouCanOnlySleepAtNight);
 				return;
 			}
 

@@ -15,6 +15,15 @@ namespace Planet.Model.Map.Item
     /// </summary>
     public class Item
     {
+        /// <summary>
+        /// Ids of the items worn on the head that are not ItemArmor.
+        /// </summary>
+        public enum ItemType : short
+        {
+            HeadCarved = Block.BlockFactory.PumpkinId,
+            BlockHead = Block.BlockFactory.HeadItemId
+        }
+
         private Rect _texture;
         protected bool IsPotionIngredient;
         protected string KeyName;

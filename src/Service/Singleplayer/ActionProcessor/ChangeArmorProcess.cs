@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Planet.Enums;
 using Planet.Model.Map.Item;
 using Planet.Model.Map.Item.Data;
 using Planet.Model.Singleplayer.Entity.Player;
@@ -46,7 +47,7 @@ namespace Planet.Service.Singleplayer.ActionProcessor
 				if (itemStack.Item.Id == (short) Item.ItemType.BlockHead ||
 				    itemStack.Item.Id == (short) Item.ItemType.HeadCarved)
 				{
-					armorSlot = (int) ItemArmor.ArmorType.Helmet;
+					armorSlot = (int) ArmorType.Helmet;
 				}
 				else
 				{

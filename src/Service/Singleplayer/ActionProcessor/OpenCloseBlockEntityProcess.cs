@@ -4,6 +4,7 @@ using Planet.Controller;
 using Planet.Enums.Thread;
 using Planet.Model.Network.Protobuf;
 using Planet.Model.Network.Protobuf.Elements;
+using Planet.Model.Network.Protobuf.Event;
 using Planet.Service.Network;
 using Planet.Service.Singleplayer.TileEntityProcessor;
 using Planet.Tools;

@@ -102,9 +102,9 @@ namespace Planet.Model.Map.Block.Data
 
         public override void UpdateLocalization()
         {
-            _dirtString = LangResources.Blocks.Dirt.Get("Blocks");
-            _coarseString = LangResources.Blocks.CoarseDirt.Get("Blocks");
-            _podzolString = LangResources.Blocks.Podzol.Get("Blocks");
+            _dirtString = LangResources.Get(LangResources.Blocks.Dirt, "Blocks");
+            _coarseString = LangResources.Get(LangResources.Blocks.CoarseDirt, "Blocks");
+            _podzolString = LangResources.Get(LangResources.Blocks.Podzol, "Blocks");
         }
     }
 }

@@ -14,6 +14,10 @@ namespace Planet.Model.Map.Block.Data
 	/// </summary>
 	public class LadderBlock : AsymmetricBlock
 	{
+		// The thin side of the ladder, its distance from the wall and its length along the wall.
+		private const float TextureWidthBlock = 0.125f;
+		private const float OffsetBlock = TextureWidthBlock + BuildOffset;
+		private const float LengthBlock = 1f - BuildOffset;
 		private Rect _sideTexture;
 
 		public LadderBlock(byte id)

@@ -6,6 +6,7 @@ using Planet.Model.Singleplayer;
 using Planet.Model.Singleplayer.Map;
 using Planet.Service.Singleplayer.ChunkContent.Generator;
 using Planet.Tools.Map;
+using Planet.Tools.Noise;
 using UnityEngine;
 
 namespace Planet.Service.Singleplayer.ChunkContent.Biome

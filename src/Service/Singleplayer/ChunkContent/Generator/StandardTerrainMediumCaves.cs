@@ -2,6 +2,7 @@ using Planet.Model.Map;
 using Planet.Model.Map.Block;
 using Planet.Service.Singleplayer.ChunkContent.Biome;
 using Planet.Tools.Map;
+using Planet.Tools.Noise;
 using MathU = UnityEngine.MathU;
 
 namespace Planet.Service.Singleplayer.ChunkContent.Generator
