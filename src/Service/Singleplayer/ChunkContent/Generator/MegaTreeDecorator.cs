@@ -39,6 +39,26 @@ namespace Planet.Service.Singleplayer.ChunkContent.Generator {
             get { return DecoratorType.CanopyTree; }
         }
 
+        /// <summary>
+        /// Fills the empty cells of one round leaf layer centred between the four trunk logs; a
+        /// radius of 0 covers just the 2x2 over the trunk.
+        /// </summary>
+        protected void CreateLeavesLayer(int blockX, int y, int blockZ, int radius, TreeData treeData, List<Vector3i> leaves) {
+            var sqrRange = (radius + 0.75f) * (radius + 0.75f);
+
+            for (var x = blockX - radius; x <= blockX + 1 + radius; x++) {
+                for (var z = blockZ - radius; z <= blockZ + 1 + radius; z++) {
+                    var diffX = x - blockX - 0.5f;
+                    var diffZ = z - blockZ - 0.5f;
+                    if (diffX * diffX + diffZ * diffZ > sqrRange || !GetBlock(x, y, z).IsEmpty)
+                        continue;
+
+                    SetBlockData(x, y, z, treeData.LeafId, treeData.LeafMetadata);
+                    leaves.Add(new Vector3i(x, y, z));
+                }
+            }
+        }
+
         protected abstract IEnumerable<Vector3i> CreateLeaves(int blockX, int blockY, int blockZ, Random random,
             int trunkLength, TreeData treeData);
 
