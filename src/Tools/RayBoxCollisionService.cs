@@ -151,7 +151,7 @@ namespace Planet.Tools
                     BlockData blockData = _map.GetBlockData(curr);
                     // Unlike Intersection, tree blocks are also hit here, and fluids are hit
                     // whatever their metadata.
-                    if ((!(checkFluidCollision && blockData.IsFluid) && !blockData.IsDestroyable && blockData.Id != (byte)BlockTypeEnum.Tree) || (ignoredBlocks != null && ignoredBlocks.Contains(blockData.Id)))
+                    if ((!(checkFluidCollision && blockData.IsFluid) && !blockData.IsDestroyable && blockData.Id != (byte)BlockFactory.WoodId) || (ignoredBlocks != null && ignoredBlocks.Contains(blockData.Id)))
                         continue;
                     var sizeBlock = GetBlockSize(blockData, curr);
                     var blockPos = (Vector3)curr + sizeBlock * 0.5f + GetBlockCollisionCenterOffset(blockData, curr);

@@ -32,9 +32,10 @@ namespace protocol
 			set { _key = value; }
 		}
 
-		private int _type;
-		[ProtoMember(4, Name = @"type", DataFormat = DataFormat.TwosComplement)]
-		public int type
+		private OldProductType _type = OldProductType.RemoveAds;
+		[ProtoMember(4, Name = @"type")]
+		[DefaultValue(OldProductType.RemoveAds)]
+		public OldProductType type
 		{
 			get { return _type; }
 			set { _type = value; }

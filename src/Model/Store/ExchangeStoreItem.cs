@@ -12,7 +12,7 @@ namespace Planet.Model.Store
         public ExchangeStoreItem(pOldProduct exchange, string name, bool purchased)
             : base(exchange.id, name, exchange.revenue_amount)
         {
-            Type = exchange.type;
+            Type = (ClientExchangeType) exchange.type;
             Cost = exchange.price;
             Key = exchange.key;
             ParentId = exchange.parent_id;

@@ -6,7 +6,6 @@ namespace Planet.Model.View
     using Planet.Model.View.Game.Toolbox.CraftWindow;
     using Planet.Model.View.Game.Windows.ListWindows.PlayersListWindow;
     using Planet.Model.View.Game.Windows.ListWindows.RentedChunksListWindow;
-    using Planet.Model.View.Messages;
     using Planet.Service.EntityPool;
     using Uniject.Interface;
 

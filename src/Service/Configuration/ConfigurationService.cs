@@ -49,7 +49,7 @@ namespace Planet.Service.Configuration
 			_downloader.ConfigurationDownloaded += DownloaderOnConfigurationDownloaded;
 			_downloader.ImageDownloaded += DownloaderOnImageDownloaded;
 
-			_defaultConfiguration = new FileInfo(Path.Combine(_optionsService.Options.PersistentDataPath, String.Format("{0}.xml", "DefaultGameConfiguration")));
+			_defaultConfiguration = new FileInfo(System.IO.Path.Combine(_optionsService.Options.PersistentDataPath, String.Format("{0}.xml", "DefaultGameConfiguration")));
 
 			SLogger.Log(SLogger.LogComponents.GameConfiguration, () => string.Format("Downloading configuration:\r\n{0}", Constants.ConfigurationURL));
 			_downloader.DownloadConfiguration(Constants.ConfigurationURL);
@@ -317,7 +317,7 @@ namespace Planet.Service.Configuration
 							mode.Image.File.Delete();
 						}
 
-						mode.Image.File = new FileInfo(Path.Combine(Configuration.ImagesDirectory.FullName, mode.Id + mode.Image.URLImageName));
+						mode.Image.File = new FileInfo(System.IO.Path.Combine(Configuration.ImagesDirectory.FullName, mode.Id + mode.Image.URLImageName));
 						File.WriteAllBytes(mode.Image.File.FullName, texture.EncodeToPNG());
 
 						string lastModified;

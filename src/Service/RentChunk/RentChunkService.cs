@@ -86,7 +86,7 @@ namespace Planet.Service.RentChunk
 		{
 			var chunkPosition = _toolsService.CoordinatesOffsetService.RemoveOffset(chunk.Position);
 			if (Model.BonusChunksPositions.Contains(chunkPosition) ||
-			    chunk.RentStatus != Enums.Map.RentStatus.Free)
+			    chunk.RentStatus != Enums.View.ChunkRentStatus.Free)
 				return;
 
 			if (Model.BonusChunksPositions.Count < _toolsService.SetupProtocolSettings.MaxBonusChunksCount)

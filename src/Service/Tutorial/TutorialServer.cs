@@ -887,12 +887,12 @@ namespace Planet.Service.Tutorial {
             var itemStacks = new List<pItemStack>();
             // Chests open with 27 empty stacks and furnaces with 3. The tutorial always starts
             // them empty, whatever was placed in them before.
-            if(data.Id == BlockIds.CHEST) {
+            if(data.Id == BlockFactory.ChestId) {
                 for(int i = 0; i < 27; i++) {
                     itemStacks.Add(new pItemStack());
                 }
             }
-            if(data.Id == BlockIds.FURNACE || data.Id == BlockIds.FURNACE_BURNING) {
+            if(data.Id == BlockFactory.FurnaceId || data.Id == BlockFactory.FurnaceActiveId) {
                 for(int i = 0; i < 3; i++) {
                     itemStacks.Add(new pItemStack());
                 }
@@ -903,7 +903,7 @@ namespace Planet.Service.Tutorial {
             // Every block that is not a chest is reported as a furnace.
             var pEvent = new pBlockEntity {
                 block_index = pAction.block_index,
-                type = data.Id == BlockIds.CHEST ? pBlockEntityType.chest : pBlockEntityType.furnace,
+                type = data.Id == BlockFactory.ChestId ? pBlockEntityType.chest : pBlockEntityType.furnace,
                 chunk_position = pAction.chunk_position,
                 inventory = inventory,
             };
@@ -985,7 +985,7 @@ namespace Planet.Service.Tutorial {
             var blockId = TDLBlockParser.ExtractType(pAction.block_tdl);
             // An air block means the block is being broken. Any other type means it is placed from
             // the current hand slot.
-            if(blockId == BlockIds.Air) {
+            if(blockId == BlockFactory.AirId) {
 
                 // если удаляем блок
 
