@@ -9,6 +9,8 @@ namespace UnityEngine {
 		public const float Epsilon = float.Epsilon;
 
 		public static float Cos (float f) { return (float)Math.Cos (f); }
+		public static float Asin (float f) { return (float)Math.Asin (f); }
+		public static float Atan2 (float y, float x) { return (float)Math.Atan2 (y, x); }
 		public static float Exp (float power) { return (float)Math.Exp (power); }
 		public static float Sqrt (float f) { return (float)Math.Sqrt (f); }
 		public static float Abs (float f) { return Math.Abs (f); }
@@ -17,6 +19,16 @@ namespace UnityEngine {
 		public static int Min (int a, int b) { return a < b ? a : b; }
 		public static float Max (float a, float b) { return a > b ? a : b; }
 		public static int Max (int a, int b) { return a > b ? a : b; }
+		// The largest of the values; 0 when there are none.
+		public static float Max (params float[] values) {
+			if (values.Length == 0)
+				return 0f;
+			float max = values[0];
+			for (int i = 1; i < values.Length; i++)
+				if (values[i] > max)
+					max = values[i];
+			return max;
+		}
 		public static float Ceil (float f) { return (float)Math.Ceiling (f); }
 		public static float Floor (float f) { return (float)Math.Floor (f); }
 		// Halves go to the even neighbour, as the engine rounds.
