@@ -42,7 +42,6 @@ using Planet.Scripts.Enums.View;
 using Planet.Service.ModalWindowsService;
 using Planet.Service.Notification;
 using Planet.Service.Rate;
-using Planet.Service.Waiting;
 using Planet.Tools.Extensions;
 using Planet.View.MainMenu.MapSelect;
 using Planet.Controller.MultipleInputWindow;

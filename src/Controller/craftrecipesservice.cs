@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Planet.Model.Craft;
-using Planet.Model.Markers;
-using Planet.Utils.Helpers;
 using Uniject.Interface;
 
 namespace Planet.Controller

@@ -1,4 +1,3 @@
-using Planet.Service.General;
 using System;
 using Uniject;
 using UnityEngine;

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using JetBrains.Annotations;
-using Planet.CustomShader;
 using Planet.Enums.Environment;
-using Planet.Enums.Global;
 using Planet.Model.Environment;
 using Planet.Model.Map;
 using Planet.Model.Options;

@@ -149,7 +149,7 @@ namespace Planet.Controller.Environment
 
 		private void BuildPrecipitationMeshForBlock(Vector2i worldPosition)
 		{
-			var chunkPosition = Chunk.ToChunkPosition(worldPosition);
+			var chunkPosition = Chunk.ToChunkPosition(worldPosition.X, worldPosition.Z);
 			var chunk = _map.GetChunk(chunkPosition);
 			// Columns in chunks that are not loaded, are stubs or are disposed get no
 			// precipitation.

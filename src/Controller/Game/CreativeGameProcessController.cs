@@ -33,7 +33,6 @@ using Planet.Service.Options;
 using Planet.Service.ParticleGenerator;
 using Planet.Service.RentChunk;
 using Planet.Service.Rewards;
-using Planet.Service.Toast;
 using Planet.Service.TopNotification;
 using Planet.Service.Tools;
 using Planet.Service.UserInput;

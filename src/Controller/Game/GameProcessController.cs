@@ -1332,7 +1332,7 @@ namespace Planet.Controller.Game
             yaw *= 40.76433f;
             pitch *= 40.76433f;
 
-            ProcessActionService.PlayerMoveAction(chunkPosition, chunkLocalPosition, (byte)MathU.RoundToInt(yaw), (byte)MathU.RoundToInt(pitch), movedAtTime, isLanding, movementType);
+            ProcessActionService.PlayerMoveAction(chunkPosition, chunkLocalPosition, (byte)MathU.RoundToInt(yaw), (byte)MathU.RoundToInt(pitch), movedAtTime, isLanding, movementType, PlayerController.BodyContactsData);
         }
 
         private void ProcessActionServiceOnRequiredGameStateProblem()
@@ -1768,7 +1768,7 @@ namespace Planet.Controller.Game
                 ? $"{LangResources.Options.ThirdPersonNotification} {Constants.ThirdCameraDistanceValues[OptionsService.Options.ThirdPersonCameraDistance]}"
                 : LangResources.Options.FirstPersonNotification;
 
-            TopNotificationService.ShowNotification(message,  TopNotificationSource.None, ignoreMultiline: true);
+            TopNotificationService.ShowNotification(message,  TopNotificationSource.None);
 
             // A zoom reuses the options path, so the camera mode, nickname visibility and listener
             // update exactly as after an options change.

@@ -41,11 +41,8 @@ using Planet.Service.Store;
 using Planet.Service.Options;
 using Planet.Service.UserInput;
 using Planet.Service.Facebook;
-using Planet.Service.Map.GameProcess;
 using Planet.Service.Rewards;
 using Planet.Service.Survival;
-using Planet.View.Entity.Bow;
-using Planet.View.Entity.Fist;
 
 #endregion
 

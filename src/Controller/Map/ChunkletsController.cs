@@ -13,7 +13,6 @@ namespace Planet.Controller.Map {
   using Model.Map;
   using Model.Map.Block.Builder;
   using Enums.Thread;
-  using Model.Map.Block.Mesh;
   using UnityEngine;
   using View.Map;
 

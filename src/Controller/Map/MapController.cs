@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Timers;
 using Planet.Enums;
-using Planet.Enums.Map;
-using Planet.Enums.Multiplayer;
 using Planet.Enums.Thread;
 using Planet.Enums.View;
 using Planet.Service.ChunkContent;

@@ -86,7 +86,7 @@ namespace Planet.Controller.MultipleInputWindow {
             _showAds = false;
 
             _view.SetParameters(LangResources.ParentalControl.Name, LangResources.ParentalControl.EnterPasswordLabel,
-                                null, null, null, 10, isSecureTextEntry: model == null);
+                                null, null, null, 10);
 
             _view.SetConfiguration(MultipleInputWindowView.Configuration.SecondInput);
 

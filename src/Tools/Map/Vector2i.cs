@@ -148,5 +148,13 @@ namespace Planet.Tools.Map
         {
             return string.Format("({0}, {1})", X, Z);
         }
+
+        /// <summary>
+        /// The format takes X as {0} and Z as {1}, e.g. "{0}-{1}" gives "3--7" for (3, -7).
+        /// </summary>
+        public string ToString(string format)
+        {
+            return string.Format(format, X, Z);
+        }
     }
 }

@@ -18,8 +18,6 @@ using Uniject.Interface;
 
 namespace Planet.View.RentChunkView
 {
-    using Planet.Constants;
-    using Planet.Model.GameParam;
 
     /// <summary>
     /// Minimap screen for picking chunks to rent. SelectedChunks is rebuilt from the buttons'

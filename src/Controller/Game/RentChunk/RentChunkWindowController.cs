@@ -18,6 +18,8 @@ using Planet.Tools.Map;
 using Planet.View;
 using Planet.View.RentChunkView;
 using Uniject.Interface;
+using Planet.Enums;
+using UnityEngine;
 
 #endregion
 

@@ -6,7 +6,6 @@ namespace Planet.Controller.MainMenu.SinglePlayer
     using Enums;
     using Planet.Controller.Shared.AdsTools;
     using Planet.Service.ModalWindowsService;
-    using Planet.Service.Multiplayer;
     using Planet.Service.Singleplayer;
     using Planet.Service.Singleplayer.Difficulty;
     using Planet.Tools.FileProcessing;

@@ -6,9 +6,7 @@ namespace Planet.Controller.Shared.Options
     using Planet.Controller.Store;
     using Planet.Controller.Shared.AdsTools;
     using Planet.Enums;
-    using Planet.Service.AdsConfig;
     using Planet.Service.Configuration;
-    using Planet.Service.LocalNotification;
     using Planet.Service.ModalWindowsService;
     using Planet.Service.Options;
     using Planet.Service.Tools;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Planet.Ads;
 using Planet.Controller.Audio;
 using Planet.Controller.Shared.AdsTools;
-using Planet.Events.Window;
 using Planet.Scripts.Enums.View;
 using Planet.View;
 using Planet.View.Shared.TopNotification;

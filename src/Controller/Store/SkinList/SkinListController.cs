@@ -5,7 +5,6 @@ using Planet.Controller.Shared.AdsTools;
 using Planet.Controller.Shared.Spinner;
 using Planet.Controller.Store.BuyStoreItemWindow;
 using Planet.Enums;
-using Planet.Enums.Localization;
 using Planet.Enums.Store;
 using Planet.Enums.View;
 using Planet.Model.Atlas;

@@ -2,7 +2,6 @@ namespace Planet.View.Factory.IconListItemFactory
 {
     using Ninject;
 
-    using Planet.Enums.Network.Multiplayer;
     using Planet.Enums.View;
     using Planet.Model.Network.Multiplayer;
     using Planet.Service.Skin;

@@ -1,6 +1,5 @@
 using System;
 using Planet.Enums.View;
-using Planet.Security;
 using Planet.Service.Localization;
 using Planet.Tools.NGUIExtensions;
 using Planet.View.UIRootInheritor;

@@ -1,5 +1,4 @@
 using System;
-using Planet.Services.Localization;
 using Planet.View.Shared.DropDown.DropDownItem;
 using Uniject;
 using Uniject.Impl;

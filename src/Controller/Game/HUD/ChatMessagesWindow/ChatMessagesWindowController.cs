@@ -1,6 +1,5 @@
 using System;
 using Planet.Enums;
-using Planet.Enums.Stores;
 using Planet.Enums.View;
 using Planet.Model.Network.Multiplayer;
 using Planet.Model.Options;
@@ -10,7 +9,6 @@ using Planet.View;
 using Planet.View.Game.HUD.OnScreenMessagesWindow.ChatMessagesWindow;
 using Planet.View.Shared.OnScreenMessage;
 using UnityEngine;
-using Component = Planet.Enums.Component;
 using Vector2 = UnityEngine.Vector2;
 
 namespace Planet.Controller.Game.HUD.ChatMessagesWindow

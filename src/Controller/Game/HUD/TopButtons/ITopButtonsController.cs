@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Planet.Enums.View;
 using Planet.Model.Map;
 using Planet.Tools.Map;
-using Planet.Tools.Map.VisualWorld.HandleDrag;
 using Planet.View.Shared.ToolButton;
 using Uniject.Interface;
 using UnityEngine;

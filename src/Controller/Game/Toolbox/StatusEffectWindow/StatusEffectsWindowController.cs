@@ -7,7 +7,6 @@ using Planet.View;
 using Planet.View.Factory;
 using Planet.View.Game.Toolbox.StatusEffectsWindow;
 using Planet.View.Game.Toolbox.StatusEffectsWindow.Components;
-using Planet.Enums.View.UI;
 using UnityEngine;
 using Uniject.Interface;
 

@@ -107,16 +107,16 @@ namespace Planet.Controller.Game.Windows.UserInfoWindow
 				armorDict = new Dictionary<ArmorType, ItemStack>();
 				// Slots 0 to 3 are taken as helmet, chest plate, leggings and boots; an empty slot
 				// maps to null rather than to a stack.
-				armorDict.Add(ArmorType.Helmet, enemy.Armor[0].item.type != ItemType.NONE
+				armorDict.Add(ArmorType.Helmet, enemy.Armor[0].item.type != 0
 					? _itemStackFactory.CreateItemStack(enemy.Armor[0].item.type, (byte) enemy.Armor[0].size, enemy.Armor[0].item.metadata)
 					: null);
-				armorDict.Add(ArmorType.ChestPlate, enemy.Armor[1].item.type != ItemType.NONE
+				armorDict.Add(ArmorType.ChestPlate, enemy.Armor[1].item.type != 0
 					? _itemStackFactory.CreateItemStack(enemy.Armor[1].item.type, (byte) enemy.Armor[1].size, enemy.Armor[1].item.metadata)
 					: null);
-				armorDict.Add(ArmorType.Leggins, enemy.Armor[2].item.type != ItemType.NONE
+				armorDict.Add(ArmorType.Leggins, enemy.Armor[2].item.type != 0
 					? _itemStackFactory.CreateItemStack(enemy.Armor[2].item.type, (byte) enemy.Armor[2].size, enemy.Armor[2].item.metadata)
 					: null);
-				armorDict.Add(ArmorType.Boots, enemy.Armor[3].item.type != ItemType.NONE
+				armorDict.Add(ArmorType.Boots, enemy.Armor[3].item.type != 0
 					? _itemStackFactory.CreateItemStack(enemy.Armor[3].item.type, (byte) enemy.Armor[3].size, enemy.Armor[3].item.metadata)
 					: null);
 			}

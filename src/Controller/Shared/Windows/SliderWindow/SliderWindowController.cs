@@ -73,9 +73,9 @@ namespace Planet.Controller.Shared.Windows.SliderWindow
             var maxStrLength = maxValue.ToString().Length;
 
             _view.SetParameters(ChunkRent.AmountOfDaysTitle, ChunkRent.RentFor, Common.Days, currentValue,
-                _account.Coins, Planet.Enums.LangResources.Windows.Ok, null, minValue: minValue, maxValue: maxValue, docsPrice: price,
-                maxStrLength: maxStrLength, clearContentColorsLikePlaceholder: false, blockUIWhenFoundClearContentColor: false,
-                showChuncksCount: false, buyStoreItemActionText: Planet.Enums.LangResources.Store.BuyCoins);
+                _account.Coins, Planet.Enums.LangResources.Windows.Ok, null, minValue: minValue, maxValue: maxValue, price: price,
+                maxChars: maxStrLength,
+                alternatePositiveButton: Planet.Enums.LangResources.Store.BuyCoins);
             ShowView();
         }
 

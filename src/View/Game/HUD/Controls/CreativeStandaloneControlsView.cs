@@ -1,4 +1,3 @@
-using Planet.Security;
 using Planet.Service.Localization;
 using Planet.Tools.NGUIExtensions;
 using Planet.View.UIRootInheritor;

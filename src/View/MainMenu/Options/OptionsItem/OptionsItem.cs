@@ -1,5 +1,4 @@
 using System;
-using Planet.Services.GameSkin;
 using Planet.Tools;
 using static Planet.Tools.Extensions.TestableComponentExtensions;
 using Planet.View.Shared.PlayerIcon;

@@ -1,4 +1,3 @@
-using Planet.Services.GameSkin;
 using Planet.View.Shared.PlayerIcon;
 using Uniject;
 using Uniject.Impl;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Planet.Controller.Shared.AdsTools;
-using Planet.Enums.View.UI;
 using Planet.Game.Toolbox.InventoryWindowView;
 using Planet.Model.Inventory;
 using Planet.View;

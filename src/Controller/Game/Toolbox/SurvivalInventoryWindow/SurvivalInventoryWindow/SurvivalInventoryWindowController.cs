@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Planet.Controller.Game.Toolbox.InventoryWindow;
 using Planet.Controller.Shared.AdsTools;
 using Planet.Enums.View;
-using Planet.Enums.View.UI;
 using Planet.Model.Inventory;
 using Planet.Model.Map.Item;
 using Planet.View;

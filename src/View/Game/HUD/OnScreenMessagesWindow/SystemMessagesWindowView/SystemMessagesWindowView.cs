@@ -74,7 +74,7 @@ namespace Planet.View.Game.HUD.OnScreenMessagesWindow.SystemMessagesWindowView
 
             // Id counts down, so every new message gets a smaller key than all earlier ones.
             label.Initialize(message, Id--, IsShown, color, MessagePivot, MessageWith, MaxLinesCount, _systemMessagesParent,
-                validateOnHotbarContent: true, messageSpriteType: messageSpriteType);
+                messageSpriteType: messageSpriteType);
 
             // A hidden window starts no timer; SetEnabled(true) starts the timers when the window
             // is shown again.
