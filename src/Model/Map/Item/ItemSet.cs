@@ -11,8 +11,8 @@ namespace Planet.Model.Map.Item
 {
     /// <summary>
     /// Every item: one for each block of the block set, of the item class that places that kind
-    /// of block, then every item the item factory makes. All of them are valid and get their
-    /// textures when the set is made.
+    /// of block and kept off the palette when the block is, then every item the item factory
+    /// makes. All of them are valid and get their textures when the set is made.
     /// </summary>
     public class ItemSet : IItemSet
     {
@@ -22,9 +22,24 @@ namespace Planet.Model.Map.Item
         {
             for (var id = 0; id < blockSet.BlocksCount; id++)
             {
-                if (blockSet.IsPresent(id))
+                if (!blockSet.IsPresent(id))
                 {
-                    Add(CreateItemBlock(blockSet[id], blockSet));
+                    continue;
+                }
+
+                var block = blockSet[id];
+                var item = CreateItemBlock(block, blockSet);
+                if (block.DontAddToPalette)
+                {
+                    item.SetDontAddToPalette();
+                }
+
+                Add(item);
+
+                // The head is carried as an item of its own id that places the head block.
+                if (block is HeadBlock)
+                {
+                    Add(new ItemHead(BlockFactory.HeadItemId, blockSet));
                 }
             }
 
@@ -115,8 +130,6 @@ namespace Planet.Model.Map.Item
                 return new ItemTrapDoor(id, blockSet);
             if (block is LilyPadBlock)
                 return new ItemLilyPad(id, blockSet);
-            if (block is HeadBlock)
-                return new ItemHead(id, blockSet);
             if (block is GlassBlock)
                 return new GlassItemBlock(id, blockSet);
             if (block is ColoredBlock || block is ColoredCrossPaneBlock)
