@@ -6,7 +6,8 @@ using Planet.Model.Map.Block.Builder;
 namespace Planet.Model.Map.Block
 {
 	/// <summary>
-	/// Every block the block factory makes, once, by id. Each block gets its builder and its
+	/// Every block the block factory makes, once, by id, and an unknown block for the ids it makes
+	/// none for. Each block gets its builder and its
 	/// textures when the set is made.
 	/// </summary>
 	public class BlockSet : IBlockSet
@@ -57,7 +58,7 @@ namespace Planet.Model.Map.Block
 		{
 			AtlasResources = atlasResources;
 
-			// Every method of the factory makes one block.
+			// Every method of the factory without parameters makes one block.
 			foreach (MethodInfo method in typeof(IBlockFactory).GetMethods())
 			{
 				if (method.GetParameters().Length != 0 || !typeof(Block).IsAssignableFrom(method.ReturnType))
@@ -66,9 +67,26 @@ namespace Planet.Model.Map.Block
 				}
 
 				var block = (Block) method.Invoke(blockFactory, null);
-				block.InitBuilder(blockBuilderFactory);
-				block.RegisterTexture(atlasResources);
 				_blocks[block.Id] = block;
+			}
+
+			// An id no block is made for still gets an unknown block, so a cell that holds it keeps
+			// its value; air and the stub id stay empty.
+			for (var id = BlockFactory.AirId + 1; id < BlockFactory.StubBlockId; id++)
+			{
+				if (_blocks[id] == null)
+				{
+					_blocks[id] = blockFactory.CreateUnknownBlock((byte) id);
+				}
+			}
+
+			foreach (var block in _blocks)
+			{
+				if (block != null)
+				{
+					block.InitBuilder(blockBuilderFactory);
+					block.RegisterTexture(atlasResources);
+				}
 			}
 		}
 
