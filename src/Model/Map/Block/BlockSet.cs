@@ -7,8 +7,7 @@ namespace Planet.Model.Map.Block
 {
 	/// <summary>
 	/// Every block the block factory makes, once, by id, and an unknown block for the ids it makes
-	/// none for. Each block gets its builder and its
-	/// textures when the set is made.
+	/// none for. Each block gets its builder and its textures when the set is made.
 	/// </summary>
 	public class BlockSet : IBlockSet
 	{
