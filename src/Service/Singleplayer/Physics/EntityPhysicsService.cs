@@ -30,6 +30,12 @@ namespace Planet.Service.Singleplayer.Physics
 		private const float LightningDamage = 5f;
 
 		private readonly Dictionary<long, ISingleplayerEntity> _entities = new Dictionary<long, ISingleplayerEntity>();
+
+		/// <summary>
+		/// The chunk each entity is filed under; an entity's own chunk position follows its position
+		/// at once, so the chunk it moved out of is known only from here.
+		/// </summary>
+		private readonly Dictionary<long, Vector2i> _filedChunks = new Dictionary<long, Vector2i>();
 		private readonly ISingleplayerEntityFactory _entityFactory;
 		private readonly IEnvironmentController _environmentController;
 		private readonly ISingleplayerPlayerHolder _playerHolder;
@@ -127,7 +133,7 @@ namespace Planet.Service.Singleplayer.Physics
 			lock (_lock)
 			{
 				_entities[entity.Id] = entity;
-				entity.ChunkPosition = Chunk.ToChunkPosition(entity.Position3I);
+				_filedChunks[entity.Id] = entity.ChunkPosition;
 				GetChunkList(entity.ChunkPosition).Add(entity);
 			}
 
@@ -137,6 +143,7 @@ namespace Planet.Service.Singleplayer.Physics
 		public void RemoveEntity(long id, bool sendEvent = true)
 		{
 			ISingleplayerEntity entity;
+			Vector2i chunkPosition;
 			lock (_lock)
 			{
 				if (!_entities.TryGetValue(id, out entity))
@@ -144,9 +151,11 @@ namespace Planet.Service.Singleplayer.Physics
 					return;
 				}
 
+				chunkPosition = _filedChunks[id];
 				_entities.Remove(id);
+				_filedChunks.Remove(id);
 				List<ISingleplayerEntity> list;
-				if (EntityChunkList.TryGetValue(entity.ChunkPosition, out list))
+				if (EntityChunkList.TryGetValue(chunkPosition, out list))
 				{
 					list.Remove(entity);
 				}
@@ -165,7 +174,7 @@ namespace Planet.Service.Singleplayer.Physics
 				}
 			}
 
-			OnChunkChanged(entity.ChunkPosition);
+			OnChunkChanged(chunkPosition);
 			entity.Release();
 		}
 
@@ -292,21 +301,18 @@ namespace Planet.Service.Singleplayer.Physics
 		/// </summary>
 		public void ChangePositionEntityProcess(ISingleplayerEntity entity)
 		{
-			var newChunk = Chunk.ToChunkPosition(entity.Position3I);
-			var oldChunk = entity.ChunkPosition;
-			if (newChunk == oldChunk)
-			{
-				return;
-			}
+			var newChunk = entity.ChunkPosition;
+			Vector2i oldChunk;
 
 			lock (_lock)
 			{
-				entity.ChunkPosition = newChunk;
-				if (!_entities.ContainsKey(entity.Id))
+				// The player is not filed with the chunks' entities.
+				if (!_filedChunks.TryGetValue(entity.Id, out oldChunk) || oldChunk == newChunk)
 				{
 					return;
 				}
 
+				_filedChunks[entity.Id] = newChunk;
 				List<ISingleplayerEntity> list;
 				if (EntityChunkList.TryGetValue(oldChunk, out list))
 				{
@@ -371,6 +377,7 @@ namespace Planet.Service.Singleplayer.Physics
 			lock (_lock)
 			{
 				EntityChunkList.Clear();
+				_filedChunks.Clear();
 			}
 
 			ChunkChanged = null;
