@@ -350,6 +350,22 @@ namespace Planet.Controller.Audio
             _audioService.PlaySoundAudioClip(_audio.FireExtinguishing, position);
         }
 
+        public void PlaySnowball(Vector3 position = new Vector3())
+        {
+            if (!Enabled)
+                return;
+
+            _audioService.PlaySoundAudioClip(_audio.Snowball, position);
+        }
+
+        public void PlayTensioningBow(Vector3 position = new Vector3())
+        {
+            if (!Enabled)
+                return;
+
+            _audioService.PlaySoundAudioClip(_audio.TensioningBow, position);
+        }
+
         public void PlayAttack(MobType mobType, Vector3 position = new Vector3())
         {
             if (!Enabled)
@@ -640,7 +656,7 @@ namespace Planet.Controller.Audio
 				}
 			}
 					
-			var sound = _audio.MaterialSounds[(MaterialType)blockId];
+			var sound = _audio.MaterialSounds[(short)blockId];
 				
 			// A material may be mapped to a null array; treat it like a missing entry.
 			if (sound == null)

@@ -4,7 +4,6 @@ namespace Planet.Controller.MainMenu.SinglePlayer
     using System.Collections.Generic;
     using System.IO;
     using Enums;
-    using Planet.Controller.MainMenu.Singleplayer.SavedGameListItem;
     using Planet.Controller.Shared.AdsTools;
     using Planet.Service.ModalWindowsService;
     using Planet.Service.Multiplayer;
@@ -176,7 +175,7 @@ namespace Planet.Controller.MainMenu.SinglePlayer
             }
         }
 
-        private void ListItemOnClicked(SavedGameListItemActionType actionType, View.Game.Shared.ListItem.IListItem listItem)
+        private void ListItemOnClicked(SavedGameListItemActionType actionType, Planet.View.Game.Shared.ListItem.IListItem listItem)
         {
             var savedGame = listItem.GetValue<ISavedGame>();
 
