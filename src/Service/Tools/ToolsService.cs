@@ -5,6 +5,7 @@ using Planet.Scripts.Controller;
 using Planet.Service.Map;
 using Planet.Service.Network;
 using protocol;
+using Ninject;
 using Uniject;
 
 namespace Planet.Service.Tools
@@ -23,13 +24,21 @@ namespace Planet.Service.Tools
         public ToolsService(IInitializableSetupProtocolSettings setupProtocolSettings,
             IGenericFactory<ICoordinatesOffsetService> coordinatesOffsetServiceFactory,
             IGenericFactory<ISetupProtocolSettingsUpdater> setupProtocolSettingsUpdaterFactory,
-            ITimeControllerManager timeController, IProcessEventService processEventService)
+            ITimeControllerManager timeController)
         {
             _setupProtocolSettings = setupProtocolSettings;
             _coordinatesOffsetServiceFactory = coordinatesOffsetServiceFactory;
             _setupProtocolSettingsUpdaterFactory = setupProtocolSettingsUpdaterFactory;
             TimeController = timeController;
-            processEventService.SetupProtocolSucceeded += ProcessEventServiceOnSetupProtocolSucceeded;
+        }
+
+        /// <summary>
+        /// Injected after construction: the event service itself needs this service in its constructor.
+        /// </summary>
+        [Inject]
+        public IProcessEventService ProcessEventService
+        {
+            set { value.SetupProtocolSucceeded += ProcessEventServiceOnSetupProtocolSucceeded; }
         }
 
         public event Action ProtocolSettingsInitialized;
