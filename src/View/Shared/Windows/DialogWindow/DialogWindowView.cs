@@ -32,7 +32,7 @@ namespace Planet.View.Shared.Windows.DialogWindow
 		{
 			// Without explicit texts the buttons read Ok and Cancel.
 			PositiveButton.Label.text = positiveButton ?? Enums.LangResources.Windows.Ok;
-			SetParameters(windowName, messageText, negativeButton ?? Enums.LangResources.Windows.Cancel);
+			base.SetParameters(windowName, messageText, negativeButton ?? Enums.LangResources.Windows.Cancel);
 		}
 
 		public override void ResetButtonsState()
