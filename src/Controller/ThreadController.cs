@@ -271,6 +271,8 @@ namespace Planet.Controller
             private void WorkerThread()
             {
                 _inputPresent.WaitOne();
+                if (_isTerminated)
+                    return;
 
                 while (true)
                 {
