@@ -64,7 +64,11 @@ namespace Planet.Model.Map.Item
             foreach (var item in Items)
             {
                 item.SetValidState(true);
-                item.RegisterTexture(atlasResources);
+                // A block item with no texture name of its own shows its block's faces.
+                if (item.TextureName != null || !(item is ItemBlock))
+                {
+                    item.RegisterTexture(atlasResources);
+                }
                 ItemsByCategories[item.ItemCategory].Add(item.Id);
             }
         }
