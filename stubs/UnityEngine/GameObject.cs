@@ -10,6 +10,8 @@ namespace UnityEngine {
 		bool m_ActiveSelf = true;
 		// False for prefabs (Resources.Load): they are not in the scene and get no messages.
 		internal readonly bool m_InScene;
+		// True for a blank prefab standing in for one whose content is not shipped, and for its instances.
+		internal bool m_Placeholder;
 		string m_Tag = "Untagged";
 
 		public GameObject () : this ("New Game Object") { }

@@ -42,11 +42,11 @@ namespace UnityEngine {
 					return null;
 			}
 			if (type == typeof (Object) || type == typeof (GameObject))
-				return new GameObject (name, false);
+				return new GameObject (name, false) { m_Placeholder = true };
 			if (type.IsAbstract)
 				return null;
 			if (typeof (Component).IsAssignableFrom (type)) {
-				GameObject prefab = new GameObject (name, false);
+				GameObject prefab = new GameObject (name, false) { m_Placeholder = true };
 				return prefab.GetComponent (type) ?? prefab.AddComponent (type);
 			}
 			Object blank = (Object)Activator.CreateInstance (type, true);

@@ -108,6 +108,7 @@ namespace UnityEngine {
 		static float Div (float a, float b) { return b == 0f ? a : a / b; }
 
 		// Finds a child (active or not) by name, or a descendant by a path of names separated by '/'.
+		// Inside a blank prefab's instance the prefab's content is not shipped: a missing child is made.
 		public Transform Find (string name)
 		{
 			Transform t = this;
@@ -120,11 +121,25 @@ namespace UnityEngine {
 						found = child;
 						break;
 					}
-				if (found == null)
-					return null;
+				if (found == null) {
+					if (!t.InPlaceholder ())
+						return null;
+					GameObject made = new GameObject (part, t.gameObject.m_InScene);
+					made.layer = t.gameObject.layer;
+					made.transform.SetParent (t, false);
+					found = made.transform;
+				}
 				t = found;
 			}
 			return t;
+		}
+
+		bool InPlaceholder ()
+		{
+			for (Transform p = this; p != null; p = p.m_Parent)
+				if (p.gameObject.m_Placeholder)
+					return true;
+			return false;
 		}
 
 		public Transform FindChild (string name) { return Find (name); }

@@ -43,6 +43,7 @@ namespace UnityEngine.Internal {
 			map[source.transform] = dst.transform;
 			dst.layer = source.layer;
 			dst.tag = source.tag;
+			dst.m_Placeholder = source.m_Placeholder;
 			if (!source.activeSelf)
 				dst.SetActive (false);
 			dst.transform.localPosition = source.transform.localPosition;
