@@ -59,6 +59,21 @@ public class UIInput : MonoBehaviour
 	private Color mDefaultColor;
 	private bool mDefaultColorRead;
 
+	/// <summary>A blank prefab's field has no label assigned: the label of its child "Label" is taken, made if missing.</summary>
+	private void Awake()
+	{
+		if (label != null) return;
+		var child = transform.Find("Label");
+		if (child == null)
+		{
+			var go = new GameObject("Label");
+			go.layer = gameObject.layer;
+			go.transform.SetParent(transform, false);
+			child = go.transform;
+		}
+		label = child.GetComponent<UILabel>() ?? child.gameObject.AddComponent<UILabel>();
+	}
+
 	public string value
 	{
 		get { return mValue; }
