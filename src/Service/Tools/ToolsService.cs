@@ -4,6 +4,7 @@ using Planet.Model.Options;
 using Planet.Scripts.Controller;
 using Planet.Service.Map;
 using Planet.Service.Network;
+using Planet.Service.Options;
 using protocol;
 using Ninject;
 using Uniject;
@@ -13,23 +14,31 @@ namespace Planet.Service.Tools
     /// <summary>
     /// Keeps the services that differ between singleplayer and multiplayer, chosen by name from
     /// the game mode. The protocol settings are one object both updaters write to; the settings a
-    /// server sends are always applied by the multiplayer updater.
+    /// server sends are always applied by the multiplayer updater. No caller sets the mode: it
+    /// follows the game type last started (singleplayer and the tutorial, or multiplayer), which
+    /// the game stores in the options before it builds the game's controllers.
     /// </summary>
     public class ToolsService : IToolsService
     {
         private readonly IInitializableSetupProtocolSettings _setupProtocolSettings;
         private readonly IGenericFactory<ICoordinatesOffsetService> _coordinatesOffsetServiceFactory;
         private readonly IGenericFactory<ISetupProtocolSettingsUpdater> _setupProtocolSettingsUpdaterFactory;
+        private readonly IKernel _kernel;
+        private readonly ITimeControllerManager _timeController;
+        private readonly object _lockObject = new object();
+        private ICoordinatesOffsetService _coordinatesOffsetService;
+        private IOptionsService _optionsService;
 
         public ToolsService(IInitializableSetupProtocolSettings setupProtocolSettings,
             IGenericFactory<ICoordinatesOffsetService> coordinatesOffsetServiceFactory,
             IGenericFactory<ISetupProtocolSettingsUpdater> setupProtocolSettingsUpdaterFactory,
-            ITimeControllerManager timeController)
+            ITimeControllerManager timeController, IKernel kernel)
         {
             _setupProtocolSettings = setupProtocolSettings;
             _coordinatesOffsetServiceFactory = coordinatesOffsetServiceFactory;
             _setupProtocolSettingsUpdaterFactory = setupProtocolSettingsUpdaterFactory;
-            TimeController = timeController;
+            _timeController = timeController;
+            _kernel = kernel;
         }
 
         /// <summary>
@@ -43,7 +52,14 @@ namespace Planet.Service.Tools
 
         public event Action ProtocolSettingsInitialized;
 
-        public ICoordinatesOffsetService CoordinatesOffsetService { get; private set; }
+        public ICoordinatesOffsetService CoordinatesOffsetService
+        {
+            get
+            {
+                FollowGameType();
+                return _coordinatesOffsetService;
+            }
+        }
 
         public GameMode? GameMode { get; private set; }
 
@@ -52,16 +68,26 @@ namespace Planet.Service.Tools
             get { return _setupProtocolSettings; }
         }
 
-        public ITimeControllerManager TimeController { get; private set; }
+        public ITimeControllerManager TimeController
+        {
+            get
+            {
+                FollowGameType();
+                return _timeController;
+            }
+        }
 
         /// <summary>
         /// The time controller is made anew for the mode, so ticks of the mode left behind stop.
         /// </summary>
         public void Initialize(GameMode gameMode)
         {
-            GameMode = gameMode;
-            CoordinatesOffsetService = _coordinatesOffsetServiceFactory.Create(gameMode.ToString());
-            TimeController.CreateTimeController(gameMode);
+            lock (_lockObject)
+            {
+                GameMode = gameMode;
+                _coordinatesOffsetService = _coordinatesOffsetServiceFactory.Create(gameMode.ToString());
+                _timeController.CreateTimeController(gameMode);
+            }
         }
 
         public void InitializeProtocolSettings(pProtocolSettings protocolSettings, bool forceMultiplayer = false)
@@ -83,10 +109,34 @@ namespace Planet.Service.Tools
         /// </summary>
         private ISetupProtocolSettingsUpdater GetUpdater(bool forceMultiplayer)
         {
+            FollowGameType();
             var gameMode = !forceMultiplayer && GameMode == Enums.GameMode.Singleplayer
                 ? Enums.GameMode.Singleplayer
                 : Enums.GameMode.Multiplayer;
             return _setupProtocolSettingsUpdaterFactory.Create(gameMode.ToString());
+        }
+
+        /// <summary>
+        /// The options service is looked up at first use: it needs this service (through the
+        /// action service) in its constructor.
+        /// </summary>
+        private void FollowGameType()
+        {
+            lock (_lockObject)
+            {
+                if (_optionsService == null)
+                {
+                    _optionsService = _kernel.Get<IOptionsService>();
+                }
+
+                var gameMode = _optionsService.Options.LastGameType.IsSinglePlayer()
+                    ? Enums.GameMode.Singleplayer
+                    : Enums.GameMode.Multiplayer;
+                if (GameMode != gameMode)
+                {
+                    Initialize(gameMode);
+                }
+            }
         }
 
         private void ProcessEventServiceOnSetupProtocolSucceeded(pProtocolSettings protocolSettings)
