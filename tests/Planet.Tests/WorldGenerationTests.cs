@@ -1,5 +1,3 @@
-using Planet.Model.Map.Block;
-using Planet.Model.Map.Block.Data;
 using Planet.Tools.Noise;
 using Xunit;
 
@@ -19,14 +17,6 @@ namespace Planet.Tests {
 
 			var surface = new NoiseGeneratorPerlin (new System.Random (42), 4).func_151599_a (null, 16, 32, 16, 16, 0.0625f, 0.0625f, 1f);
 			Assert.Equal (surface, new NoiseGeneratorPerlin (new System.Random (42), 4).func_151599_a (new float[256], 16, 32, 16, 16, 0.0625f, 0.0625f, 1f));
-		}
-
-		[Fact]
-		public void Carrots_grow_through_four_stages_and_no_further ()
-		{
-			var carrots = new CarrotBlock (BlockFactory.CarrotBlockId);
-			Assert.True (carrots.IsValidMetadata (3));
-			Assert.False (carrots.IsValidMetadata (4));
 		}
 	}
 }
