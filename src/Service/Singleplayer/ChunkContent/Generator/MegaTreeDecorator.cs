@@ -78,7 +78,9 @@ namespace Planet.Service.Singleplayer.ChunkContent.Generator {
                         return false;
 
                     for (var y = blockY; y < blockY + TrunkLengthMin + 2; y++) {
-                        if (!GetBlock(x, y, z).IsEmpty)
+                        // A layer of fallen snow gives way to the trunk.
+                        var cell = GetBlock(x, y, z);
+                        if (!cell.IsEmpty && cell.Id != BlockFactory.SnowId)
                             return false;
                     }
                 }

@@ -7,7 +7,7 @@ using Planet.Service.Singleplayer.ChunkContent.Biome;
 namespace Planet.Service.Singleplayer.ChunkContent.Generator {
     /// <summary>
     /// Covers the whole chunk at once: in every column of a cold biome the surface water freezes
-    /// to ice and a layer of snow falls on solid ground.
+    /// to ice and a layer of snow falls on solid ground, turning grass under it snowy.
     /// </summary>
     public class SnowDecorator : Decorator {
         /// <summary>
@@ -32,6 +32,9 @@ namespace Planet.Service.Singleplayer.ChunkContent.Generator {
                         blocks[z + ((y - 1) << 4) + (x << Chunk.SIZE_YZ_BITS)] = blockDataFactory.CreateBlockData(BlockFactory.IceId, 0, 31);
                     } else if (ground.IsObstacle && !ground.IsTransparent && blocks[z + (y << 4) + (x << Chunk.SIZE_YZ_BITS)].IsEmpty) {
                         blocks[z + (y << 4) + (x << Chunk.SIZE_YZ_BITS)] = blockDataFactory.CreateBlockData(BlockFactory.SnowId, 0, 31);
+                        // Grass under snow shows its snowy sides (metadata 1).
+                        if (ground.Id == BlockFactory.DirtWithGrassId)
+                            blocks[z + ((y - 1) << 4) + (x << Chunk.SIZE_YZ_BITS)] = blockDataFactory.CreateBlockData(BlockFactory.DirtWithGrassId, 1, 31);
                     }
                 }
             }
