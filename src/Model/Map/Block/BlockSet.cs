@@ -70,8 +70,9 @@ namespace Planet.Model.Map.Block
 			}
 
 			// An id no block is made for still gets an unknown block, so a cell that holds it keeps
-			// its value; air and the stub id stay empty.
-			for (var id = BlockFactory.AirId + 1; id < BlockFactory.StubBlockId; id++)
+			// its value; air stays empty. The stub id is one of them: the singleplayer world gives
+			// it a decorator of its own (BlockDecoratorSet), which takes its block from here.
+			for (var id = BlockFactory.AirId + 1; id <= BlockFactory.StubBlockId; id++)
 			{
 				if (_blocks[id] == null)
 				{
