@@ -65,7 +65,11 @@ namespace Planet.Service.Tools
 
         public ISetupProtocolSettings SetupProtocolSettings
         {
-            get { return _setupProtocolSettings; }
+            get
+            {
+                FollowGameType();
+                return _setupProtocolSettings;
+            }
         }
 
         public ITimeControllerManager TimeController
@@ -79,6 +83,8 @@ namespace Planet.Service.Tools
 
         /// <summary>
         /// The time controller is made anew for the mode, so ticks of the mode left behind stop.
+        /// Singleplayer has no server to send the protocol settings: its updater sets its own
+        /// rules and recipes on a fresh set.
         /// </summary>
         public void Initialize(GameMode gameMode)
         {
@@ -87,6 +93,10 @@ namespace Planet.Service.Tools
                 GameMode = gameMode;
                 _coordinatesOffsetService = _coordinatesOffsetServiceFactory.Create(gameMode.ToString());
                 _timeController.CreateTimeController(gameMode);
+                if (gameMode == Enums.GameMode.Singleplayer)
+                {
+                    InitializeProtocolSettings(new pProtocolSettings());
+                }
             }
         }
 
