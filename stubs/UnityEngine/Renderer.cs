@@ -105,6 +105,11 @@ namespace UnityEngine
 			{
 				return;
 			}
+			// A renderer of a blank prefab lacks the prefab's material, which is art not shipped: it gets a blank one.
+			if (_sharedMaterials.Length == 0 && transform.InPlaceholder())
+			{
+				_sharedMaterials = new[] { new Material((Shader)null) };
+			}
 			for (var i = 0; i < _sharedMaterials.Length; i++)
 			{
 				if (_sharedMaterials[i] != null)

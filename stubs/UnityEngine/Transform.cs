@@ -134,7 +134,7 @@ namespace UnityEngine {
 			return t;
 		}
 
-		bool InPlaceholder ()
+		internal bool InPlaceholder ()
 		{
 			for (Transform p = this; p != null; p = p.m_Parent)
 				if (p.gameObject.m_Placeholder)
