@@ -40,6 +40,15 @@ namespace Planet.Tools.NGUIExtensions
         }
 
         /// <summary>
+        /// The button is drawn with a sprite from the start, so code that looks for the sprite under
+        /// the button finds it.
+        /// </summary>
+        private void Awake()
+        {
+            _background = Background;
+        }
+
+        /// <summary>
         /// The same sprite as Background.
         /// </summary>
         public UISprite BackgroundSprite
