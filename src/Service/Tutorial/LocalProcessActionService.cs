@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Planet.Enums;
 using Planet.Model.Network.Protobuf.Action;
 using Planet.Service.Network;
 using Planet.Service.Tools;
@@ -17,6 +18,9 @@ namespace Planet.Service.Tutorial
         public LocalProcessActionService(IActionFactory actionFactory, IToolsService toolsService)
             : base(actionFactory, toolsService)
         {
+            // A server inside the game needs no connection or login: its games start from the
+            // main menu.
+            SetGameState(GameState.MainMenu);
         }
 
         public event Action<ProtoAction> Sent;
