@@ -250,9 +250,13 @@ namespace Planet.Model.Map
 			return GetBlockMaterial(GetBlockData(x, y, z).Id);
 		}
 
+		/// <summary>
+		/// Air has no block in the block set: its material is Air.
+		/// </summary>
 		public BlockMaterial GetBlockMaterial(int id)
 		{
-			return _blockSet[id].Material;
+			var block = _blockSet[id];
+			return block != null ? block.Material : BlockMaterial.Air;
 		}
 
 		/// <summary>
