@@ -242,7 +242,7 @@ namespace Planet.Model.Map
 		public bool IsAnyLiquid(AABB entityAABB)
 		{
 			return ForEachBlockIn(entityAABB, (x, y, z, blockData) =>
-				!blockData.IsStub && _blockSet[blockData.Id].Material.IsLiquid);
+				!blockData.IsStub && GetBlockMaterial(blockData.Id).IsLiquid);
 		}
 
 		public BlockMaterial GetBlockMaterial(int x, int y, int z)
@@ -295,7 +295,8 @@ namespace Planet.Model.Map
 		public int GetBlockLightOpacity(int x, int y, int z)
 		{
 			var blockData = GetBlockData(x, y, z);
-			return blockData.IsStub ? MaxLight : _blockSet[blockData.Id].LightOpacity;
+			// Air lets all light through.
+			return blockData.IsStub ? MaxLight : blockData.IsEmpty ? 0 : _blockSet[blockData.Id].LightOpacity;
 		}
 
 		public int GetBlockGlowValue(int x, int y, int z)
