@@ -445,6 +445,9 @@ namespace Planet.Model.Map
 
 		private bool StopsPrecipitation(BlockData blockData)
 		{
+			// Air has no block in the block set, and lets rain and snow through.
+			if (blockData.IsEmpty)
+				return false;
 			var material = _blockSet[blockData.Id].Material;
 			return material.BlocksMovement || material.IsLiquid;
 		}
