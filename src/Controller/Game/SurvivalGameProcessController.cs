@@ -151,6 +151,17 @@ namespace Planet.Controller.Game
             }
         }
 
+        /// <summary>
+        /// The join answer carries the survival player: its inventory and hotbar set up the
+        /// player's inventory before the base join handling, and its state shows on the HUD.
+        /// </summary>
+        protected override void ProcessEventServiceOnJoinMapSucceeded(pPlayer playerInfo, long tick)
+        {
+            InitializePlayerInventory(playerInfo.inventory, playerInfo.hotbar);
+            base.ProcessEventServiceOnJoinMapSucceeded(playerInfo, tick);
+            ProcessEventServiceOnMyPlayerUpdated(playerInfo);
+        }
+
         protected override bool CheckIntersectionBetweenBlockAndEnemies(Vector2 fingerPosition)
         {
             return _entityInteractionService.CheckIntersectionBetweenBlockAndEnemies(fingerPosition);
