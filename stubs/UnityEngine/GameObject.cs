@@ -73,6 +73,9 @@ namespace UnityEngine {
 			Component c = (Component)Activator.CreateInstance (componentType, true);
 			AttachComponent (c);
 			EngineLoop.ComponentAdded (c);
+			// A particle system comes with the renderer that draws its particles, as in the engine.
+			if (c is ParticleSystem && GetComponent (typeof (Renderer)) == null)
+				AddComponent (typeof (Renderer));
 			return c;
 		}
 
