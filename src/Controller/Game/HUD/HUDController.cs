@@ -254,7 +254,8 @@ namespace Planet.Controller.Game.HUD
         {
             get
             {
-                var deadAreas = new List<Rect>(TopButtonsController.DeadAreas)
+                // Until the top buttons have laid out (their Ready), they claim no area.
+                var deadAreas = new List<Rect>(TopButtonsController.DeadAreas ?? new List<Rect>())
                 {
                     _toolboxController.DeadArea,
                     _positionInfoController.DeadArea,
