@@ -28,7 +28,7 @@ namespace Planet.Controller.Game.Toolbox
         private readonly ITutorialCraftWindowController _tutorialCraftWindowController;
 
         public TutorialToolboxController(IToolboxView view, IHotbarController hotbarController,
-                IInventoryWindowController inventoryWindowController, ICraftWindowController craftWindowController,
+                IInventoryWindowController inventoryWindowController, ITutorialCraftWindowController craftWindowController,
                 IArmorWindowController armorWindowController, IFurnaceWindowController furnaceWindowController,
                 IChestWindowController chestWindowController, IBrewingWindowController brewingWindowController,
                 IDelayedStartLauncher delayedStartLauncher, IStatusEffectsWindowController statusEffectsWindowController,
@@ -37,9 +37,10 @@ namespace Planet.Controller.Game.Toolbox
                     furnaceWindowController, chestWindowController, brewingWindowController, delayedStartLauncher,
                     statusEffectsWindowController, privateChestWindowController)
         {
-            // The tutorial binds its own inventory and craft windows; other ones throw here.
+            // The tutorial binds its own inventory window (by the game type) and asks for its own
+            // craft window, which is bound by its interface; another inventory window throws here.
             _tutorialInventoryWindowController = (ITutorialInventoryWindowController) inventoryWindowController;
-            _tutorialCraftWindowController = (ITutorialCraftWindowController) craftWindowController;
+            _tutorialCraftWindowController = craftWindowController;
             _tutorialCraftWindowController.RecipeListItemClicked += CraftWindowControllerOnRecipeListItemClicked;
         }
 
