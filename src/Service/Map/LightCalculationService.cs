@@ -69,6 +69,7 @@ namespace Planet.Service.Map
             NightLightMap = Resources.Load<Texture2D>(lightMapsPath + "Light_night");
             FillColorMatrix(out _dayLightMatrix, DayLightMap);
             FillColorMatrix(out _nightLightMatrix, NightLightMap);
+            _currentLightMatrix = _dayLightMatrix;
         }
 
         public void Initialize(IMap map)

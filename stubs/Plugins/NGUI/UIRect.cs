@@ -48,13 +48,16 @@ public abstract class UIRect : MonoBehaviour
 		}
 	}
 
-	/// <summary>The camera that draws this rectangle: the one under its UI root, else the main one.</summary>
+	/// <summary>The camera that draws this rectangle: the one under its UI root (the top of its hierarchy when
+	/// the scene's root has no UIRoot), else the main one.</summary>
 	public Camera anchorCamera
 	{
 		get
 		{
 			var root = NGUITools.FindInParents<UIRoot>(gameObject);
-			Camera cam = root != null ? root.GetComponentInChildren<Camera>() : null;
+			Transform top = root != null ? root.transform : transform;
+			while (root == null && top.parent != null) top = top.parent;
+			Camera cam = top.GetComponentInChildren<Camera>();
 			return cam != null ? cam : Camera.main;
 		}
 	}
