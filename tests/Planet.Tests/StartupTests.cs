@@ -4,6 +4,7 @@ using System.Threading;
 using Planet.Controller;
 using Planet.Enums.View;
 using Planet.Service.Localization;
+using Planet.Service.Map;
 using Planet.View.Shared.Windows.DialogWindow;
 using Planet.View.UIRootInheritor;
 using Uniject.Impl;
@@ -49,6 +50,17 @@ namespace Planet.Tests {
 			Assert.Contains ("DialogWindow/MessageLabel=Message", texts);
 			Assert.Contains ("PositiveButton/Label=Ok", texts);
 			Assert.Contains ("NegativeButton/Label=Cancel", texts);
+		}
+
+		[Fact]
+		public void Lights_read_by_day_until_day_or_night_is_picked ()
+		{
+			var lights = new LightCalculationService ();
+			Color32 before = lights.GetLight (15, 0);
+
+			lights.UpdateLightMatrix (false);
+
+			Assert.Equal (lights.GetLight (15, 0), before);
 		}
 
 		[Fact]
