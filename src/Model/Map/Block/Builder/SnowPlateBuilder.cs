@@ -61,7 +61,7 @@ namespace Planet.Model.Map.Block.Builder
 
                     if (!onlyLight)
                     {
-                        if (direction != CardinalDirections.None)
+                        if (direction != CardinalDirections.None && block is AsymmetricBlock)
                         {
                             // The rotation is applied before the offset, so the offset is in world
                             // axes and is not rotated.
