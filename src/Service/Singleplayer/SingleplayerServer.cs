@@ -375,6 +375,15 @@ namespace Planet.Service.Singleplayer
 		/// </summary>
 		private void ProcessJoinMapAction()
 		{
+			// A new world has no spawn yet: the generator picks it, and the player is put on the
+			// ground there once the chunks around it are built.
+			if (SingleplayerPlayer.DefaultSpawnPosition == Vector3.zero)
+			{
+				SingleplayerPlayer.DefaultSpawnPosition = _mapGenerator.CreateSpawnPosition();
+				SingleplayerPlayer.SetPosition(SingleplayerPlayer.DefaultSpawnPosition);
+				MapController.InitialBuildChunksCompleted += PutPlayerOnSpawnGround;
+			}
+
 			var position = SingleplayerPlayer.Position;
 			var chunkPosition = Chunk.ToChunkPosition(position);
 			var localPosition = Chunk.ToLocalPosition(position);
@@ -397,6 +406,20 @@ namespace Planet.Service.Singleplayer
 				is_rentable = false
 			});
 			StartServices();
+		}
+
+		/// <summary>
+		/// Stands the player of a new world on the highest block of its spawn column, in the
+		/// middle of the block.
+		/// </summary>
+		private void PutPlayerOnSpawnGround()
+		{
+			MapController.InitialBuildChunksCompleted -= PutPlayerOnSpawnGround;
+			var spawn = SingleplayerPlayer.DefaultSpawnPosition;
+			var voxel = Vector3i.Unity2MapPosition(spawn);
+			var local = Chunk.ToLocalPosition(voxel);
+			var height = Map.GetChunk(Chunk.ToChunkPosition(voxel)).HeightMap[local.X][local.Z];
+			SingleplayerPlayer.SetPosition(new Vector3(spawn.x + 0.5f, height + 0.5f, spawn.z + 0.5f));
 		}
 
 		private void ProcessLeaveMapAction()
