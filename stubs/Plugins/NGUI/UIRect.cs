@@ -49,7 +49,7 @@ public abstract class UIRect : MonoBehaviour
 	}
 
 	/// <summary>The camera that draws this rectangle: the one under its UI root (the top of its hierarchy when
-	/// the scene's root has no UIRoot), else the main one.</summary>
+	/// the scene's root has no UIRoot), else the main one, else the first camera that draws its layer.</summary>
 	public Camera anchorCamera
 	{
 		get
@@ -58,7 +58,11 @@ public abstract class UIRect : MonoBehaviour
 			Transform top = root != null ? root.transform : transform;
 			while (root == null && top.parent != null) top = top.parent;
 			Camera cam = top.GetComponentInChildren<Camera>();
-			return cam != null ? cam : Camera.main;
+			if (cam != null) return cam;
+			if (Camera.main != null) return Camera.main;
+			foreach (Camera c in Camera.allCameras)
+				if ((c.cullingMask & (1 << gameObject.layer)) != 0) return c;
+			return null;
 		}
 	}
 
