@@ -24,6 +24,9 @@ public abstract class UIRect : MonoBehaviour
 	public AnchorPoint bottomAnchor = new AnchorPoint(0f);
 	public AnchorPoint topAnchor = new AnchorPoint(1f);
 
+	/// <summary>False until the rectangle has been laid out once since its anchors were set or reset.</summary>
+	protected bool anchorsFollowed;
+
 	public Transform cachedTransform
 	{
 		get { return transform; }
@@ -74,6 +77,7 @@ public abstract class UIRect : MonoBehaviour
 			leftAnchor.target = rightAnchor.target = bottomAnchor.target = topAnchor.target = null;
 			return;
 		}
+		anchorsFollowed = false;
 		var parent = cachedTransform.parent;
 		var own = GetSides(this, parent);
 		var other = GetSides(t, parent);
@@ -96,6 +100,7 @@ public abstract class UIRect : MonoBehaviour
 	/// <summary>Forgets cached anchor state; the targets are read afresh on the next update.</summary>
 	public void ResetAnchors()
 	{
+		anchorsFollowed = false;
 	}
 
 	public void ResetAndUpdateAnchors()
@@ -112,10 +117,24 @@ public abstract class UIRect : MonoBehaviour
 	/// <summary>Moves and sizes the rectangle to its anchors.</summary>
 	protected abstract void OnAnchor();
 
-	/// <summary>The per-frame update: follows the anchors.</summary>
+	/// <summary>The per-frame update: follows the anchors; a rectangle without anchors is laid out where
+	/// it stands on its first update (and again after its anchors are reset).</summary>
 	public void Update()
 	{
-		UpdateAnchors();
+		if (isAnchored)
+		{
+			OnAnchor();
+		}
+		else if (!anchorsFollowed)
+		{
+			anchorsFollowed = true;
+			OnLaidOut();
+		}
+	}
+
+	/// <summary>Called when an unanchored rectangle is laid out.</summary>
+	protected virtual void OnLaidOut()
+	{
 	}
 
 	/// <summary>

@@ -21,7 +21,8 @@ public class UIWidget : UIRect
 
 	public delegate void OnPostFillCallback(UIWidget widget, int bufferOffset, List<Vector3> verts, List<Vector2> uvs, List<Color> cols);
 
-	/// <summary>Raised when the width or height changes.</summary>
+	/// <summary>Raised when the width, height or position changes, and when the widget is first laid out
+	/// (after its anchors are set or reset).</summary>
 	public OnDimensionsChanged onChange;
 
 	/// <summary>Raised after the widget's geometry is rebuilt (in the frame after a change).</summary>
@@ -178,9 +179,19 @@ public class UIWidget : UIRect
 		var current = new Vector4(pos.x + corners[0].x, pos.y + corners[0].y, pos.x + corners[2].x, pos.y + corners[2].y);
 		var sides = GetAnchoredSides(current);
 		var offset = pivotOffset;
+		var first = !anchorsFollowed;
+		anchorsFollowed = true;
+		int w = mWidth, h = mHeight;
 		SetDimensions(Mathf.RoundToInt(sides.z - sides.x), Mathf.RoundToInt(sides.w - sides.y));
 		var newPos = new Vector3(Mathf.Lerp(sides.x, sides.z, offset.x), Mathf.Lerp(sides.y, sides.w, offset.y), pos.z);
-		if (newPos != pos) t.localPosition = newPos;
+		var moved = newPos != pos;
+		if (moved) t.localPosition = newPos;
+		if ((moved || first) && w == mWidth && h == mHeight && onChange != null) onChange();
+	}
+
+	protected override void OnLaidOut()
+	{
+		if (onChange != null) onChange();
 	}
 
 	protected virtual void OnEnable()
