@@ -414,7 +414,6 @@ namespace Planet.Controller.Game.HUD
             TopButtonsController.SetScale(ScaleToolbox);
             _toolboxController.SetScale(ScaleToolbox);
             _toolboxController.Initialize(inventory);
-            _toolboxController.CalculateHotbarSize(new AnchorAdvanced(_uiRootInheritor.Transform, new[] { 0, 0, 0, 0 }, NGUIExtensions.AnchorRelative.LeftRightBottom), _uiRootInheritor.Transform);
             _positionInfoController.SetScale(ScaleToolbox);
             MediaShareController.SetScale(ScaleToolbox);
             MediaShareController.SetParent(TopButtonsController.MenuButtonsBackground);
@@ -443,6 +442,9 @@ namespace Planet.Controller.Game.HUD
         {
             if (initialize)
             {
+                // The hotbar's buttons are laid out before the HUD is ready: Initialize fills them
+                // with the inventory afterwards.
+                _toolboxController.CalculateHotbarSize(new AnchorAdvanced(_uiRootInheritor.Transform, new[] { 0, 0, 0, 0 }, NGUIExtensions.AnchorRelative.LeftRightBottom), _uiRootInheritor.Transform);
                 _toolboxController.Reset();
                 _chatMessagesWindowController.ResetSize();
                 IsChatExpanded = false;
