@@ -51,8 +51,24 @@ namespace Uniject.Impl {
 		}
 
 		/// <summary>
+		/// The components of that type under target. When there are none, one is added to target,
+		/// as for a single component; widgets are not, since a row of widgets is laid out by its
+		/// children's names and a blank object holds none.
+		/// </summary>
+		static Array ComponentsOrCreate (Type elementType, GameObject target)
+		{
+			Array found = (Array)Call (GetComponentsInChildren, elementType, target, true);
+			if (found.Length > 0 || elementType.IsAbstract || typeof (UIWidget).IsAssignableFrom (elementType))
+				return found;
+			Array made = Array.CreateInstance (elementType, 1);
+			made.SetValue (Call (AddComponent, elementType, target), 0);
+			return made;
+		}
+
+		/// <summary>
 		/// What a [Specify] member of that type gets from the child at path: the object, its transform,
-		/// its component (added when missing), the components of that type under it, or a testable
+		/// its component (added when missing), the components of that type under it (see
+		/// ComponentsOrCreate), or a testable
 		/// component built by the kernel on that child.
 		/// </summary>
 		static object Resolve (Type type, GameObject gameObject, string path)
@@ -63,7 +79,7 @@ namespace Uniject.Impl {
 			if (type == typeof (TestableGameObject))
 				return new UnityGameObject (target);
 			if (type.IsArray && typeof (Component).IsAssignableFrom (type.GetElementType ()))
-				return Call (GetComponentsInChildren, type.GetElementType (), target, true);
+				return ComponentsOrCreate (type.GetElementType (), target);
 			if (typeof (Component).IsAssignableFrom (type)) {
 				object component = Call (GetComponent, type, target);
 				if (component == null && !type.IsAbstract)
