@@ -145,6 +145,8 @@ namespace Planet.Service.Singleplayer
 			_singleplayerChunkProvider.ChunksGenerate += AddChangedChunks;
 			EntityPhysicsService.ChunkChanged += AddChangedChunk;
 			EntityPhysicsService.EntityDestroy += EntityPhysicsServiceOnEntityDestroy;
+			// Water that freezes or snow that falls changes its chunk, which is kept for saving.
+			_updateBlockService.SetCallback(AddChangedChunk);
 		}
 
 		/// <summary>
