@@ -162,6 +162,16 @@ namespace Planet.Controller.Game
             ProcessEventServiceOnMyPlayerUpdated(playerInfo);
         }
 
+        /// <summary>
+        /// The player's view and camera are set up once the first chunks are built, keeping the
+        /// speed and jump the join answer gave.
+        /// </summary>
+        protected override void MapControllerOnInitialBuildChunksCompleted()
+        {
+            PlayerController.Initialize();
+            base.MapControllerOnInitialBuildChunksCompleted();
+        }
+
         protected override bool CheckIntersectionBetweenBlockAndEnemies(Vector2 fingerPosition)
         {
             return _entityInteractionService.CheckIntersectionBetweenBlockAndEnemies(fingerPosition);
