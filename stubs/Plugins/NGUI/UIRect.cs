@@ -24,6 +24,9 @@ public abstract class UIRect : MonoBehaviour
 	public AnchorPoint bottomAnchor = new AnchorPoint(0f);
 	public AnchorPoint topAnchor = new AnchorPoint(1f);
 
+	/// <summary>False until the rectangle has been laid out once since its anchors were set or reset.</summary>
+	protected bool anchorsFollowed;
+
 	public Transform cachedTransform
 	{
 		get { return transform; }
@@ -49,7 +52,7 @@ public abstract class UIRect : MonoBehaviour
 	}
 
 	/// <summary>The camera that draws this rectangle: the one under its UI root (the top of its hierarchy when
-	/// the scene's root has no UIRoot), else the main one.</summary>
+	/// the scene's root has no UIRoot), else the main one, else the first camera that draws its layer.</summary>
 	public Camera anchorCamera
 	{
 		get
@@ -58,7 +61,11 @@ public abstract class UIRect : MonoBehaviour
 			Transform top = root != null ? root.transform : transform;
 			while (root == null && top.parent != null) top = top.parent;
 			Camera cam = top.GetComponentInChildren<Camera>();
-			return cam != null ? cam : Camera.main;
+			if (cam != null) return cam;
+			if (Camera.main != null) return Camera.main;
+			foreach (Camera c in Camera.allCameras)
+				if ((c.cullingMask & (1 << gameObject.layer)) != 0) return c;
+			return null;
 		}
 	}
 
@@ -70,6 +77,7 @@ public abstract class UIRect : MonoBehaviour
 			leftAnchor.target = rightAnchor.target = bottomAnchor.target = topAnchor.target = null;
 			return;
 		}
+		anchorsFollowed = false;
 		var parent = cachedTransform.parent;
 		var own = GetSides(this, parent);
 		var other = GetSides(t, parent);
@@ -92,6 +100,7 @@ public abstract class UIRect : MonoBehaviour
 	/// <summary>Forgets cached anchor state; the targets are read afresh on the next update.</summary>
 	public void ResetAnchors()
 	{
+		anchorsFollowed = false;
 	}
 
 	public void ResetAndUpdateAnchors()
@@ -108,10 +117,24 @@ public abstract class UIRect : MonoBehaviour
 	/// <summary>Moves and sizes the rectangle to its anchors.</summary>
 	protected abstract void OnAnchor();
 
-	/// <summary>The per-frame update: follows the anchors.</summary>
+	/// <summary>The per-frame update: follows the anchors; a rectangle without anchors is laid out where
+	/// it stands on its first update (and again after its anchors are reset).</summary>
 	public void Update()
 	{
-		UpdateAnchors();
+		if (isAnchored)
+		{
+			OnAnchor();
+		}
+		else if (!anchorsFollowed)
+		{
+			anchorsFollowed = true;
+			OnLaidOut();
+		}
+	}
+
+	/// <summary>Called when an unanchored rectangle is laid out.</summary>
+	protected virtual void OnLaidOut()
+	{
 	}
 
 	/// <summary>
