@@ -47,7 +47,6 @@ using Planet.Tools.Extensions;
 using Planet.Tools.Map;
 using Planet.Scripts.Enums.View;
 using Planet.View.Shared.TopNotification;
-using UnityEngine.SceneManagement;
 using Vector2 = UnityEngine.Vector2;
 using Vector3 = UnityEngine.Vector3;
 

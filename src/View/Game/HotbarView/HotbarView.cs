@@ -14,7 +14,6 @@ using Uniject;
 using Uniject.Impl;
 using Uniject.Interface;
 using UnityEngine;
-using UnityEngine.Events;
 
 namespace Planet.View.Game.HotbarView {
   /// <summary>
