@@ -24,15 +24,20 @@ namespace Player {
 		static readonly Dictionary<KeyCode, int> s_Keys = new Dictionary<KeyCode, int> ();
 		static readonly Queue<Vector2> s_Finger = new Queue<Vector2> ();
 		static int s_FramesToRun;
+		// A widget held by `press`, and the frames left before it is let go.
+		static GameObject s_Pressed;
+		static int s_PressFrames, s_PressLength;
 
 		public static int Main (string[] args)
 		{
+			// --development: a development build, as the engine's Development Build setting makes it.
+			EngineLoop.DevelopmentBuild = Array.IndexOf (args, "--development") >= 0;
 			EngineLoop.LogWritten += OnLog;
 			Thread reader = new Thread (ReadInput) { IsBackground = true, Name = "stdin" };
 			reader.Start ();
 			CreateScene ();
 			while (!EngineLoop.QuitRequested) {
-				if (s_FramesToRun > 0 || s_Keys.Count > 0 || s_Finger.Count > 0) {
+				if (s_FramesToRun > 0 || s_Keys.Count > 0 || s_Finger.Count > 0 || s_Pressed != null) {
 					RunFrame ();
 					continue;
 				}
@@ -94,6 +99,8 @@ namespace Player {
 			}
 			if (s_FramesToRun > 0)
 				s_FramesToRun--;
+			if (s_Pressed != null && --s_PressFrames <= 0)
+				Release ();
 			Pace ();
 		}
 
@@ -132,6 +139,12 @@ namespace Player {
 					break;
 				case "type":
 					TypeText (rest);
+					break;
+				case "press":
+					Press (words);
+					break;
+				case "set":
+					SetValue (rest);
 					break;
 				case "key":
 					Key (words);
@@ -249,6 +262,60 @@ namespace Player {
 				return;
 			}
 			go.SendMessage ("OnClick", SendMessageOptions.DontRequireReceiver);
+		}
+
+		// `press PATH [N]`: NGUI's press on the widget, OnPress(true), N frames (default 1), OnPress(false), then
+		// OnClick when the press was short (under a second), as UICamera sends them. The path may be "quoted".
+		static void Press (string[] words)
+		{
+			int n = 1;
+			int last = words.Length;
+			if (last > 2 && int.TryParse (words[last - 1], NumberStyles.Integer, CultureInfo.InvariantCulture, out n))
+				last--;
+			else
+				n = 1;
+			string path = string.Join (" ", words, 1, last - 1).Trim ('"');
+			GameObject go = Find (path, "press");
+			if (go == null)
+				return;
+			go.SendMessage ("OnPress", true, SendMessageOptions.DontRequireReceiver);
+			s_Pressed = go;
+			s_PressFrames = s_PressLength = Math.Max (1, n);
+		}
+
+		static void Release ()
+		{
+			GameObject go = s_Pressed;
+			s_Pressed = null;
+			if (go == null)
+				return;
+			go.SendMessage ("OnPress", false, SendMessageOptions.DontRequireReceiver);
+			int rate = Application.targetFrameRate;
+			if (go != null && s_PressLength < (rate > 0 ? rate : 30))
+				go.SendMessage ("OnClick", SendMessageOptions.DontRequireReceiver);
+		}
+
+		// `set PATH VALUE`: moves a slider or progress bar there to VALUE as a drag would: its float `value` is set,
+		// which raises its onChange.
+		static void SetValue (string rest)
+		{
+			int space = rest.LastIndexOf (' ');
+			GameObject go = space > 0 ? Find (rest.Substring (0, space).Trim ().Trim ('"'), "set") : null;
+			if (go == null)
+				return;
+			float value = Float (rest.Substring (space + 1));
+			foreach (Component c in go.GetComponents<Component> ()) {
+				PropertyInfo p = c.GetType ().GetProperty ("value", BindingFlags.Public | BindingFlags.Instance);
+				if (p == null || !p.CanWrite || p.PropertyType != typeof (float))
+					continue;
+				try {
+					p.SetValue (c, value, null);
+				} catch (TargetInvocationException e) {
+					Debug.LogException (e.InnerException ?? e);
+				}
+				return;
+			}
+			Console.WriteLine ("set: no slider or bar with a value at " + rest.Substring (0, space));
 		}
 
 		static bool HasMethod (GameObject go, string name)

@@ -5,7 +5,7 @@ using UnityEngine.Internal;
 
 namespace UnityEngine {
 	public static class Debug {
-		public static bool isDebugBuild { get { return false; } }
+		public static bool isDebugBuild { get { return EngineLoop.DevelopmentBuild; } }
 
 		public static void Log (object message) { Write (LogType.Log, message); }
 		public static void Log (object message, Object context) { Write (LogType.Log, message); }

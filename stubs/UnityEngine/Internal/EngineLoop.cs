@@ -30,6 +30,9 @@ namespace UnityEngine.Internal {
 		/// <summary>Set by Application.Quit; the player stops when it sees it.</summary>
 		public static bool QuitRequested { get; internal set; }
 
+		/// <summary>Set by the player's --development: Debug.isDebugBuild answers it.</summary>
+		public static bool DevelopmentBuild { get; set; }
+
 		/// <summary>Each line of the game's log (message, stack trace, type), as Debug writes it.</summary>
 		public static event Action<string, string, LogType> LogWritten;
 

@@ -1,0 +1,55 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Text;
+
+namespace Planet.Tests {
+	/// <summary>
+	/// Runs the stand-in player (Player.exe, the game from Planet.InjectionRoot) as a user does: its own data
+	/// folder (PLANET_DATA), the commands typed on its standard input, and all it prints (standard output and
+	/// error) as the result.
+	/// </summary>
+	public static class PlayerRunner {
+		public static string NewDataDir ()
+		{
+			string dir = Path.Combine (Path.GetTempPath (), "planet-test-" + Guid.NewGuid ().ToString ("N"));
+			Directory.CreateDirectory (dir);
+			return dir;
+		}
+
+		public static string Run (string dataDir, string commands, params string[] args)
+		{
+			string exe = Path.Combine (AppDomain.CurrentDomain.BaseDirectory, "Player.exe");
+			bool mono = Type.GetType ("Mono.Runtime") != null;
+			string arguments = string.Join (" ", args);
+			var start = new ProcessStartInfo (mono ? "mono" : exe, mono ? "\"" + exe + "\" " + arguments : arguments) {
+				UseShellExecute = false,
+				RedirectStandardInput = true,
+				RedirectStandardOutput = true,
+				RedirectStandardError = true,
+				WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory,
+			};
+			start.EnvironmentVariables["PLANET_DATA"] = dataDir;
+			var output = new StringBuilder ();
+			using (var process = new Process { StartInfo = start }) {
+				DataReceivedEventHandler append = (sender, e) => {
+					if (e.Data != null)
+						lock (output)
+							output.AppendLine (e.Data);
+				};
+				process.OutputDataReceived += append;
+				process.ErrorDataReceived += append;
+				process.Start ();
+				process.BeginOutputReadLine ();
+				process.BeginErrorReadLine ();
+				process.StandardInput.Write (commands.Replace ("\r", "") + "\nquit\n");
+				process.StandardInput.Close ();
+				if (!process.WaitForExit (10 * 60 * 1000))
+					process.Kill ();
+				process.WaitForExit ();
+			}
+			lock (output)
+				return output.ToString ();
+		}
+	}
+}
