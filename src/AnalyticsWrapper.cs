@@ -5,8 +5,7 @@ namespace Planet
 {
     /// <summary>
     /// The game's door to its analytics service: a session, and events with or without
-    /// parameters. No analytics service is reachable, so events are accepted and dropped; with
-    /// logging on they show in the game's log.
+    /// parameters. Events are accepted and dropped; with logging on they show in the game's log.
     /// </summary>
     public static class AnalyticsWrapper
     {

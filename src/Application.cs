@@ -340,7 +340,6 @@ namespace Planet
         private void LicenseVerificationOnResult(bool result)
         {
             // The result may arrive off the main thread, so handling is moved to the main thread.
-            // addUnique is false so that every result gets handled.
             _threadController.AddTaskToMainThread(() =>
             {
                 SLogger.Log(SLogger.LogComponents.Network, () => "Application - LicenseVerificationResult; result: " + result);

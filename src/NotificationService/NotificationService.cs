@@ -4,7 +4,7 @@ namespace Planet.NotificationService
 {
     /// <summary>
     /// Local notifications: reminders the device shows after a delay, even with the game closed.
-    /// This device has no notification area, so reminders are only written to the game's log.
+    /// Reminders are written to the game's log and not shown.
     /// </summary>
     public static class NotificationService
     {
@@ -24,7 +24,7 @@ namespace Planet.NotificationService
         }
 
         /// <summary>
-        /// Clears the count of unread reminders on the game's icon; none is ever shown here.
+        /// Clears the count of unread reminders on the game's icon; with none shown, nothing to clear.
         /// </summary>
         public static void ClearIconBadgeNumber()
         {

@@ -5,8 +5,7 @@ namespace Planet.Tools
 {
     /// <summary>
     /// Converts between screen pixels and density-independent pixels (dp), 1 dp being one pixel
-    /// of a 160 dpi screen. The engine here reports no screen density, so the screen counts as
-    /// 160 dpi.
+    /// of a 160 dpi screen. The screen counts as 160 dpi, so a dp is one pixel.
     /// </summary>
     public static class DisplayMetricsUtil
     {

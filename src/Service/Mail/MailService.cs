@@ -4,8 +4,8 @@ namespace Planet.Service.Mail
     using Planet.Tools;
 
     /// <summary>
-    /// Email for parental control. No mail service is reachable from here: an address is checked
-    /// by its form alone, and no mail can be sent.
+    /// Email for parental control: an address is checked by its form alone, and sending a mail
+    /// always answers not sent.
     /// </summary>
     public class MailService : IMailService
     {

@@ -8,8 +8,8 @@ using Uniject.Interface;
 namespace Planet.Service.Network
 {
     /// <summary>
-    /// A connection to a game server over UDT, the reliable protocol on top of UDP. No UDT
-    /// library is part of this build, so every attempt to connect fails.
+    /// A connection to a game server over UDT, the reliable protocol on top of UDP. It holds no
+    /// UDT transport: every attempt to connect fails.
     /// </summary>
     public class UDTNetworkService : INetworkService
     {

@@ -3,8 +3,8 @@ namespace Planet.Service.Notification
     using Planet.Tools;
 
     /// <summary>
-    /// Push messages from the game's servers. No push messaging service is reachable from this
-    /// device, so there is no token to report and the game is never opened from a message.
+    /// Push messages from the game's servers: it holds no device token to report, and no message
+    /// ever opened the game.
     /// </summary>
     public class FirebaseNotificationService : IFirebaseNotificationService
     {

@@ -28,8 +28,8 @@ namespace Planet.Model.Map.Item
 
         public ItemShears CreateShears()
         {
-            // The chained setters must keep returning the concrete item type, or this expression
-            // would no longer convert to ItemShears. The same holds for every typed method below.
+            // The chained setters return Item; the cast gives back the concrete type, as in every
+            // typed method below.
             return (ItemShears) new ItemShears(359)
                 .SetKeyName(LangResources.Items.Shears)
                 .SetDontAddToPalette(true)
