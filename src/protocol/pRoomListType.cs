@@ -6,14 +6,14 @@ namespace protocol
 	public enum pRoomListType
 	{
 		[ProtoEnum(Name = @"TYPE_ALL")]
-		TYPE_ALL = 0,
+		TYPE_ALL = 4,
 		[ProtoEnum(Name = @"TYPE_PUBLIC")]
-		TYPE_PUBLIC = 1,
+		TYPE_PUBLIC = 2,
 		[ProtoEnum(Name = @"TYPE_FRIENDS")]
-		TYPE_FRIENDS = 2,
+		TYPE_FRIENDS = 3,
 		[ProtoEnum(Name = @"TYPE_OWN")]
-		TYPE_OWN = 3,
+		TYPE_OWN = 0,
 		[ProtoEnum(Name = @"TYPE_OWN_FRIENDS")]
-		TYPE_OWN_FRIENDS = 4
+		TYPE_OWN_FRIENDS = 1
 	}
 }
