@@ -1,0 +1,151 @@
+// Playing online on the multiplayer stand-in: chunks to the players who subscribe to them, blocks put and
+// dug, the hand, moves, chat, the players list and teleports, each sent on to the room.
+using System;
+using System.Linq;
+using protocol;
+
+namespace Server {
+	public partial class GameServer {
+		[On (pMessage.Type.SUBSCRIBE_CHUNKS_ACTION)]
+		void SubscribeChunks (Session session, pMessage message)
+		{
+			if (session.Room == null) {
+				Send (session, new pMessage { type = pMessage.Type.SUBSCRIBE_CHUNKS_FAILED_EVENT, subscribe_chunks_failed_event = new pSubscribeChunksFailedEvent { error_code = ActionError.UserNotLoggedIn } });
+				return;
+			}
+			foreach (pChunkPosition position in message.subscribe_chunks_action.chunk_positions) {
+				var key = new ChunkKey (position.x, position.z);
+				session.Subscribed.Add (key);
+				SendChunk (session, key);
+			}
+		}
+
+		[On (pMessage.Type.UNSUBSCRIBE_CHUNKS_ACTION)]
+		void UnsubscribeChunks (Session session, pMessage message)
+		{
+			foreach (pChunkPosition position in message.unsubscribe_chunks_action.chunk_positions)
+				session.Subscribed.Remove (new ChunkKey (position.x, position.z));
+		}
+
+		public void SendChunk (Session session, ChunkKey key)
+		{
+			Room room = session.Room;
+			long now = DateTime.UtcNow.Ticks;
+			bool spawn = key.X == 0 && key.Z == 0;
+			var chunk = new pChunkDataEvent {
+				chunk_position = new pChunkPosition { x = key.X, z = key.Z }, is_spawn = spawn, is_rentable = room.IsRentable && !spawn,
+				packed_tdls = room.World.Pack (key),
+			};
+			if (room.Renters.ContainsKey (key) && room.Renters[key].Value > now) {
+				chunk.renter_id = room.Renters[key].Key;
+				chunk.rent_time_left = (room.Renters[key].Value - now) / TimeSpan.TicksPerMillisecond;
+			}
+			Send (session, new pMessage { type = pMessage.Type.CHUNK_DATA_EVENT, chunk_data_event = chunk });
+		}
+
+		[On (pMessage.Type.PUT_BLOCK_ACTION)]
+		void PutBlock (Session session, pMessage message)
+		{
+			Room room = session.Room;
+			pPutBlockAction action = message.put_block_action;
+			var key = new ChunkKey (action.chunk_position.x, action.chunk_position.z);
+			ActionError? error = null;
+			if (room == null || session.Account == null)
+				error = ActionError.UserNotLoggedIn;
+			else if (!session.Subscribed.Contains (key))
+				error = ActionError.NoSubscribedChunk;
+			else if (!CanEdit (session.Account, room))
+				error = ActionError.ChunkAccessRefused;
+			else if (room.Renters.ContainsKey (key) && room.Renters[key].Key != session.Account.Id && room.Renters[key].Value > DateTime.UtcNow.Ticks)
+				error = ActionError.PrivateChunkPutBlockRestriction;
+			else if (action.block_index < 0 || action.block_index >= 16 * 16 * room.World.Height)
+				error = ActionError.InvalidBlockIndex;
+			if (error != null) {
+				Send (session, new pMessage { type = pMessage.Type.PUT_BLOCK_FAILED_EVENT, put_block_failed_event = new pPutBlockFailedEvent { error_code = error.Value } });
+				return;
+			}
+			room.World.Set (key, action.block_index, action.block_tdl);
+			var put = new pPutBlockEvent { user_id = session.Account.Id, chunk_position = action.chunk_position, block_index = action.block_index, block_tdl = action.block_tdl };
+			foreach (Session other in InRoom (room).Where (s => s != session && s.Subscribed.Contains (key)))
+				Send (other, new pMessage { type = pMessage.Type.PUT_BLOCK_EVENT, put_block_event = put });
+		}
+
+		[On (pMessage.Type.HAND_ACTION)]
+		void Hand (Session session, pMessage message)
+		{
+			if (session.Room == null || session.Account == null)
+				return;
+			var hand = new pHandEvent { user_id = session.Account.Id, gesture = message.hand_action.gesture };
+			foreach (Session other in InRoom (session.Room).Where (s => s != session))
+				Send (other, new pMessage { type = pMessage.Type.HAND_EVENT, hand_event = hand });
+		}
+
+		[On (pMessage.Type.PLAYER_MOVE_ACTION)]
+		void PlayerMove (Session session, pMessage message)
+		{
+			if (session.Room == null || session.Account == null)
+				return;
+			pPlayerMoveAction action = message.player_move_action;
+			session.Position = action.player_position;
+			SendMove (session, action.type, false);
+		}
+
+		void SendMove (Session session, pMovementType type, bool instant)
+		{
+			var move = new pPlayerMoveEvent { user_id = session.Account.Id, player_position = session.Position, type = type, is_instant = instant };
+			foreach (Session other in InRoom (session.Room).Where (s => s != session))
+				Send (other, new pMessage { type = pMessage.Type.PLAYER_MOVE_EVENT, player_move_event = move });
+		}
+
+		[On (pMessage.Type.CHAT_ACTION)]
+		void Chat (Session session, pMessage message)
+		{
+			string text = message.chat_action.message;
+			if (session.Room == null || session.Account == null || string.IsNullOrEmpty (text) || text.Length > 100) {
+				Send (session, new pMessage { type = pMessage.Type.CHAT_FAILED_EVENT, chat_failed_event = new pChatFailedEvent { error_code = ActionError.ChatMessageInvalid } });
+				return;
+			}
+			var chat = new pChatEvent { source = PlayerOf (session), message = text };
+			foreach (Session other in InRoom (session.Room))
+				Send (other, new pMessage { type = pMessage.Type.CHAT_EVENT, chat_event = chat });
+		}
+
+		[On (pMessage.Type.LIST_PLAYERS_ACTION)]
+		void ListPlayers (Session session, pMessage message)
+		{
+			if (session.Room == null)
+				return;
+			var list = new pPlayerListEvent ();
+			list.players.AddRange (InRoom (session.Room).Select (PlayerOf));
+			Send (session, new pMessage { type = pMessage.Type.PLAYER_LIST_EVENT, player_list_event = list });
+		}
+
+		[On (pMessage.Type.TELEPORT_ACTION)]
+		void Teleport (Session session, pMessage message)
+		{
+			Room room = session.Room;
+			pTeleportAction action = message.teleport_action;
+			pMapPosition target = null;
+			ActionError error = ActionError.InvalidTeleportPosition;
+			if (room != null && action.target_user_id != 0) {
+				Session other = InRoom (room).FirstOrDefault (s => s.Account.Id == action.target_user_id);
+				if (other != null)
+					target = other.Position;
+				else
+					error = ActionError.PlayerNotFound;
+			} else if (room != null && action.target_chunk_position != null) {
+				pChunkPosition chunk = action.target_chunk_position;
+				int half = room.MapSize / 2;
+				if (room.MapSize == 0 || chunk.x >= -half && chunk.x < half && chunk.z >= -half && chunk.z < half)
+					target = new pMapPosition { chunk_position = chunk, x = 8.5f, y = World.GroundHeight (chunk.x * 16 + 8, chunk.z * 16 + 8) + 1, z = 8.5f };
+			}
+			if (target == null) {
+				Send (session, new pMessage { type = pMessage.Type.TELEPORT_FAILED_EVENT, teleport_failed_event = new pTeleportFailedEvent { error_code = error } });
+				return;
+			}
+			session.Position = new pMapPosition { chunk_position = new pChunkPosition { x = target.chunk_position.x, z = target.chunk_position.z }, x = target.x, y = target.y, z = target.z, yaw = target.yaw, pitch = target.pitch };
+			Send (session, new pMessage { type = pMessage.Type.TELEPORT_SUCCEEDED_EVENT, teleport_succeeded_event = new pTeleportSucceededEvent { player_position = session.Position } });
+			SendMove (session, pMovementType.STANDING, true);
+		}
+	}
+}
