@@ -67,6 +67,7 @@ namespace Server {
 			}
 			var list = new pRoomListEvent { type = type };
 			list.rooms.AddRange (rooms.Select (r => r.ToRoom ()));
+			Log (session, string.Format ("  {0}: {1}", type, string.Join (", ", list.rooms.Select (r => r.name))));
 			Send (session, new pMessage { type = pMessage.Type.ROOM_LIST_EVENT, room_list_event = list });
 		}
 

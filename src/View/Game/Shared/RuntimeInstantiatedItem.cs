@@ -17,11 +17,12 @@ namespace Planet.View.Game.Shared
         }
 
         /// <summary>
-        /// Names the object and puts it under parent at the parent's origin, unrotated and at unit
-        /// scale.
+        /// Names the object, puts it under parent at the parent's origin, unrotated and at unit
+        /// scale, and shows it (a pooled item is hidden while it waits in the pool).
         /// </summary>
         protected void Initialize(ITransform parent, string name)
         {
+            Enabled = true;
             Obj.name = name;
             Obj.Transform.Parent = parent;
             Obj.Transform.LocalPosition = Vector3.zero;
