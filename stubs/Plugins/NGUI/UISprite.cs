@@ -34,9 +34,13 @@ public class UISprite : UIBasicSprite
 		}
 	}
 
-	/// <summary>The atlas entry for spriteName, or null.</summary>
+	/// <summary>
+	/// The atlas entry for spriteName, or null; on the shared empty atlas, a blank sprite of that
+	/// name (no borders) stands for any sprite.
+	/// </summary>
 	public UISpriteData GetAtlasSprite()
 	{
+		if (atlas == UIAtlas.Empty) return new UISpriteData { name = mSpriteName };
 		return atlas.GetSprite(mSpriteName);
 	}
 }
