@@ -70,6 +70,9 @@ namespace UnityEngine {
 
 		public Component AddComponent (Type componentType)
 		{
+			foreach (RequireComponent r in componentType.GetCustomAttributes (typeof (RequireComponent), true))
+				if (GetComponent (r.m_Type) == null)
+					AddComponent (r.m_Type);
 			Component c = (Component)Activator.CreateInstance (componentType, true);
 			AttachComponent (c);
 			EngineLoop.ComponentAdded (c);

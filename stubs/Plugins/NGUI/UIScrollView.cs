@@ -1,6 +1,7 @@
 // Part of the NGUI stand-in: scrolls its content (the widgets under it) inside its panel's region.
 using UnityEngine;
 
+[RequireComponent(typeof(UIPanel))]
 public class UIScrollView : MonoBehaviour
 {
 	private enum Movement
@@ -32,11 +33,7 @@ public class UIScrollView : MonoBehaviour
 
 	public UIPanel panel
 	{
-		get
-		{
-			var p = GetComponent<UIPanel>();
-			return p != null ? p : gameObject.AddComponent<UIPanel>();
-		}
+		get { return GetComponent<UIPanel>(); }
 	}
 
 	/// <summary>The content's bounds in the scroll view's space.</summary>
