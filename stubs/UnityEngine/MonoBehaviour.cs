@@ -6,6 +6,8 @@ namespace UnityEngine {
 	public class MonoBehaviour : Behaviour {
 		internal bool m_Awoken;
 		internal bool m_Started;
+		// The frame in which it was last enabled: its Update, FixedUpdate and LateUpdate start in the next one.
+		internal int m_EnabledFrame = -1;
 
 		public Coroutine StartCoroutine (IEnumerator routine)
 		{

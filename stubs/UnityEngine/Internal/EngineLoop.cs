@@ -141,7 +141,7 @@ namespace UnityEngine.Internal {
 				return;
 			Wake (mb);
 			if (mb.m_Enabled && !mb.m_Destroyed && mb.gameObject.activeInHierarchy)
-				Messages.Call (mb, "OnEnable");
+				Enable (mb);
 		}
 
 		// A fresh clone: its scripts are registered, then woken in hierarchy order.
@@ -178,7 +178,7 @@ namespace UnityEngine.Internal {
 				if (active) {
 					Wake (mb);
 					if (mb.m_Enabled && !mb.m_Destroyed && go.activeInHierarchy)
-						Messages.Call (mb, "OnEnable");
+						Enable (mb);
 				} else {
 					if (mb.m_Enabled && mb.m_Awoken)
 						Messages.Call (mb, "OnDisable");
@@ -196,7 +196,17 @@ namespace UnityEngine.Internal {
 			if (mb == null || mb.m_Destroyed || b.gameObject == null || !b.gameObject.m_InScene || !b.gameObject.activeInHierarchy)
 				return;
 			Wake (mb);
-			Messages.Call (mb, mb.m_Enabled ? "OnEnable" : "OnDisable");
+			if (mb.m_Enabled)
+				Enable (mb);
+			else
+				Messages.Call (mb, "OnDisable");
+		}
+
+		// OnEnable; a behaviour enabled during a frame is updated from the next frame on, as in the engine.
+		static void Enable (MonoBehaviour mb)
+		{
+			mb.m_EnabledFrame = Time.frameCount;
+			Messages.Call (mb, "OnEnable");
 		}
 
 		// Nothing is drawn; each enabled camera still announces its render to Camera.onPreRender/onPostRender.
@@ -217,7 +227,7 @@ namespace UnityEngine.Internal {
 		static void CallEach (MonoBehaviour[] behaviours, string method, bool activeOnly = true)
 		{
 			foreach (MonoBehaviour mb in behaviours) {
-				if (mb.m_Destroyed || (activeOnly && (!mb.m_Started || !mb.isActiveAndEnabled)))
+				if (mb.m_Destroyed || (activeOnly && (!mb.m_Started || !mb.isActiveAndEnabled || mb.m_EnabledFrame == Time.frameCount)))
 					continue;
 				System.Reflection.MethodInfo m = Messages.Find (mb.GetType (), method);
 				if (m != null)
