@@ -23,8 +23,13 @@ namespace UnityEngine {
 
 		public static Vector3 mousePosition { get { return s_MousePosition; } }
 
-		// No joystick or mouse axes are fed: every axis rests at 0.
-		public static float GetAxis (string axisName) { return 0f; }
+		// "Mouse X" follows the finger: its move this frame in pixels at the default sensitivity, 0.1. Other axes rest at 0.
+		public static float GetAxis (string axisName)
+		{
+			if (axisName == "Mouse X" && s_Touches.Length > 0)
+				return s_Touches[0].deltaPosition.x * 0.1f;
+			return 0f;
+		}
 
 		public static int touchCount { get { return s_Touches.Length; } }
 		public static Touch[] touches { get { return (Touch[])s_Touches.Clone (); } }

@@ -66,6 +66,18 @@ namespace UnityEngine
 			Array.Copy(colors, _pixels, colors.Length);
 		}
 
+		// Copies the source rectangle of the frame to destX, destY. Nothing is drawn, so the frame is opaque black.
+		public void ReadPixels(Rect source, int destX, int destY)
+		{
+			for (var y = Math.Max(0, destY); y < Math.Min(m_Height, destY + (int)source.height); y++)
+			{
+				for (var x = Math.Max(0, destX); x < Math.Min(m_Width, destX + (int)source.width); x++)
+				{
+					_pixels[y * m_Width + x] = new Color32(0, 0, 0, 255);
+				}
+			}
+		}
+
 		// Uploading to a graphics card is not done here: the pixels are already where they are read.
 		public void Apply()
 		{

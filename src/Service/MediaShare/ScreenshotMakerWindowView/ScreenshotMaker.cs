@@ -16,13 +16,11 @@ namespace Planet.Service.MediaShare.ScreenshotMakerWindowView
             StartCoroutine(CaptureAtEndOfFrame());
         }
 
-        /// <summary>
-        /// The engine here draws nothing, so the captured picture is a blank screen-sized one.
-        /// </summary>
         private IEnumerator CaptureAtEndOfFrame()
         {
             yield return new WaitForEndOfFrame();
-            var texture = new Texture2D(Screen.width, Screen.height);
+            var texture = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, false);
+            texture.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0);
             texture.Apply();
             Action<Texture2D> handler = ScreenshotTaken;
             if (handler != null)
