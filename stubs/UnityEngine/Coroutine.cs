@@ -5,7 +5,6 @@ using System.Collections.Generic;
 namespace UnityEngine {
 	public sealed class Coroutine : YieldInstruction {
 		internal readonly MonoBehaviour m_Owner;
-		internal readonly IEnumerator m_Routine;
 		internal readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator> ();
 		internal bool m_Done;
 		// What it waits for: the next frame (m_ResumeFrame), a time, the end of the frame or another operation.
@@ -19,7 +18,6 @@ namespace UnityEngine {
 		internal Coroutine (MonoBehaviour owner, IEnumerator routine)
 		{
 			m_Owner = owner;
-			m_Routine = routine;
 			m_Stack.Push (routine);
 		}
 	}

@@ -168,35 +168,6 @@ namespace UnityEngine {
 				Debug.LogError ("SendMessage " + methodName + " has no receiver!");
 		}
 
-		public void SendMessageUpwards (string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			bool received = false;
-			for (Transform t = m_Transform; t != null; t = t.parent)
-				received |= Messages.Send (t.gameObject, methodName, value);
-			if (!received && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError ("SendMessage " + methodName + " has no receiver!");
-		}
-
-		public void SendMessageUpwards (string methodName, SendMessageOptions options) { SendMessageUpwards (methodName, null, options); }
-
-		public void BroadcastMessage (string methodName) { BroadcastMessage (methodName, null, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage (string methodName, object parameter) { BroadcastMessage (methodName, parameter, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage (string methodName, SendMessageOptions options) { BroadcastMessage (methodName, null, options); }
-
-		public void BroadcastMessage (string methodName, object parameter, SendMessageOptions options)
-		{
-			if (!Broadcast (methodName, parameter) && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError ("BroadcastMessage " + methodName + " has no receiver!");
-		}
-
-		bool Broadcast (string methodName, object parameter)
-		{
-			bool received = Messages.Send (this, methodName, parameter);
-			foreach (Transform child in m_Transform.m_Children.ToArray ())
-				received |= child.gameObject.Broadcast (methodName, parameter);
-			return received;
-		}
-
 		// Finds an active object by name, or by path when the name holds '/'.
 		public static GameObject Find (string name)
 		{

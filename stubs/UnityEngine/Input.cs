@@ -13,15 +13,9 @@ namespace UnityEngine {
 		static bool s_NextFingerDown;
 		static Vector3 s_MousePosition;
 
-		public static bool GetKey (KeyCode key) { return s_Held.Contains (key); }
-		public static bool GetKeyDown (KeyCode key) { return s_Held.Contains (key) && !s_HeldLastFrame.Contains (key); }
 		public static bool GetKeyUp (KeyCode key) { return !s_Held.Contains (key) && s_HeldLastFrame.Contains (key); }
 
 		public static bool GetMouseButton (int button) { return button == 0 && s_FingerDown; }
-		public static bool GetMouseButtonDown (int button) { return button == 0 && s_FingerDown && !s_FingerWasDown; }
-		public static bool GetMouseButtonUp (int button) { return button == 0 && !s_FingerDown && s_FingerWasDown; }
-
-		public static Vector3 mousePosition { get { return s_MousePosition; } }
 
 		// "Mouse X" follows the finger: its move this frame in pixels at the default sensitivity, 0.1. Other axes rest at 0.
 		public static float GetAxis (string axisName)

@@ -14,13 +14,6 @@ namespace UnityEngine {
 			return EngineLoop.StartCoroutine (this, routine);
 		}
 
-		public void StopCoroutine (IEnumerator routine) { EngineLoop.StopCoroutines (this, routine, null); }
-		public void StopCoroutine (Coroutine routine) { EngineLoop.StopCoroutines (this, null, routine); }
-		public void StopAllCoroutines () { EngineLoop.StopAllCoroutines (this); }
-
-		public void Invoke (string methodName, float time) { EngineLoop.AddInvoke (this, methodName, time, -1f); }
-		public void InvokeRepeating (string methodName, float time, float repeatRate) { EngineLoop.AddInvoke (this, methodName, time, repeatRate); }
-		public void CancelInvoke () { EngineLoop.CancelInvoke (this, null); }
-		public void CancelInvoke (string methodName) { EngineLoop.CancelInvoke (this, methodName); }
+		public void Invoke (string methodName, float time) { EngineLoop.AddInvoke (this, methodName, time); }
 	}
 }

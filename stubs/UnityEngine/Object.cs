@@ -1,6 +1,5 @@
 // Part of the engine stand-in (UnityEngine): base of every engine object; a destroyed object equals null.
 using System;
-using System.Collections.Generic;
 using UnityEngine.Internal;
 
 namespace UnityEngine {
@@ -30,10 +29,6 @@ namespace UnityEngine {
 					m_Name = value;
 			}
 		}
-
-		public HideFlags hideFlags { get; set; }
-
-		public int GetInstanceID () { return m_InstanceID; }
 
 		public override int GetHashCode () { return m_InstanceID; }
 
@@ -91,13 +86,6 @@ namespace UnityEngine {
 
 		public static void DestroyObject (Object obj) { Destroy (obj, 0f); }
 
-		public static void DestroyImmediate (Object obj)
-		{
-			if ((object)obj == null)
-				return;
-			EngineLoop.DestroyNow (obj);
-		}
-
 		public static void DontDestroyOnLoad (Object target)
 		{
 			// One scene is ever loaded here: nothing is unloaded, so every object already survives.
@@ -111,15 +99,5 @@ namespace UnityEngine {
 		}
 
 		public static T FindObjectOfType<T> () where T : Object { return (T)FindObjectOfType (typeof (T)); }
-
-		public static Object[] FindObjectsOfType (Type type) { return new List<Object> (EngineLoop.FindLiveObjects (type)).ToArray (); }
-
-		public static T[] FindObjectsOfType<T> () where T : Object
-		{
-			List<T> list = new List<T> ();
-			foreach (Object o in EngineLoop.FindLiveObjects (typeof (T)))
-				list.Add ((T)o);
-			return list.ToArray ();
-		}
 	}
 }

@@ -56,14 +56,6 @@ namespace UnityEngine {
 				s_Changed |= Values.Remove (key);
 		}
 
-		public static void DeleteAll ()
-		{
-			lock (s_Lock) {
-				Values.Clear ();
-				s_Changed = true;
-			}
-		}
-
 		public static void Save ()
 		{
 			lock (s_Lock) {

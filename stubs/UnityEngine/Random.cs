@@ -1,14 +1,8 @@
-// Part of the engine stand-in (UnityEngine): the engine's seedable random numbers.
+// Part of the engine stand-in (UnityEngine): the engine's random numbers.
 namespace UnityEngine {
 	public static class Random {
 		static System.Random s_Random = new System.Random ();
 		static readonly object s_Lock = new object ();
-
-		public static void InitState (int seed)
-		{
-			lock (s_Lock)
-				s_Random = new System.Random (seed);
-		}
 
 		static double Next () { lock (s_Lock) return s_Random.NextDouble (); }
 

@@ -15,12 +15,11 @@ namespace UnityEngine {
 
 		public float magnitude { get { return (float)Math.Sqrt (x * x + y * y); } }
 		public float sqrMagnitude { get { return x * x + y * y; } }
-		public Vector2 normalized { get { Vector2 v = this; v.Normalize (); return v; } }
-
-		public void Normalize ()
-		{
-			float m = magnitude;
-			if (m > 1E-05f) { x /= m; y /= m; } else { x = 0f; y = 0f; }
+		public Vector2 normalized {
+			get {
+				float m = magnitude;
+				return m > 1E-05f ? new Vector2 (x / m, y / m) : new Vector2 (0f, 0f);
+			}
 		}
 		public void Set (float newX, float newY) { x = newX; y = newY; }
 		public void Scale (Vector2 scale) { x *= scale.x; y *= scale.y; }

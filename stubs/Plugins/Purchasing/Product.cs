@@ -1,13 +1,12 @@
 // Stands in for Unity IAP's UnityEngine.Purchasing.Product: a product of the store, and its receipt once bought.
 namespace UnityEngine.Purchasing {
 	public class Product {
-		// The store here never sets a receipt; a test that buys a product passes its own.
-		public Product (ProductDefinition definition, string receipt)
+		// Nothing is bought here: a product never has a receipt.
+		internal Product (ProductDefinition definition)
 		{
 			this.definition = definition;
 			metadata = new ProductMetadata (definition.id);
 			availableToPurchase = true;
-			this.receipt = receipt;
 		}
 
 		public ProductDefinition definition { get; private set; }

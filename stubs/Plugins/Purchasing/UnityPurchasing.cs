@@ -21,7 +21,7 @@ namespace UnityEngine.Purchasing {
 				Product product = Array.Find (products.all, p => p.definition.id == productId);
 				PurchaseFailureReason reason = product != null ? PurchaseFailureReason.PaymentDeclined : PurchaseFailureReason.ProductUnavailable;
 				if (product == null)
-					product = new Product (new ProductDefinition (productId), null);
+					product = new Product (new ProductDefinition (productId));
 				PluginLoop.NextFrame (() => m_Listener.OnPurchaseFailed (product, reason));
 			}
 		}
@@ -29,7 +29,7 @@ namespace UnityEngine.Purchasing {
 		// Answers in a later frame, as the store does: OnInitialized with the products, or OnInitializeFailed when there are none.
 		public static void Initialize (IStoreListener listener, ConfigurationBuilder builder)
 		{
-			Product[] all = builder.products.ConvertAll (d => new Product (d, null)).ToArray ();
+			Product[] all = builder.products.ConvertAll (d => new Product (d)).ToArray ();
 			PluginLoop.NextFrame (() => {
 				if (all.Length == 0) {
 					listener.OnInitializeFailed (InitializationFailureReason.NoProductsAvailable);

@@ -10,7 +10,6 @@ namespace UnityEngine.Internal {
 			public MonoBehaviour Owner;
 			public string Method;
 			public float Time;
-			public float Repeat;
 			public bool Cancelled;
 		}
 
@@ -340,13 +339,6 @@ namespace UnityEngine.Internal {
 			}
 		}
 
-		internal static void StopCoroutines (MonoBehaviour owner, IEnumerator routine, Coroutine coroutine)
-		{
-			foreach (Coroutine c in s_Coroutines)
-				if (c.m_Owner == (object)owner && ((routine != null && c.m_Routine == routine) || (coroutine != null && c == coroutine)))
-					c.m_Done = true;
-		}
-
 		internal static void StopAllCoroutines (MonoBehaviour owner)
 		{
 			foreach (Coroutine c in s_Coroutines)
@@ -356,15 +348,15 @@ namespace UnityEngine.Internal {
 
 		// --- Invoke ---
 
-		internal static void AddInvoke (MonoBehaviour owner, string method, float time, float repeat)
+		internal static void AddInvoke (MonoBehaviour owner, string method, float time)
 		{
-			s_Invokes.Add (new Invocation { Owner = owner, Method = method, Time = Time.time + time, Repeat = repeat });
+			s_Invokes.Add (new Invocation { Owner = owner, Method = method, Time = Time.time + time });
 		}
 
-		internal static void CancelInvoke (MonoBehaviour owner, string method)
+		static void CancelInvokes (MonoBehaviour owner)
 		{
 			foreach (Invocation i in s_Invokes)
-				if (i.Owner == (object)owner && (method == null || i.Method == method))
+				if (i.Owner == (object)owner)
 					i.Cancelled = true;
 		}
 
@@ -377,10 +369,7 @@ namespace UnityEngine.Internal {
 				}
 				if (Time.time < i.Time || !i.Owner.gameObject.activeInHierarchy)
 					continue;
-				if (i.Repeat > 0f)
-					i.Time += i.Repeat;
-				else
-					i.Cancelled = true;
+				i.Cancelled = true;
 				Messages.Call (i.Owner, i.Method);
 			}
 			s_Invokes.RemoveAll (i => i.Cancelled);
@@ -454,7 +443,7 @@ namespace UnityEngine.Internal {
 				if (mb.m_Awoken)
 					Messages.Call (mb, "OnDestroy");
 				StopAllCoroutines (mb);
-				CancelInvoke (mb, null);
+				CancelInvokes (mb);
 			}
 			s_Destroying.Remove (c);
 			c.m_Destroyed = true;
