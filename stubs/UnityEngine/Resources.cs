@@ -1,5 +1,5 @@
 // Part of the engine stand-in (UnityEngine): loads assets by path; real files come from the output's Resources/ folder,
-// everything else (prefabs, art) is a blank object of the asked type.
+// everything else (prefabs, art) is a blank object of the asked type; a prefab gets its layout (PrefabLayout) when one is shipped.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -42,16 +42,23 @@ namespace UnityEngine {
 					return null;
 			}
 			if (type == typeof (Object) || type == typeof (GameObject))
-				return new GameObject (name, false) { m_Placeholder = true };
+				return Prefab (path, name);
 			if (type.IsAbstract)
 				return null;
 			if (typeof (Component).IsAssignableFrom (type)) {
-				GameObject prefab = new GameObject (name, false) { m_Placeholder = true };
+				GameObject prefab = Prefab (path, name);
 				return prefab.GetComponent (type) ?? prefab.AddComponent (type);
 			}
 			Object blank = (Object)Activator.CreateInstance (type, true);
 			blank.name = name;
 			return blank;
+		}
+
+		static GameObject Prefab (string path, string name)
+		{
+			GameObject prefab = new GameObject (name, false) { m_Placeholder = true };
+			PrefabLayout.Apply (prefab, Path.Combine (Path.Combine (AppDomain.CurrentDomain.BaseDirectory, "Resources"), path + ".layout"));
+			return prefab;
 		}
 
 		static string FindFile (string path)

@@ -7,6 +7,7 @@ public abstract class UIRect : MonoBehaviour
 	/// One side of the rectangle: the point at "relative" (0 = the target's left/bottom side,
 	/// 1 = its right/top side) between the target's sides, plus "absolute" units.
 	/// </summary>
+	[System.Serializable]
 	public class AnchorPoint
 	{
 		public Transform target;

@@ -124,6 +124,12 @@ namespace UnityEngine.Internal {
 				return copy;
 			}
 			Type type = value.GetType ();
+			// A serializable class held by a component is copied with it, as the engine serializes it.
+			if (map != null && type.IsClass && type.IsSerializable && type != typeof (string) && !(value is IEnumerable)) {
+				object copy = FormatterServices.GetUninitializedObject (type);
+				CopyFields (value, copy, map, true);
+				return copy;
+			}
 			if (type.IsGenericType && type.GetGenericTypeDefinition () == typeof (List<>)) {
 				IList copy = (IList)Activator.CreateInstance (type);
 				foreach (object item in (IList)value)
