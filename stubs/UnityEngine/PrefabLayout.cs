@@ -5,7 +5,7 @@
 // PATH is the object under the prefab's top ("." for the top), made when missing. Each Type is a component it
 // carries (added, or the one already there, such as its Transform), followed by the members set on it. A value is a
 // number, true/false, an enum name or a text; for an object, transform or component member, the path of an object
-// from this one (".." is the parent); for a struct or class member, a comma list of its fields in their declared
+// from this one (".." is the parent; empty for none); for a struct or class member, a comma list of its fields in their declared
 // order (a Vector3 "0,1.6,0"; an NGUI anchor "..,0,10": target, relative, absolute).
 using System;
 using System.Collections.Generic;
@@ -93,6 +93,8 @@ namespace UnityEngine {
 				return Enum.Parse (type, value);
 			if (type.IsPrimitive)
 				return Convert.ChangeType (value, type, CultureInfo.InvariantCulture);
+			if (value.Length == 0 && !type.IsValueType)
+				return null;
 			if (type == typeof (Transform))
 				return Find (owner, value);
 			if (type == typeof (GameObject))

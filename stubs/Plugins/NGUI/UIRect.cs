@@ -70,27 +70,12 @@ public abstract class UIRect : MonoBehaviour
 		}
 	}
 
-	/// <summary>Anchors all four sides to t, keeping the rectangle where it is now.</summary>
+	/// <summary>Anchors all four sides to t with the relative and absolute values they hold (a blank rectangle's
+	/// stretch over t), followed from the next update; null drops the anchors.</summary>
 	public void SetAnchor(Transform t)
 	{
-		if (t == null)
-		{
-			leftAnchor.target = rightAnchor.target = bottomAnchor.target = topAnchor.target = null;
-			return;
-		}
-		anchorsFollowed = false;
-		var parent = cachedTransform.parent;
-		var own = GetSides(this, parent);
-		var other = GetSides(t, parent);
 		leftAnchor.target = rightAnchor.target = bottomAnchor.target = topAnchor.target = t;
-		leftAnchor.relative = 0f;
-		leftAnchor.absolute = Mathf.RoundToInt(own.x - other.x);
-		bottomAnchor.relative = 0f;
-		bottomAnchor.absolute = Mathf.RoundToInt(own.y - other.y);
-		rightAnchor.relative = 1f;
-		rightAnchor.absolute = Mathf.RoundToInt(own.z - other.z);
-		topAnchor.relative = 1f;
-		topAnchor.absolute = Mathf.RoundToInt(own.w - other.w);
+		ResetAnchors();
 	}
 
 	public void SetAnchor(GameObject go)

@@ -181,11 +181,12 @@ public class UIWidget : UIRect
 		var offset = pivotOffset;
 		var first = !anchorsFollowed;
 		anchorsFollowed = true;
-		int w = mWidth, h = mHeight;
-		SetDimensions(Mathf.RoundToInt(sides.z - sides.x), Mathf.RoundToInt(sides.w - sides.y));
+		// Moved before it is resized, so that onChange sees the widget in its new place.
 		var newPos = new Vector3(Mathf.Lerp(sides.x, sides.z, offset.x), Mathf.Lerp(sides.y, sides.w, offset.y), pos.z);
 		var moved = newPos != pos;
 		if (moved) t.localPosition = newPos;
+		int w = mWidth, h = mHeight;
+		SetDimensions(Mathf.RoundToInt(sides.z - sides.x), Mathf.RoundToInt(sides.w - sides.y));
 		if ((moved || first) && w == mWidth && h == mHeight && onChange != null) onChange();
 	}
 
