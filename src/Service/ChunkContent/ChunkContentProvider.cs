@@ -6,6 +6,7 @@ namespace Planet.Service.ChunkContent
     using Planet.Controller.Map;
     using Planet.Model.Map;
     using Planet.Model.Map.Block;
+    using Planet.Model.Network.Protobuf.Elements;
     using Planet.Service.Network;
     using Planet.Tools.Map;
     using protocol;
@@ -13,8 +14,9 @@ namespace Planet.Service.ChunkContent
 
     /// <summary>
     /// Puts chunks on the map: a stub while a position waits for its content, then a chunk made
-    /// from the content. Chunk data events from the server update the rent and spawn settings of
-    /// chunks already on the map.
+    /// from the content. A chunk data event from the server brings the chunk's blocks in
+    /// packed_tdls (see UnpackBlocks) and its rent and spawn settings; one without blocks updates
+    /// the settings of the chunk already on the map.
     /// </summary>
     public class ChunkContentProvider : IChunkContentProvider
     {
@@ -22,6 +24,7 @@ namespace Planet.Service.ChunkContent
         private readonly IChunkContentFactory _chunkContentFactory;
         private readonly IChunkletsController _chunkletsController;
         private readonly IBlockSet _blockSet;
+        private readonly IBlockDataFactory _blockDataFactory;
         protected readonly IMap Map;
 
         public ChunkContentProvider(IProcessEventService processEventService, IChunkContentFactory chunkContentFactory,
@@ -33,6 +36,7 @@ namespace Planet.Service.ChunkContent
             _chunkletsController = chunkletsController;
             Map = map;
             _blockSet = blockSet;
+            _blockDataFactory = blockDataFactory;
             _processEventService.ChunkDataEvent += ProcessEventServiceOnChunkDataEvent;
         }
 
@@ -113,11 +117,61 @@ namespace Planet.Service.ChunkContent
                 handler(chunk);
         }
 
+        /// <summary>
+        /// Fills blocks from packed TDLs: runs of 8 bytes, a little-endian int32 count (at least 1)
+        /// and the little-endian int32 block int (TDLBlockParser's layout) that many times, in the
+        /// chunk's block order. The runs must cover the chunk's blocks exactly.
+        /// </summary>
+        public static void UnpackBlocks(byte[] packedTdls, BlockData[] blocks, IBlockDataFactory blockDataFactory)
+        {
+            if (packedTdls.Length % 8 != 0)
+                throw new ArgumentException("packed_tdls is not made of 8-byte runs");
+
+            var index = 0;
+            for (var offset = 0; offset < packedTdls.Length; offset += 8)
+            {
+                var count = BitConverter.ToInt32(packedTdls, offset);
+                var tdl = BitConverter.ToInt32(packedTdls, offset + 4);
+                if (count < 1 || count > blocks.Length - index)
+                    throw new ArgumentException("packed_tdls run of " + count + " at block " + index + " of " + blocks.Length);
+
+                var light = TDLBlockParser.ExtractLight(tdl);
+                var blockData = blockDataFactory.CreateBlockData(TDLBlockParser.ExtractType(tdl),
+                    TDLBlockParser.ExtractData(tdl), (byte) (light & 0x0F), (byte) (light >> 4));
+                for (var end = index + count; index < end; index++)
+                    blocks[index] = blockData;
+            }
+
+            if (index != blocks.Length)
+                throw new ArgumentException("packed_tdls covers " + index + " of " + blocks.Length + " blocks");
+        }
+
         private void ProcessEventServiceOnChunkDataEvent(Vector2i position, pChunkDataEvent chunkDataEvent)
         {
+            IChunk chunk = null;
+            if (chunkDataEvent.packed_tdls != null && chunkDataEvent.packed_tdls.Length > 0)
+            {
+                var content = _chunkContentFactory.Create();
+                UnpackBlocks(chunkDataEvent.packed_tdls, content.Blocks, _blockDataFactory);
+                content.IsRentable = chunkDataEvent.is_rentable;
+                content.RenterId = chunkDataEvent.renter_id;
+                content.RentTimeLeft = chunkDataEvent.rent_time_left;
+                // The light comes with the blocks.
+                content.LightCalculated = true;
+                chunk = UpdateChunkData(position, content, false);
+                if (chunk == null)
+                {
+                    content.Dispose();
+                    return;
+                }
+            }
+
             var handler = ChunkMetadataUpdated;
             if (handler != null)
                 handler(position, chunkDataEvent);
+
+            if (chunk != null)
+                OnSetChunk(chunk);
         }
     }
 }
