@@ -220,6 +220,7 @@ namespace Planet.Service.Tutorial {
                 case pMessage.Type.pMsgExchangeOrderAction:
                 case pMessage.Type.pMsgBlockDamageAction:
                 case pMessage.Type.pMsgInteractAction:
+                case pMessage.Type.ACTIVATE_PLAYER_ACTION:
                     break;
 
                 // A message type added to the protocol must be listed here or it will throw.
