@@ -70,6 +70,7 @@ namespace Planet.Controller.Game.HUD
         /// </summary>
         private readonly List<IOutlineView> _outlineViewList = new List<IOutlineView>();
         private readonly ITouchControlsView _controlsView;
+        private readonly ISurvivalPositionInfoController _positionInfoController;
         protected readonly INotificationsController NotificationsController;
         protected IRandomButtonController RandomButtonController;
 
@@ -117,6 +118,7 @@ namespace Planet.Controller.Game.HUD
             _toolboxController.ToolboxShowing += ToolboxControllerOnToolboxShowing;
             _toolboxController.RecipeListItemClicked += ToolboxControllerOnRecipeListItemClicked;
             _controlsView = (ITouchControlsView)controlsView;
+            _positionInfoController = positionInfoController;
 
             // Unsubscribed in the handler itself, so the media share setup runs only on the first
             // Ready.
@@ -610,7 +612,7 @@ namespace Planet.Controller.Game.HUD
         {
             // The skip button sits between the position info widget and the top menu background.
             RandomButtonController.SetParameters(LangResources.Tutorial.Skip, 4,
-                new AnchorAdvanced(UiRoot.Transform, PositionInfoController.Widget.cachedTransform, TopButtonsController.MenuButtonsBackground, TopButtonsController.MenuButtonsBackground, new[] { 0, 0, 0, 0 }, NGUIExtensions.AnchorRelative.LeftBottomTop));
+                new AnchorAdvanced(UiRoot.Transform, _positionInfoController.Widget.cachedTransform, TopButtonsController.MenuButtonsBackground, TopButtonsController.MenuButtonsBackground, new[] { 0, 0, 0, 0 }, NGUIExtensions.AnchorRelative.LeftBottomTop));
         }
     }
 }
