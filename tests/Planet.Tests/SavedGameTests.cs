@@ -24,7 +24,7 @@ namespace Planet.Tests {
 			Assert.True (SavedGame.CheckIsCorrect (new DirectoryInfo (folder)));
 
 			var save = new SavedGame (new DirectoryInfo (folder), "World", DifficultyType.Peaceful);
-			Assert.Equal (GameType.Creative, save.GameType);
+			Assert.Equal (GameType.SingleplayerCreative, save.GameType);
 			Assert.Equal (new SavedGame (folder, "Other", GameType.Survival, DifficultyType.Normal), save);
 
 			save.Delete ();

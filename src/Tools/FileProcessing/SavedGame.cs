@@ -71,12 +71,12 @@ namespace Planet.Tools.FileProcessing
             SavedChunks = new FileInfo(System.IO.Path.Combine(Path.ToString(), "saved.chk"));
             Screenshot = new FileInfo(System.IO.Path.Combine(Path.ToString(), "screen.png"));
 
-            // Game type comes from the parent folder name: only "Creative" gives Creative, any
-            // other name gives Survival. This overrides the type given to the constructor when the
-            // folder exists.
+            // Game type comes from the parent folder name: only "Creative" gives SingleplayerCreative,
+            // any other name gives SingleplayerSurvival. This overrides the type given to the
+            // constructor when the folder exists.
             if (Path.Exists && Path.Parent != null)
             {
-                GameType = Path.Parent.Name == "Creative" ? GameType.Creative : GameType.Survival;
+                GameType = Path.Parent.Name == "Creative" ? GameType.SingleplayerCreative : GameType.SingleplayerSurvival;
             }
 
             if (LevelFile.Exists)
