@@ -470,7 +470,8 @@ namespace Planet.Service.Singleplayer
 		}
 
 		/// <summary>
-		/// Writes the chunks that are still on the map, then the level.
+		/// Writes the chunks that are on the map, then the level; those not yet on the map are kept
+		/// for the next save.
 		/// </summary>
 		private void Save(List<Vector2i> positions)
 		{
@@ -479,7 +480,10 @@ namespace Planet.Service.Singleplayer
 			{
 				var chunk = Map.GetChunkInstance(position);
 				if (chunk == null || chunk.IsStub || chunk.IsDisposed || chunk.Blocks == null)
+				{
+					AddChangedChunk(position);
 					continue;
+				}
 
 				unsaved.Add(new SavedChunkData(position, chunk.Blocks, chunk.Biomes, chunk.LightCalculated));
 			}
