@@ -10,7 +10,7 @@ namespace Planet.Model.Singleplayer.Food
     /// </summary>
     public class SingleplayerFoodService : ISingleplayerFoodService
     {
-        private readonly Dictionary<ItemKey, FoodStats> _foods;
+        private readonly Dictionary<ItemKey, FoodStats> _foods = new Dictionary<ItemKey, FoodStats>();
 
         public IList<IReleasable> Release()
         {
