@@ -110,13 +110,13 @@ namespace Planet.Service.Singleplayer.ChunkContent
 			}
 			OnSetChunk(chunk);
 			SubscribeDynamicBlocks(chunk);
-			// A new chunk may complete a neighbour's surroundings; each unlit neighbour is lit
-			// once all its own neighbours are non-stub.
+			// A new chunk may complete a neighbour's surroundings; each unlit neighbour that is on
+			// the map is lit once all its own neighbours are non-stub.
 			for (int i = 0; i < Vector2i.AllDirections.Length; i++)
 			{
 				Vector2i neighbourPosition = chunk.Position + Vector2i.AllDirections[i];
 				IChunk neighbourChunk = Map.GetChunk(neighbourPosition);
-				if(!neighbourChunk.LightCalculated && IsReadyForLightCalculation(neighbourChunk))
+				if(!neighbourChunk.IsStub && !neighbourChunk.LightCalculated && IsReadyForLightCalculation(neighbourChunk))
 				{
 					_lightCalculationService.ComputeLightForChunk(neighbourChunk, DirtyStatus.LightDirty,new HashSet<Vector3i>());
 				}
