@@ -132,6 +132,9 @@ namespace Planet.Model.Map
 
 		public BlockData GetBlockData(int x, int y, int z)
 		{
+			if (Blocks == null)
+				return BlockDataFactory.StubBlockData;
+
 			return Blocks[z + (y << SIZE_X_Z_BITS) + (x << SIZE_YZ_BITS)];
 		}
 

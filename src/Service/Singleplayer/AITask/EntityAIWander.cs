@@ -26,7 +26,7 @@ namespace Planet.Service.Singleplayer.AITask
         public IEntityAIBase Initialize(IMob mob, float chance = 1.25f)
         {
             _chance = chance;
-            return Initialize(mob);
+            return base.Initialize(mob);
         }
 
         public override bool ShouldExecute()
