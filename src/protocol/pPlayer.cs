@@ -64,37 +64,69 @@ namespace protocol
 		private bool ShouldSerializehealth() { return healthSpecified; }
 		private void Resethealth() { healthSpecified = false; }
 
-		private int _food_points;
+		private int? _food_points;
 		[ProtoMember(7, Name = @"food_points", DataFormat = DataFormat.TwosComplement)]
 		public int food_points
 		{
-			get { return _food_points; }
+			get { return _food_points ?? 0; }
 			set { _food_points = value; }
 		}
+		[XmlIgnore, Browsable(false)]
+		public bool food_pointsSpecified
+		{
+			get { return _food_points != null; }
+			set { if (value == (_food_points == null)) _food_points = value ? food_points : (int?)null; }
+		}
+		private bool ShouldSerializefood_points() { return food_pointsSpecified; }
+		private void Resetfood_points() { food_pointsSpecified = false; }
 
-		private int _oxygen_points;
+		private int? _oxygen_points;
 		[ProtoMember(8, Name = @"oxygen_points", DataFormat = DataFormat.TwosComplement)]
 		public int oxygen_points
 		{
-			get { return _oxygen_points; }
+			get { return _oxygen_points ?? 0; }
 			set { _oxygen_points = value; }
 		}
+		[XmlIgnore, Browsable(false)]
+		public bool oxygen_pointsSpecified
+		{
+			get { return _oxygen_points != null; }
+			set { if (value == (_oxygen_points == null)) _oxygen_points = value ? oxygen_points : (int?)null; }
+		}
+		private bool ShouldSerializeoxygen_points() { return oxygen_pointsSpecified; }
+		private void Resetoxygen_points() { oxygen_pointsSpecified = false; }
 
-		private int _armor_points;
+		private int? _armor_points;
 		[ProtoMember(9, Name = @"armor_points", DataFormat = DataFormat.TwosComplement)]
 		public int armor_points
 		{
-			get { return _armor_points; }
+			get { return _armor_points ?? 0; }
 			set { _armor_points = value; }
 		}
+		[XmlIgnore, Browsable(false)]
+		public bool armor_pointsSpecified
+		{
+			get { return _armor_points != null; }
+			set { if (value == (_armor_points == null)) _armor_points = value ? armor_points : (int?)null; }
+		}
+		private bool ShouldSerializearmor_points() { return armor_pointsSpecified; }
+		private void Resetarmor_points() { armor_pointsSpecified = false; }
 
-		private int _absorption;
+		private int? _absorption;
 		[ProtoMember(10, Name = @"absorption", DataFormat = DataFormat.TwosComplement)]
 		public int absorption
 		{
-			get { return _absorption; }
+			get { return _absorption ?? 0; }
 			set { _absorption = value; }
 		}
+		[XmlIgnore, Browsable(false)]
+		public bool absorptionSpecified
+		{
+			get { return _absorption != null; }
+			set { if (value == (_absorption == null)) _absorption = value ? absorption : (int?)null; }
+		}
+		private bool ShouldSerializeabsorption() { return absorptionSpecified; }
+		private void Resetabsorption() { absorptionSpecified = false; }
 
 		private bool? _is_burning;
 		[ProtoMember(11, Name = @"is_burning")]
@@ -120,13 +152,21 @@ namespace protocol
 			set { _status_effects = value; }
 		}
 
-		private float _movement_speed;
+		private float? _movement_speed;
 		[ProtoMember(13, Name = @"movement_speed")]
 		public float movement_speed
 		{
-			get { return _movement_speed; }
+			get { return _movement_speed ?? 0f; }
 			set { _movement_speed = value; }
 		}
+		[XmlIgnore, Browsable(false)]
+		public bool movement_speedSpecified
+		{
+			get { return _movement_speed != null; }
+			set { if (value == (_movement_speed == null)) _movement_speed = value ? movement_speed : (float?)null; }
+		}
+		private bool ShouldSerializemovement_speed() { return movement_speedSpecified; }
+		private void Resetmovement_speed() { movement_speedSpecified = false; }
 
 		private float _dig_speed;
 		[ProtoMember(14, Name = @"dig_speed")]
@@ -136,13 +176,21 @@ namespace protocol
 			set { _dig_speed = value; }
 		}
 
-		private float _max_jump_height;
+		private float? _max_jump_height;
 		[ProtoMember(15, Name = @"max_jump_height")]
 		public float max_jump_height
 		{
-			get { return _max_jump_height; }
+			get { return _max_jump_height ?? 0f; }
 			set { _max_jump_height = value; }
 		}
+		[XmlIgnore, Browsable(false)]
+		public bool max_jump_heightSpecified
+		{
+			get { return _max_jump_height != null; }
+			set { if (value == (_max_jump_height == null)) _max_jump_height = value ? max_jump_height : (float?)null; }
+		}
+		private bool ShouldSerializemax_jump_height() { return max_jump_heightSpecified; }
+		private void Resetmax_jump_height() { max_jump_heightSpecified = false; }
 
 		private int? _in_battle_till_tick;
 		[ProtoMember(16, Name = @"in_battle_till_tick", DataFormat = DataFormat.TwosComplement)]

@@ -239,30 +239,61 @@ namespace Planet.Controller.Game
         }
 
         /// <summary>
-        /// Shows the player's state on the HUD; a player whose life runs out dies.
+        /// Shows the stats the update carries on the HUD and applies its effects, speed, jump and
+        /// burning; a player whose life runs out dies.
         /// </summary>
         private void ProcessEventServiceOnMyPlayerUpdated(pPlayer player)
         {
+            bool wasAlive = PlayerController.IsAlive;
             if (player.healthSpecified)
             {
                 PlayerController.Health = player.health;
                 _hudController.SetHealth(player.health, PlayerController.IsPoisoned);
             }
-            PlayerController.FoodPoints = player.food_points;
-            _hudController.SetHunger(player.food_points, PlayerController.IsFoodPoisoned);
-            PlayerController.OxygenValue = player.oxygen_points;
-            _hudController.SetOxygen(player.oxygen_points);
-            PlayerController.ArmorValue = player.armor_points;
-            _hudController.SetArmor(player.armor_points);
-            PlayerController.Absorption = player.absorption;
-            _hudController.SetAbsorption(player.absorption);
+            if (player.food_pointsSpecified)
+            {
+                PlayerController.FoodPoints = player.food_points;
+                _hudController.SetHunger(player.food_points, PlayerController.IsFoodPoisoned);
+            }
+            if (player.oxygen_pointsSpecified)
+            {
+                PlayerController.OxygenValue = player.oxygen_points;
+                _hudController.SetOxygen(player.oxygen_points);
+            }
+            if (player.armor_pointsSpecified)
+            {
+                PlayerController.ArmorValue = player.armor_points;
+                _hudController.SetArmor(player.armor_points);
+            }
+            if (player.absorptionSpecified)
+            {
+                PlayerController.Absorption = player.absorption;
+                _hudController.SetAbsorption(player.absorption);
+            }
+            if (player.status_effects != null)
+            {
+                PlayerController.UpdateStatusEffects(player.status_effects.status_effects);
+                _hudController.UpdateStatusEffect(PlayerController.StatusEffectsList);
+            }
+            if (player.movement_speedSpecified)
+            {
+                PlayerController.MovementSpeed = player.movement_speed;
+            }
+            if (player.max_jump_heightSpecified)
+            {
+                PlayerController.JumpVelocity = MathU.Sqrt(2f * -ToolsService.SetupProtocolSettings.GravityAcceleration * player.max_jump_height);
+            }
+            if (player.is_burningSpecified)
+            {
+                PlayerController.SetBurningParticle(player.is_burning);
+            }
             if (player.in_battle_till_tickSpecified)
             {
                 long ticks = ToolsService.TimeController.Ticks;
                 _hudController.SetBattleMode(player.in_battle_till_tick > ticks, player.in_battle_till_tick - ticks);
             }
 
-            if (player.healthSpecified && player.health <= 0 && PlayerController.IsAlive)
+            if (player.healthSpecified && player.health <= 0 && wasAlive)
             {
                 PlayerController.Die();
                 ShowRespawnDialog(PlayerController.ChunkPosition);
