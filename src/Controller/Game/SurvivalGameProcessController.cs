@@ -120,6 +120,7 @@ namespace Planet.Controller.Game
             _hudController.PlayerRespawn += HUDControllerOnPlayerRespawn;
             BlockInteractionController.OpenEntity += BlockInteractionControllerOnOpenEntity;
             ProcessEventService.MyPlayerUpdated += ProcessEventServiceOnMyPlayerUpdated;
+            PlayerController.EntityFalling += PlayerControllerOnEntityFalling;
             ProcessEventService.BlockEntityOpened += ProcessEventServiceOnBlockEntityOpened;
             ProcessEventService.BlockEntityUpdated += ProcessEventServiceOnBlockEntityUpdated;
             ProcessEventService.PrivateChestUpdated += ProcessEventServiceOnPrivateChestUpdated;
@@ -230,6 +231,7 @@ namespace Planet.Controller.Game
                 BlockInteractionController.OpenEntity -= BlockInteractionControllerOnOpenEntity;
             }
             ProcessEventService.MyPlayerUpdated -= ProcessEventServiceOnMyPlayerUpdated;
+            PlayerController.EntityFalling -= PlayerControllerOnEntityFalling;
             ProcessEventService.BlockEntityOpened -= ProcessEventServiceOnBlockEntityOpened;
             ProcessEventService.BlockEntityUpdated -= ProcessEventServiceOnBlockEntityUpdated;
             ProcessEventService.PrivateChestUpdated -= ProcessEventServiceOnPrivateChestUpdated;
@@ -298,6 +300,21 @@ namespace Planet.Controller.Game
                 PlayerController.Die();
                 ShowRespawnDialog(PlayerController.ChunkPosition);
             }
+        }
+
+        /// <summary>
+        /// A landing from above the safe height, out of water and lava, is reported to the server,
+        /// which takes the damage.
+        /// </summary>
+        private void PlayerControllerOnEntityFalling(int fallDistance)
+        {
+            if (!PlayerController.CanReceiveFallDamage || fallDistance <= ToolsService.SetupProtocolSettings.SafeHeightToFall)
+            {
+                return;
+            }
+            Vector2 rotation = PlayerController.HeadRotation;
+            ProcessActionService.FallAction(fallDistance, PlayerController.ChunkPosition, Chunk.ToLocalPosition(PlayerController.Position),
+                (byte) MathU.RoundToInt(rotation.y * 40.76433f), (byte) MathU.RoundToInt(rotation.x * 40.76433f));
         }
 
         /// <summary>
