@@ -224,6 +224,7 @@ namespace Planet.Service.Singleplayer
 			MobGeneratorService.Start(IsSurvival);
 			_weatherService.Start(EntityPhysicsService);
 			_autoSaver.Start();
+			SingleplayerPlayer.SetActive(true);
 		}
 
 		public void StopServices()
@@ -232,6 +233,7 @@ namespace Planet.Service.Singleplayer
 				return;
 
 			_servicesStarted = false;
+			SingleplayerPlayer.SetActive(false);
 			_autoSaver.Stop();
 			_weatherService.Stop();
 			MobGeneratorService.Stop();
