@@ -88,6 +88,7 @@ namespace Planet
 			Bind<ISpider>().To<Spider>();
 			Bind<ITurkey>().To<Turkey>();
 			Bind<IWolf>().To<Wolf>();
+			Bind<IWolfling>().To<Wolfling>();
 			Bind<IZombie>().To<Zombie>();
 			Bind<IZombiePigman>().To<ZombiePigman>();
 			Bind<IZombiePigmanBaby>().To<ZombiePigmanBaby>();

@@ -628,6 +628,8 @@ namespace Planet.Tools.Extensions
                     return pMapEntityType.IronGolem;
 
                 case EntityType.Wolf:
+                case EntityType.Wolfling:
+                case EntityType.WolflingChild:
                     return pMapEntityType.Wolf;
 
                 case EntityType.GhastFireball:

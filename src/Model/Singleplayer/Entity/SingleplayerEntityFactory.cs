@@ -160,9 +160,18 @@ namespace Planet.Model.Singleplayer.Entity
                     return Kernel.Get<ISingleplayerGhastFireball>();
                 case EntityType.OcelotKitten:
                     return Kernel.Get<IOcelotKitten>();
-                // Wolfling has no separate interface and is resolved as an ordinary wolf.
                 case EntityType.Wolfling:
-                    return Kernel.Get<IWolf>();
+                    return Kernel.Get<IWolfling>();
+                case EntityType.Dog:
+                    return Kernel.Get<IDog>();
+                case EntityType.Foal:
+                    return Kernel.Get<IFoal>();
+                case EntityType.Horse:
+                    return Kernel.Get<IHorse>();
+                case EntityType.Turkey:
+                    return Kernel.Get<ITurkey>();
+                case EntityType.PumpkinHead:
+                    return Kernel.Get<IPumpkinHead>();
                 case EntityType.IronGolem:
                     return Kernel.Get<IIronGolem>();
                 default:

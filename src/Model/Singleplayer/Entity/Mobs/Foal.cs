@@ -11,8 +11,8 @@ namespace Planet.Model.Singleplayer.Entity.Mobs
     /// </summary>
     public class Foal : Horse, IFoal
     {
-        public Foal(IMap map, IToolsService toolsService, IMobAITaskFactory mobAiTaskFactory, ILivingEntityCompositor compositor) :
-            base(map, toolsService, mobAiTaskFactory, compositor)
+        public Foal(IMap map, IToolsService toolsService, IMobAITaskFactory mobAiTaskFactory, ILivingEntityCompositor compositor, ISingleplayerEntityFactory singleplayerEntityFactory) :
+            base(map, toolsService, mobAiTaskFactory, compositor, singleplayerEntityFactory)
         {
         }
 

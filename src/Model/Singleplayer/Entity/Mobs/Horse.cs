@@ -13,9 +13,12 @@ namespace Planet.Model.Singleplayer.Entity.Mobs
     /// </summary>
     public class Horse : AgeableEntity, IHorse
     {
-        public Horse(IMap map, IToolsService toolsService, IMobAITaskFactory mobAiTaskFactory, ILivingEntityCompositor compositor) : 
+        private readonly ISingleplayerEntityFactory _singleplayerEntityFactory;
+
+        public Horse(IMap map, IToolsService toolsService, IMobAITaskFactory mobAiTaskFactory, ILivingEntityCompositor compositor, ISingleplayerEntityFactory singleplayerEntityFactory) : 
             base(map, toolsService, mobAiTaskFactory, compositor)
         {
+            _singleplayerEntityFactory = singleplayerEntityFactory;
         }
 
         public override float Width => 0.9F;
@@ -27,12 +30,9 @@ namespace Planet.Model.Singleplayer.Entity.Mobs
         public override EntityType EntityType => EntityType.Horse;
         public override float MaxHealth => 15F;
 
-        /// <summary>
-        /// Horses do not breed: the entity factory makes no foals.
-        /// </summary>
         public override IAgeableEntity CreateChild(IAgeableEntity ageableEntity)
         {
-            throw new System.NotSupportedException();
+            return (IAgeableEntity)_singleplayerEntityFactory.CreateEntity(EntityType.Foal);
         }
     }
 }
