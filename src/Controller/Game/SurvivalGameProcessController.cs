@@ -120,6 +120,7 @@ namespace Planet.Controller.Game
             _hudController.PlayerRespawn += HUDControllerOnPlayerRespawn;
             BlockInteractionController.OpenEntity += BlockInteractionControllerOnOpenEntity;
             ProcessEventService.MyPlayerUpdated += ProcessEventServiceOnMyPlayerUpdated;
+            ProcessEventService.WeatherUpdated += EnvironmentController.ToggleWeatherState;
             PlayerController.EntityFalling += PlayerControllerOnEntityFalling;
             ProcessEventService.BlockEntityOpened += ProcessEventServiceOnBlockEntityOpened;
             ProcessEventService.BlockEntityUpdated += ProcessEventServiceOnBlockEntityUpdated;
@@ -231,6 +232,7 @@ namespace Planet.Controller.Game
                 BlockInteractionController.OpenEntity -= BlockInteractionControllerOnOpenEntity;
             }
             ProcessEventService.MyPlayerUpdated -= ProcessEventServiceOnMyPlayerUpdated;
+            ProcessEventService.WeatherUpdated -= EnvironmentController.ToggleWeatherState;
             PlayerController.EntityFalling -= PlayerControllerOnEntityFalling;
             ProcessEventService.BlockEntityOpened -= ProcessEventServiceOnBlockEntityOpened;
             ProcessEventService.BlockEntityUpdated -= ProcessEventServiceOnBlockEntityUpdated;
