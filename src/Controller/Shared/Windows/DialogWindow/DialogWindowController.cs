@@ -412,14 +412,14 @@ namespace Planet.Controller.Shared.Windows.DialogWindow
         }
 
         /// <summary>
-        /// Only a Cancel press closes the window here. For any other button the window stays open,
-        /// and the listener has to close or replace it. The ads flag is reset before listeners run,
+        /// A Positive press closes the window here; Negative has already closed it as an Escape,
+        /// and the three-button dialog closes on Neutral itself. The ads flag is reset before listeners run,
         /// so a dialog a listener opens next starts with ads allowed unless its own Show method
         /// turns them off.
         /// </summary>
         protected virtual void ViewOnClosed(WindowButtonType windowButtonType)
         {
-            if (windowButtonType == WindowButtonType.Negative)
+            if (windowButtonType == WindowButtonType.Positive)
             {
                 Close(false);
             }

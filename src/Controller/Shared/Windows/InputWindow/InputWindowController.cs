@@ -129,12 +129,12 @@ namespace Planet.Controller.Shared.Windows.InputWindow
         }
 
         /// <summary>
-        /// As in the dialog controller, only Cancel closes the window here. The current text is
-        /// passed for every button, including Cancel.
+        /// As in the dialog controller, a Positive press closes the window here (Negative closes
+        /// it as an Escape). The current text is passed for every button.
         /// </summary>
         protected virtual void ViewOnClosed(WindowButtonType windowButtonType)
         {
-            if (windowButtonType == WindowButtonType.Negative)
+            if (windowButtonType == WindowButtonType.Positive)
             {
                 Close(false);
             }
