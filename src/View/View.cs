@@ -15,7 +15,7 @@ namespace Planet.View
 	public abstract class View : TestableComponent, IView
 	{
 		private readonly UnityEngine.Transform _transform;
-		private LanguageCode _currentLanguageCode;
+		private LanguageCode? _currentLanguageCode;
 
 		protected View(TestableGameObject obj, ILocalizationService localizationService) : base(obj)
 		{
@@ -64,7 +64,7 @@ namespace Planet.View
 		{
 			Enabled = true;
 			// Text is refreshed on show only when the language differs from the one last applied.
-			// The stored code starts at the enum default.
+			// The stored code starts unset, so the first show always sets the texts.
 			if (_currentLanguageCode != LangResources.CurrentLanguage)
 			{
 				_currentLanguageCode = LangResources.CurrentLanguage;
