@@ -282,12 +282,16 @@ namespace Planet.Controller
         }
 
         /// <summary>
-        /// Any running game is quit before the menu is shown.
+        /// Any running game is quit before the menu is shown. A menu already shown only has its
+        /// account info set again, which the Facebook button cleared.
         /// </summary>
         public void ShowViewForcibly()
         {
             if (_view.IsShown)
+            {
+                _view.UpdateInfo();
                 return;
+            }
 
             _gameProcessControllerManager.QuitGame();
             ShowView();
