@@ -3,10 +3,15 @@ using System.Collections.Generic;
 
 namespace Facebook.Unity {
 	public class AccessToken {
-		// No one signs in here, so there is never a current token.
-		public static AccessToken CurrentAccessToken { get { return null; } }
+		// Set by FB's sign-in, cleared by its sign-out.
+		public static AccessToken CurrentAccessToken { get; internal set; }
 
-		AccessToken () { }
+		internal AccessToken (string tokenString, string userId, IEnumerable<string> permissions)
+		{
+			TokenString = tokenString;
+			UserId = userId;
+			Permissions = permissions;
+		}
 
 		public IEnumerable<string> Permissions { get; }
 
