@@ -10,7 +10,6 @@ namespace UnityEngine.Internal {
 			public MonoBehaviour Owner;
 			public string Method;
 			public float Time;
-			public float Repeat;
 			public bool Cancelled;
 		}
 
@@ -144,7 +143,7 @@ namespace UnityEngine.Internal {
 				return;
 			Wake (mb);
 			if (mb.m_Enabled && !mb.m_Destroyed && mb.gameObject.activeInHierarchy)
-				Messages.Call (mb, "OnEnable");
+				Enable (mb);
 		}
 
 		// A fresh clone: its scripts are registered, then woken in hierarchy order.
@@ -181,7 +180,7 @@ namespace UnityEngine.Internal {
 				if (active) {
 					Wake (mb);
 					if (mb.m_Enabled && !mb.m_Destroyed && go.activeInHierarchy)
-						Messages.Call (mb, "OnEnable");
+						Enable (mb);
 				} else {
 					if (mb.m_Enabled && mb.m_Awoken)
 						Messages.Call (mb, "OnDisable");
@@ -199,7 +198,17 @@ namespace UnityEngine.Internal {
 			if (mb == null || mb.m_Destroyed || b.gameObject == null || !b.gameObject.m_InScene || !b.gameObject.activeInHierarchy)
 				return;
 			Wake (mb);
-			Messages.Call (mb, mb.m_Enabled ? "OnEnable" : "OnDisable");
+			if (mb.m_Enabled)
+				Enable (mb);
+			else
+				Messages.Call (mb, "OnDisable");
+		}
+
+		// OnEnable; a behaviour enabled during a frame is updated from the next frame on, as in the engine.
+		static void Enable (MonoBehaviour mb)
+		{
+			mb.m_EnabledFrame = Time.frameCount;
+			Messages.Call (mb, "OnEnable");
 		}
 
 		// Nothing is drawn; each enabled camera still announces its render to Camera.onPreRender/onPostRender.
@@ -220,7 +229,7 @@ namespace UnityEngine.Internal {
 		static void CallEach (MonoBehaviour[] behaviours, string method, bool activeOnly = true)
 		{
 			foreach (MonoBehaviour mb in behaviours) {
-				if (mb.m_Destroyed || (activeOnly && (!mb.m_Started || !mb.isActiveAndEnabled)))
+				if (mb.m_Destroyed || (activeOnly && (!mb.m_Started || !mb.isActiveAndEnabled || mb.m_EnabledFrame == Time.frameCount)))
 					continue;
 				System.Reflection.MethodInfo m = Messages.Find (mb.GetType (), method);
 				if (m != null)
@@ -330,13 +339,6 @@ namespace UnityEngine.Internal {
 			}
 		}
 
-		internal static void StopCoroutines (MonoBehaviour owner, IEnumerator routine, Coroutine coroutine)
-		{
-			foreach (Coroutine c in s_Coroutines)
-				if (c.m_Owner == (object)owner && ((routine != null && c.m_Routine == routine) || (coroutine != null && c == coroutine)))
-					c.m_Done = true;
-		}
-
 		internal static void StopAllCoroutines (MonoBehaviour owner)
 		{
 			foreach (Coroutine c in s_Coroutines)
@@ -346,15 +348,15 @@ namespace UnityEngine.Internal {
 
 		// --- Invoke ---
 
-		internal static void AddInvoke (MonoBehaviour owner, string method, float time, float repeat)
+		internal static void AddInvoke (MonoBehaviour owner, string method, float time)
 		{
-			s_Invokes.Add (new Invocation { Owner = owner, Method = method, Time = Time.time + time, Repeat = repeat });
+			s_Invokes.Add (new Invocation { Owner = owner, Method = method, Time = Time.time + time });
 		}
 
-		internal static void CancelInvoke (MonoBehaviour owner, string method)
+		static void CancelInvokes (MonoBehaviour owner)
 		{
 			foreach (Invocation i in s_Invokes)
-				if (i.Owner == (object)owner && (method == null || i.Method == method))
+				if (i.Owner == (object)owner)
 					i.Cancelled = true;
 		}
 
@@ -367,10 +369,7 @@ namespace UnityEngine.Internal {
 				}
 				if (Time.time < i.Time || !i.Owner.gameObject.activeInHierarchy)
 					continue;
-				if (i.Repeat > 0f)
-					i.Time += i.Repeat;
-				else
-					i.Cancelled = true;
+				i.Cancelled = true;
 				Messages.Call (i.Owner, i.Method);
 			}
 			s_Invokes.RemoveAll (i => i.Cancelled);
@@ -444,7 +443,7 @@ namespace UnityEngine.Internal {
 				if (mb.m_Awoken)
 					Messages.Call (mb, "OnDestroy");
 				StopAllCoroutines (mb);
-				CancelInvoke (mb, null);
+				CancelInvokes (mb);
 			}
 			s_Destroying.Remove (c);
 			c.m_Destroyed = true;
