@@ -6,6 +6,7 @@ using protocol;
 namespace Server {
 	public class Room {
 		public long Id;
+		public int ServerId;
 		public string Name;
 		public long OwnerId;
 		public pGameMode GameMode;
@@ -24,7 +25,7 @@ namespace Server {
 		public pRoom ToRoom ()
 		{
 			var room = new pRoom {
-				id = Id, name = Name, owner_id = OwnerId, game_mode = GameMode, template_id = TemplateId,
+				id = Id, server_id = ServerId, name = Name, owner_id = OwnerId, game_mode = GameMode, template_id = TemplateId,
 				join_privilege = JoinPrivilege, edit_privilege = EditPrivilege, chunk_height = World.Height,
 				is_rentable = IsRentable, online = Online, likes = Likes, visits = Visits, days_till_expiration = 30,
 			};

@@ -9,16 +9,18 @@ namespace Server {
 	public partial class GameServer {
 		public const long DailyChunkRent = 10;
 		public const int MaxOwnRooms = 3;
+		public const int OwnedRoomsServerId = 5;
 		readonly List<Room> m_Rooms = new List<Room> ();
 		long m_LastRoomId;
 
 		void CreateRooms ()
 		{
-			// The server's own worlds, at the room ids the game's modes name: the creative world with chunks to
-			// rent, the survival world and the renewable creative world. The players' rooms come after them.
-			m_Rooms.Add (new Room { Id = 1, Name = "Creative", GameMode = pGameMode.CREATIVE, IsRentable = true });
-			m_Rooms.Add (new Room { Id = 2, Name = "Survival", GameMode = pGameMode.SURVIVAL });
-			m_Rooms.Add (new Room { Id = 3, Name = "Islands", GameMode = pGameMode.CREATIVE });
+			// The server's own worlds, at the room and server ids the game's built-in modes name: the creative
+			// world with chunks to rent, the survival world and the renewable creative world. The players' rooms
+			// come after them, on the owned rooms' server id.
+			m_Rooms.Add (new Room { Id = 1, ServerId = 0, Name = "Creative", GameMode = pGameMode.CREATIVE, IsRentable = true });
+			m_Rooms.Add (new Room { Id = 2, ServerId = 4, Name = "Survival", GameMode = pGameMode.SURVIVAL });
+			m_Rooms.Add (new Room { Id = 3, ServerId = 2, Name = "Islands", GameMode = pGameMode.CREATIVE });
 			m_LastRoomId = 100;
 		}
 
@@ -89,7 +91,7 @@ namespace Server {
 				return;
 			}
 			m_Rooms.Add (new Room {
-				Id = ++m_LastRoomId, Name = room.name.Trim (), OwnerId = account.Id, GameMode = room.game_mode, TemplateId = room.template_id,
+				Id = ++m_LastRoomId, ServerId = OwnedRoomsServerId, Name = room.name.Trim (), OwnerId = account.Id, GameMode = room.game_mode, TemplateId = room.template_id,
 				JoinPrivilege = room.join_privilege, EditPrivilege = room.edit_privilege, MapSize = 16,
 			});
 			ActionSucceeded (session, message);
