@@ -101,6 +101,7 @@ namespace Server {
 				type = pMessage.Type.LOGIN_SUCCEEDED_EVENT,
 				login_succeeded_event = new pLoginSucceededEvent { user_account = account.ToUserAccount (), session_secret = account.SessionSecret },
 			});
+			FriendsSignedIn (session);
 		}
 
 		void LoginFailed (Session session, ActionError error)
@@ -136,6 +137,7 @@ namespace Server {
 				type = pMessage.Type.RESTORE_USER_SESSION_SUCCEEDED_EVENT,
 				restore_user_session_succeeded_event = new pRestoreUserSessionSucceededEvent { user_account = account.ToUserAccount (), is_on_map = false, session_secret = account.SessionSecret },
 			});
+			FriendsSignedIn (session);
 		}
 
 		[On (pMessage.Type.PING_ACTION)]

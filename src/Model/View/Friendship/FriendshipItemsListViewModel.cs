@@ -54,8 +54,9 @@ namespace Planet.Model.View.Friendship
 
                     foreach (var info in orderedEnumerable)
                     {
-                        // HasFlag requires every flag in Filter to be set on the user.
-                        if (info.Filter.HasFlag(this.Filter))
+                        // HasFlag requires every view flag of Filter to be set on the user; the
+                        // search flags only say where the list came from.
+                        if (info.Filter.HasFlag(this.Filter & FriendshipFilter.ViewFilters))
                             _items.Add(new Couple<string, object>(info.Nickname, info));
                     }
 
