@@ -170,14 +170,20 @@ namespace Server {
 			}
 		}
 
-		// The player as the others and the player itself see it: who, where, and a creative hotbar.
+		// The player as the others and the player itself see it: who and where; in a creative room a hotbar of
+		// blocks, in a survival room an empty inventory (the main inventory's 36 slots and the 4 of the armour).
 		public pPlayer PlayerOf (Session session)
 		{
 			var player = new pPlayer {
 				user = session.Account.ToUserInfo (session.Room), position = session.Position, inventory = new pInventory (),
 				health = 20, food_points = 20, oxygen_points = 20, movement_speed = 1f, dig_speed = 1f, max_jump_height = 1.25f,
 			};
-			player.hotbar.AddRange (new[] { 1, 2, 3, 4, 5, 17, 20, 45, 98 });
+			if (session.Room != null && session.Room.GameMode == pGameMode.SURVIVAL) {
+				for (int i = 0; i < 40; i++)
+					player.inventory.item_stacks.Add (new pItemStack { item = new pItem () });
+			} else {
+				player.hotbar.AddRange (new[] { 1, 2, 3, 4, 5, 17, 20, 45, 98 });
+			}
 			return player;
 		}
 
