@@ -1,0 +1,80 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+
+namespace Planet.Tests {
+	/// <summary>
+	/// Runs the multiplayer stand-in (Server.exe) on a free loopback port for a test, and points a player's data
+	/// folder at it as the server selection screen leaves it: every multiplayer mode's address in PlayerPrefs.
+	/// Output holds what the server printed (each message it received and sent).
+	/// </summary>
+	public sealed class StandInServer : IDisposable {
+		readonly Process m_Process;
+		readonly StringBuilder m_Output = new StringBuilder ();
+
+		public StandInServer ()
+		{
+			Port = FreePort ();
+			string exe = Path.Combine (AppDomain.CurrentDomain.BaseDirectory, "Server.exe");
+			bool mono = Type.GetType ("Mono.Runtime") != null;
+			var start = new ProcessStartInfo (mono ? "mono" : exe, (mono ? "\"" + exe + "\" " : "") + Port) {
+				UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true,
+			};
+			var listening = new ManualResetEventSlim ();
+			m_Process = new Process { StartInfo = start };
+			DataReceivedEventHandler append = (sender, e) => {
+				if (e.Data == null)
+					return;
+				lock (m_Output)
+					m_Output.AppendLine (e.Data);
+				if (e.Data.StartsWith ("Server listening"))
+					listening.Set ();
+			};
+			m_Process.OutputDataReceived += append;
+			m_Process.ErrorDataReceived += append;
+			m_Process.Start ();
+			m_Process.BeginOutputReadLine ();
+			m_Process.BeginErrorReadLine ();
+			listening.Wait (TimeSpan.FromSeconds (30));
+		}
+
+		public int Port { get; private set; }
+
+		public string Output { get { lock (m_Output) return m_Output.ToString (); } }
+
+		// The built-in multiplayer modes' ids (Survival, OwnedRooms, CreativeRentable, CreativeRenewable).
+		public void PointPlayerAt (string dataDir)
+		{
+			string address = "127.0.0.1:" + Port;
+			File.AppendAllText (Path.Combine (dataDir, "PlayerPrefs.txt"),
+				"s\tAkkaServerAdres\t1|" + address + ";2|" + address + ";3|" + address + ";4|" + address + "\n");
+		}
+
+		public void Dispose ()
+		{
+			if (!m_Process.HasExited)
+				m_Process.Kill ();
+			m_Process.WaitForExit ();
+			m_Process.Dispose ();
+		}
+
+		// A port in 47100-47199 that nothing listens on.
+		static int FreePort ()
+		{
+			for (int port = 47100 + new Random ().Next (100), tries = 0; tries < 100; tries++, port = 47100 + (port - 47100 + 1) % 100) {
+				try {
+					var listener = new TcpListener (IPAddress.Loopback, port);
+					listener.Start ();
+					listener.Stop ();
+					return port;
+				} catch (SocketException) {
+				}
+			}
+			throw new InvalidOperationException ("no free port in 47100-47199");
+		}
+	}
+}
