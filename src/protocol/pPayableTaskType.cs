@@ -2,7 +2,7 @@ using ProtoBuf;
 
 namespace protocol
 {
-	[ProtoContract(Name = @"pPayableTaskType")]
+	[ProtoContract(Name = @"pPayableTaskType", EnumPassthru = true)]
 	public enum pPayableTaskType
 	{
 	}

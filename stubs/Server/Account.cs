@@ -17,6 +17,12 @@ namespace Server {
 		public string Language = "en";
 		// The ids of the player's friends.
 		public readonly HashSet<long> Friends = new HashSet<long> ();
+		// The shop's products bought with coins, the rewarded tasks not claimed yet (type, coins), and the daily
+		// bonus: the days claimed in a row and when the next one is due.
+		public readonly HashSet<long> Purchases = new HashSet<long> ();
+		public readonly Dictionary<pPayableTaskType, long> Tasks = new Dictionary<pPayableTaskType, long> ();
+		public int BonusProgress;
+		public System.DateTime NextBonus;
 
 		public pUserInfo ToUserInfo (Room room)
 		{
@@ -28,7 +34,13 @@ namespace Server {
 
 		public pUserAccount ToUserAccount ()
 		{
-			return new pUserAccount { user_id = Id, user_info = ToUserInfo (null), coins = Coins };
+			var account = new pUserAccount { user_id = Id, user_info = ToUserInfo (null), coins = Coins, regular_bonus_progress = BonusProgress,
+				regular_bonus_time_left = (long)System.Math.Max (0, (NextBonus - System.DateTime.UtcNow).TotalMilliseconds) };
+			foreach (long product in Purchases)
+				account.purchases.Add (new pPurchase { product_id = product });
+			foreach (KeyValuePair<pPayableTaskType, long> task in Tasks)
+				account.payable_tasks.Add (new pPayableTask { type = task.Key, reward_coins = task.Value });
+			return account;
 		}
 	}
 }

@@ -34,6 +34,7 @@ namespace Server {
 			settings.furnace_recipes.AddRange (recipes.FurnaceRecipes);
 			settings.inapps.AddRange (ShopInapps ());
 			settings.old_products.AddRange (ShopProducts ());
+			StoreSettings (settings);
 			Send (session, new pMessage { type = pMessage.Type.SETUP_PROTOCOL_SUCCEEDED_EVENT, setup_protocol_succeeded_event = new pSetupProtocolSucceededEvent { protocol_settings = settings } });
 		}
 
@@ -68,6 +69,7 @@ namespace Server {
 			};
 			account.Nickname = nickname ?? "Guest" + account.Id;
 			m_Accounts[account.Id] = account;
+			NewAccount (account);
 			Send (session, new pMessage {
 				type = pMessage.Type.REGISTER_SUCCEEDED_EVENT,
 				register_succeeded_event = new pRegisterSucceededEvent {
@@ -102,6 +104,7 @@ namespace Server {
 				login_succeeded_event = new pLoginSucceededEvent { user_account = account.ToUserAccount (), session_secret = account.SessionSecret },
 			});
 			FriendsSignedIn (session);
+			DailyBonus (session);
 		}
 
 		void LoginFailed (Session session, ActionError error)
@@ -138,6 +141,7 @@ namespace Server {
 				restore_user_session_succeeded_event = new pRestoreUserSessionSucceededEvent { user_account = account.ToUserAccount (), is_on_map = false, session_secret = account.SessionSecret },
 			});
 			FriendsSignedIn (session);
+			DailyBonus (session);
 		}
 
 		[On (pMessage.Type.PING_ACTION)]
@@ -157,8 +161,11 @@ namespace Server {
 				account.Nickname = action.nickname;
 			if (action.skin != 0)
 				account.Skin = action.skin;
-			account.Gender = action.gender;
-			account.Age = action.age;
+			// The gender and age answer sends both; a skin or nickname change sends neither (a missing age reads 0).
+			if (action.age > 0) {
+				account.Gender = action.gender;
+				account.Age = action.age;
+			}
 			account.IsAway = action.is_away;
 			AccountUpdated (session);
 		}

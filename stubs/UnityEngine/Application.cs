@@ -39,10 +39,13 @@ namespace UnityEngine {
 			}
 		}
 
-		// Opening a link is the system browser's part; here it is only logged.
+		// Opening a link is the system browser's part; here it is only logged, and the application loses the focus
+		// to the browser and gets it back, as when the player comes back from it.
 		public static void OpenURL (string url)
 		{
 			Debug.Log ("Application.OpenURL: " + url);
+			EngineLoop.Focus (false);
+			EngineLoop.Focus (true);
 		}
 
 		public static void Quit ()

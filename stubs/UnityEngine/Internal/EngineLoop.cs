@@ -226,15 +226,21 @@ namespace UnityEngine.Internal {
 			}
 		}
 
-		static void CallEach (MonoBehaviour[] behaviours, string method, bool activeOnly = true)
+		static void CallEach (MonoBehaviour[] behaviours, string method, bool activeOnly = true, object arg = null)
 		{
 			foreach (MonoBehaviour mb in behaviours) {
 				if (mb.m_Destroyed || (activeOnly && (!mb.m_Started || !mb.isActiveAndEnabled || mb.m_EnabledFrame == Time.frameCount)))
 					continue;
 				System.Reflection.MethodInfo m = Messages.Find (mb.GetType (), method);
 				if (m != null)
-					Messages.Invoke (mb, m, null);
+					Messages.Invoke (mb, m, arg);
 			}
+		}
+
+		/// <summary>The application loses or gets back the focus: OnApplicationFocus to every script.</summary>
+		internal static void Focus (bool focused)
+		{
+			CallEach (s_Behaviours.ToArray (), "OnApplicationFocus", false, focused);
 		}
 
 		// --- Coroutines ---

@@ -1,0 +1,106 @@
+// The shop on the multiplayer stand-in: what coins buy (a skin pack's skins and items, listed in the settings'
+// old_products), buying one (the coins are taken, or it fails when they are short), the rewarded tasks and
+// their coins, and the daily bonus (its days, listed as the settings' daily bonus shop, and one a day at login).
+// In-app coin packs are not answered: the game's billing never pays here, so it never asks.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using protocol;
+
+namespace Server {
+	public partial class GameServer {
+		public const int DailyBonusShopId = 1;
+		static readonly int[] s_DailyBonus = { 10, 20, 30, 40, 50, 60, 100 };
+
+		// A skin pack with three skins, and two items. The types are the numbers the game's store reads: a pack is
+		// OldProductType.Skin, a skin OldProductType.SkinTrial (see OldProductType).
+		static readonly pOldProduct[] s_Products = {
+			new pOldProduct { id = 1000, key = "Heroes", type = OldProductType.Skin, price = 100 },
+			new pOldProduct { id = 1001, parent_id = 1000, key = "Pirate", type = OldProductType.SkinTrial, price = 50 },
+			new pOldProduct { id = 1002, parent_id = 1000, key = "Robo", type = OldProductType.SkinTrial, price = 80 },
+			new pOldProduct { id = 1003, parent_id = 1000, key = "Queen", type = OldProductType.SkinTrial, price = 500 },
+			new pOldProduct { id = 2001, key = "Torch", type = OldProductType.Decoration, price = 2, item = new pItem { type = 50 } },
+			new pOldProduct { id = 2002, key = "Glass", type = OldProductType.Decoration, price = 5, item = new pItem { type = 20 } },
+		};
+
+		// The settings' part of the shop: the catalogue and the daily bonus shop.
+		void StoreSettings (pProtocolSettings settings)
+		{
+			settings.old_products.AddRange (s_Products);
+			settings.dailyBonusShopId = DailyBonusShopId;
+		}
+
+		// A new account: its first daily bonus is due a day after it registers, and its rewarded tasks are coins
+		// for visiting the community site and for subscribing to the channel.
+		static void NewAccount (Account account)
+		{
+			account.NextBonus = DateTime.UtcNow.AddDays (1);
+			account.Tasks[(pPayableTaskType)7] = 20;
+			account.Tasks[(pPayableTaskType)6] = 30;
+		}
+
+		[On (pMessage.Type.PURCHASE_ACTION)]
+		void Purchase (Session session, pMessage message)
+		{
+			Account account = session.Account;
+			pOldPurchaseAction action = message.old_purchase_action;
+			pOldProduct product = s_Products.FirstOrDefault (p => p.id == action.product_id);
+			if (account == null)
+				return;
+			long cost = product == null ? 0 : product.type == OldProductType.Decoration ? product.price * Math.Max (1, action.amount) : product.price;
+			ActionError? error = product == null ? ActionError.ITEM_NOT_FOUND
+				: account.Purchases.Contains (product.id) ? ActionError.INVALID_REQUEST
+				: account.Coins < cost ? (product.type == OldProductType.Decoration ? ActionError.NotEnoughResources : ActionError.LowBalanceForExchange) : (ActionError?)null;
+			if (error != null) {
+				Send (session, new pMessage { type = pMessage.Type.OLD_PURCHASE_FAILED_EVENT, old_purchase_failed_event = new pOldPurchaseFailedEvent { error_code = error.Value, product_id = action.product_id } });
+				return;
+			}
+			account.Coins -= cost;
+			if (product.type != OldProductType.Decoration)
+				account.Purchases.Add (product.id);
+			Send (session, new pMessage { type = pMessage.Type.OLD_PURCHASE_SUCCEEDED_EVENT, old_purchase_succeeded_event = new pOldPurchaseSucceededEvent { product_id = product.id } });
+			AccountUpdated (session);
+		}
+
+		[On (pMessage.Type.REWARD_TASK_ACTION)]
+		void RewardTask (Session session, pMessage message)
+		{
+			Account account = session.Account;
+			pPayableTaskType type = message.reward_task_action.task_type;
+			long coins;
+			if (account == null)
+				return;
+			if (!account.Tasks.TryGetValue (type, out coins)) {
+				ActionFailed (session, message, ActionError.DuplicateRewardActivity);
+				return;
+			}
+			account.Tasks.Remove (type);
+			account.Coins += coins;
+			Send (session, new pMessage { type = pMessage.Type.REWARD_TASK_SUCCEEDED_EVENT, reward_task_succeeded_event = new pRewardTaskSucceededEvent { reward_coins = coins } });
+			AccountUpdated (session);
+		}
+
+		[On (pMessage.Type.GET_SHOP_DATA_ACTION)]
+		void GetShopData (Session session, pMessage message)
+		{
+			var shop = new pShopDataEvent { shop_id = message.get_shop_data_action.shop_id };
+			if (shop.shop_id == DailyBonusShopId)
+				shop.shop.AddRange (s_DailyBonus.Select (coins => new pShopItem { quantity = coins }));
+			Send (session, new pMessage { type = pMessage.Type.SHOP_DATA_EVENT, shop_data_event = shop });
+		}
+
+		// At login, once a day: the next day's bonus in coins; after the last day the days start again.
+		void DailyBonus (Session session)
+		{
+			Account account = session.Account;
+			if (DateTime.UtcNow < account.NextBonus)
+				return;
+			int amount = s_DailyBonus[account.BonusProgress % s_DailyBonus.Length];
+			account.BonusProgress = account.BonusProgress % s_DailyBonus.Length + 1;
+			account.NextBonus = DateTime.UtcNow.AddDays (1);
+			account.Coins += amount;
+			Send (session, new pMessage { type = pMessage.Type.BONUS_GRANTED_EVENT, bonus_granted_event = new pBonusGrantedEvent { type = pBonusType.Daily, amount = amount } });
+			AccountUpdated (session);
+		}
+	}
+}
