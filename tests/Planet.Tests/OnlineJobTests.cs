@@ -4,6 +4,63 @@ using Xunit;
 
 namespace Planet.Tests {
 	public class OnlineJobTests {
+		const string Start = "wait 30\ntap UI Root/MainMenu/SelectServer/StartButton\nwait 90\n";
+		const string Friends = "UI Root/Shared/Friendship/BackgroundInner";
+
+		// Job 20: the first player (Guest1001) is found by the second, who asks for friendship; the first, back
+		// online, sees the request and accepts it, and the second is then listed as a friend.
+		[Fact]
+		public void Two_players_find_each_other_and_become_friends ()
+		{
+			using (var server = new StandInServer (47200)) {
+				string first = PlayerRunner.NewDataDir (), second = PlayerRunner.NewDataDir ();
+				server.PointPlayerAt (first);
+				server.PointPlayerAt (second);
+				PlayerRunner.Run (first, Start, "--development");
+				PlayerRunner.Run (second, Start + "tap UI Root/MainMenu/MainMenu/Buttons/Friendship\nwait 10\n" +
+					"type \"" + Friends + "/Players/SearchInput\" Guest1001\nwait 10\n" +
+					"tap " + Friends + "/Players/List/ScrollView/0\nwait 5\n" +
+					"tap " + Friends + "/Players/List/ScrollView/0/ApproveFriendship\nwait 10\n", "--development");
+				string output = PlayerRunner.Run (first, Start + "tap UI Root/MainMenu/MainMenu/Buttons/Friendship\nwait 10\n" +
+					"tap " + Friends + "/Players/List/ScrollView/0\nwait 5\n" +
+					"tap " + Friends + "/Chat/List/Instructions/MarkButton\nwait 10\n" +
+					"show " + Friends + "/Players/List", "--development");
+
+				Assert.Contains ("> FIND_USER_SUCCEEDED_EVENT", server.Output);
+				Assert.Contains ("[UILabel text=\"Guest1002\"]", output);
+				Assert.Contains ("Status [UISprite sprite=Friendship/Buddy]", output);
+			}
+		}
+
+		// Job 21: in the store's skin pack, a skin dearer than the coins is refused, a cheaper one is bought with
+		// coins (100 - 50), and a rewarded task pays its coins (50 + 20); the in-app coin packs stay unpaid.
+		[Fact]
+		public void A_player_buys_a_skin_with_coins_and_claims_a_reward ()
+		{
+			const string Store = "UI Root/Shared/Store", Skins = "UI Root/Shared/SkinList", Modal = "UI Root/ModalWindowsPanel";
+			using (var server = new StandInServer (47200)) {
+				string data = PlayerRunner.NewDataDir ();
+				server.PointPlayerAt (data);
+				string output = PlayerRunner.Run (data, Start + "tap UI Root/MainMenu/MainMenu/Buttons/Store\nwait 15\n" +
+					"tap " + Store + "/Items/Grid/1000\nwait 10\n" +
+					"tap " + Skins + "/ListBackground/Items/1003\nwait 5\ntap " + Modal + "/BuySkinItemWindow/PositiveButton\nwait 5\n" +
+					"show " + Modal + "/DialogWindow/MessageLabel\ntap " + Modal + "/DialogWindow/NegativeButton\nwait 5\n" +
+					"tap " + Skins + "/ListBackground/Items/1001\nwait 5\ntap " + Modal + "/BuySkinItemWindow/PositiveButton\nwait 15\n" +
+					"show " + Skins + "/Header/Coins\ntap " + Skins + "/BackButton\nwait 10\n" +
+					"tap " + Store + "/Header/Coins\nwait 10\ntap " + Store + "/Items/Grid/1\nwait 10\n" +
+					"show " + Modal + "/MessageWindow/MessageLabel\ntap " + Modal + "/MessageWindow/NegativeButton\nwait 5\n" +
+					"tap " + Store + "/Items/Grid/-2147483648\nwait 10\ntap " + Store + "/Items/7\nwait 15\n" +
+					"show " + Store + "/Header/Coins", "--development");
+
+				Assert.Contains ("[UILabel text=\"InsufficientFunds\"]", output);
+				Assert.Contains ("CountLabel [UILabel text=\"50\"]", output);
+				Assert.Contains ("[UILabel text=\"StorePurchaseError\"]", output);
+				Assert.Contains ("CountLabel [UILabel text=\"70\"]", output);
+				Assert.Contains ("> OLD_PURCHASE_SUCCEEDED_EVENT", server.Output);
+				Assert.DoesNotContain ("INAPP", server.Output);
+			}
+		}
+
 		// Job 22: in a world, MediaShare asks to sign in to Facebook, the screenshot window opens, a message is
 		// typed and Post (once for the publish permission, once to send) keeps the photo and its message.
 		[Fact]

@@ -16,9 +16,9 @@ namespace Planet.Tests {
 		readonly Process m_Process;
 		readonly StringBuilder m_Output = new StringBuilder ();
 
-		public StandInServer ()
+		public StandInServer (int firstPort = 47100)
 		{
-			Port = FreePort ();
+			Port = FreePort (firstPort);
 			string exe = Path.Combine (AppDomain.CurrentDomain.BaseDirectory, "Server.exe");
 			bool mono = Type.GetType ("Mono.Runtime") != null;
 			var start = new ProcessStartInfo (mono ? "mono" : exe, (mono ? "\"" + exe + "\" " : "") + Port) {
@@ -62,10 +62,10 @@ namespace Planet.Tests {
 			m_Process.Dispose ();
 		}
 
-		// A port in 47100-47199 that nothing listens on.
-		static int FreePort ()
+		// A port in firstPort to firstPort + 99 that nothing listens on.
+		static int FreePort (int firstPort)
 		{
-			for (int port = 47100 + new Random ().Next (100), tries = 0; tries < 100; tries++, port = 47100 + (port - 47100 + 1) % 100) {
+			for (int port = firstPort + new Random ().Next (100), tries = 0; tries < 100; tries++, port = firstPort + (port - firstPort + 1) % 100) {
 				try {
 					var listener = new TcpListener (IPAddress.Loopback, port);
 					listener.Start ();
@@ -74,7 +74,7 @@ namespace Planet.Tests {
 				} catch (SocketException) {
 				}
 			}
-			throw new InvalidOperationException ("no free port in 47100-47199");
+			throw new InvalidOperationException ("no free port from " + firstPort);
 		}
 	}
 }
