@@ -318,12 +318,12 @@ namespace Planet.Service.Singleplayer
 		}
 
 		/// <summary>
-		/// Moves the player where the client says it is.
+		/// Moves the player where the client says it is, without sending the position back.
 		/// </summary>
 		protected virtual void ProcessPlayerMoveAction(ProtoAction protoAction)
 		{
 			var position = Chunk.ToWorldPosition(protoAction.Msg.player_move_action.player_position);
-			SingleplayerPlayer.SetPosition(position);
+			SingleplayerPlayer.SetPositionAndBounds(position);
 			EntityPhysicsService.ChangePositionEntityProcess(SingleplayerPlayer);
 		}
 
