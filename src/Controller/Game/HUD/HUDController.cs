@@ -1143,6 +1143,7 @@ namespace Planet.Controller.Game.HUD
                     ShowControlsHelp();
                     break;
                 case TopButtonsButtonType.Camera:
+                    OptionsService.IncrementThirdPersonCameraDistance(true);
                     OptionsInitialize(OptionsItemType.EnableThirdPersonCamera, false);
                     if (OptionsWindowClosed != null)
                     {
