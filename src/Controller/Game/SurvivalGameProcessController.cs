@@ -125,6 +125,9 @@ namespace Planet.Controller.Game
             ProcessEventService.PrivateChestUpdated += ProcessEventServiceOnPrivateChestUpdated;
             ProcessEventService.CraftingSucceeded += ProcessEventServiceOnCraftingSucceeded;
             ProcessEventService.InventoryUpdated += ProcessEventServiceOnInventoryUpdated;
+            ProcessEventService.ItemPickedUp += ProcessEventServiceOnItemPickedUp;
+            ProcessEventService.ItemPickUpFailed += ProcessEventServiceOnItemPickUpFailed;
+            ToolsService.TimeController.Tick += PickUpDroppableItems;
             _craftRecipesService.CraftRecipe += CraftRecipesServiceOnCraftRecipe;
         }
 
@@ -153,11 +156,13 @@ namespace Planet.Controller.Game
 
         /// <summary>
         /// The join answer carries the survival player: its inventory and hotbar set up the
-        /// player's inventory before the base join handling, and its state shows on the HUD.
+        /// player's inventory and its dig speed the base of dig times, before the base join
+        /// handling, and its state shows on the HUD.
         /// </summary>
         protected override void ProcessEventServiceOnJoinMapSucceeded(pPlayer playerInfo, long tick)
         {
             InitializePlayerInventory(playerInfo.inventory, playerInfo.hotbar);
+            PlayerController.BaseDigSpeed = playerInfo.dig_speed;
             base.ProcessEventServiceOnJoinMapSucceeded(playerInfo, tick);
             ProcessEventServiceOnMyPlayerUpdated(playerInfo);
         }
@@ -235,7 +240,55 @@ namespace Planet.Controller.Game
             ProcessEventService.PrivateChestUpdated -= ProcessEventServiceOnPrivateChestUpdated;
             ProcessEventService.CraftingSucceeded -= ProcessEventServiceOnCraftingSucceeded;
             ProcessEventService.InventoryUpdated -= ProcessEventServiceOnInventoryUpdated;
+            ProcessEventService.ItemPickedUp -= ProcessEventServiceOnItemPickedUp;
+            ProcessEventService.ItemPickUpFailed -= ProcessEventServiceOnItemPickUpFailed;
+            ToolsService.TimeController.Tick -= PickUpDroppableItems;
             _craftRecipesService.CraftRecipe -= CraftRecipesServiceOnCraftRecipe;
+        }
+
+        /// <summary>
+        /// Asks the server once for each drop within reach that is not locked for pick-up; the
+        /// drop stays locked until the server answers.
+        /// </summary>
+        private void PickUpDroppableItems()
+        {
+            var entityPoolService = (ISurvivalEntityPoolService) EntityPoolService;
+            if (!PlayerController.IsAlive)
+            {
+                return;
+            }
+            foreach (IMapEntity entity in _entityInteractionService.GetDroppableItemEntitiesNearPlayer())
+            {
+                if (entityPoolService.DropItemsLockedForPickUp.Add(entity.Id))
+                {
+                    ProcessActionService.PickItemAction(entity.Id, entity.ServerChunkPosition);
+                }
+            }
+        }
+
+        /// <summary>
+        /// A drop the player picked up flies to the player.
+        /// </summary>
+        private void ProcessEventServiceOnItemPickedUp(long entityId, long playerId)
+        {
+            if (playerId != PlayerController.Id)
+            {
+                return;
+            }
+            ((ISurvivalEntityPoolService) EntityPoolService).PickUpDropItem(entityId, PlayerController.Position);
+            PlayerController.PlayItemPickedUpSound();
+        }
+
+        /// <summary>
+        /// A drop that did not fit stays where it lies and may be tried again a little later.
+        /// </summary>
+        private void ProcessEventServiceOnItemPickUpFailed(ActionError actionError, long entityId)
+        {
+            if (actionError == ActionError.PlayerInventoryFull)
+            {
+                HUDController.AddSystemMessage(LangResources.Messages.PickUpInventoryIsFullWarning, SystemMessagesType.Warning);
+            }
+            ((ISurvivalEntityPoolService) EntityPoolService).DelayedUnlockItemPickup(entityId);
         }
 
         /// <summary>
