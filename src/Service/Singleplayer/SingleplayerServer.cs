@@ -224,6 +224,7 @@ namespace Planet.Service.Singleplayer
 			MobGeneratorService.Start(IsSurvival);
 			_weatherService.Start(EntityPhysicsService);
 			_autoSaver.Start();
+			SingleplayerPlayer.SetActive(true);
 		}
 
 		public void StopServices()
@@ -232,6 +233,7 @@ namespace Planet.Service.Singleplayer
 				return;
 
 			_servicesStarted = false;
+			SingleplayerPlayer.SetActive(false);
 			_autoSaver.Stop();
 			_weatherService.Stop();
 			MobGeneratorService.Stop();
@@ -470,7 +472,8 @@ namespace Planet.Service.Singleplayer
 		}
 
 		/// <summary>
-		/// Writes the chunks that are still on the map, then the level.
+		/// Writes the chunks that are on the map, then the level; those not yet on the map are kept
+		/// for the next save.
 		/// </summary>
 		private void Save(List<Vector2i> positions)
 		{
@@ -479,7 +482,10 @@ namespace Planet.Service.Singleplayer
 			{
 				var chunk = Map.GetChunkInstance(position);
 				if (chunk == null || chunk.IsStub || chunk.IsDisposed || chunk.Blocks == null)
+				{
+					AddChangedChunk(position);
 					continue;
+				}
 
 				unsaved.Add(new SavedChunkData(position, chunk.Blocks, chunk.Biomes, chunk.LightCalculated));
 			}
