@@ -1374,11 +1374,11 @@ namespace Planet.Controller.Game.HUD
         }
 
         /// <summary>
-        /// Yaw in degrees, 0 facing north (+Z) and growing clockwise.
+        /// Yaw in radians, 0 facing north (+Z) and growing clockwise.
         /// </summary>
         private static CardinalDirections YawToDirection(float yaw)
         {
-            float angle = Mathf.Repeat(yaw, 360f);
+            float angle = Mathf.Repeat(yaw * Mathf.Rad2Deg, 360f);
             if (angle >= 315f || angle < 45f)
             {
                 return CardinalDirections.North;
