@@ -127,7 +127,6 @@ namespace Planet.Controller.Game
             ProcessEventService.PrivateChestUpdated += ProcessEventServiceOnPrivateChestUpdated;
             ProcessEventService.CraftingSucceeded += ProcessEventServiceOnCraftingSucceeded;
             ProcessEventService.InventoryUpdated += ProcessEventServiceOnInventoryUpdated;
-            ProcessEventService.ItemPickedUp += ProcessEventServiceOnItemPickedUp;
             ProcessEventService.ItemPickUpFailed += ProcessEventServiceOnItemPickUpFailed;
             ToolsService.TimeController.Tick += PickUpDroppableItems;
             _craftRecipesService.CraftRecipe += CraftRecipesServiceOnCraftRecipe;
@@ -244,7 +243,6 @@ namespace Planet.Controller.Game
             ProcessEventService.PrivateChestUpdated -= ProcessEventServiceOnPrivateChestUpdated;
             ProcessEventService.CraftingSucceeded -= ProcessEventServiceOnCraftingSucceeded;
             ProcessEventService.InventoryUpdated -= ProcessEventServiceOnInventoryUpdated;
-            ProcessEventService.ItemPickedUp -= ProcessEventServiceOnItemPickedUp;
             ProcessEventService.ItemPickUpFailed -= ProcessEventServiceOnItemPickUpFailed;
             ToolsService.TimeController.Tick -= PickUpDroppableItems;
             _craftRecipesService.CraftRecipe -= CraftRecipesServiceOnCraftRecipe;
@@ -268,19 +266,6 @@ namespace Planet.Controller.Game
                     ProcessActionService.PickItemAction(entity.Id, entity.ServerChunkPosition);
                 }
             }
-        }
-
-        /// <summary>
-        /// A drop the player picked up flies to the player.
-        /// </summary>
-        private void ProcessEventServiceOnItemPickedUp(long entityId, long playerId)
-        {
-            if (playerId != PlayerController.Id)
-            {
-                return;
-            }
-            ((ISurvivalEntityPoolService) EntityPoolService).PickUpDropItem(entityId, PlayerController.Position);
-            PlayerController.PlayItemPickedUpSound();
         }
 
         /// <summary>

@@ -439,6 +439,16 @@ namespace Planet.Service.EntityPool
 			PlayerController.KillerPosition = lastPosition;
 		}
 
+		/// <summary>
+		/// A picked up drop flies to the player who took it, the local player when the id is not
+		/// known here.
+		/// </summary>
+		private void ProcessEventServiceOnItemPickedUp(long entityId, long playerId)
+		{
+			PickUpDropItem(entityId, GetLivingEntityPositionById(playerId, PlayerController.Position));
+			if (playerId == PlayerController.Id) PlayerController.PlayItemPickedUpSound();
+		}
+
 		protected void OnPlayerHit(string striker, Vector3 enemyPos, bool isFatal)
 		{
 			if (PlayerHit != null) PlayerHit(striker, enemyPos, isFatal);
@@ -452,6 +462,7 @@ namespace Planet.Service.EntityPool
 			MapEntityPoolService.CheckIntersection += MapEntityPoolServiceOnCheckIntersection;
 			MapEntityPoolService.SnowballAdded += MapEntityPoolServiceOnSnowballAdded;
 			ProcessEventService.MapEntityUpdated += ProcessEventServiceOnMapEntityUpdated;
+			ProcessEventService.ItemPickedUp += ProcessEventServiceOnItemPickedUp;
 			// Splash intersections share the handler used for map entities and are forwarded
 			// through the same public event.
 			SplashEntityPoolService.CheckIntersection += MapEntityPoolServiceOnCheckIntersection;
@@ -472,6 +483,7 @@ namespace Planet.Service.EntityPool
 			MapEntityPoolService.CheckIntersection -= MapEntityPoolServiceOnCheckIntersection;
 			MapEntityPoolService.SnowballAdded -= MapEntityPoolServiceOnSnowballAdded;
 			ProcessEventService.MapEntityUpdated -= ProcessEventServiceOnMapEntityUpdated;
+			ProcessEventService.ItemPickedUp -= ProcessEventServiceOnItemPickedUp;
 			SplashEntityPoolService.CheckIntersection -= MapEntityPoolServiceOnCheckIntersection;
 
 			DroppableItemPoolService.DroppableItemPositionChanged -= UpdateShadow;
