@@ -122,7 +122,7 @@ namespace Planet.Model.Singleplayer.Map
             {
                 if (data.Metadata == MaxDistance)
                 {
-                    BlocksProcessService.RemoveBlockData(worldPos);
+                    BlocksProcessService.RemoveBlockData(worldPos, false);
                 }
                 else
                 {
@@ -143,7 +143,7 @@ namespace Planet.Model.Singleplayer.Map
                 }
                 else
                 {
-                    BlocksProcessService.RemoveBlockData(worldPos);
+                    BlocksProcessService.RemoveBlockData(worldPos, false);
                 }
 
                 TickBlocksService.UpdateNearBlocks(worldPos);
@@ -158,7 +158,7 @@ namespace Planet.Model.Singleplayer.Map
             // Level 8 wraps to 1 because of the modulo, so falling liquid becomes the first
             // flowing level; 3 becomes 4.
             var oldObjectId = (byte) ((blockData.Metadata + 1) % 8);
-            BlocksProcessService.PutBlockData(LiquidId, oldObjectId, worldPos);
+            BlocksProcessService.PutBlockData(LiquidId, oldObjectId, worldPos, false);
         }
 
         private bool IsHasLocalSource(Vector3i worldPos)
@@ -262,7 +262,7 @@ namespace Planet.Model.Singleplayer.Map
 
         protected virtual IEnumerable<Vector3i> Drain(BlockData currentBlock, BlockData nearBlock, Vector3i drainPos)
         {
-            BlocksProcessService.PutBlockData(LiquidId, 8, drainPos);
+            BlocksProcessService.PutBlockData(LiquidId, 8, drainPos, false);
             return new[] {drainPos};
         }
 
@@ -276,8 +276,8 @@ namespace Planet.Model.Singleplayer.Map
                 _putBlockService.CreateDroppableItemFromBlock(nearPos, nearBlockDecorator);
             }
 
-            BlocksProcessService.RemoveBlockData(nearPos);
-            BlocksProcessService.PutBlockData(LiquidId, (byte) newBlockMetaData, nearPos);
+            BlocksProcessService.RemoveBlockData(nearPos, false);
+            BlocksProcessService.PutBlockData(LiquidId, (byte) newBlockMetaData, nearPos, false);
             BuiltLiquidPositions.Add(nearPos);
         }
 
