@@ -34,10 +34,13 @@ namespace Uniject.Impl.Resource {
 			return instance;
 		}
 
+		// Looks among the children only: Transform.Find would make the child under a blank prefab's instance.
 		static GameObject FindChild (Transform parent, string name)
 		{
-			Transform child = parent.Find (name);
-			return child != null ? child.gameObject : null;
+			foreach (Transform child in parent)
+				if (child.name == name)
+					return child.gameObject;
+			return null;
 		}
 	}
 }
