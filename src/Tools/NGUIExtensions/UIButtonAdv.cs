@@ -23,29 +23,16 @@ namespace Planet.Tools.NGUIExtensions
 
         /// <summary>
         /// The sprite the button is drawn with: the one on its own object, else the first one under
-        /// it. A blank prefab has none, so one is added to the button's object.
+        /// it.
         /// </summary>
         public UISprite Background
         {
             get
             {
                 if (_background == null)
-                {
                     _background = GetComponent<UISprite>() ?? GetComponentInChildren<UISprite>(true);
-                    if (_background == null)
-                        _background = gameObject.AddComponent<UISprite>();
-                }
                 return _background;
             }
-        }
-
-        /// <summary>
-        /// The button is drawn with a sprite from the start, so code that looks for the sprite under
-        /// the button finds it.
-        /// </summary>
-        private void Awake()
-        {
-            _background = Background;
         }
 
         /// <summary>
@@ -57,15 +44,11 @@ namespace Planet.Tools.NGUIExtensions
         }
 
         /// <summary>
-        /// The button's collider, through which it receives touches; one is added when missing.
+        /// The button's collider, through which it receives touches.
         /// </summary>
         public Collider Collider
         {
-            get
-            {
-                var result = GetComponent<Collider>();
-                return result != null ? result : gameObject.AddComponent<BoxCollider>();
-            }
+            get { return GetComponent<Collider>(); }
         }
 
         /// <summary>
@@ -80,25 +63,11 @@ namespace Planet.Tools.NGUIExtensions
         public bool IsSelected { get; private set; }
 
         /// <summary>
-        /// The label under the button. A blank prefab has none, so a child "Label" is made.
+        /// The label under the button.
         /// </summary>
         public UILabel Label
         {
-            get
-            {
-                if (_label == null)
-                {
-                    _label = GetComponentInChildren<UILabel>(true);
-                    if (_label == null)
-                    {
-                        var child = new GameObject("Label");
-                        child.transform.SetParent(transform, false);
-                        child.layer = gameObject.layer;
-                        _label = child.AddComponent<UILabel>();
-                    }
-                }
-                return _label;
-            }
+            get { return _label ?? (_label = GetComponentInChildren<UILabel>(true)); }
         }
 
         /// <summary>

@@ -12,7 +12,7 @@ namespace Planet.Tools.NGUIExtensions
         private UISprite _icon;
 
         /// <summary>
-        /// The sprite of the child "Icon". A blank prefab has none, so the child is made.
+        /// The sprite of the child "Icon".
         /// </summary>
         public UISprite Icon
         {
@@ -20,15 +20,7 @@ namespace Planet.Tools.NGUIExtensions
             {
                 if (_icon == null)
                 {
-                    var child = transform.Find("Icon");
-                    if (child == null)
-                    {
-                        var go = new GameObject("Icon");
-                        go.transform.SetParent(transform, false);
-                        go.layer = gameObject.layer;
-                        child = go.transform;
-                    }
-                    _icon = child.GetComponent<UISprite>() ?? child.gameObject.AddComponent<UISprite>();
+                    _icon = transform.Find("Icon").GetComponent<UISprite>();
                     _defaultIconSprite = _icon.spriteName;
                 }
                 return _icon;

@@ -30,16 +30,11 @@ namespace Planet.Tools.NGUIExtensions
         }
 
         /// <summary>
-        /// The sprite on the field's object. A blank prefab has none, so one is added.
+        /// The sprite on the field's object.
         /// </summary>
         public UISprite Background
         {
-            get
-            {
-                if (_background == null)
-                    _background = GetComponent<UISprite>() ?? gameObject.AddComponent<UISprite>();
-                return _background;
-            }
+            get { return _background ?? (_background = GetComponent<UISprite>()); }
         }
 
         /// <summary>
@@ -52,8 +47,7 @@ namespace Planet.Tools.NGUIExtensions
         }
 
         /// <summary>
-        /// The caption shown with the field: the label of the child "MessageLabel", made when the
-        /// prefab has none.
+        /// The caption shown with the field: the label of the child "MessageLabel".
         /// </summary>
         public UILabel MessageLabel
         {
@@ -67,7 +61,7 @@ namespace Planet.Tools.NGUIExtensions
 
         /// <summary>
         /// The frame shown around the field when its value is refused: the sprite of the child
-        /// "ValidationFrameSprite", made when the prefab has none.
+        /// "ValidationFrameSprite".
         /// </summary>
         public UISprite ValidationFrameSprite
         {
@@ -132,15 +126,7 @@ namespace Planet.Tools.NGUIExtensions
 
         private T ChildComponent<T>(string childName) where T : Component
         {
-            var child = transform.Find(childName);
-            if (child == null)
-            {
-                var go = new GameObject(childName);
-                go.transform.SetParent(transform, false);
-                go.layer = gameObject.layer;
-                child = go.transform;
-            }
-            return child.GetComponent<T>() ?? child.gameObject.AddComponent<T>();
+            return transform.Find(childName).GetComponent<T>();
         }
     }
 }

@@ -66,6 +66,24 @@ namespace Uniject.Impl {
 		}
 
 		/// <summary>
+		/// A button or input made for a blank object comes with what NGUI's own button and input
+		/// hold: a sprite and a box collider on the object, and a button its child "Label" with
+		/// the label (an input takes its "Label" child itself).
+		/// </summary>
+		static void AddControlParts (Type type, GameObject target)
+		{
+			bool button = typeof (UIButton).IsAssignableFrom (type);
+			if (!button && !typeof (UIInput).IsAssignableFrom (type))
+				return;
+			if (target.GetComponent<UISprite> () == null)
+				target.AddComponent<UISprite> ();
+			if (target.GetComponent<Collider> () == null)
+				target.AddComponent<BoxCollider> ();
+			if (button && target.GetComponentInChildren<UILabel> (true) == null)
+				SceneObjects.ChildOrCreate (target, "Label").AddComponent<UILabel> ();
+		}
+
+		/// <summary>
 		/// What a [Specify] member of that type gets from the child at path: the object, its transform,
 		/// its component (added when missing), the components of that type under it (see
 		/// ComponentsOrCreate), or a testable
@@ -82,8 +100,10 @@ namespace Uniject.Impl {
 				return ComponentsOrCreate (type.GetElementType (), target);
 			if (typeof (Component).IsAssignableFrom (type)) {
 				object component = Call (GetComponent, type, target);
-				if (component == null && !type.IsAbstract)
+				if (component == null && !type.IsAbstract) {
+					AddControlParts (type, target);
 					component = Call (AddComponent, type, target);
+				}
 				return component;
 			}
 			UnityGameObject child = new UnityGameObject (target);
