@@ -226,12 +226,16 @@ namespace Planet.Tools.NGUIExtensions
 
         /// <summary>
         /// The screen rectangle (in pixels) of the widget drawn at the given scale: its size times
-        /// the scale, around the screen point where its centre is shown.
+        /// the scale, around the screen point where its centre is shown. A widget that no camera
+        /// draws covers nothing.
         /// </summary>
         public static Rect GetWidgetRect(this UIWidget widget, float scale = 1f)
         {
+            var camera = widget.anchorCamera;
+            if (camera == null)
+                return new Rect();
             var corners = widget.worldCorners;
-            var center = widget.anchorCamera.WorldToScreenPoint((corners[0] + corners[2]) * 0.5f);
+            var center = camera.WorldToScreenPoint((corners[0] + corners[2]) * 0.5f);
             var width = ToScreenPixels(widget.width * scale);
             var height = ToScreenPixels(widget.height * scale);
             return new Rect(center.x - width * 0.5f, center.y - height * 0.5f, width, height);
