@@ -1,0 +1,51 @@
+using Xunit;
+
+namespace Planet.Tests {
+	public class MenuJobTests {
+		const string ToMainMenu =
+			"wait 60\n" +
+			"tap UI Root/ModalWindowsPanel/ThreeButtonsDialogWindow/NegativeButton\n" +
+			"wait 30\n";
+
+		const string Notifications = "UI Root/Shared/Options/Groups/Panel/ProfileGroup/EnableNotifications";
+
+		// Menus and options: the options show their texts on first show, and a setting changed there is
+		// kept when the game starts again on the same data.
+		[Fact]
+		public void An_option_set_in_the_menu_is_kept_across_a_restart ()
+		{
+			string data = PlayerRunner.NewDataDir ();
+			string openOptions = ToMainMenu + "tap UI Root/MainMenu/MainMenu/Buttons/Options\nwait 10\n";
+
+			string first = PlayerRunner.Run (data, openOptions + "tap " + Notifications + "\nwait 5\nshow " + Notifications);
+			Assert.Contains ("Label [UILabel text=\"EnableNotifications\"]", first);
+			Assert.Contains ("Value [UILabel text=\"No\"]", first);
+
+			string second = PlayerRunner.Run (data, openOptions + "show " + Notifications);
+			Assert.Contains ("Value [UILabel text=\"No\"]", second);
+		}
+
+		// The help windows: a problem report sent from the help menu closes its window, the unreachable
+		// report server's failure is logged, and the confirmation's answer closes it too.
+		[Fact]
+		public void A_problem_report_and_its_confirmation_close_on_their_answers ()
+		{
+			string output = PlayerRunner.Run (PlayerRunner.NewDataDir (), ToMainMenu +
+				"tap UI Root/MainMenu/MainMenu/Buttons/QuestionMark\nwait 10\n" +
+				"tap UI Root/MainMenu/OnlineHelp/Items/Container/ProblemReport\nwait 10\n" +
+				"log on\n" +
+				"type \"UI Root/ModalWindowsPanel/ReportProblem/MessageInput\" The chest does not open\n" +
+				"type \"UI Root/ModalWindowsPanel/ReportProblem/TextInput\" player@mail.example\n" +
+				"tap UI Root/ModalWindowsPanel/ReportProblem/PositiveButton\nwait 30\n" +
+				"show UI Root/ModalWindowsPanel\n" +
+				"tap UI Root/ModalWindowsPanel/DialogWindow/NegativeButton\nwait 5\n" +
+				"log off\n" +
+				"show UI Root/ModalWindowsPanel");
+
+			Assert.Contains ("Problem report (General) not sent", output);
+			Assert.Contains ("WindowLabel [UILabel text=\"ConfirmProblemReport\"]", output);
+			Assert.DoesNotContain ("ReportProblem\n", output.Replace ("\r", ""));
+			Assert.EndsWith ("UI Root/ModalWindowsPanel\n", output.Replace ("\r", ""));
+		}
+	}
+}
