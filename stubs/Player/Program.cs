@@ -22,7 +22,9 @@ namespace Player {
 
 		// Input held for the coming frames: keys with frames left, and a finger path (one point a frame).
 		static readonly Dictionary<KeyCode, int> s_Keys = new Dictionary<KeyCode, int> ();
-		static readonly Queue<Vector2> s_Finger = new Queue<Vector2> ();
+		// A null point lifts the finger for that frame, so that each touch or drag starts a new one.
+		static readonly Queue<Vector2?> s_Finger = new Queue<Vector2?> ();
+		static bool s_FingerWasDown;
 		static int s_FramesToRun;
 		// A widget held by `press`, and the frames left before it is let go.
 		static GameObject s_Pressed;
@@ -89,8 +91,9 @@ namespace Player {
 				if (--s_Keys[k] <= 0)
 					s_Keys.Remove (k);
 			}
-			bool fingerDown = s_Finger.Count > 0;
-			Vector2 finger = fingerDown ? s_Finger.Dequeue () : Vector2.zero;
+			Vector2? point = s_Finger.Count > 0 ? s_Finger.Dequeue () : null;
+			bool fingerDown = s_FingerWasDown = point.HasValue;
+			Vector2 finger = point ?? Vector2.zero;
 			EngineLoop.SetInput (held, fingerDown, finger);
 			try {
 				EngineLoop.Step ();
@@ -150,6 +153,7 @@ namespace Player {
 					Key (words);
 					break;
 				case "touch":
+					LiftFinger ();
 					for (int i = 0, n = words.Length > 3 ? Int (words[3]) : 1; i < n; i++)
 						s_Finger.Enqueue (new Vector2 (Float (words[1]), Float (words[2])));
 					break;
@@ -187,8 +191,16 @@ namespace Player {
 			Vector2 from = new Vector2 (Float (words[1]), Float (words[2]));
 			Vector2 to = new Vector2 (Float (words[3]), Float (words[4]));
 			int n = words.Length > 5 ? Int (words[5]) : 10;
+			LiftFinger ();
 			for (int i = 0; i < n; i++)
 				s_Finger.Enqueue (Vector2.Lerp (from, to, n == 1 ? 1f : (float)i / (n - 1)));
+		}
+
+		// A finger still down from the last touch or drag is lifted for one frame first.
+		static void LiftFinger ()
+		{
+			if (s_FingerWasDown)
+				s_Finger.Enqueue (null);
 		}
 
 		// The object at a scene path; a root's name starts the path.
