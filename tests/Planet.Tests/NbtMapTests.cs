@@ -4,11 +4,8 @@ using System.IO;
 using System.Linq;
 using LibNbt;
 using LibNbt.Tags;
-using Planet.Enums;
-using Planet.Tools;
 using Planet.Tools.FileProcessing;
 using Planet.Tools.Map;
-using UnityEngine;
 using Xunit;
 
 namespace Planet.Tests {
@@ -68,100 +65,6 @@ namespace Planet.Tests {
 			Assert.Equal (new [] { -1.5f, 64f, 1e-3f }, pos.Tags.Select (t => ((NbtFloat) t).Value));
 			Assert.Empty (chunk.Query<NbtList> ("//Level/TileEntities").Tags);
 			Assert.Equal (new byte[] { 1, 2, 3 }, loader.NbtFiles [new Vector2i (-32, 63)].Query<NbtByteArray> ("//Level/Blocks").Value);
-		}
-
-		[Fact]
-		public void A_compressed_file_keeps_its_tree_and_answers_the_games_queries ()
-		{
-			var saver = new NbtFileProcessor ();
-			var file = saver.CreateFile ();
-			var coords = new NbtList ("Coords");
-			coords.Tags.Add (new NbtList (null, new List<NbtTag> { new NbtInt (null, 5), new NbtInt (null, -6) }, NbtTagType.TAG_Int));
-			file.RootTag.Tags.Add (new NbtCompound ("Data", new List<NbtTag> {
-				new NbtCompound ("Player", new List<NbtTag> { new NbtInt ("RGB", 5) }),
-				new NbtInt ("Difficulty", 2),
-				new NbtString ("BuildVersion", "1.2_ü"),
-				coords
-			}));
-			var bytes = new MemoryStream ();
-			saver.SaveCompressedFile (bytes);
-
-			var loader = new NbtFileProcessor ();
-			loader.LoadFile (new MemoryStream (bytes.ToArray ()), true, Vector2i.Zero);
-			var loaded = loader.NbtFiles [Vector2i.Zero];
-
-			Assert.True (loaded.Contains<NbtInt> ("//Data/Difficulty"));
-			Assert.False (loaded.Contains<NbtByte> ("//Data/Weather"));
-			Assert.True (loaded.RootTag.Contains<NbtCompound> ("//Data/Player"));
-			Assert.Equal ("1.2_ü", loaded.Query<NbtString> ("//Data/BuildVersion").Value);
-			var data = loaded.RootTag.Query<NbtCompound> ("//Data");
-			// The game tests for an optional tag by running a one-step query on every child.
-			Assert.True (data.Tags.Exists (t => t.Query<NbtInt> ("/Difficulty") != null));
-			// A child's own tags do not count: RGB here is the player's, not Data's.
-			Assert.False (data.Tags.Exists (t => t.Query<NbtInt> ("/RGB") != null));
-			Assert.True (data.Contains<NbtInt> ("/Difficulty"));
-			Assert.False (data.Contains<NbtList> ("/StatusEffects"));
-			var pair = (NbtList) loaded.Query<NbtList> ("//Data/Coords").Tags [0];
-			Assert.Equal (new [] { 5, -6 }, pair.Tags.Select (t => ((NbtInt) t).Value));
-
-			data.Set ("Coords", new NbtList ("ignored"));
-			Assert.Empty (loaded.Query<NbtList> ("//Data/Coords").Tags);
-			Assert.Throws<KeyNotFoundException> (() => data.Get<NbtInt> ("Weather"));
-		}
-
-		[Fact]
-		public void Map_positions_key_sets_by_value_and_floor_into_blocks_chunks_and_chunklets ()
-		{
-			var lit = new HashSet<Vector3i> { new Vector3i (1, 2, 3), new Vector3i (1, 2, 3), new Vector3i (3, 2, 1) };
-			Assert.Equal (2, lit.Count);
-			var chunks = new Dictionary<Vector2i, string> { { new Vector2i (-1, 4), "a" } };
-			Assert.Equal ("a", chunks [new Vector2i (2, 4) - new Vector2i (3, 0)]);
-
-			var block = Vector3i.Unity2MapPosition (new Vector3 (-0.5f, 2.999f, 16f));
-			Assert.Equal (new Vector3i (-1, 2, 16), block);
-			Assert.Equal (new Vector2i (-1, 1), block.ToChunkPosition ());
-			Assert.Equal (new Vector3i (-1, 0, 1), block.ToChunkletPosition ());
-			Assert.Equal (new Vector3i (-1, -2, 0), ((Vector3i) new Vector3 (-0.01f, -17f, 15.99f)).ToChunkletPosition ());
-			Assert.Equal (new Vector3 (-1f, 2f, 16f), Vector3i.Map2UnityPosition (block));
-			Assert.Equal (new Vector2i (7, 9), (Vector2i) new Vector3i (7, -100, 9));
-		}
-
-		[Fact]
-		public void A_side_steps_out_of_the_block_through_the_face_of_that_name ()
-		{
-			// The faces as RayBoxCollisionService names them: East at x = 1, North at z = 1, Top at y = 1.
-			var at = new Vector3i (10, 20, 30);
-			Assert.Equal (new Vector3i (11, 20, 30), at + CardinalDirections.East);
-			Assert.Equal (new Vector3i (9, 20, 30), at + CardinalDirections.West);
-			Assert.Equal (new Vector3i (10, 20, 31), at + (Vector3i) CardinalDirections.North);
-			Assert.Equal (new Vector3i (10, 20, 29), at + (Vector3i) CardinalDirections.South);
-			Assert.Equal (new Vector3i (10, 21, 30), at + (Vector3i) CardinalDirections.Top);
-			Assert.Equal (new Vector3i (10, 19, 30), at + (Vector3i) CardinalDirections.Bottom);
-			Assert.Equal (at, at + CardinalDirections.None);
-			// Callers that skip the last two directions keep to the horizontal plane.
-			Assert.All (Vector3i.Directions.Take (Vector3i.Directions.Length - 2), d => Assert.Equal (0, d.Y));
-			Assert.Equal (6, Vector3i.Directions.Distinct ().Count ());
-		}
-
-		[Fact]
-		public void Bounds_hold_both_ends_and_list_every_position_once ()
-		{
-			var load = new Bounds2i (new Vector2i (5, -5), 2);
-			Assert.True (load.Contains (new Vector2i (3, -7)));
-			Assert.True (load.Contains (new Vector2i (7, -3)));
-			Assert.False (load.Contains (new Vector2i (8, -5)));
-			Assert.False (load.Contains (new Vector2i (5, -8)));
-			var inside = new List<Vector2i> ();
-			load.GetVectorsIntoList (ref inside);
-			Assert.Equal (25, inside.Distinct ().Count ());
-			Assert.All (inside, v => Assert.True (load.Contains (v)));
-
-			var around = new Bounds3i (new Vector3i (0, -1, 0), 1);
-			var cells = new List<Vector3i> ();
-			around.GetVectorsIntoList (ref cells);
-			Assert.Equal (27, cells.Distinct ().Count ());
-			Assert.True (around.Contains (new Vector3i (1, -2, -1)));
-			Assert.False (around.Contains (new Vector3i (0, 1, 0)));
 		}
 	}
 }

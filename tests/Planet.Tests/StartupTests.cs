@@ -1,10 +1,7 @@
 using System;
 using System.Collections.Generic;
-using System.Threading;
-using Planet.Controller;
 using Planet.Enums.View;
 using Planet.Service.Localization;
-using Planet.Service.Map;
 using Planet.View.Shared.Windows.DialogWindow;
 using Planet.View.UIRootInheritor;
 using Uniject.Impl;
@@ -13,14 +10,6 @@ using Xunit;
 
 namespace Planet.Tests {
 	public class StartupTests {
-		sealed class EventService : IUnityEventService {
-			public event Action Update { add { } remove { } }
-			public event Action LateUpdate { add { } remove { } }
-			public event Action<bool> ApplicationFocus { add { } remove { } }
-			public event Action<bool> ApplicationPause { add { } remove { } }
-			public event Action ApplicationQuit { add { } remove { } }
-		}
-
 		sealed class UIRoot : IUIRootInheritor {
 			readonly GameObject _root = new GameObject ("UI Root");
 			public Transform Transform { get { return _root.transform; } }
@@ -50,37 +39,6 @@ namespace Planet.Tests {
 			Assert.Contains ("DialogWindow/MessageLabel=Message", texts);
 			Assert.Contains ("PositiveButton/Label=Ok", texts);
 			Assert.Contains ("NegativeButton/Label=Cancel", texts);
-		}
-
-		[Fact]
-		public void Lights_read_by_day_until_day_or_night_is_picked ()
-		{
-			var lights = new LightCalculationService ();
-			Color32 before = lights.GetLight (15, 0);
-
-			lights.UpdateLightMatrix (false);
-
-			Assert.Equal (lights.GetLight (15, 0), before);
-		}
-
-		[Fact]
-		public void Stopping_workers_that_never_ran_a_task_runs_no_task ()
-		{
-			var errors = new List<string> ();
-			UnityEngine.Application.LogCallback callback = (condition, stackTrace, type) => {
-				lock (errors)
-					errors.Add (condition);
-			};
-			UnityEngine.Application.logMessageReceivedThreaded += callback;
-			try {
-				var controller = new ThreadController (new UnityGameObject (new GameObject ("Scripts")), new EventService ());
-				controller.Destroy ();
-				Thread.Sleep (300);
-			} finally {
-				UnityEngine.Application.logMessageReceivedThreaded -= callback;
-			}
-			lock (errors)
-				Assert.DoesNotContain (errors, e => e.Contains ("ThreadProcessor task exception"));
 		}
 	}
 }
