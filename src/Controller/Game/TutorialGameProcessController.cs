@@ -147,6 +147,16 @@ namespace Planet.Controller.Game
         }
 
         /// <summary>
+        /// The tutorial's server gives the player no speed or jump: the player takes the default
+        /// ones once the first chunks are built.
+        /// </summary>
+        protected override void MapControllerOnInitialBuildChunksCompleted()
+        {
+            base.MapControllerOnInitialBuildChunksCompleted();
+            PlayerController.Initialize(true);
+        }
+
+        /// <summary>
         /// In the tutorial nobody is asked: the player comes back at once.
         /// </summary>
         protected override void ShowRespawnDialog(Vector2i correctedChunkPosition)
