@@ -40,5 +40,43 @@ namespace Planet.Tests {
 			Assert.Throws<ArgumentException> (() => ChunkContentProvider.UnpackBlocks (Runs (5, 1, 0, 1), blocks, new PlainBlockDataFactory ()));
 			Assert.Throws<ArgumentException> (() => ChunkContentProvider.UnpackBlocks (new byte[12], blocks, new PlainBlockDataFactory ()));
 		}
+	
+		// The tutorial job: Survival starts the tutorial on its own map; its goals come one after
+		// another as the player walks, looks around and jumps, and a step that is not asked for
+		// does not count.
+		[Fact]
+		public void Survival_starts_the_tutorial_and_its_goals_follow_the_players_steps ()
+		{
+			string output = PlayerRunner.Run (PlayerRunner.NewDataDir (),
+				"wait 60\n" +
+				"tap UI Root/ModalWindowsPanel/ThreeButtonsDialogWindow/NegativeButton\n" +
+				"wait 30\n" +
+				"tap UI Root/MainMenu/MainMenu/Select/List/Items/0\n" +
+				"wait 600\n" +
+				"show UI Root/Game/HUD/Notifications\n" +
+				"press UI Root/Game/Joystick/Buttons/2.ForwardButton 150\n" +
+				"wait 30\n" +
+				"show UI Root/Game/HUD/Notifications\n" +
+				"press UI Root/Game/Controls/BottomRightButtons/3.JumpButton 5\n" +
+				"wait 20\n" +
+				"press UI Root/Game/Controls/BottomRightButtons/3.JumpButton 5\n" +
+				"wait 40\n" +
+				"show UI Root/Game/HUD/Notifications\n" +
+				"drag 700 400 1200 400 20\n" +
+				"wait 30\n" +
+				"show UI Root/Game/HUD/Notifications\n" +
+				"press UI Root/Game/Controls/BottomRightButtons/3.JumpButton 5\n" +
+				"wait 20\n" +
+				"press UI Root/Game/Controls/BottomRightButtons/3.JumpButton 5\n" +
+				"wait 90\n" +
+				"show UI Root/Game/HUD/Notifications");
+
+			int move = output.IndexOf ("TopLabel [UILabel text=\"MoveGoal\"]");
+			int look = output.IndexOf ("TopLabel [UILabel text=\"LookGoal\"]", move + 1);
+			int stillLook = output.IndexOf ("TopLabel [UILabel text=\"LookGoal\"]", look + 1);
+			int jump = output.IndexOf ("TopLabel [UILabel text=\"JumpGoal\"]", stillLook + 1);
+			int mine = output.IndexOf ("TopLabel [UILabel text=\"MineGoal\"]", jump + 1);
+			Assert.True (move >= 0 && look > move && stillLook > look && jump > stillLook && mine > jump, output);
+		}
 	}
 }
