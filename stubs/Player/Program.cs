@@ -206,10 +206,38 @@ namespace Player {
 		// The object at a scene path; a root's name starts the path.
 		static GameObject Find (string path, string command)
 		{
-			Transform t = EngineLoop.FindByPath (path);
+			Transform t = Resolve (path);
 			if (t == null)
 				Console.WriteLine (command + ": no active object at " + path);
 			return t != null ? t.gameObject : null;
+		}
+
+		// The active object at a scene path. "Name#N" picks the N-th (from 1) active child of that name, where
+		// several siblings share it.
+		static Transform Resolve (string path)
+		{
+			int hash = path.IndexOf ('#');
+			if (hash < 0)
+				return EngineLoop.FindByPath (path);
+			int start = path.LastIndexOf ('/', hash);
+			Transform t = start < 0 ? null : EngineLoop.FindByPath (path.Substring (0, start));
+			foreach (string part in path.Substring (start + 1).Split ('/')) {
+				int mark = part.LastIndexOf ('#'), n;
+				string name = part;
+				if (mark >= 0 && int.TryParse (part.Substring (mark + 1), out n))
+					name = part.Substring (0, mark);
+				else
+					n = 1;
+				Transform found = null;
+				if (t != null)
+					foreach (Transform child in t)
+						if (child.name == name && child.gameObject.activeInHierarchy && --n == 0) {
+							found = child;
+							break;
+						}
+				t = found;
+			}
+			return t;
 		}
 
 		static void Show (string path)
@@ -308,26 +336,26 @@ namespace Player {
 		}
 
 		// `set PATH VALUE`: moves a slider or progress bar there to VALUE as a drag would: its float `value` is set,
-		// which raises its onChange.
+		// which raises its onChange. On an input field it sets the text without submitting it.
 		static void SetValue (string rest)
 		{
 			int space = rest.LastIndexOf (' ');
 			GameObject go = space > 0 ? Find (rest.Substring (0, space).Trim ().Trim ('"'), "set") : null;
 			if (go == null)
 				return;
-			float value = Float (rest.Substring (space + 1));
+			string value = rest.Substring (space + 1);
 			foreach (Component c in go.GetComponents<Component> ()) {
 				PropertyInfo p = c.GetType ().GetProperty ("value", BindingFlags.Public | BindingFlags.Instance);
-				if (p == null || !p.CanWrite || p.PropertyType != typeof (float))
+				if (p == null || !p.CanWrite || (p.PropertyType != typeof (float) && p.PropertyType != typeof (string)))
 					continue;
 				try {
-					p.SetValue (c, value, null);
+					p.SetValue (c, p.PropertyType == typeof (float) ? (object) Float (value) : value, null);
 				} catch (TargetInvocationException e) {
 					Debug.LogException (e.InnerException ?? e);
 				}
 				return;
 			}
-			Console.WriteLine ("set: no slider or bar with a value at " + rest.Substring (0, space));
+			Console.WriteLine ("set: no slider, bar or input with a value at " + rest.Substring (0, space));
 		}
 
 		static bool HasMethod (GameObject go, string name)
@@ -352,7 +380,7 @@ namespace Player {
 				}
 			} else {
 				for (int i = rest.Length; i > 0; i = rest.LastIndexOf (' ', i - 1)) {
-					if (EngineLoop.FindByPath (rest.Substring (0, i)) != null) {
+					if (Resolve (rest.Substring (0, i)) != null) {
 						path = rest.Substring (0, i);
 						text = rest.Substring (i).Trim ();
 						break;

@@ -3,9 +3,8 @@ using Xunit;
 
 namespace Planet.Tests {
 	// The online jobs on the multiplayer stand-in (stubs/Server): the player's --development build opens the
-	// server selection screen, whose fields hold the stand-in's address (kept in PlayerPrefs), and Start connects.
+	// server selection screen; the stand-in's address typed into its fields is kept, and Start connects.
 	public class ServerJobTests {
-		const string Start = "wait 30\ntap UI Root/MainMenu/SelectServer/StartButton\nwait 90\n";
 		const string Rooms = "UI Root/MainMenu/OwnedRooms/Background";
 		const string CreateAndJoinRoom =
 			"tap UI Root/MainMenu/MainMenu/Select/List/Items/1\nwait 30\n" +
@@ -23,9 +22,8 @@ namespace Planet.Tests {
 		{
 			using (var server = new StandInServer ()) {
 				string data = PlayerRunner.NewDataDir ();
-				server.PointPlayerAt (data);
-				string first = PlayerRunner.Run (data, Start + "show UI Root/MainMenu/MainMenu/Buttons/MoreCoins", "--development");
-				PlayerRunner.Run (data, Start, "--development");
+				string first = PlayerRunner.Run (data, server.SelectServer + "show UI Root/MainMenu/MainMenu/Buttons/MoreCoins", "--development");
+				PlayerRunner.Run (data, server.SelectServer, "--development");
 
 				Assert.Contains ("Label [UILabel text=\"100\"]", first);
 				Assert.Single (Regex.Matches (server.Output, "> REGISTER_SUCCEEDED_EVENT"));
@@ -39,8 +37,7 @@ namespace Planet.Tests {
 		{
 			using (var server = new StandInServer ()) {
 				string data = PlayerRunner.NewDataDir ();
-				server.PointPlayerAt (data);
-				string output = PlayerRunner.Run (data, Start + CreateAndJoinRoom, "--development");
+				string output = PlayerRunner.Run (data, server.SelectServer + CreateAndJoinRoom, "--development");
 
 				Assert.Contains ("Label [UILabel text=\"My Room\"]", output);
 				Assert.Contains ("TYPE_OWN: My Room", server.Output);
@@ -55,8 +52,7 @@ namespace Planet.Tests {
 		{
 			using (var server = new StandInServer ()) {
 				string data = PlayerRunner.NewDataDir ();
-				server.PointPlayerAt (data);
-				string output = PlayerRunner.Run (data, Start + CreateAndJoinRoom +
+				string output = PlayerRunner.Run (data, server.SelectServer + CreateAndJoinRoom +
 					"show UI Root/Game/HUD/PositionInfo\n" +
 					"tap UI Root/Game/HUD/TopButtons/ChatButton\nwait 10\n" +
 					"type \"UI Root/ModalWindowsPanel/ChatInputWindow/TextInput\" Hello there\n" +

@@ -8,8 +8,8 @@ using System.Threading;
 
 namespace Planet.Tests {
 	/// <summary>
-	/// Runs the multiplayer stand-in (Server.exe) on a free loopback port for a test, and points a player's data
-	/// folder at it as the server selection screen leaves it: every multiplayer mode's address in PlayerPrefs.
+	/// Runs the multiplayer stand-in (Server.exe) on a free loopback port for a test, and gives the commands that
+	/// point the game at it on its server selection screen.
 	/// Output holds what the server printed (each message it received and sent).
 	/// </summary>
 	public sealed class StandInServer : IDisposable {
@@ -46,12 +46,16 @@ namespace Planet.Tests {
 
 		public string Output { get { lock (m_Output) return m_Output.ToString (); } }
 
-		// The built-in multiplayer modes' ids (Survival, OwnedRooms, CreativeRentable, CreativeRenewable).
-		public void PointPlayerAt (string dataDir)
-		{
-			string address = "127.0.0.1:" + Port;
-			File.AppendAllText (Path.Combine (dataDir, "PlayerPrefs.txt"),
-				"s\tAkkaServerAdres\t1|" + address + ";2|" + address + ";3|" + address + ";4|" + address + "\n");
+		// What a user types on the server selection screen (the player's --development): the stand-in's address in
+		// each multiplayer mode's field (Survival, OwnedRooms, CreativeRentable, CreativeRenewable), then Start.
+		public string SelectServer {
+			get {
+				var commands = new StringBuilder ("wait 30\n");
+				for (int row = 1; row <= 4; row++)
+					commands.Append ("set UI Root/MainMenu/SelectServer/List/ScrollView/Container/Prefab(Clone)#").Append (row)
+						.Append ("/Input 127.0.0.1:").Append (Port).Append ('\n');
+				return commands.Append ("tap UI Root/MainMenu/SelectServer/StartButton\nwait 90\n").ToString ();
+			}
 		}
 
 		public void Dispose ()
