@@ -77,6 +77,7 @@ namespace Planet.Service.Singleplayer
 		private readonly IWeatherService _weatherService;
 		private readonly IUpdateBlockService _updateBlockService;
 		private readonly ISingleplayerFallingBlocksService _fallingBlocksService;
+		private readonly IToolsService _toolsService;
 
 		private readonly HashSet<Vector2i> _changedChunks = new HashSet<Vector2i>();
 		private readonly object _changedChunksLock = new object();
@@ -128,6 +129,7 @@ namespace Planet.Service.Singleplayer
 			_weatherService = weatherService;
 			_updateBlockService = updateBlockService;
 			_fallingBlocksService = fallingBlocksService;
+			_toolsService = toolsService;
 
 			// The player of the mode is made first: the saved level is read into it, and the
 			// world is generated or loaded as the saved game says.
@@ -401,7 +403,10 @@ namespace Planet.Service.Singleplayer
 				z = localPosition.z
 			};
 
-			ProcessEventService.ProcessJoinMapSucceeded(CreatePlayerInfo(mapPosition), 0);
+			// The join carries the saved hotbar layout and the time of day the level was saved with.
+			var playerInfo = CreatePlayerInfo(mapPosition);
+			playerInfo.hotbar.AddRange(SingleplayerPlayer.SingleplayerInventory.HotBar);
+			ProcessEventService.ProcessJoinMapSucceeded(playerInfo, _toolsService.TimeController.Ticks);
 			ProcessEventService.ProcessRoomUpdatedEvent(new pRoom
 			{
 				chunk_height = WorldHeight,
