@@ -13,18 +13,17 @@ namespace UnityEngine {
 		static bool s_NextFingerDown;
 		static Vector3 s_MousePosition;
 
-		public static bool GetKey (KeyCode key) { return s_Held.Contains (key); }
-		public static bool GetKeyDown (KeyCode key) { return s_Held.Contains (key) && !s_HeldLastFrame.Contains (key); }
 		public static bool GetKeyUp (KeyCode key) { return !s_Held.Contains (key) && s_HeldLastFrame.Contains (key); }
 
 		public static bool GetMouseButton (int button) { return button == 0 && s_FingerDown; }
-		public static bool GetMouseButtonDown (int button) { return button == 0 && s_FingerDown && !s_FingerWasDown; }
-		public static bool GetMouseButtonUp (int button) { return button == 0 && !s_FingerDown && s_FingerWasDown; }
 
-		public static Vector3 mousePosition { get { return s_MousePosition; } }
-
-		// No joystick or mouse axes are fed: every axis rests at 0.
-		public static float GetAxis (string axisName) { return 0f; }
+		// "Mouse X" follows the finger: its move this frame in pixels at the default sensitivity, 0.1. Other axes rest at 0.
+		public static float GetAxis (string axisName)
+		{
+			if (axisName == "Mouse X" && s_Touches.Length > 0)
+				return s_Touches[0].deltaPosition.x * 0.1f;
+			return 0f;
+		}
 
 		public static int touchCount { get { return s_Touches.Length; } }
 		public static Touch[] touches { get { return (Touch[])s_Touches.Clone (); } }
