@@ -105,6 +105,7 @@ namespace Planet.Controller.Game
         {
             Unsubscribe();
             IList<IReleasable> releasable = base.Release();
+            releasable.Add(_entityInteractionService);
             _hudController = null;
             _openedTileEntity = null;
             return releasable;
