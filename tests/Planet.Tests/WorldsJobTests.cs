@@ -1,0 +1,56 @@
+using System.IO;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Planet.Tests {
+	public class WorldsJobTests {
+		const string Start =
+			"wait 60\n" +
+			"tap UI Root/ModalWindowsPanel/ThreeButtonsDialogWindow/NegativeButton\n" +
+			"wait 30\n" +
+			"tap UI Root/MainMenu/MainMenu/Select/List/Items/4\n" +
+			"wait 10\n";
+
+		static string Create (string name)
+		{
+			return "tap UI Root/MainMenu/Singleplayer/CreateButton\n" +
+				"wait 10\n" +
+				"type \"UI Root/MainMenu/CreateNewGame/TextInput\" " + name + "\n" +
+				"tap UI Root/MainMenu/CreateNewGame/PositiveButton\n" +
+				"wait 200\n" +
+				"show UI Root/Game/HUD/PositionInfo/Position\n";
+		}
+
+		const string Leave =
+			"tap UI Root/Game/HUD/TopButtons/MenuButton\n" +
+			"wait 10\n" +
+			"tap UI Root/Game/Windows/GameMenu/Content/8.QuitButton\n" +
+			"wait 60\n";
+
+		// The worlds job: two survival worlds made and left in one run are both played and saved with their
+		// spawn area; at the next start both are listed under their mode, and one loads.
+		[Fact]
+		public void Worlds_made_in_one_run_are_listed_at_the_next_start_and_load ()
+		{
+			string data = PlayerRunner.NewDataDir ();
+			string first = PlayerRunner.Run (data, Start + Create ("Alpha") + Leave +
+				"tap UI Root/MainMenu/MainMenu/Select/List/Items/4\n" + "wait 10\n" + Create ("Beta") + Leave);
+
+			Assert.Equal (2, Regex.Matches (first, "LabelX").Count);
+			Assert.DoesNotContain ("_fileContents.Contents == null", first);
+			foreach (string name in new[] { "Alpha", "Beta" })
+				Assert.True (Directory.Exists (Path.Combine (data, "Saved", "Survival", name, "region")), name);
+
+			string second = PlayerRunner.Run (data, Start +
+				"show UI Root/MainMenu/Singleplayer/ScrollBar\n" +
+				"tap UI Root/MainMenu/Singleplayer/ScrollBar/00000\n" +
+				"wait 200\n" +
+				"show UI Root/Game/HUD/PositionInfo/Position");
+
+			Assert.Contains ("[UILabel text=\"Alpha\"]", second);
+			Assert.Contains ("[UILabel text=\"Beta\"]", second);
+			Assert.Equal (2, Regex.Matches (second, "SingleplayerSurvivalMode").Count);
+			Assert.Contains ("LabelX", second);
+		}
+	}
+}
