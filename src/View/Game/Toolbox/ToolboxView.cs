@@ -20,6 +20,8 @@ namespace Planet.View.Game.Toolbox
             : base(obj, localizationService)
         {
             _widget.SetUnifiedAnchor(uiRoot.Transform);
+            // The root stays shown; the hotbar and the windows under it show and hide themselves.
+            Obj.SetActive(true);
         }
     }
 }
