@@ -919,7 +919,7 @@ namespace Planet.Controller.Game
             }
 
             PlayerController.SetCurrentItemSlot(toolButton.Index, hotbarClicked);
-            ProcessActionService.HandAction(ActionType.ChangeItem, toolButton.ItemStack.ToPItem());
+            ProcessActionService.HandAction(ActionType.ChangeItem, toolButton.ItemStack == null ? new pItem() : toolButton.ItemStack.ToPItem());
             HUDController.UpdateHotBar(toolButton.Index, true);
         }
 
