@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using ProtoBuf;
 
 namespace protocol
@@ -14,8 +15,9 @@ namespace protocol
 			set { _source_slot = value; }
 		}
 
-		private int _target_slot;
+		private int _target_slot = -1;
 		[ProtoMember(2, Name = @"target_slot", DataFormat = DataFormat.TwosComplement)]
+		[DefaultValue(-1)]
 		public int target_slot
 		{
 			get { return _target_slot; }
