@@ -36,6 +36,7 @@ namespace Planet.View.Shared.Palette
         private readonly List<IToolButton> _buttons = new List<IToolButton>();
         private IToolButtonFactory _toolButtonFactory;
         private ITransform _gridTransform;
+        private bool _changeable;
 
         public Palette(TestableGameObject obj) : base(obj)
         {
@@ -84,6 +85,7 @@ namespace Planet.View.Shared.Palette
         /// </summary>
         public void AddButtons(IList<InventorySlot> inventorySlots, bool changeable)
         {
+            _changeable = changeable;
             for (int i = 0; i < inventorySlots.Count; i++)
             {
                 InventorySlot slot = inventorySlots[i] ?? new InventorySlot(_buttons.Count);
@@ -123,7 +125,7 @@ namespace Planet.View.Shared.Palette
                 IToolButton button = _buttons[i];
                 if (inventorySlots != null && i < inventorySlots.Count && inventorySlots[i] != null)
                 {
-                    _toolButtonFactory.UpdateToolButton(button, ButtonNamePrefix + i, inventorySlots[i]);
+                    _toolButtonFactory.UpdateToolButton(button, ButtonNamePrefix + i, inventorySlots[i], 1, _changeable);
                 }
                 else
                 {
