@@ -1095,6 +1095,11 @@ namespace Planet.Controller.Game.HUD
             {
                 HideDropDowns();
             }
+            else if (_isShown && !_mainViewsShown)
+            {
+                // A block's window closed the main views when it opened.
+                ShowMainViews();
+            }
             OnUserInputStateChanged(!state);
             UpdateDeadArea(_dropDownShown);
         }
