@@ -46,15 +46,7 @@ namespace Planet.Service.Singleplayer.ActionProcessor
                 {
                     //Add item stack into tile entity
                     var tileEntityWithInventory = (ISingleplayerTileEntityInventory)tileEntity;
-                    // Furnaces always use automatic slot placement and ignore target_slot.
-                    if (tileEntity.Type == pBlockEntityType.Furnace)
-                    {
-                        if (!AddItemStackToTileEntity(tileEntityWithInventory, itemStack, moveInventoryItemAction))
-                        {
-                            return null;
-                        }
-                    }
-                    else if (moveInventoryItemAction.target_slot == -1) //byte.MaxValue(-1) slot means auto choose slot for item stack
+                    if (moveInventoryItemAction.target_slot == -1) //byte.MaxValue(-1) slot means auto choose slot for item stack
                     {
                         if (!AddItemStackToTileEntity(tileEntityWithInventory, itemStack, moveInventoryItemAction))
                         {
