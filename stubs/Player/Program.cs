@@ -22,7 +22,9 @@ namespace Player {
 
 		// Input held for the coming frames: keys with frames left, and a finger path (one point a frame).
 		static readonly Dictionary<KeyCode, int> s_Keys = new Dictionary<KeyCode, int> ();
-		static readonly Queue<Vector2> s_Finger = new Queue<Vector2> ();
+		// A null point lifts the finger for that frame, so that each touch or drag starts a new one.
+		static readonly Queue<Vector2?> s_Finger = new Queue<Vector2?> ();
+		static bool s_FingerWasDown;
 		static int s_FramesToRun;
 		// A widget held by `press`, and the frames left before it is let go.
 		static GameObject s_Pressed;
@@ -89,8 +91,9 @@ namespace Player {
 				if (--s_Keys[k] <= 0)
 					s_Keys.Remove (k);
 			}
-			bool fingerDown = s_Finger.Count > 0;
-			Vector2 finger = fingerDown ? s_Finger.Dequeue () : Vector2.zero;
+			Vector2? point = s_Finger.Count > 0 ? s_Finger.Dequeue () : null;
+			bool fingerDown = s_FingerWasDown = point.HasValue;
+			Vector2 finger = point ?? Vector2.zero;
 			EngineLoop.SetInput (held, fingerDown, finger);
 			try {
 				EngineLoop.Step ();
@@ -150,6 +153,7 @@ namespace Player {
 					Key (words);
 					break;
 				case "touch":
+					LiftFinger ();
 					for (int i = 0, n = words.Length > 3 ? Int (words[3]) : 1; i < n; i++)
 						s_Finger.Enqueue (new Vector2 (Float (words[1]), Float (words[2])));
 					break;
@@ -187,17 +191,53 @@ namespace Player {
 			Vector2 from = new Vector2 (Float (words[1]), Float (words[2]));
 			Vector2 to = new Vector2 (Float (words[3]), Float (words[4]));
 			int n = words.Length > 5 ? Int (words[5]) : 10;
+			LiftFinger ();
 			for (int i = 0; i < n; i++)
 				s_Finger.Enqueue (Vector2.Lerp (from, to, n == 1 ? 1f : (float)i / (n - 1)));
+		}
+
+		// A finger still down from the last touch or drag is lifted for one frame first.
+		static void LiftFinger ()
+		{
+			if (s_FingerWasDown)
+				s_Finger.Enqueue (null);
 		}
 
 		// The object at a scene path; a root's name starts the path.
 		static GameObject Find (string path, string command)
 		{
-			Transform t = EngineLoop.FindByPath (path);
+			Transform t = Resolve (path);
 			if (t == null)
 				Console.WriteLine (command + ": no active object at " + path);
 			return t != null ? t.gameObject : null;
+		}
+
+		// The active object at a scene path. "Name#N" picks the N-th (from 1) active child of that name, where
+		// several siblings share it.
+		static Transform Resolve (string path)
+		{
+			int hash = path.IndexOf ('#');
+			if (hash < 0)
+				return EngineLoop.FindByPath (path);
+			int start = path.LastIndexOf ('/', hash);
+			Transform t = start < 0 ? null : EngineLoop.FindByPath (path.Substring (0, start));
+			foreach (string part in path.Substring (start + 1).Split ('/')) {
+				int mark = part.LastIndexOf ('#'), n;
+				string name = part;
+				if (mark >= 0 && int.TryParse (part.Substring (mark + 1), out n))
+					name = part.Substring (0, mark);
+				else
+					n = 1;
+				Transform found = null;
+				if (t != null)
+					foreach (Transform child in t)
+						if (child.name == name && child.gameObject.activeInHierarchy && --n == 0) {
+							found = child;
+							break;
+						}
+				t = found;
+			}
+			return t;
 		}
 
 		static void Show (string path)
@@ -296,26 +336,26 @@ namespace Player {
 		}
 
 		// `set PATH VALUE`: moves a slider or progress bar there to VALUE as a drag would: its float `value` is set,
-		// which raises its onChange.
+		// which raises its onChange. On an input field it sets the text without submitting it.
 		static void SetValue (string rest)
 		{
 			int space = rest.LastIndexOf (' ');
 			GameObject go = space > 0 ? Find (rest.Substring (0, space).Trim ().Trim ('"'), "set") : null;
 			if (go == null)
 				return;
-			float value = Float (rest.Substring (space + 1));
+			string value = rest.Substring (space + 1);
 			foreach (Component c in go.GetComponents<Component> ()) {
 				PropertyInfo p = c.GetType ().GetProperty ("value", BindingFlags.Public | BindingFlags.Instance);
-				if (p == null || !p.CanWrite || p.PropertyType != typeof (float))
+				if (p == null || !p.CanWrite || (p.PropertyType != typeof (float) && p.PropertyType != typeof (string)))
 					continue;
 				try {
-					p.SetValue (c, value, null);
+					p.SetValue (c, p.PropertyType == typeof (float) ? (object) Float (value) : value, null);
 				} catch (TargetInvocationException e) {
 					Debug.LogException (e.InnerException ?? e);
 				}
 				return;
 			}
-			Console.WriteLine ("set: no slider or bar with a value at " + rest.Substring (0, space));
+			Console.WriteLine ("set: no slider, bar or input with a value at " + rest.Substring (0, space));
 		}
 
 		static bool HasMethod (GameObject go, string name)
@@ -340,7 +380,7 @@ namespace Player {
 				}
 			} else {
 				for (int i = rest.Length; i > 0; i = rest.LastIndexOf (' ', i - 1)) {
-					if (EngineLoop.FindByPath (rest.Substring (0, i)) != null) {
+					if (Resolve (rest.Substring (0, i)) != null) {
 						path = rest.Substring (0, i);
 						text = rest.Substring (i).Trim ();
 						break;

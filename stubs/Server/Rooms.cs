@@ -9,16 +9,18 @@ namespace Server {
 	public partial class GameServer {
 		public const long DailyChunkRent = 10;
 		public const int MaxOwnRooms = 3;
+		public const int OwnedRoomsServerId = 5;
 		readonly List<Room> m_Rooms = new List<Room> ();
 		long m_LastRoomId;
 
 		void CreateRooms ()
 		{
-			// The server's own worlds, at the room ids the game's modes name: the creative world with chunks to
-			// rent, the survival world and the renewable creative world. The players' rooms come after them.
-			m_Rooms.Add (new Room { Id = 1, Name = "Creative", GameMode = pGameMode.CREATIVE, IsRentable = true });
-			m_Rooms.Add (new Room { Id = 2, Name = "Survival", GameMode = pGameMode.SURVIVAL });
-			m_Rooms.Add (new Room { Id = 3, Name = "Islands", GameMode = pGameMode.CREATIVE });
+			// The server's own worlds, at the room and server ids the game's built-in modes name: the creative
+			// world with chunks to rent, the survival world and the renewable creative world. The players' rooms
+			// come after them, on the owned rooms' server id.
+			m_Rooms.Add (new Room { Id = 1, ServerId = 0, Name = "Creative", GameMode = pGameMode.CREATIVE, IsRentable = true });
+			m_Rooms.Add (new Room { Id = 2, ServerId = 4, Name = "Survival", GameMode = pGameMode.SURVIVAL });
+			m_Rooms.Add (new Room { Id = 3, ServerId = 2, Name = "Islands", GameMode = pGameMode.CREATIVE });
 			m_LastRoomId = 100;
 		}
 
@@ -67,6 +69,7 @@ namespace Server {
 			}
 			var list = new pRoomListEvent { type = type };
 			list.rooms.AddRange (rooms.Select (r => r.ToRoom ()));
+			Log (session, string.Format ("  {0}: {1}", type, string.Join (", ", list.rooms.Select (r => r.name))));
 			Send (session, new pMessage { type = pMessage.Type.ROOM_LIST_EVENT, room_list_event = list });
 		}
 
@@ -88,7 +91,7 @@ namespace Server {
 				return;
 			}
 			m_Rooms.Add (new Room {
-				Id = ++m_LastRoomId, Name = room.name.Trim (), OwnerId = account.Id, GameMode = room.game_mode, TemplateId = room.template_id,
+				Id = ++m_LastRoomId, ServerId = OwnedRoomsServerId, Name = room.name.Trim (), OwnerId = account.Id, GameMode = room.game_mode, TemplateId = room.template_id,
 				JoinPrivilege = room.join_privilege, EditPrivilege = room.edit_privilege, MapSize = 16,
 			});
 			ActionSucceeded (session, message);
@@ -167,14 +170,20 @@ namespace Server {
 			}
 		}
 
-		// The player as the others and the player itself see it: who, where, and a creative hotbar.
+		// The player as the others and the player itself see it: who and where; in a creative room a hotbar of
+		// blocks, in a survival room an empty inventory (the main inventory's 36 slots and the 4 of the armour).
 		public pPlayer PlayerOf (Session session)
 		{
 			var player = new pPlayer {
 				user = session.Account.ToUserInfo (session.Room), position = session.Position, inventory = new pInventory (),
 				health = 20, food_points = 20, oxygen_points = 20, movement_speed = 1f, dig_speed = 1f, max_jump_height = 1.25f,
 			};
-			player.hotbar.AddRange (new[] { 1, 2, 3, 4, 5, 17, 20, 45, 98 });
+			if (session.Room != null && session.Room.GameMode == pGameMode.SURVIVAL) {
+				for (int i = 0; i < 40; i++)
+					player.inventory.item_stacks.Add (new pItemStack { item = new pItem () });
+			} else {
+				player.hotbar.AddRange (new[] { 1, 2, 3, 4, 5, 17, 20, 45, 98 });
+			}
 			return player;
 		}
 
