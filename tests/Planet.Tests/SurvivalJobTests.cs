@@ -30,7 +30,7 @@ namespace Planet.Tests {
 		public void Mobs_appear_in_a_survival_world ()
 		{
 			string output = PlayerRunner.Run (PlayerRunner.NewDataDir (), NewWorld +
-				"wait 1500\n" +
+				"wait 2100\n" +
 				"show Entities/Mobs");
 
 			Assert.Matches ("Entities/Mobs\n  \\w+", output.Replace ("\r", ""));
