@@ -5,14 +5,14 @@ namespace protocol
 	[ProtoContract(Name = @"pWeatherState")]
 	public enum pWeatherState
 	{
-		[ProtoEnum(Name = @"SUN")]
-		SUN = 0,
-		[ProtoEnum(Name = @"RAIN")]
-		RAIN = 1,
-		[ProtoEnum(Name = @"STORM")]
-		STORM = 2,
 		[ProtoEnum(Name = @"Unknown")]
-		Unknown = 3,
+		Unknown = 0,
+		[ProtoEnum(Name = @"SUN")]
+		SUN = 1,
+		[ProtoEnum(Name = @"RAIN")]
+		RAIN = 2,
+		[ProtoEnum(Name = @"STORM")]
+		STORM = 3,
 		Sun = SUN,
 		Clear = SUN,
 		NoRaining = SUN,

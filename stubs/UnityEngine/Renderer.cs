@@ -14,7 +14,11 @@ namespace UnityEngine
 
 		public Material sharedMaterial
 		{
-			get { return _sharedMaterials.Length > 0 ? _sharedMaterials[0] : null; }
+			get
+			{
+				GivePlaceholderMaterial();
+				return _sharedMaterials.Length > 0 ? _sharedMaterials[0] : null;
+			}
 			set
 			{
 				SetFirst(value);
@@ -99,17 +103,22 @@ namespace UnityEngine
 			_sharedMaterials[0] = value;
 		}
 
+		// A renderer of a blank prefab lacks the prefab's material, which is art not shipped: it gets a blank one.
+		private void GivePlaceholderMaterial()
+		{
+			if (_sharedMaterials.Length == 0 && transform.InPlaceholder())
+			{
+				_sharedMaterials = new[] { new Material((Shader)null) };
+			}
+		}
+
 		private void MakeOwnMaterials()
 		{
 			if (_ownsMaterials)
 			{
 				return;
 			}
-			// A renderer of a blank prefab lacks the prefab's material, which is art not shipped: it gets a blank one.
-			if (_sharedMaterials.Length == 0 && transform.InPlaceholder())
-			{
-				_sharedMaterials = new[] { new Material((Shader)null) };
-			}
+			GivePlaceholderMaterial();
 			for (var i = 0; i < _sharedMaterials.Length; i++)
 			{
 				if (_sharedMaterials[i] != null)

@@ -196,9 +196,9 @@ namespace Planet.Service.Singleplayer.Weather
                 }
                 else
                 {
-                    // The range covers Sun up to the last state before Unknown, so a "change" from
-                    // sun can roll sun again and stay clear for another interval.
-                    _weatherState = (pWeatherState) Random.Range((int) pWeatherState.Sun, (int) pWeatherState.Unknown);
+                    // The range covers Sun up to 3, so a "change" from sun can roll sun again and
+                    // stay clear for another interval.
+                    _weatherState = (pWeatherState) Random.Range((int) pWeatherState.Sun, 4);
                 }
 
                 _processEventService.ProcessWeatherUpdatedEvent(_weatherState);
