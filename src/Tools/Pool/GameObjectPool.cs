@@ -9,8 +9,8 @@ namespace Planet.Tools.Pool
     /// <summary>
     /// Pool of scene objects resolved from the kernel. Handed-out items are kept in order (Get adds
     /// at the end, GetTop at the start) and are what the pool enumerates and counts; idle items
-    /// wait for reuse, the most recently returned first. An item is shown and told OnGetFromPool when
-    /// handed out and OnPutToPool when returned; at most maxSize idle items are kept, and a returned item
+    /// wait for reuse, the most recently returned first. An item is told OnGetFromPool when handed
+    /// out and OnPutToPool when returned; at most maxSize idle items are kept, and a returned item
     /// beyond that is destroyed.
     /// </summary>
     public class GameObjectPool<T> : IReleasable, IEnumerable<T> where T : IPoolable
@@ -137,7 +137,6 @@ namespace Planet.Tools.Pool
             T item;
             isNewlyCreated = _free.Count == 0;
             item = isNewlyCreated ? _kernel.Get<T>() : _free.Pop();
-            item.Enabled = true;
             item.OnGetFromPool();
             return item;
         }
