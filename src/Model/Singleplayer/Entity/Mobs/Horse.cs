@@ -9,7 +9,8 @@ using Planet.Service.Tools;
 namespace Planet.Model.Singleplayer.Entity.Mobs
 {
     /// <summary>
-    /// Ageable horse that sets only its size and type; other values come from AgeableEntity.
+    /// Ageable horse with its size, type and health; its young is a foal. Other values come from
+    /// AgeableEntity.
     /// </summary>
     public class Horse : AgeableEntity, IHorse
     {
