@@ -1095,6 +1095,11 @@ namespace Planet.Controller.Game.HUD
             {
                 HideDropDowns();
             }
+            else if (_isShown && !_mainViewsShown)
+            {
+                // A block's window closed the main views when it opened.
+                ShowMainViews();
+            }
             OnUserInputStateChanged(!state);
             UpdateDeadArea(_dropDownShown);
         }
@@ -1143,6 +1148,7 @@ namespace Planet.Controller.Game.HUD
                     ShowControlsHelp();
                     break;
                 case TopButtonsButtonType.Camera:
+                    OptionsService.IncrementThirdPersonCameraDistance(true);
                     OptionsInitialize(OptionsItemType.EnableThirdPersonCamera, false);
                     if (OptionsWindowClosed != null)
                     {
@@ -1373,11 +1379,11 @@ namespace Planet.Controller.Game.HUD
         }
 
         /// <summary>
-        /// Yaw in degrees, 0 facing north (+Z) and growing clockwise.
+        /// Yaw in radians, 0 facing north (+Z) and growing clockwise.
         /// </summary>
         private static CardinalDirections YawToDirection(float yaw)
         {
-            float angle = Mathf.Repeat(yaw, 360f);
+            float angle = Mathf.Repeat(yaw * Mathf.Rad2Deg, 360f);
             if (angle >= 315f || angle < 45f)
             {
                 return CardinalDirections.North;
