@@ -4,7 +4,6 @@ using Xunit;
 
 namespace Planet.Tests {
 	public class OnlineJobTests {
-		const string Start = "wait 30\ntap UI Root/MainMenu/SelectServer/StartButton\nwait 90\n";
 		const string Friends = "UI Root/Shared/Friendship/BackgroundInner";
 
 		// Job 20: the first player (Guest1001) is found by the second, who asks for friendship; the first, back
@@ -14,14 +13,12 @@ namespace Planet.Tests {
 		{
 			using (var server = new StandInServer (47200)) {
 				string first = PlayerRunner.NewDataDir (), second = PlayerRunner.NewDataDir ();
-				server.PointPlayerAt (first);
-				server.PointPlayerAt (second);
-				PlayerRunner.Run (first, Start, "--development");
-				PlayerRunner.Run (second, Start + "tap UI Root/MainMenu/MainMenu/Buttons/Friendship\nwait 10\n" +
+				PlayerRunner.Run (first, server.SelectServer, "--development");
+				PlayerRunner.Run (second, server.SelectServer + "tap UI Root/MainMenu/MainMenu/Buttons/Friendship\nwait 10\n" +
 					"type \"" + Friends + "/Players/SearchInput\" Guest1001\nwait 10\n" +
 					"tap " + Friends + "/Players/List/ScrollView/0\nwait 5\n" +
 					"tap " + Friends + "/Players/List/ScrollView/0/ApproveFriendship\nwait 10\n", "--development");
-				string output = PlayerRunner.Run (first, Start + "tap UI Root/MainMenu/MainMenu/Buttons/Friendship\nwait 10\n" +
+				string output = PlayerRunner.Run (first, server.SelectServer + "tap UI Root/MainMenu/MainMenu/Buttons/Friendship\nwait 10\n" +
 					"tap " + Friends + "/Players/List/ScrollView/0\nwait 5\n" +
 					"tap " + Friends + "/Chat/List/Instructions/MarkButton\nwait 10\n" +
 					"show " + Friends + "/Players/List", "--development");
@@ -40,8 +37,7 @@ namespace Planet.Tests {
 			const string Store = "UI Root/Shared/Store", Skins = "UI Root/Shared/SkinList", Modal = "UI Root/ModalWindowsPanel";
 			using (var server = new StandInServer (47200)) {
 				string data = PlayerRunner.NewDataDir ();
-				server.PointPlayerAt (data);
-				string output = PlayerRunner.Run (data, Start + "tap UI Root/MainMenu/MainMenu/Buttons/Store\nwait 15\n" +
+				string output = PlayerRunner.Run (data, server.SelectServer + "tap UI Root/MainMenu/MainMenu/Buttons/Store\nwait 15\n" +
 					"tap " + Store + "/Items/Grid/1000\nwait 10\n" +
 					"tap " + Skins + "/ListBackground/Items/1003\nwait 5\ntap " + Modal + "/BuySkinItemWindow/PositiveButton\nwait 5\n" +
 					"show " + Modal + "/DialogWindow/MessageLabel\ntap " + Modal + "/DialogWindow/NegativeButton\nwait 5\n" +
