@@ -41,8 +41,8 @@ namespace Server {
 		// The shop catalogue: coin packs bought in the app's store, and what coins buy.
 		static IEnumerable<pInapp> ShopInapps ()
 		{
-			yield return new pInapp { id = 1, sku = "coins_1000", price = 0.99f, price_string = "$0.99", revenue_amount = 1000, is_visible = true };
-			yield return new pInapp { id = 2, sku = "coins_5000", price = 3.99f, price_string = "$3.99", revenue_amount = 5000, is_visible = true };
+			yield return new pInapp { id = 1, sku = "coins_1000", price = 0.99f, price_string = "0.99", revenue_amount = 1000, is_visible = true };
+			yield return new pInapp { id = 2, sku = "coins_5000", price = 3.99f, price_string = "3.99", revenue_amount = 5000, is_visible = true };
 		}
 
 		static IEnumerable<pOldProduct> ShopProducts ()
