@@ -70,6 +70,14 @@ namespace protocol
 			set { _packed_tdls = value; }
 		}
 
+		private long _daily_rent_price;
+		[ProtoMember(9, Name = @"daily_rent_price", DataFormat = DataFormat.TwosComplement)]
+		public long daily_rent_price
+		{
+			get { return _daily_rent_price; }
+			set { _daily_rent_price = value; }
+		}
+
 		private IExtension extensionObject;
 		IExtension IExtensible.GetExtensionObject(bool createIfMissing)
 		{

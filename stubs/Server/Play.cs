@@ -27,14 +27,16 @@ namespace Server {
 				session.Subscribed.Remove (new ChunkKey (position.x, position.z));
 		}
 
-		public void SendChunk (Session session, ChunkKey key)
+		// Without blocks, the chunk's rent and spawn settings only, for a chunk the player already has.
+		public void SendChunk (Session session, ChunkKey key, bool blocks = true)
 		{
 			Room room = session.Room;
 			long now = DateTime.UtcNow.Ticks;
 			bool spawn = key.X == 0 && key.Z == 0;
 			var chunk = new pChunkDataEvent {
 				chunk_position = new pChunkPosition { x = key.X, z = key.Z }, is_spawn = spawn, is_rentable = room.IsRentable && !spawn,
-				packed_tdls = room.World.Pack (key),
+				daily_rent_price = room.IsRentable && !spawn ? DailyChunkRent : 0,
+				packed_tdls = blocks ? room.World.Pack (key) : null,
 			};
 			if (room.Renters.ContainsKey (key) && room.Renters[key].Value > now) {
 				chunk.renter_id = room.Renters[key].Key;

@@ -245,7 +245,7 @@ namespace Server {
 			AccountUpdated (session);
 			foreach (Session other in InRoom (room))
 				foreach (ChunkKey key in keys.Where (other.Subscribed.Contains))
-					SendChunk (other, key);
+					SendChunk (other, key, false);
 		}
 
 		// The chunks the player rents in its room.

@@ -156,6 +156,7 @@ namespace Planet.Service.ChunkContent
                 content.IsRentable = chunkDataEvent.is_rentable;
                 content.RenterId = chunkDataEvent.renter_id;
                 content.RentTimeLeft = chunkDataEvent.rent_time_left;
+                content.DailyRentPrice = chunkDataEvent.daily_rent_price;
                 // The light comes with the blocks.
                 content.LightCalculated = true;
                 chunk = UpdateChunkData(position, content, false);

@@ -83,7 +83,8 @@ public class UIInput : MonoBehaviour
 			if (mValue == value) return;
 			mValue = value;
 			UpdateLabel();
-			Raise(onChange);
+			// Not while an input's delegates run: a handler that sets the value back does not call itself again.
+			if (current == null) Raise(onChange);
 		}
 	}
 

@@ -61,9 +61,10 @@ public class UIProgressBar : MonoBehaviour
 		return Mathf.Round(v * (mSteps - 1)) / (mSteps - 1);
 	}
 
+	/// <summary>Not while a bar's onChange runs: a handler that sets a value back does not call itself again.</summary>
 	private void RaiseOnChange()
 	{
-		var previous = current;
+		if (current != null) return;
 		current = this;
 		try
 		{
@@ -71,7 +72,7 @@ public class UIProgressBar : MonoBehaviour
 		}
 		finally
 		{
-			current = previous;
+			current = null;
 		}
 	}
 }

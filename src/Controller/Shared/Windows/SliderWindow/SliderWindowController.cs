@@ -81,8 +81,9 @@ namespace Planet.Controller.Shared.Windows.SliderWindow
 
         protected override void ViewOnClosed(WindowButtonType windowButtonType)
         {
-            // Negative closes the window but still falls through and reports a value.
-            if (windowButtonType == WindowButtonType.Negative)
+            // As in the input window, Positive closes the window (Negative closes it as an Escape);
+            // a value is reported for every button.
+            if (windowButtonType == WindowButtonType.Positive)
             {
                 Close(false);
             }
