@@ -29,12 +29,12 @@ namespace Planet.Model.Network.Protobuf
                     (pMessage) _wrldSerializer.DeserializeWithLengthPrefix(stream, null, typeof (pMessage),
                         PrefixStyle.Fixed32BigEndian, 0);
 
-                // A null message yields null. Callers cannot tell this apart from a message that
-                // failed to parse, because that also returns null.
+                // No message means the stream has ended: the connection is closed. A message that
+                // fails to parse returns null.
                 if (message != null)
                     return _protoEventFactory.Create(message);
 
-                return null;
+                throw new EndOfStreamException("The connection is closed");
             }
             catch (IOException ex)
             {
