@@ -171,7 +171,8 @@ namespace Server {
 		}
 
 		// The player as the others and the player itself see it: who and where; in a creative room a hotbar of
-		// blocks, in a survival room an empty inventory (the main inventory's 36 slots and the 4 of the armour).
+		// blocks and an empty held item (the inventory's first stack, which the others see), in a survival room an
+		// empty inventory (the main inventory's 36 slots and the 4 of the armour).
 		public pPlayer PlayerOf (Session session)
 		{
 			var player = new pPlayer {
@@ -182,6 +183,7 @@ namespace Server {
 				for (int i = 0; i < 40; i++)
 					player.inventory.item_stacks.Add (new pItemStack { item = new pItem () });
 			} else {
+				player.inventory.item_stacks.Add (new pItemStack { item = new pItem () });
 				player.hotbar.AddRange (new[] { 1, 2, 3, 4, 5, 17, 20, 45, 98 });
 			}
 			return player;
