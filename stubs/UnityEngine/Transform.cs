@@ -109,7 +109,10 @@ namespace UnityEngine {
 
 		// Finds a child (active or not) by name, or a descendant by a path of names separated by '/'.
 		// Inside a blank prefab's instance the prefab's content is not shipped: a missing child is made.
-		public Transform Find (string name)
+		public Transform Find (string name) { return Find (name, true); }
+
+		// With create false a missing child is not made even inside a blank prefab (the player's lookups).
+		internal Transform Find (string name, bool create)
 		{
 			Transform t = this;
 			foreach (string part in name.Split ('/')) {
@@ -122,7 +125,7 @@ namespace UnityEngine {
 						break;
 					}
 				if (found == null) {
-					if (!t.InPlaceholder ())
+					if (!create || !t.InPlaceholder ())
 						return null;
 					GameObject made = new GameObject (part, t.gameObject.m_InScene);
 					made.layer = t.gameObject.layer;

@@ -53,7 +53,8 @@ namespace Planet.Tests {
 			Assert.Null (parser.Parse (stream));
 			var next = Assert.IsType<ActionFailedEvent> (parser.Parse (stream));
 			Assert.Equal (ActionError.REGION_BANNED, next.Message.action_failed_event.error_code);
-			Assert.Null (parser.Parse (stream));
+			// The end of the stream is the connection closing, not a message that failed.
+			Assert.Throws<EndOfStreamException> (() => parser.Parse (stream));
 		}
 	}
 }

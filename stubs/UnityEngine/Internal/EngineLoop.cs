@@ -93,7 +93,7 @@ namespace UnityEngine.Internal {
 				// A path that starts with '/' names a root; a plain name or path may start anywhere.
 				if (path.StartsWith ("/") && go.transform.parent != null)
 					continue;
-				Transform t = rest.Length == 0 ? go.transform : go.transform.Find (rest);
+				Transform t = rest.Length == 0 ? go.transform : go.transform.Find (rest, false);
 				if (t != null && t.gameObject.activeInHierarchy)
 					return t;
 			}
