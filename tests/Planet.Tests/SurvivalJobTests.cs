@@ -1,4 +1,8 @@
+using System.IO;
 using System.Text.RegularExpressions;
+using LibNbt;
+using LibNbt.Tags;
+using Planet.Tools.Map;
 using Xunit;
 
 namespace Planet.Tests {
@@ -36,6 +40,48 @@ namespace Planet.Tests {
 			Assert.Matches ("Entities/Mobs\n  \\w+", output.Replace ("\r", ""));
 			Assert.DoesNotContain ("StackOverflow", output);
 			Assert.DoesNotContain ("Type is not available", output);
+		}
+
+		// Environment: a world saved at dusk (level.dat's Time 13400) in the rain comes back raining, and night
+		// falls: the sun sets and the moon rises.
+		[Fact]
+		public void A_world_saved_at_dusk_in_the_rain_rains_and_turns_to_night ()
+		{
+			string data = PlayerRunner.NewDataDir ();
+			PlayerRunner.Run (data, NewWorld + "wait 200\n" +
+				"tap UI Root/Game/HUD/TopButtons/MenuButton\n" +
+				"wait 10\n" +
+				"tap UI Root/Game/Windows/GameMenu/Content/8.QuitButton\n" +
+				"wait 60");
+			string level = Path.Combine (data, "Saved", "Survival", "Alpha", "level.dat");
+			var processor = new NbtFileProcessor ();
+			using (var stream = File.OpenRead (level))
+				processor.LoadFile (stream, true, Vector2i.Zero);
+			var file = processor.NbtFiles[Vector2i.Zero];
+			file.Query<NbtLong> ("//Data/Time").Value = 13400;
+			file.Query<NbtByte> ("//Data/Weather").Value = 2;
+			file.Query<NbtInt> ("//Data/WeatherTicks").Value = 100000;
+			processor.SaveCompressedFile (level);
+
+			string output = PlayerRunner.Run (data,
+				"wait 60\n" +
+				"tap UI Root/ModalWindowsPanel/ThreeButtonsDialogWindow/NegativeButton\n" +
+				"wait 30\n" +
+				"tap UI Root/MainMenu/MainMenu/Select/List/Items/4\n" +
+				"wait 10\n" +
+				"tap UI Root/MainMenu/Singleplayer/ScrollBar/00000\n" +
+				"wait 200\n" +
+				"show ActiveGameObject/Sky\n" +
+				"show Precipitation\n" +
+				"wait 300\n" +
+				"show ActiveGameObject/Sky");
+
+			string[] skies = output.Replace ("\r", "").Split (new[] { "ActiveGameObject/Sky\n" }, System.StringSplitOptions.None);
+			Assert.Equal (3, skies.Length);
+			Assert.Matches ("Precipitation\n(  \\w+\n)*  Rain\n", skies[1]);
+			Assert.StartsWith ("  Sun\n", skies[1]);
+			Assert.DoesNotContain ("  Sun\n", skies[2]);
+			Assert.Contains ("\n  Moon\n", skies[2]);
 		}
 	}
 }
