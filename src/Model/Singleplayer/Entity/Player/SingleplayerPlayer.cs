@@ -31,6 +31,7 @@ namespace Planet.Model.Singleplayer.Entity.Player
     {
         protected readonly IProcessEventService ProcessEventService;
         protected IChunkContentProvider ChunkContentProvider;
+        private readonly IPlayer _player;
 
         protected SingleplayerPlayer(IPlayer player, IMap map, IToolsService toolsService, IProcessEventService processEventService, IChunkContentProvider chunkContentProvider,
             ILivingEntityCompositor compositor)
@@ -47,7 +48,14 @@ namespace Planet.Model.Singleplayer.Entity.Player
             SpeedModifier.ChangeValue += SpeedModifierOnChangeValue;
 
             MovingEntityComponent = player.MovingEntityComponent;
+            _player = player;
         }
+
+        /// <summary>
+        /// The game's own player's id, so what the server reports of its player (damage, pick-ups,
+        /// shots, a tamed animal's owner) is the client's player.
+        /// </summary>
+        public override long Id { get { return _player.Id; } }
 
         /// <summary>
         /// колличество очков урона наносимого игроком без внешних предметов
