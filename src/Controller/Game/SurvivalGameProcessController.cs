@@ -217,6 +217,39 @@ namespace Planet.Controller.Game
             return true;
         }
 
+        /// <summary>
+        /// A touch held with food, a potion or milk in hand eats or drinks it once the eating time
+        /// has passed, instead of digging.
+        /// </summary>
+        protected override void UserInputServiceOnDigStart(Vector2 fingerPosition)
+        {
+            if (PlayerController.ItemCanBeEaten)
+            {
+                BlockInteractionController.EatingStart(ToolsService.SetupProtocolSettings.EatingTime);
+                return;
+            }
+            base.UserInputServiceOnDigStart(fingerPosition);
+        }
+
+        protected override ProcessBlockResult UserInputServiceOnDig(Vector2 fingerPosition, DigEventArgs digEventArgs)
+        {
+            if (!PlayerController.IsEating)
+            {
+                return base.UserInputServiceOnDig(fingerPosition, digEventArgs);
+            }
+            BlockInteractionController.TryToEatFood(digEventArgs);
+            return ProcessBlockResult.Failed;
+        }
+
+        protected override void UserInputServiceOnDigStop()
+        {
+            if (PlayerController.IsEating)
+            {
+                BlockInteractionController.EatingStop();
+            }
+            base.UserInputServiceOnDigStop();
+        }
+
         protected override void ShowSpawnZoneRestrictionMessage()
         {
             HUDController.AddSystemMessage(LangResources.ActionErrors.SpawnZoneRestriction, SystemMessagesType.Error);
