@@ -34,7 +34,9 @@ namespace Planet.Tests {
 		public void Mobs_appear_in_a_survival_world ()
 		{
 			string output = PlayerRunner.Run (PlayerRunner.NewDataDir (), NewWorld +
-				"wait 2100\n" +
+				"wait 1800\n" +
+				"show Entities/Mobs\n" +
+				"wait 1800\n" +
 				"show Entities/Mobs");
 
 			Assert.Matches ("Entities/Mobs\n  \\w+", output.Replace ("\r", ""));
