@@ -127,6 +127,21 @@ namespace Planet.Controller.Game
             _tutorialService.TutorialReset += TutorialServiceOnTutorialReset;
             _tutorialHudController.SkipTutorialClicked += TutorialHudControllerOnSkipTutorialClicked;
             _tutorialServer.Respawn += TutorialServerOnRespawn;
+            ProcessEventService.InventoryUpdated += ProcessEventServiceOnInventoryUpdated;
+        }
+
+        /// <summary>
+        /// The tutorial's server keeps no inventory of its own: the slots it sends are written into
+        /// the player's inventory, before the goals count them.
+        /// </summary>
+        private void ProcessEventServiceOnInventoryUpdated(List<int> slots, List<pItemStack> itemStacks, bool haveBrokenItem)
+        {
+            for (int i = 0; i < slots.Count; i++)
+            {
+                pItemStack stack = itemStacks[i];
+                PlayerController.InventoryController.UpdateInventorySlot(stack.item.type == 0 ? null
+                    : ItemStackFactory.CreateItemStack(stack.item.type, (byte) stack.size, stack.item.metadata, stack.item.rgb), slots[i]);
+            }
         }
 
         /// <summary>
@@ -260,6 +275,7 @@ namespace Planet.Controller.Game
             {
                 _tutorialServer.Respawn -= TutorialServerOnRespawn;
             }
+            ProcessEventService.InventoryUpdated -= ProcessEventServiceOnInventoryUpdated;
         }
     }
 }
