@@ -211,6 +211,7 @@ namespace Planet.Controller.Game
                     break;
                 case TutorialGoalType.Craft:
                     _tutorialHudController.BlinkInventory();
+                    _tutorialHudController.SetCurrentRecipeId(((CraftTutorialGoal) goal).ItemId);
                     break;
             }
         }
