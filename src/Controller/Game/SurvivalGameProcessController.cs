@@ -128,7 +128,6 @@ namespace Planet.Controller.Game
             ProcessEventService.PrivateChestUpdated += ProcessEventServiceOnPrivateChestUpdated;
             ProcessEventService.CraftingSucceeded += ProcessEventServiceOnCraftingSucceeded;
             ProcessEventService.InventoryUpdated += ProcessEventServiceOnInventoryUpdated;
-            ProcessEventService.ItemPickedUp += ProcessEventServiceOnItemPickedUp;
             ProcessEventService.ItemPickUpFailed += ProcessEventServiceOnItemPickUpFailed;
             ToolsService.TimeController.Tick += PickUpDroppableItems;
             _craftRecipesService.CraftRecipe += CraftRecipesServiceOnCraftRecipe;
@@ -245,7 +244,6 @@ namespace Planet.Controller.Game
             ProcessEventService.PrivateChestUpdated -= ProcessEventServiceOnPrivateChestUpdated;
             ProcessEventService.CraftingSucceeded -= ProcessEventServiceOnCraftingSucceeded;
             ProcessEventService.InventoryUpdated -= ProcessEventServiceOnInventoryUpdated;
-            ProcessEventService.ItemPickedUp -= ProcessEventServiceOnItemPickedUp;
             ProcessEventService.ItemPickUpFailed -= ProcessEventServiceOnItemPickUpFailed;
             ToolsService.TimeController.Tick -= PickUpDroppableItems;
             _craftRecipesService.CraftRecipe -= CraftRecipesServiceOnCraftRecipe;
@@ -269,19 +267,6 @@ namespace Planet.Controller.Game
                     ProcessActionService.PickItemAction(entity.Id, entity.ServerChunkPosition);
                 }
             }
-        }
-
-        /// <summary>
-        /// A drop the player picked up flies to the player.
-        /// </summary>
-        private void ProcessEventServiceOnItemPickedUp(long entityId, long playerId)
-        {
-            if (playerId != PlayerController.Id)
-            {
-                return;
-            }
-            ((ISurvivalEntityPoolService) EntityPoolService).PickUpDropItem(entityId, PlayerController.Position);
-            PlayerController.PlayItemPickedUpSound();
         }
 
         /// <summary>
