@@ -221,6 +221,7 @@ namespace Planet.Service.Tutorial {
                 case pMessage.Type.pMsgBlockDamageAction:
                 case pMessage.Type.pMsgInteractAction:
                 case pMessage.Type.ACTIVATE_PLAYER_ACTION:
+                case pMessage.Type.UPDATE_HOTBAR_ACTION:
                     break;
 
                 // A message type added to the protocol must be listed here or it will throw.
