@@ -477,10 +477,12 @@ namespace Planet.Service.Tutorial {
         private void OnHand(ProtoAction protoAction) {
 
             pHandAction pAction = protoAction.Msg.hand_action;
-            // The slot is taken only when the field is set, so a hand action without one keeps the
-            // current slot.
+            // The slot is taken when the field is set; a hand action that carries the picked item
+            // instead follows the player's own current slot, and a gesture keeps the slot.
             if(pAction.item_slotSpecified) {
                 CurrentInventorySlot = pAction.item_slot;
+            } else if(pAction.item != null) {
+                CurrentInventorySlot = PlayerController.CurrentItemSlot;
             }
         }
 
