@@ -41,9 +41,17 @@ namespace Planet.Tests {
 			Assert.Throws<ArgumentException> (() => ChunkContentProvider.UnpackBlocks (new byte[12], blocks, new PlainBlockDataFactory ()));
 		}
 	
+		// Picks a recipe in the tutorial's craft window and presses its craft button.
+		static string Craft (string recipeId)
+		{
+			const string window = "UI Root/Game/Toolbox/TutorialCraftWindow/BackgroundInner/";
+			return "tap " + window + "RecipesList/Items/" + recipeId + "\nwait 3\ntap " + window + "CraftButton\nwait 5\n";
+		}
+
 		// The tutorial job: Survival starts the tutorial on its own map; its goals come one after
-		// another as the player walks, looks around and jumps, and a step that is not asked for
-		// does not count.
+		// another as the player walks, looks around, jumps, mines the logs and crafts planks, and a
+		// step that is not asked for (a jump while looking, a workbench before the planks) does not
+		// count.
 		[Fact]
 		public void Survival_starts_the_tutorial_and_its_goals_follow_the_players_steps ()
 		{
@@ -69,6 +77,26 @@ namespace Planet.Tests {
 				"wait 20\n" +
 				"press UI Root/Game/Controls/BottomRightButtons/3.JumpButton 5\n" +
 				"wait 90\n" +
+				"show UI Root/Game/HUD/Notifications\n" +
+				// The logs ahead: two at eye height, one lower down, one more a step on.
+				"drag 1200 400 700 400 20\n" +
+				"touch 640 360 110\n" +
+				"wait 20\n" +
+				"touch 640 360 110\n" +
+				"wait 20\n" +
+				"drag 640 400 640 250 10\n" +
+				"touch 640 360 110\n" +
+				"wait 20\n" +
+				"press UI Root/Game/Joystick/Buttons/2.ForwardButton 20\n" +
+				"touch 640 360 110\n" +
+				"wait 40\n" +
+				"show UI Root/Game/HUD/Notifications\n" +
+				"tap UI Root/Game/Toolbox/Hotbar/InnerBackground/ShowInventoryButton\n" +
+				"wait 10\n" +
+				"tap UI Root/Game/Toolbox/SurvivalInventoryWindow/BackgroundInner/Buttons/CraftButton\n" +
+				"wait 10\n" +
+				Craft ("2") + Craft ("54") + Craft ("54") + Craft ("54") + Craft ("54") +
+				"wait 20\n" +
 				"show UI Root/Game/HUD/Notifications");
 
 			int move = output.IndexOf ("TopLabel [UILabel text=\"MoveGoal\"]");
@@ -76,7 +104,9 @@ namespace Planet.Tests {
 			int stillLook = output.IndexOf ("TopLabel [UILabel text=\"LookGoal\"]", look + 1);
 			int jump = output.IndexOf ("TopLabel [UILabel text=\"JumpGoal\"]", stillLook + 1);
 			int mine = output.IndexOf ("TopLabel [UILabel text=\"MineGoal\"]", jump + 1);
-			Assert.True (move >= 0 && look > move && stillLook > look && jump > stillLook && mine > jump, output);
+			int planks = output.IndexOf ("TopLabel [UILabel text=\"CraftGoal1\"]", mine + 1);
+			int sticks = output.IndexOf ("TopLabel [UILabel text=\"CraftGoal2\"]", planks + 1);
+			Assert.True (move >= 0 && look > move && stillLook > look && jump > stillLook && mine > jump && planks > mine && sticks > planks, output);
 		}
 	}
 }
