@@ -57,7 +57,7 @@ namespace Planet.Model.Map.Block
 		{
 			AtlasResources = atlasResources;
 
-			// Every method of the factory without parameters makes one block.
+			// Every method of the factory without parameters makes one block, valid to build with.
 			foreach (MethodInfo method in typeof(IBlockFactory).GetMethods())
 			{
 				if (method.GetParameters().Length != 0 || !typeof(Block).IsAssignableFrom(method.ReturnType))
@@ -66,7 +66,7 @@ namespace Planet.Model.Map.Block
 				}
 
 				var block = (Block) method.Invoke(blockFactory, null);
-				_blocks[block.Id] = block;
+				_blocks[block.Id] = block.SetValidState(true);
 			}
 
 			// An id no block is made for still gets an unknown block, so a cell that holds it keeps
