@@ -1,5 +1,6 @@
 // A player's account on the multiplayer stand-in, kept in memory for the server's life.
 using System.Collections.Generic;
+using System.Linq;
 using protocol;
 
 namespace Server {
@@ -23,13 +24,21 @@ namespace Server {
 		public readonly Dictionary<pPayableTaskType, long> Tasks = new Dictionary<pPayableTaskType, long> ();
 		public int BonusProgress;
 		public System.DateTime NextBonus;
+		// The survival inventory: the main inventory's 36 slots, then the 4 of the armour; an empty slot is item type 0.
+		public readonly List<pItemStack> Inventory = Enumerable.Range (0, 40).Select (i => new pItemStack { item = new pItem () }).ToList ();
 
 		public pUserInfo ToUserInfo (Room room)
 		{
-			return new pUserInfo {
+			var info = new pUserInfo {
 				id = Id, nickname = Nickname, skin = Skin, language = Language, status = pUserStatus.ONLINE,
-				room = room != null ? room.ToRoom () : null, gender = Gender, age = Age,
+				room = room != null ? room.ToRoom () : null,
 			};
+			// The gender and age are sent once the player has given them (with an age); until then they are unknown.
+			if (Age > 0) {
+				info.gender = Gender;
+				info.age = Age;
+			}
+			return info;
 		}
 
 		public pUserAccount ToUserAccount ()

@@ -171,7 +171,7 @@ namespace Server {
 		}
 
 		// The player as the others and the player itself see it: who and where; in a creative room a hotbar of
-		// blocks, in a survival room an empty inventory (the main inventory's 36 slots and the 4 of the armour).
+		// blocks, in a survival room the account's inventory.
 		public pPlayer PlayerOf (Session session)
 		{
 			var player = new pPlayer {
@@ -179,8 +179,7 @@ namespace Server {
 				health = 20, food_points = 20, oxygen_points = 20, movement_speed = 1f, dig_speed = 1f, max_jump_height = 1.25f,
 			};
 			if (session.Room != null && session.Room.GameMode == pGameMode.SURVIVAL) {
-				for (int i = 0; i < 40; i++)
-					player.inventory.item_stacks.Add (new pItemStack { item = new pItem () });
+				player.inventory.item_stacks.AddRange (session.Account.Inventory);
 			} else {
 				player.hotbar.AddRange (new[] { 1, 2, 3, 4, 5, 17, 20, 45, 98 });
 			}

@@ -1,6 +1,7 @@
 // The shop on the multiplayer stand-in: what coins buy (a skin pack's skins and items, listed in the settings'
-// old_products), buying one (the coins are taken, or it fails when they are short), the rewarded tasks and
-// their coins, and the daily bonus (its days, listed as the settings' daily bonus shop, and one a day at login).
+// old_products), buying one (the coins are taken and a bought item goes to the survival inventory, or it fails
+// when the coins are short or the inventory has no room), the rewarded tasks and their coins, and the daily
+// bonus (its days, listed as the settings' daily bonus shop, and one a day at login).
 // In-app coin packs are not answered: the game's billing never pays here, so it never asks.
 using System;
 using System.Collections.Generic;
@@ -11,6 +12,7 @@ namespace Server {
 	public partial class GameServer {
 		public const int DailyBonusShopId = 1;
 		static readonly int[] s_DailyBonus = { 10, 20, 30, 40, 50, 60, 100 };
+		const int MaxStack = 64;
 
 		// A skin pack with three skins, and two items. The types are the numbers the game's store reads: a pack is
 		// OldProductType.Skin, a skin OldProductType.SkinTrial (see OldProductType).
@@ -47,19 +49,56 @@ namespace Server {
 			pOldProduct product = s_Products.FirstOrDefault (p => p.id == action.product_id);
 			if (account == null)
 				return;
-			long cost = product == null ? 0 : product.type == OldProductType.Decoration ? product.price * Math.Max (1, action.amount) : product.price;
+			bool item = product != null && product.type == OldProductType.Decoration;
+			int amount = item ? Math.Max (1, action.amount) : 0, space = item ? InventorySpace (account, product.item) : 0;
+			long cost = product == null ? 0 : item ? product.price * amount : product.price;
 			ActionError? error = product == null ? ActionError.ITEM_NOT_FOUND
 				: account.Purchases.Contains (product.id) ? ActionError.INVALID_REQUEST
-				: account.Coins < cost ? (product.type == OldProductType.Decoration ? ActionError.NotEnoughResources : ActionError.LowBalanceForExchange) : (ActionError?)null;
+				: account.Coins < cost ? (item ? ActionError.NotEnoughResources : ActionError.LowBalanceForExchange)
+				: space < amount ? ActionError.InventorySpaceExceeded : (ActionError?)null;
 			if (error != null) {
-				Send (session, new pMessage { type = pMessage.Type.OLD_PURCHASE_FAILED_EVENT, old_purchase_failed_event = new pOldPurchaseFailedEvent { error_code = error.Value, product_id = action.product_id } });
+				Send (session, new pMessage { type = pMessage.Type.OLD_PURCHASE_FAILED_EVENT, old_purchase_failed_event = new pOldPurchaseFailedEvent { error_code = error.Value, product_id = action.product_id, available_inventory_space = space } });
 				return;
 			}
 			account.Coins -= cost;
-			if (product.type != OldProductType.Decoration)
+			if (!item)
 				account.Purchases.Add (product.id);
 			Send (session, new pMessage { type = pMessage.Type.OLD_PURCHASE_SUCCEEDED_EVENT, old_purchase_succeeded_event = new pOldPurchaseSucceededEvent { product_id = product.id } });
+			if (item)
+				Send (session, new pMessage { type = pMessage.Type.INVENTORY_UPDATED_EVENT, inventory_updated_event = AddToInventory (account, product.item, amount) });
 			AccountUpdated (session);
+		}
+
+		// How many of the item the main inventory (its first 36 slots) still takes: the room left on its stacks and
+		// a full stack in each empty slot.
+		static int InventorySpace (Account account, pItem item)
+		{
+			return account.Inventory.Take (36).Sum (s => s.item.type == 0 ? MaxStack : SameItem (s.item, item) ? Math.Max (0, MaxStack - s.size) : 0);
+		}
+
+		// Fills the item's stacks first, then empty slots, and gives the slots changed.
+		static pInventoryUpdatedEvent AddToInventory (Account account, pItem item, int amount)
+		{
+			var updated = new pInventoryUpdatedEvent ();
+			for (int pass = 0; pass < 2; pass++)
+				for (int slot = 0; slot < 36 && amount > 0; slot++) {
+					pItemStack stack = account.Inventory[slot];
+					if (pass == 0 ? !SameItem (stack.item, item) || stack.size >= MaxStack : stack.item.type != 0)
+						continue;
+					if (stack.item.type == 0)
+						stack.item = new pItem { type = item.type, metadata = item.metadata, rgb = item.rgb };
+					int added = Math.Min (amount, MaxStack - stack.size);
+					stack.size += added;
+					amount -= added;
+					updated.slot.Add (slot);
+					updated.item_stack.Add (stack);
+				}
+			return updated;
+		}
+
+		static bool SameItem (pItem a, pItem b)
+		{
+			return a.type == b.type && a.metadata == b.metadata && a.rgb == b.rgb;
 		}
 
 		[On (pMessage.Type.REWARD_TASK_ACTION)]

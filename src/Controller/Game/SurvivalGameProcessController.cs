@@ -417,8 +417,18 @@ namespace Planet.Controller.Game
             _hudController.UpdateCraftWindow();
         }
 
+        /// <summary>
+        /// Online, the server's slots are written into the player's inventory; the in-process
+        /// servers (singleplayer, tutorial) change it themselves before they report.
+        /// </summary>
         private void ProcessEventServiceOnInventoryUpdated(List<int> slots, List<pItemStack> itemStacks, bool needToRemove)
         {
+            for (int i = 0; Type == GameType.Survival && i < slots.Count; i++)
+            {
+                pItem item = itemStacks[i].item;
+                PlayerController.InventoryController.UpdateInventorySlot(item == null || item.type == 0 ? null
+                    : ItemStackFactory.CreateItemStack(item.type, (byte)itemStacks[i].size, item.metadata, item.rgb), slots[i]);
+            }
             _hudController.UpdateCraftWindow();
             _hudController.UpdateWeaponInArmorWindow();
             if (_openedTileEntity != null)
