@@ -30,7 +30,9 @@ namespace Planet.Tests {
 		}
 
 		// Job 21: in the store's skin pack, a skin dearer than the coins is refused, a cheaper one is bought with
-		// coins (100 - 50), and a rewarded task pays its coins (50 + 20); the in-app coin packs stay unpaid.
+		// coins (100 - 50), and a rewarded task pays its coins (50 + 20); the in-app coin packs stay unpaid. At the next
+		// start, once the gender and age are answered, three torches bought in the survival room's store fill the
+		// first hotbar slot.
 		[Fact]
 		public void A_player_buys_a_skin_with_coins_and_claims_a_reward ()
 		{
@@ -47,6 +49,15 @@ namespace Planet.Tests {
 					"show " + Modal + "/MessageWindow/MessageLabel\ntap " + Modal + "/MessageWindow/NegativeButton\nwait 5\n" +
 					"tap " + Store + "/Items/Grid/-2147483648\nwait 10\ntap " + Store + "/Items/7\nwait 15\n" +
 					"show " + Store + "/Header/Coins", "--development");
+				string game = PlayerRunner.Run (data, server.SelectServer +
+					"tap UI Root/MainMenu/MainMenu/Buttons/Options\nwait 20\ntap " + Modal + "/GenderAgeSelectionWindow/MaleButton\n" +
+					"set " + Modal + "/GenderAgeSelectionWindow/AgeInput 25\ntap " + Modal + "/GenderAgeSelectionWindow/PositiveButton\nwait 10\n" +
+					"tap UI Root/Shared/Options/GroupsButtons/Background/Table/ControlsGroupButton\nwait 5\n" +
+					"tap UI Root/Shared/Options/Groups/Panel/ControlsGroup/TutorialEnabled\ntap UI Root/Shared/Options/BackButton\nwait 90\n" +
+					"tap UI Root/MainMenu/MainMenu/Select/List/Items/0\nwait 300\ntap UI Root/Game/HUD/TopButtons/StoreButton\nwait 20\n" +
+					"tap " + Store + "/Items/Grid/2001\nwait 10\nset " + Modal + "/BuyQuantitativeStoreItemWindow/InnerBackground/TextInput 3\n" +
+					"tap " + Modal + "/BuyQuantitativeStoreItemWindow/PositiveButton\nwait 20\ntap " + Store + "/BackButton\nwait 10\n" +
+					"show UI Root/Game/Toolbox/Hotbar/InnerBackground/0000", "--development");
 
 				Assert.Contains ("[UILabel text=\"InsufficientFunds\"]", output);
 				Assert.Contains ("CountLabel [UILabel text=\"50\"]", output);
@@ -54,6 +65,7 @@ namespace Planet.Tests {
 				Assert.Contains ("CountLabel [UILabel text=\"70\"]", output);
 				Assert.Contains ("> OLD_PURCHASE_SUCCEEDED_EVENT", server.Output);
 				Assert.DoesNotContain ("INAPP", server.Output);
+				Assert.Contains ("CountLabel [UILabel text=\"3\"]", game);
 			}
 		}
 
