@@ -8,6 +8,8 @@ namespace Server {
 		public long Id;
 		public string DeviceId;
 		public string AuthKey;
+		// The Facebook user id of an account registered with Facebook.
+		public string FacebookId;
 		public long SessionSecret;
 		public string Nickname;
 		public long Coins;

@@ -1,5 +1,5 @@
-// Sign-in on the multiplayer stand-in: protocol setup, guest registration, login, restoring a session, ping,
-// account updates and logout.
+// Sign-in on the multiplayer stand-in: protocol setup, guest and Facebook registration, login, restoring a
+// session, ping, account updates and logout.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -58,22 +58,27 @@ namespace Server {
 				Send (session, new pMessage { type = pMessage.Type.REGISTER_FAILED_EVENT, register_failed_event = new pRegisterFailedEvent { error_code = ActionError.ErrorInvalidDeviceId } });
 				return;
 			}
+			// A Facebook user is registered once: registering again gives back the same account.
+			bool facebook = credentials.type == pCredentialsType.FACEBOOK && !string.IsNullOrEmpty (credentials.fb_id);
+			Account account = facebook ? m_Accounts.Values.FirstOrDefault (a => a.FacebookId == credentials.fb_id) : null;
 			string nickname = string.IsNullOrEmpty (credentials.nickname) ? null : credentials.nickname;
-			if (nickname != null && m_Accounts.Values.Any (a => string.Equals (a.Nickname, nickname, StringComparison.OrdinalIgnoreCase))) {
+			if (account == null && nickname != null && m_Accounts.Values.Any (a => string.Equals (a.Nickname, nickname, StringComparison.OrdinalIgnoreCase))) {
 				Send (session, new pMessage { type = pMessage.Type.REGISTER_FAILED_EVENT, register_failed_event = new pRegisterFailedEvent { error_code = ActionError.ErrorNicknameTaken } });
 				return;
 			}
-			var account = new Account {
-				Id = ++m_LastAccountId, DeviceId = credentials.device_id, AuthKey = NewKey (), Coins = StartCoins,
-				Language = session.Language ?? "en",
-			};
-			account.Nickname = nickname ?? "Guest" + account.Id;
-			m_Accounts[account.Id] = account;
-			NewAccount (account);
+			if (account == null) {
+				account = new Account {
+					Id = ++m_LastAccountId, DeviceId = credentials.device_id, AuthKey = NewKey (), Coins = StartCoins,
+					Language = session.Language ?? "en", FacebookId = facebook ? credentials.fb_id : null,
+				};
+				account.Nickname = nickname ?? "Guest" + account.Id;
+				m_Accounts[account.Id] = account;
+				NewAccount (account);
+			}
 			Send (session, new pMessage {
 				type = pMessage.Type.REGISTER_SUCCEEDED_EVENT,
 				register_succeeded_event = new pRegisterSucceededEvent {
-					login_credentials = new pLoginCredentials { type = pCredentialsType.GUEST, id = account.Id, device_id = account.DeviceId, auth_key = account.AuthKey },
+					login_credentials = new pLoginCredentials { type = facebook ? pCredentialsType.FACEBOOK : pCredentialsType.GUEST, id = account.Id, device_id = account.DeviceId, auth_key = account.AuthKey, fb_id = account.FacebookId },
 				},
 			});
 		}
@@ -94,7 +99,7 @@ namespace Server {
 				LoginFailed (session, ActionError.ErrorUnknownUser);
 				return;
 			}
-			if (account.AuthKey != credentials.auth_key) {
+			if (account.AuthKey != credentials.auth_key || credentials.type == pCredentialsType.FACEBOOK && credentials.fb_id != account.FacebookId) {
 				LoginFailed (session, ActionError.ErrorBadCredentials);
 				return;
 			}
