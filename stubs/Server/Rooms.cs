@@ -171,7 +171,8 @@ namespace Server {
 		}
 
 		// The player as the others and the player itself see it: who and where; in a creative room a hotbar of
-		// blocks, in a survival room the account's inventory.
+		// blocks and an empty held item (the inventory's first stack, which the others see), in a survival room the
+		// account's inventory.
 		public pPlayer PlayerOf (Session session)
 		{
 			var player = new pPlayer {
@@ -181,6 +182,7 @@ namespace Server {
 			if (session.Room != null && session.Room.GameMode == pGameMode.SURVIVAL) {
 				player.inventory.item_stacks.AddRange (session.Account.Inventory);
 			} else {
+				player.inventory.item_stacks.Add (new pItemStack { item = new pItem () });
 				player.hotbar.AddRange (new[] { 1, 2, 3, 4, 5, 17, 20, 45, 98 });
 			}
 			return player;
@@ -244,7 +246,7 @@ namespace Server {
 			AccountUpdated (session);
 			foreach (Session other in InRoom (room))
 				foreach (ChunkKey key in keys.Where (other.Subscribed.Contains))
-					SendChunk (other, key);
+					SendChunk (other, key, false);
 		}
 
 		// The chunks the player rents in its room.
