@@ -54,7 +54,7 @@ namespace Planet.Controller.Game
     /// its goals one after another. Each goal is described on the HUD, which blinks the controls
     /// the goal needs; a reached goal is cheered and the next one starts. Dying brings the player
     /// straight back and the goal in hand starts again. Finishing the last goal, or skipping,
-    /// reports TutorialFinished.
+    /// turns the tutorial option off, leaves the map and reports TutorialFinished.
     /// </summary>
     internal class TutorialGameProcessController : SurvivalGameProcessController, ITutorialGameProcessController
     {
@@ -254,8 +254,10 @@ namespace Planet.Controller.Game
                 return;
             }
             _finished = true;
+            OptionsService.SetTutorialEnabled(false);
             _tutorialHudController.StopBlinking();
             _tutorialHudController.DisposeAllOutline();
+            QuitGame();
             var handler = TutorialFinished;
             if (handler != null) handler();
         }
