@@ -2,6 +2,7 @@ using Planet.Controller.Environment;
 using Planet.Enums;
 using Planet.Model.Map;
 using Planet.Model.Map.Item;
+using Planet.Model.Network.Protobuf.Elements;
 using Planet.Model.Singleplayer;
 using Planet.Model.Singleplayer.Entity;
 using Planet.Model.Singleplayer.Entity.Mobs;
@@ -443,6 +444,14 @@ namespace Planet.Service.Singleplayer.Physics
 			if (entity is ISingleplayerLightning)
 			{
 				@event.SpecifyLightning();
+			}
+
+			// A falling block's view builds its block from the metadata and clears that block
+			// from the map.
+			var fallingBlock = entity as ISingleplayerFallingBlock;
+			if (fallingBlock != null)
+			{
+				@event.entity.metadata = TDLBlockParser.PackTDL((byte) fallingBlock.Source.Id, (byte) fallingBlock.Source.Metadata);
 			}
 
 			var mob = entity as IMob;
