@@ -53,6 +53,7 @@ namespace Planet.Tests {
 			using (var server = new StandInServer ()) {
 				string data = PlayerRunner.NewDataDir ();
 				string output = PlayerRunner.Run (data, server.SelectServer + CreateAndJoinRoom +
+					"wait 400\n" +
 					"show UI Root/Game/HUD/PositionInfo\n" +
 					"tap UI Root/Game/HUD/TopButtons/ChatButton\nwait 10\n" +
 					"type \"UI Root/ModalWindowsPanel/ChatInputWindow/TextInput\" Hello there\n" +
