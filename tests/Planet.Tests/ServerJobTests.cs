@@ -15,17 +15,25 @@ namespace Planet.Tests {
 			"show " + Rooms + "/InnerBackground/OwnMapsPartial/List\n" +
 			"tap " + Rooms + "/InnerBackground/OwnMapsPartial/List/ScrollView/0\nwait 200\n";
 
-		// Job 17: a new player registers as a guest and logs in, reaching the online menu with its coins; started
-		// again, it logs in with the kept credentials, without registering anew.
+		// Job 17: a new player registers as a guest and logs in, reaching the online menu with its coins; Survival
+		// starts the tutorial, and skipping it goes on into the online Survival room. Started again, the player logs
+		// in with the kept credentials, without registering anew.
 		[Fact]
 		public void A_new_player_registers_logs_in_and_logs_in_again_after_a_restart ()
 		{
 			using (var server = new StandInServer ()) {
 				string data = PlayerRunner.NewDataDir ();
-				string first = PlayerRunner.Run (data, server.SelectServer + "show UI Root/MainMenu/MainMenu/Buttons/MoreCoins", "--development");
+				string first = PlayerRunner.Run (data, server.SelectServer + "show UI Root/MainMenu/MainMenu/Buttons/MoreCoins\n" +
+					"tap UI Root/ModalWindowsPanel/DailyBonusWindow/NegativeButton\nwait 30\n" +
+					"tap UI Root/MainMenu/MainMenu/Select/List/Items/0\nwait 150\n" +
+					"tap UI Root/Game/HUD/RandomButton\nwait 10\n" +
+					"tap UI Root/ModalWindowsPanel/DialogWindow/PositiveButton\nwait 300\n" +
+					"show UI Root/Game/HUD/PositionInfo", "--development");
 				PlayerRunner.Run (data, server.SelectServer, "--development");
 
 				Assert.Contains ("Label [UILabel text=\"100\"]", first);
+				Assert.Contains ("PositionLabel [UILabel text=\"8, 36, 8", first);
+				Assert.Contains ("> JOIN_MAP_SUCCEEDED_EVENT", server.Output);
 				Assert.Single (Regex.Matches (server.Output, "> REGISTER_SUCCEEDED_EVENT"));
 				Assert.Equal (2, Regex.Matches (server.Output, "> LOGIN_SUCCEEDED_EVENT").Count);
 			}
