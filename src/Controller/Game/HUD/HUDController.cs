@@ -1095,9 +1095,10 @@ namespace Planet.Controller.Game.HUD
             {
                 HideDropDowns();
             }
-            else if (_isShown && !_mainViewsShown)
+            else if (_isShown)
             {
-                // A block's window closed the main views when it opened.
+                // Back are the main views a block's window closed, and the bars for what the
+                // window changed (the armour put on).
                 ShowMainViews();
             }
             OnUserInputStateChanged(!state);
