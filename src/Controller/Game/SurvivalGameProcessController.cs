@@ -203,12 +203,14 @@ namespace Planet.Controller.Game
             {
                 ItemStack item = PlayerController.CurrentItem;
                 var mob = entity as IMobEntity;
-                if (mob != null && item != null && item.Item != null &&
-                    mob.ApplyItem(item.Item.Id, item.ItemDamage) == ApplyItemResult.Apply)
+                var result = mob != null && item != null && item.Item != null
+                    ? mob.ApplyItem(item.Item.Id, item.ItemDamage) : ApplyItemResult.Hit;
+                // A hungry cow or chicken answers its food with SendCommand; the server feeds it.
+                if (result == ApplyItemResult.Apply || result == ApplyItemResult.SendCommand)
                 {
                     ProcessActionService.ApplyItemToEntityAction(entity.Id, entity.ServerChunkPosition, item.ToPItem());
                 }
-                else
+                else if (result == ApplyItemResult.Hit)
                 {
                     ProcessActionService.HitEntityAction(entity.Id, entity.ServerChunkPosition);
                 }
