@@ -2,11 +2,6 @@ using Xunit;
 
 namespace Planet.Tests {
 	public class MenuJobTests {
-		const string ToMainMenu =
-			"wait 60\n" +
-			"tap UI Root/ModalWindowsPanel/ThreeButtonsDialogWindow/NegativeButton\n" +
-			"wait 30\n";
-
 		const string Notifications = "UI Root/Shared/Options/Groups/Panel/ProfileGroup/EnableNotifications";
 
 		// Menus and options: the options show their texts on first show, and a setting changed there is
@@ -15,7 +10,7 @@ namespace Planet.Tests {
 		public void An_option_set_in_the_menu_is_kept_across_a_restart ()
 		{
 			string data = PlayerRunner.NewDataDir ();
-			string openOptions = ToMainMenu + "tap UI Root/MainMenu/MainMenu/Buttons/Options\nwait 10\n";
+			string openOptions = PlayerRunner.ToMainMenu + "tap UI Root/MainMenu/MainMenu/Buttons/Options\nwait 10\n";
 
 			string first = PlayerRunner.Run (data, openOptions + "tap " + Notifications + "\nwait 5\nshow " + Notifications);
 			Assert.Contains ("Label [UILabel text=\"EnableNotifications\"]", first);
@@ -30,7 +25,7 @@ namespace Planet.Tests {
 		[Fact]
 		public void A_problem_report_and_its_confirmation_close_on_their_answers ()
 		{
-			string output = PlayerRunner.Run (PlayerRunner.NewDataDir (), ToMainMenu +
+			string output = PlayerRunner.Run (PlayerRunner.NewDataDir (), PlayerRunner.ToMainMenu +
 				"tap UI Root/MainMenu/MainMenu/Buttons/QuestionMark\nwait 10\n" +
 				"tap UI Root/MainMenu/OnlineHelp/Items/Container/ProblemReport\nwait 10\n" +
 				"log on\n" +

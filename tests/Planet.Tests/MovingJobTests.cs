@@ -14,13 +14,7 @@ namespace Planet.Tests {
 		{
 			string data = PlayerRunner.NewDataDir ();
 			string output = PlayerRunner.Run (data,
-				"wait 60\n" +
-				"tap UI Root/ModalWindowsPanel/ThreeButtonsDialogWindow/NegativeButton\n" +
-				"wait 30\n" +
-				"tap UI Root/MainMenu/MainMenu/Select/List/Items/5\n" +
-				"tap UI Root/MainMenu/Singleplayer/CreateButton\n" +
-				"type \"UI Root/MainMenu/CreateNewGame/TextInput\" Alpha\n" +
-				"tap UI Root/MainMenu/CreateNewGame/PositiveButton\n" +
+				PlayerRunner.NewWorld (5) +
 				"wait 300\n" +
 				"drag 300 400 700 400 20\n" +
 				"press UI Root/Game/Joystick/Buttons/2.ForwardButton 45\n" +

@@ -76,15 +76,7 @@ namespace Planet.Tests {
 		{
 			string data = PlayerRunner.NewDataDir ();
 			string output = PlayerRunner.Run (data,
-				"wait 60\n" +
-				"tap UI Root/ModalWindowsPanel/ThreeButtonsDialogWindow/NegativeButton\n" +
-				"wait 30\n" +
-				"tap UI Root/MainMenu/MainMenu/Select/List/Items/5\n" +
-				"wait 10\n" +
-				"tap UI Root/MainMenu/Singleplayer/CreateButton\n" +
-				"wait 10\n" +
-				"type \"UI Root/MainMenu/CreateNewGame/TextInput\" w1\n" +
-				"tap UI Root/MainMenu/CreateNewGame/PositiveButton\n" +
+				PlayerRunner.NewWorld (5, "w1") +
 				"wait 120\n" +
 				"tap UI Root/Game/HUD/MediaShare/ActionButton\n" +
 				"wait 5\n" +

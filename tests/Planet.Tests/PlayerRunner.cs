@@ -10,6 +10,23 @@ namespace Planet.Tests {
 	/// error) as the result.
 	/// </summary>
 	public static class PlayerRunner {
+		// What a user types from the start to the main menu: the unreachable servers bring up the lost-connection
+		// dialog, whose Offline button leads to the menu.
+		public const string ToMainMenu =
+			"wait 90\n" +
+			"tap UI Root/ModalWindowsPanel/ThreeButtonsDialogWindow/NegativeButton\n" +
+			"wait 30\n";
+
+		// ... and on to a new singleplayer world of that name in the menu's mode (4 survival, 5 creative).
+		public static string NewWorld (int mode, string name = "Alpha")
+		{
+			return ToMainMenu +
+				"tap UI Root/MainMenu/MainMenu/Select/List/Items/" + mode + "\n" +
+				"tap UI Root/MainMenu/Singleplayer/CreateButton\n" +
+				"type \"UI Root/MainMenu/CreateNewGame/TextInput\" " + name + "\n" +
+				"tap UI Root/MainMenu/CreateNewGame/PositiveButton\n";
+		}
+
 		public static string NewDataDir ()
 		{
 			string dir = Path.Combine (Path.GetTempPath (), "planet-test-" + Guid.NewGuid ().ToString ("N"));

@@ -7,24 +7,19 @@ using Xunit;
 
 namespace Planet.Tests {
 	public class SurvivalJobTests {
-		const string NewWorld =
-			"wait 60\n" +
-			"tap UI Root/ModalWindowsPanel/ThreeButtonsDialogWindow/NegativeButton\n" +
-			"wait 30\n" +
-			"tap UI Root/MainMenu/MainMenu/Select/List/Items/4\n" +
-			"tap UI Root/MainMenu/Singleplayer/CreateButton\n" +
-			"type \"UI Root/MainMenu/CreateNewGame/TextInput\" Alpha\n" +
-			"tap UI Root/MainMenu/CreateNewGame/PositiveButton\n";
-
-		// Stats: once in a new survival world the player's updates (effects, health, the server's breathing and
-		// hunger) come one stat at a time, and the HUD keeps full life and full hunger.
+		// The HUD and the stats: in a new survival world the HUD becomes ready without an exception, with the
+		// hotbar's nine buttons; the player's updates (effects, health, the server's breathing and hunger) come one
+		// stat at a time, and the HUD keeps full life and full hunger.
 		[Fact]
-		public void A_new_survival_world_shows_full_life_and_hunger ()
+		public void A_new_survival_world_s_hud_becomes_ready_and_shows_full_life_and_hunger ()
 		{
-			string output = PlayerRunner.Run (PlayerRunner.NewDataDir (), NewWorld +
+			string output = PlayerRunner.Run (PlayerRunner.NewDataDir (), PlayerRunner.NewWorld (4) +
 				"wait 400\n" +
-				"show UI Root/Game/HUD");
+				"show UI Root/Game/HUD\n" +
+				"show UI Root/Game/Toolbox/Hotbar/InnerBackground");
 
+			Assert.DoesNotContain ("HUDControllerOnReady", output);
+			Assert.Contains ("\n  0008\n", output);
 			Assert.Equal (10, Regex.Matches (output, "sprite=Survival/life-full").Count);
 			Assert.Equal (10, Regex.Matches (output, "sprite=Survival/eat-full").Count);
 		}
@@ -33,7 +28,7 @@ namespace Planet.Tests {
 		[Fact]
 		public void Mobs_appear_in_a_survival_world ()
 		{
-			string output = PlayerRunner.Run (PlayerRunner.NewDataDir (), NewWorld +
+			string output = PlayerRunner.Run (PlayerRunner.NewDataDir (), PlayerRunner.NewWorld (4) +
 				"wait 1800\n" +
 				"show Entities/Mobs\n" +
 				"wait 1800\n" +
@@ -50,7 +45,7 @@ namespace Planet.Tests {
 		public void A_world_saved_at_dusk_in_the_rain_rains_and_turns_to_night ()
 		{
 			string data = PlayerRunner.NewDataDir ();
-			PlayerRunner.Run (data, NewWorld + "wait 200\n" +
+			PlayerRunner.Run (data, PlayerRunner.NewWorld (4) + "wait 200\n" +
 				"tap UI Root/Game/HUD/TopButtons/MenuButton\n" +
 				"wait 10\n" +
 				"tap UI Root/Game/Windows/GameMenu/Content/8.QuitButton\n" +

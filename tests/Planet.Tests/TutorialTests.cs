@@ -56,9 +56,7 @@ namespace Planet.Tests {
 		public void Survival_starts_the_tutorial_and_its_goals_follow_the_players_steps ()
 		{
 			string output = PlayerRunner.Run (PlayerRunner.NewDataDir (),
-				"wait 60\n" +
-				"tap UI Root/ModalWindowsPanel/ThreeButtonsDialogWindow/NegativeButton\n" +
-				"wait 30\n" +
+				PlayerRunner.ToMainMenu +
 				"tap UI Root/MainMenu/MainMenu/Select/List/Items/0\n" +
 				"wait 600\n" +
 				"show UI Root/Game/HUD/Notifications\n" +

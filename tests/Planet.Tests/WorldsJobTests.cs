@@ -5,9 +5,7 @@ using Xunit;
 namespace Planet.Tests {
 	public class WorldsJobTests {
 		const string Start =
-			"wait 60\n" +
-			"tap UI Root/ModalWindowsPanel/ThreeButtonsDialogWindow/NegativeButton\n" +
-			"wait 30\n" +
+			PlayerRunner.ToMainMenu +
 			"tap UI Root/MainMenu/MainMenu/Select/List/Items/4\n" +
 			"wait 10\n";
 
