@@ -383,7 +383,7 @@ namespace Planet.Controller.Game
 
         private Vector3i? GetTarget(Vector2 fingerPosition)
         {
-            return _rayBoxCollisionService.Raycast(true, _playerController.ScreenPointToRay(fingerPosition), InteractionDistance);
+            return _rayBoxCollisionService.Raycast(true, _playerController.ScreenPointToRay(fingerPosition), _playerController.InteractionLength);
         }
 
         /// <summary>
