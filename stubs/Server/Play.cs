@@ -6,6 +6,9 @@ using protocol;
 
 namespace Server {
 	public partial class GameServer {
+		// The words the chat refuses with BadWord, whole words in any case.
+		static readonly string[] BadWords = { "fuck" };
+
 		[On (pMessage.Type.SUBSCRIBE_CHUNKS_ACTION)]
 		void SubscribeChunks (Session session, pMessage message)
 		{
@@ -105,6 +108,10 @@ namespace Server {
 			string text = message.chat_action.message;
 			if (session.Room == null || session.Account == null || string.IsNullOrEmpty (text) || text.Length > 100) {
 				Send (session, new pMessage { type = pMessage.Type.CHAT_FAILED_EVENT, chat_failed_event = new pChatFailedEvent { error_code = ActionError.ChatMessageInvalid } });
+				return;
+			}
+			if (text.Split (' ', ',', '.', '!', '?').Any (word => BadWords.Contains (word.ToLowerInvariant ()))) {
+				Send (session, new pMessage { type = pMessage.Type.CHAT_FAILED_EVENT, chat_failed_event = new pChatFailedEvent { error_code = ActionError.BadWord } });
 				return;
 			}
 			var chat = new pChatEvent { source = PlayerOf (session), message = text };
