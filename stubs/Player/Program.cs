@@ -246,19 +246,22 @@ namespace Player {
 			if (go == null)
 				return;
 			StringBuilder sb = new StringBuilder ();
-			Print (go, path.TrimEnd ('/'), 0, sb);
+			Print (go, path.TrimEnd ('/'), 0, sb, !path.StartsWith ("UI Root"));
 			Console.Write (sb.ToString ());
 		}
 
-		static void Print (GameObject go, string label, int depth, StringBuilder sb)
+		// In the world (outside UI Root), each object right under the path shows where it stands.
+		static void Print (GameObject go, string label, int depth, StringBuilder sb, bool world = false)
 		{
 			sb.Append (' ', depth * 2).Append (label);
+			if (world && depth == 1)
+				sb.Append (" at ").Append (go.transform.position);
 			foreach (Component c in go.GetComponents<Component> ())
 				AppendWidget (c, sb);
 			sb.Append ('\n');
 			foreach (Transform child in go.transform)
 				if (child.gameObject.activeSelf)
-					Print (child.gameObject, child.name, depth + 1, sb);
+					Print (child.gameObject, child.name, depth + 1, sb, world);
 		}
 
 		// A widget is a component with a public text, spriteName or value; enabled shows for it too.
