@@ -85,6 +85,7 @@ namespace Planet.View.Game.Windows.ListWindows.ItemsList
         public virtual void Initialize(TModel viewModel, bool resetPosition = true)
         {
             Model = viewModel;
+            Model.Reset();
             PutAll();
             _skipCount = DefaultSkipCount;
             CalculateParameters();
