@@ -31,6 +31,8 @@ namespace Server {
 			};
 			if (MapSize > 0)
 				room.map_size = MapSize;
+			// The one spawn zone, which the map window offers.
+			room.spawn_zones.Add (new pSpawnZone { name = "Spawn", language = { "en" } });
 			return room;
 		}
 	}
