@@ -46,7 +46,7 @@ namespace Planet.Tests {
 		}
 
 		// Job 19: in the room the world loads around the player, and a chat message comes back from the server
-		// with the player's nickname.
+		// with the player's nickname; one with a bad word is refused.
 		[Fact]
 		public void A_player_sees_the_world_load_and_chats ()
 		{
@@ -55,13 +55,18 @@ namespace Planet.Tests {
 				string output = PlayerRunner.Run (data, server.SelectServer + CreateAndJoinRoom +
 					"show UI Root/Game/HUD/PositionInfo\n" +
 					"tap UI Root/Game/HUD/TopButtons/ChatButton\nwait 10\n" +
+					"type \"UI Root/ModalWindowsPanel/ChatInputWindow/TextInput\" Hello fuck there\n" +
+					"tap UI Root/ModalWindowsPanel/ChatInputWindow/PositiveButton\nwait 20\n" +
+					"tap UI Root/Game/HUD/TopButtons/ChatButton\nwait 10\n" +
 					"type \"UI Root/ModalWindowsPanel/ChatInputWindow/TextInput\" Hello there\n" +
 					"tap UI Root/ModalWindowsPanel/ChatInputWindow/PositiveButton\nwait 20\n" +
-					"show UI Root/Game/HUD/ChatMessagesWindow", "--development");
+					"show UI Root/Game/HUD/ChatMessagesWindow\nshow UI Root/Game/HUD/SystemMessagesWindow", "--development");
 
 				Assert.Contains ("> CHUNK_DATA_EVENT", server.Output);
 				Assert.Contains ("PositionLabel [UILabel text=\"8, 36, 8", output);
 				Assert.Matches ("TextLabel \\[UILabel text=\"Guest\\d+: Hello there\"\\]", output);
+				Assert.Contains ("TextLabel [UILabel text=\"BadWord\"]", output);
+				Assert.DoesNotContain ("fuck", output);
 			}
 		}
 	}
