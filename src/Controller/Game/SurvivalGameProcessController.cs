@@ -203,18 +203,53 @@ namespace Planet.Controller.Game
             {
                 ItemStack item = PlayerController.CurrentItem;
                 var mob = entity as IMobEntity;
-                if (mob != null && item != null && item.Item != null &&
-                    mob.ApplyItem(item.Item.Id, item.ItemDamage) == ApplyItemResult.Apply)
+                var result = mob != null && item != null && item.Item != null
+                    ? mob.ApplyItem(item.Item.Id, item.ItemDamage) : ApplyItemResult.Hit;
+                // A hungry cow or chicken answers its food with SendCommand; the server feeds it.
+                if (result == ApplyItemResult.Apply || result == ApplyItemResult.SendCommand)
                 {
                     ProcessActionService.ApplyItemToEntityAction(entity.Id, entity.ServerChunkPosition, item.ToPItem());
                 }
-                else
+                else if (result == ApplyItemResult.Hit)
                 {
                     ProcessActionService.HitEntityAction(entity.Id, entity.ServerChunkPosition);
                 }
             }
             PlayerController.ResetAttackTicks();
             return true;
+        }
+
+        /// <summary>
+        /// A touch held with food, a potion or milk in hand eats or drinks it once the eating time
+        /// has passed, instead of digging.
+        /// </summary>
+        protected override void UserInputServiceOnDigStart(Vector2 fingerPosition)
+        {
+            if (PlayerController.ItemCanBeEaten)
+            {
+                BlockInteractionController.EatingStart(ToolsService.SetupProtocolSettings.EatingTime);
+                return;
+            }
+            base.UserInputServiceOnDigStart(fingerPosition);
+        }
+
+        protected override ProcessBlockResult UserInputServiceOnDig(Vector2 fingerPosition, DigEventArgs digEventArgs)
+        {
+            if (!PlayerController.IsEating)
+            {
+                return base.UserInputServiceOnDig(fingerPosition, digEventArgs);
+            }
+            BlockInteractionController.TryToEatFood(digEventArgs);
+            return ProcessBlockResult.Failed;
+        }
+
+        protected override void UserInputServiceOnDigStop()
+        {
+            if (PlayerController.IsEating)
+            {
+                BlockInteractionController.EatingStop();
+            }
+            base.UserInputServiceOnDigStop();
         }
 
         protected override void ShowSpawnZoneRestrictionMessage()
@@ -417,8 +452,18 @@ namespace Planet.Controller.Game
             _hudController.UpdateCraftWindow();
         }
 
+        /// <summary>
+        /// Online, the server's slots are written into the player's inventory; the in-process
+        /// servers (singleplayer, tutorial) change it themselves before they report.
+        /// </summary>
         private void ProcessEventServiceOnInventoryUpdated(List<int> slots, List<pItemStack> itemStacks, bool needToRemove)
         {
+            for (int i = 0; Type == GameType.Survival && i < slots.Count; i++)
+            {
+                pItem item = itemStacks[i].item;
+                PlayerController.InventoryController.UpdateInventorySlot(item == null || item.type == 0 ? null
+                    : ItemStackFactory.CreateItemStack(item.type, (byte)itemStacks[i].size, item.metadata, item.rgb), slots[i]);
+            }
             _hudController.UpdateCraftWindow();
             _hudController.UpdateWeaponInArmorWindow();
             if (_openedTileEntity != null)

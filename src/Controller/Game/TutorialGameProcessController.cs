@@ -54,7 +54,7 @@ namespace Planet.Controller.Game
     /// its goals one after another. Each goal is described on the HUD, which blinks the controls
     /// the goal needs; a reached goal is cheered and the next one starts. Dying brings the player
     /// straight back and the goal in hand starts again. Finishing the last goal, or skipping,
-    /// reports TutorialFinished.
+    /// turns the tutorial option off, leaves the map and reports TutorialFinished.
     /// </summary>
     internal class TutorialGameProcessController : SurvivalGameProcessController, ITutorialGameProcessController
     {
@@ -127,6 +127,21 @@ namespace Planet.Controller.Game
             _tutorialService.TutorialReset += TutorialServiceOnTutorialReset;
             _tutorialHudController.SkipTutorialClicked += TutorialHudControllerOnSkipTutorialClicked;
             _tutorialServer.Respawn += TutorialServerOnRespawn;
+            ProcessEventService.InventoryUpdated += ProcessEventServiceOnInventoryUpdated;
+        }
+
+        /// <summary>
+        /// The tutorial's server keeps no inventory of its own: the slots it sends are written into
+        /// the player's inventory, before the goals count them.
+        /// </summary>
+        private void ProcessEventServiceOnInventoryUpdated(List<int> slots, List<pItemStack> itemStacks, bool haveBrokenItem)
+        {
+            for (int i = 0; i < slots.Count; i++)
+            {
+                pItemStack stack = itemStacks[i];
+                PlayerController.InventoryController.UpdateInventorySlot(stack.item.type == 0 ? null
+                    : ItemStackFactory.CreateItemStack(stack.item.type, (byte) stack.size, stack.item.metadata, stack.item.rgb), slots[i]);
+            }
         }
 
         /// <summary>
@@ -196,6 +211,7 @@ namespace Planet.Controller.Game
                     break;
                 case TutorialGoalType.Craft:
                     _tutorialHudController.BlinkInventory();
+                    _tutorialHudController.SetCurrentRecipeId(((CraftTutorialGoal) goal).ItemId);
                     break;
             }
         }
@@ -238,8 +254,10 @@ namespace Planet.Controller.Game
                 return;
             }
             _finished = true;
+            OptionsService.SetTutorialEnabled(false);
             _tutorialHudController.StopBlinking();
             _tutorialHudController.DisposeAllOutline();
+            QuitGame();
             var handler = TutorialFinished;
             if (handler != null) handler();
         }
@@ -260,6 +278,7 @@ namespace Planet.Controller.Game
             {
                 _tutorialServer.Respawn -= TutorialServerOnRespawn;
             }
+            ProcessEventService.InventoryUpdated -= ProcessEventServiceOnInventoryUpdated;
         }
     }
 }
