@@ -414,7 +414,7 @@ namespace Planet.Controller.Game
 
         private void ProcessEventServiceOnCraftingSucceeded()
         {
-            _hudController.UpdateCraftWindow();
+            _hudController.UpdateCraftWindow(true);
         }
 
         private void ProcessEventServiceOnInventoryUpdated(List<int> slots, List<pItemStack> itemStacks, bool needToRemove)
