@@ -420,7 +420,8 @@ namespace Planet.Model.Singleplayer.Inventory
 				}
 				else
 				{
-					this.MainInventory[(int)val] = itemStack;
+					// The blank stack that WriteToNbtFile saves for an empty hot bar slot reads back as empty.
+					this.MainInventory[(int)val] = val2 == 0 ? null : itemStack;
 				}
 			}
 		}
