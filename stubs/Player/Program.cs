@@ -261,11 +261,13 @@ namespace Player {
 					Print (child.gameObject, child.name, depth + 1, sb);
 		}
 
-		// A widget is a component with a public text, spriteName or value; enabled shows for it too.
+		// A widget is a component with a public text, spriteName, value or uvRect (a texture's part of its
+		// atlas); enabled shows for it too.
 		static void AppendWidget (Component c, StringBuilder sb)
 		{
 			string text = Property (c, "text"), sprite = Property (c, "spriteName"), value = Property (c, "value");
-			if (text == null && sprite == null && value == null)
+			string uv = Property (c, "uvRect");
+			if (text == null && sprite == null && value == null && uv == null)
 				return;
 			sb.Append (" [").Append (c.GetType ().Name);
 			if (text != null)
@@ -274,6 +276,8 @@ namespace Player {
 				sb.Append (" sprite=").Append (sprite);
 			if (value != null && value != text)
 				sb.Append (" value=").Append (value);
+			if (uv != null)
+				sb.Append (" uv=").Append (uv);
 			if (Property (c, "enabled") == "False")
 				sb.Append (" disabled");
 			sb.Append (']');
