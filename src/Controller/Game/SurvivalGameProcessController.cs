@@ -419,6 +419,15 @@ namespace Planet.Controller.Game
 
         private void ProcessEventServiceOnInventoryUpdated(List<int> slots, List<pItemStack> itemStacks, bool needToRemove)
         {
+            // Each slot takes the stack the server names (none for type 0 or size 0), so the hotbar and the
+            // windows that show the slot follow.
+            for (int i = 0; i < slots.Count; i++)
+            {
+                pItemStack itemStack = itemStacks[i];
+                PlayerController.InventoryController.UpdateInventorySlot(itemStack == null || itemStack.item == null || itemStack.item.type == 0 || itemStack.size == 0
+                    ? null
+                    : ItemStackFactory.CreateItemStack(itemStack.item.type, (byte) itemStack.size, itemStack.item.metadata, itemStack.item.rgb), slots[i]);
+            }
             _hudController.UpdateCraftWindow();
             _hudController.UpdateWeaponInArmorWindow();
             if (_openedTileEntity != null)
