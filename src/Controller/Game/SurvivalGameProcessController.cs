@@ -217,6 +217,39 @@ namespace Planet.Controller.Game
             return true;
         }
 
+        /// <summary>
+        /// A touch held with food, a potion or milk in hand eats or drinks it once the eating time
+        /// has passed, instead of digging.
+        /// </summary>
+        protected override void UserInputServiceOnDigStart(Vector2 fingerPosition)
+        {
+            if (PlayerController.ItemCanBeEaten)
+            {
+                BlockInteractionController.EatingStart(ToolsService.SetupProtocolSettings.EatingTime);
+                return;
+            }
+            base.UserInputServiceOnDigStart(fingerPosition);
+        }
+
+        protected override ProcessBlockResult UserInputServiceOnDig(Vector2 fingerPosition, DigEventArgs digEventArgs)
+        {
+            if (!PlayerController.IsEating)
+            {
+                return base.UserInputServiceOnDig(fingerPosition, digEventArgs);
+            }
+            BlockInteractionController.TryToEatFood(digEventArgs);
+            return ProcessBlockResult.Failed;
+        }
+
+        protected override void UserInputServiceOnDigStop()
+        {
+            if (PlayerController.IsEating)
+            {
+                BlockInteractionController.EatingStop();
+            }
+            base.UserInputServiceOnDigStop();
+        }
+
         protected override void ShowSpawnZoneRestrictionMessage()
         {
             HUDController.AddSystemMessage(LangResources.ActionErrors.SpawnZoneRestriction, SystemMessagesType.Error);
@@ -417,16 +450,19 @@ namespace Planet.Controller.Game
             _hudController.UpdateCraftWindow(true);
         }
 
+        /// <summary>
+        /// Online, the server's slots are written into the player's inventory; the in-process
+        /// servers (singleplayer, tutorial) change it themselves before they report.
+        /// </summary>
         private void ProcessEventServiceOnInventoryUpdated(List<int> slots, List<pItemStack> itemStacks, bool needToRemove)
         {
             // Each slot takes the stack the server names (none for type 0 or size 0), so the hotbar and the
             // windows that show the slot follow.
             for (int i = 0; i < slots.Count; i++)
             {
-                pItemStack itemStack = itemStacks[i];
-                PlayerController.InventoryController.UpdateInventorySlot(itemStack == null || itemStack.item == null || itemStack.item.type == 0 || itemStack.size == 0
-                    ? null
-                    : ItemStackFactory.CreateItemStack(itemStack.item.type, (byte) itemStack.size, itemStack.item.metadata, itemStack.item.rgb), slots[i]);
+                pItem item = itemStacks[i].item;
+                PlayerController.InventoryController.UpdateInventorySlot(item == null || item.type == 0 || itemStacks[i].size == 0 ? null
+                    : ItemStackFactory.CreateItemStack(item.type, (byte)itemStacks[i].size, item.metadata, item.rgb), slots[i]);
             }
             _hudController.UpdateCraftWindow();
             _hudController.UpdateWeaponInArmorWindow();
