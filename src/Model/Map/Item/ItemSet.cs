@@ -28,7 +28,8 @@ namespace Planet.Model.Map.Item
                 }
 
                 var block = blockSet[id];
-                var item = CreateItemBlock(block, blockSet);
+                // A block item burns in a furnace as long as its block does.
+                var item = CreateItemBlock(block, blockSet).SetFuelTime(block.FuelTime);
                 if (block.DontAddToPalette)
                 {
                     item.SetDontAddToPalette();
