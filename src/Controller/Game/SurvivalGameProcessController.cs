@@ -449,7 +449,7 @@ namespace Planet.Controller.Game
 
         private void ProcessEventServiceOnCraftingSucceeded()
         {
-            _hudController.UpdateCraftWindow();
+            _hudController.UpdateCraftWindow(true);
         }
 
         /// <summary>
@@ -458,10 +458,12 @@ namespace Planet.Controller.Game
         /// </summary>
         private void ProcessEventServiceOnInventoryUpdated(List<int> slots, List<pItemStack> itemStacks, bool needToRemove)
         {
-            for (int i = 0; Type == GameType.Survival && i < slots.Count; i++)
+            // Each slot takes the stack the server names (none for type 0 or size 0), so the hotbar and the
+            // windows that show the slot follow.
+            for (int i = 0; i < slots.Count; i++)
             {
                 pItem item = itemStacks[i].item;
-                PlayerController.InventoryController.UpdateInventorySlot(item == null || item.type == 0 ? null
+                PlayerController.InventoryController.UpdateInventorySlot(item == null || item.type == 0 || itemStacks[i].size == 0 ? null
                     : ItemStackFactory.CreateItemStack(item.type, (byte)itemStacks[i].size, item.metadata, item.rgb), slots[i]);
             }
             _hudController.UpdateCraftWindow();
