@@ -28,13 +28,12 @@ namespace Planet.Tests {
 		[Fact]
 		public void Mobs_appear_in_a_survival_world ()
 		{
-			string output = PlayerRunner.Run (PlayerRunner.NewDataDir (), PlayerRunner.NewWorld (4) +
-				"wait 1800\n" +
-				"show Entities/Mobs\n" +
-				"wait 1800\n" +
-				"show Entities/Mobs");
+			// Where and when the first mobs come is random: the player looks four times.
+			string look = "wait 1200\nshow Entities/Mobs\n";
+			string output = PlayerRunner.Run (PlayerRunner.NewDataDir (), PlayerRunner.NewWorld (4) + look + look + look + look);
 
-			Assert.Matches ("Entities/Mobs\n  \\w+", output.Replace ("\r", ""));
+			// A mob right under Entities/Mobs shows with its place: "  Cow at (x, y, z)".
+			Assert.Matches ("\n  \\w+ at \\(", output);
 			Assert.DoesNotContain ("StackOverflow", output);
 			Assert.DoesNotContain ("Type is not available", output);
 		}
@@ -60,10 +59,7 @@ namespace Planet.Tests {
 			file.Query<NbtInt> ("//Data/WeatherTicks").Value = 100000;
 			processor.SaveCompressedFile (level);
 
-			string output = PlayerRunner.Run (data,
-				"wait 60\n" +
-				"tap UI Root/ModalWindowsPanel/ThreeButtonsDialogWindow/NegativeButton\n" +
-				"wait 30\n" +
+			string output = PlayerRunner.Run (data, PlayerRunner.ToMainMenu +
 				"tap UI Root/MainMenu/MainMenu/Select/List/Items/4\n" +
 				"wait 10\n" +
 				"tap UI Root/MainMenu/Singleplayer/ScrollBar/00000\n" +
@@ -75,10 +71,11 @@ namespace Planet.Tests {
 
 			string[] skies = output.Replace ("\r", "").Split (new[] { "ActiveGameObject/Sky\n" }, System.StringSplitOptions.None);
 			Assert.Equal (3, skies.Length);
-			Assert.Matches ("Precipitation\n(  \\w+\n)*  Rain\n", skies[1]);
-			Assert.StartsWith ("  Sun\n", skies[1]);
-			Assert.DoesNotContain ("  Sun\n", skies[2]);
-			Assert.Contains ("\n  Moon\n", skies[2]);
+			// Each object right under a path outside UI Root shows with its place: "  Sun at (x, y, z)".
+			Assert.Matches ("Precipitation\n(  .*\n)*  Rain ", skies[1]);
+			Assert.StartsWith ("  Sun ", skies[1]);
+			Assert.DoesNotMatch ("(^|\n)  Sun ", skies[2]);
+			Assert.Matches ("\n  Moon ", skies[2]);
 		}
 	}
 }
