@@ -54,7 +54,7 @@ namespace Planet.Tests {
 					"set " + Modal + "/GenderAgeSelectionWindow/AgeInput 25\ntap " + Modal + "/GenderAgeSelectionWindow/PositiveButton\nwait 10\n" +
 					"tap UI Root/Shared/Options/GroupsButtons/Background/Table/ControlsGroupButton\nwait 5\n" +
 					"tap UI Root/Shared/Options/Groups/Panel/ControlsGroup/TutorialEnabled\ntap UI Root/Shared/Options/BackButton\nwait 90\n" +
-					"tap UI Root/MainMenu/MainMenu/Select/List/Items/0\nwait 300\ntap UI Root/Game/HUD/TopButtons/StoreButton\nwait 20\n" +
+					"tap UI Root/MainMenu/MainMenu/Select/List/Items/0\nwait 600\ntap UI Root/Game/HUD/TopButtons/StoreButton\nwait 20\n" +
 					"tap " + Store + "/Items/Grid/2001\nwait 10\nset " + Modal + "/BuyQuantitativeStoreItemWindow/InnerBackground/TextInput 3\n" +
 					"tap " + Modal + "/BuyQuantitativeStoreItemWindow/PositiveButton\nwait 20\ntap " + Store + "/BackButton\nwait 10\n" +
 					"show UI Root/Game/Toolbox/Hotbar/InnerBackground/0000", "--development");

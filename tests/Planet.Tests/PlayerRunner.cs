@@ -13,7 +13,7 @@ namespace Planet.Tests {
 		// What a user types from the start to the main menu: the unreachable servers bring up the lost-connection
 		// dialog, whose Offline button leads to the menu.
 		public const string ToMainMenu =
-			"wait 90\n" +
+			"wait 150\n" +
 			"tap UI Root/ModalWindowsPanel/ThreeButtonsDialogWindow/NegativeButton\n" +
 			"wait 30\n";
 

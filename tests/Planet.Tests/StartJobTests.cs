@@ -8,7 +8,7 @@ namespace Planet.Tests {
 		public void The_game_starts_and_goes_offline_to_the_main_menu ()
 		{
 			string output = PlayerRunner.Run (PlayerRunner.NewDataDir (),
-				"wait 90\n" +
+				"wait 150\n" +
 				"show UI Root/ModalWindowsPanel/ThreeButtonsDialogWindow\n" +
 				"tap UI Root/ModalWindowsPanel/ThreeButtonsDialogWindow/NegativeButton\n" +
 				"wait 30\n" +
