@@ -111,12 +111,12 @@ namespace Planet.Service.Map
 				// Nothing is done when the block already matches, which avoids a break and put
 				// cycle for an echoed change.
 				if(blockData.Id == (byte)blockInfo.blockType && blockData.Metadata == blockInfo.BlockData) return;
-				if(block != null && !block.Material.Replaceable) block.BreakBlock(_map, this, globalPosition);
-				// sendEvent is false so the server's own change is not sent back to it.
+				if(block != null && !block.Material.Replaceable) block.BreakBlock(_map, this, globalPosition, null, false);
+				// sendEvent is false for the break and the put, so the server's own change is not sent back to it.
 				// notifyNeighbour is false as well.
 				PutBlockData((byte)blockInfo.blockType, blockInfo.BlockData, globalPosition, false,false);
 			}
-			else if(block != null) block.BreakBlock(_map, this, globalPosition);
+			else if(block != null) block.BreakBlock(_map, this, globalPosition, null, false);
 		}
 
 		/// <summary>
