@@ -203,10 +203,16 @@ namespace Planet.Controller.Game
             {
                 ItemStack item = PlayerController.CurrentItem;
                 var mob = entity as IMobEntity;
-                var result = mob != null && item != null && item.Item != null
-                    ? mob.ApplyItem(item.Item.Id, item.ItemDamage) : ApplyItemResult.Hit;
+                bool held = item != null && item.Item != null;
+                // An empty hand is item 0.
+                var result = mob != null ? mob.ApplyItem(held ? item.Item.Id : (short) 0, held ? item.ItemDamage : (short) 0) : ApplyItemResult.Hit;
+                // A tamed animal of this player answers with SendCommand: it sits or stands up.
+                if (result == ApplyItemResult.SendCommand && mob is ITamableMobEntity)
+                {
+                    ProcessActionService.EntityCommandAction(entity.Id, entity.ServerChunkPosition);
+                }
                 // A hungry cow or chicken answers its food with SendCommand; the server feeds it.
-                if (result == ApplyItemResult.Apply || result == ApplyItemResult.SendCommand)
+                else if (result == ApplyItemResult.Apply || result == ApplyItemResult.SendCommand)
                 {
                     ProcessActionService.ApplyItemToEntityAction(entity.Id, entity.ServerChunkPosition, item.ToPItem());
                 }
