@@ -46,6 +46,11 @@ namespace UnityEngine {
 
 		public bool activeSelf { get { return m_ActiveSelf; } }
 
+		public bool active {
+			get { return m_ActiveSelf; }
+			set { SetActive (value); }
+		}
+
 		public bool activeInHierarchy {
 			get {
 				if (!m_ActiveSelf || m_Destroyed)

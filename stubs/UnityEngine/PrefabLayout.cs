@@ -3,7 +3,8 @@
 // Resources/ folder, one line an object ('#' starts a comment):
 //   PATH: Type member=value member=value Type ...
 // PATH is the object under the prefab's top ("." for the top), made when missing. Each Type is a component it
-// carries (added, or the one already there, such as its Transform), followed by the members set on it. A value is a
+// carries (added, or the one already there, such as its Transform), or GameObject for the object itself (active=false
+// for a part the prefab holds hidden), followed by the members set on it. A value is a
 // number, true/false, an enum name or a text; for an object, transform or component member, the path of an object
 // from this one (".." is the parent; empty for none); for a struct or class member, a comma list of its fields in their declared
 // order (a Vector3 "0,1.6,0"; an NGUI anchor "..,0,10": target, relative, absolute).
@@ -28,10 +29,12 @@ namespace UnityEngine {
 				if (line.Length == 0 || colon < 0)
 					continue;
 				GameObject target = Find (prefab.transform, line.Substring (0, colon)).gameObject;
-				Component component = null;
+				object component = null;
 				foreach (string token in line.Substring (colon + 2).Split (new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries)) {
 					int eq = token.IndexOf ('=');
-					if (eq < 0) {
+					if (token == "GameObject") {
+						component = target;
+					} else if (eq < 0) {
 						Type type = ComponentType (token);
 						component = target.GetComponent (type) ?? target.AddComponent (type);
 					} else {
