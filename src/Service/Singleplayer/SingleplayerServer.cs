@@ -149,6 +149,9 @@ namespace Planet.Service.Singleplayer
 			EntityPhysicsService.EntityDestroy += EntityPhysicsServiceOnEntityDestroy;
 			// Water that freezes or snow that falls changes its chunk, which is kept for saving.
 			_updateBlockService.SetCallback(AddChangedChunk);
+			// Mobs are saved with their chunks and come back when the chunks load.
+			_nbtFileService.EntitySaving += _persistEntityService.SaveEntities;
+			_nbtFileService.EntityLoading += (entity, tag) => _persistEntityService.LoadEntity(entity, tag, IsSurvival);
 		}
 
 		/// <summary>
