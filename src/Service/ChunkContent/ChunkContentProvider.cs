@@ -25,6 +25,7 @@ namespace Planet.Service.ChunkContent
         private readonly IChunkletsController _chunkletsController;
         private readonly IBlockSet _blockSet;
         private readonly IBlockDataFactory _blockDataFactory;
+        private readonly object _chunkSetLock = new object();
         protected readonly IMap Map;
 
         public ChunkContentProvider(IProcessEventService processEventService, IChunkContentFactory chunkContentFactory,
@@ -107,14 +108,18 @@ namespace Planet.Service.ChunkContent
         }
 
         /// <summary>
-        /// Marks the chunk ready and tells the listeners.
+        /// Marks the chunk ready and tells the listeners. Chunks are set from several worker threads,
+        /// and the listeners count them, so they hear of one chunk at a time.
         /// </summary>
         protected void OnSetChunk(IChunk chunk)
         {
             chunk.IsReady = true;
-            var handler = ChunkSet;
-            if (handler != null)
-                handler(chunk);
+            lock (_chunkSetLock)
+            {
+                var handler = ChunkSet;
+                if (handler != null)
+                    handler(chunk);
+            }
         }
 
         /// <summary>
