@@ -458,6 +458,7 @@ namespace Planet.Service.Singleplayer.Physics
 			if (mob != null)
 			{
 				@event.SpecifySkin(mob.SkinId);
+				@event.entity.maturity = mob.Maturity;
 				@event.SpecifyBurning(mob.IsBurning);
 				@event.SpecifyAnimation(mob.Animation);
 				if (mob.EntityType == EntityType.Skeleton)
