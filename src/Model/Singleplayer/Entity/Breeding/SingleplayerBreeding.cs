@@ -104,9 +104,9 @@ namespace Planet.Model.Singleplayer.Entity.Breeding {
 		public void UpdateTick() {
 			if(!Enabled) return;
 			// Each timer decrements once per enabled tick and reports only on the tick it reaches
-			// zero.
+			// zero; love that runs out makes the animal hungry again.
 			if(InLove > 0 && --InLove <= 0) {
-				SendBreedingStats(null, IsInLove);
+				SendBreedingStats(IsHunger, IsInLove);
 			}
 			if (MateCooldown > 0 && --MateCooldown <= 0) {
 				SendBreedingStats(IsHunger, null);
