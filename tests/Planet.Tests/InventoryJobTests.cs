@@ -14,13 +14,7 @@ namespace Planet.Tests {
 			string openCraft =
 				"tap " + Toolbox + "/Hotbar/InnerBackground/ShowInventoryButton\nwait 5\n" +
 				"tap " + Toolbox + "/SurvivalInventoryWindow/BackgroundInner/Buttons/CraftButton\nwait 5\n";
-			string output = PlayerRunner.Run (PlayerRunner.NewDataDir (),
-				"wait 60\n" +
-				"tap UI Root/ModalWindowsPanel/ThreeButtonsDialogWindow/NegativeButton\nwait 30\n" +
-				"tap UI Root/MainMenu/MainMenu/Select/List/Items/4\n" +
-				"tap UI Root/MainMenu/Singleplayer/CreateButton\n" +
-				"type \"UI Root/MainMenu/CreateNewGame/TextInput\" Alpha\n" +
-				"tap UI Root/MainMenu/CreateNewGame/PositiveButton\nwait 300\n" +
+			string output = PlayerRunner.Run (PlayerRunner.NewDataDir (), PlayerRunner.NewWorld (4) + "wait 300\n" +
 				"tap " + Toolbox + "/Hotbar/InnerBackground/0003/BackgroundSprite\nwait 5\n" +
 				openCraft +
 				"tap " + Craft + "/TopStrip/CloseButton\nwait 5\n" +
