@@ -28,9 +28,10 @@ namespace Planet.Tests {
 		[Fact]
 		public void Mobs_appear_in_a_survival_world ()
 		{
-			// Where and when the first mobs come is random: the player looks four times.
+			// Where and when the first mobs come is random: the player looks four times, each just after one of the
+			// generator's creature rounds (every 400 ticks, 1200 frames, from the world's load).
 			string look = "wait 1200\nshow Entities/Mobs\n";
-			string output = PlayerRunner.Run (PlayerRunner.NewDataDir (), PlayerRunner.NewWorld (4) + look + look + look + look);
+			string output = PlayerRunner.Run (PlayerRunner.NewDataDir (), PlayerRunner.NewWorld (4) + "wait 400\n" + look + look + look + look);
 
 			// A mob right under Entities/Mobs shows with its place: "  Cow at (x, y, z)".
 			Assert.Matches ("\n  \\w+ at \\(", output);
