@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Text.RegularExpressions;
 using LibNbt;
@@ -24,17 +25,63 @@ namespace Planet.Tests {
 			Assert.Equal (10, Regex.Matches (output, "sprite=Survival/eat-full").Count);
 		}
 
-		// Mobs: the world's generator brings mobs near the player, and their AI runs without failing.
+		// Loads the first saved survival world from the main menu.
+		const string LoadWorld = PlayerRunner.ToMainMenu +
+			"tap UI Root/MainMenu/MainMenu/Select/List/Items/4\n" +
+			"wait 10\n" +
+			"tap UI Root/MainMenu/Singleplayer/ScrollBar/00000\n";
+
+		// Changes a saved world's level.dat.
+		static void EditLevel (string world, Action<NbtFile> edit)
+		{
+			string level = Path.Combine (world, "level.dat");
+			var processor = new NbtFileProcessor ();
+			using (var stream = File.OpenRead (level))
+				processor.LoadFile (stream, true, Vector2i.Zero);
+			edit (processor.NbtFiles[Vector2i.Zero]);
+			processor.SaveCompressedFile (level);
+		}
+
+		// Leaves the world through the game menu, which saves it.
+		const string LeaveWorld =
+			"tap UI Root/Game/HUD/TopButtons/MenuButton\n" +
+			"wait 10\n" +
+			"tap UI Root/Game/Windows/GameMenu/Content/8.QuitButton\n" +
+			"wait 60";
+
+		// Mobs: the world's generator brings mobs into the world, their AI runs without failing, and the world keeps
+		// them when it is left. Where mobs come depends on the land (a world of sea has none), so the new world is made
+		// anew from a known seed, 760, with the player at its spawn on land; mobs come in the generator's rounds
+		// (creatures every 400 ticks, 1200 frames), and many stand too far to be seen, so the test waits three rounds
+		// and reads the mobs that the world saved with its chunks.
 		[Fact]
 		public void Mobs_appear_in_a_survival_world ()
 		{
-			// Where and when the first mobs come is random: the player looks four times, each just after one of the
-			// generator's creature rounds (every 400 ticks, 1200 frames, from the world's load).
-			string look = "wait 1200\nshow Entities/Mobs\n";
-			string output = PlayerRunner.Run (PlayerRunner.NewDataDir (), PlayerRunner.NewWorld (4) + "wait 400\n" + look + look + look + look);
+			string data = PlayerRunner.NewDataDir ();
+			PlayerRunner.Run (data, PlayerRunner.NewWorld (4) + "wait 200\n" + LeaveWorld);
+			string world = Path.Combine (data, "Saved", "Survival", "Alpha");
+			EditLevel (world, file => {
+				file.Query<NbtInt> ("//Data/RandomSeed").Value = 760;
+				var pos = file.Query<NbtList> ("//Data/Player/Pos").Tags;
+				((NbtFloat) pos[0]).Value = -16.5f;
+				((NbtFloat) pos[1]).Value = 72f;
+				((NbtFloat) pos[2]).Value = 63.5f;
+			});
+			foreach (string region in Directory.GetFiles (Path.Combine (world, "region")))
+				File.Delete (region);
+			File.Delete (Path.Combine (world, "saved.chk"));
 
-			// A mob right under Entities/Mobs shows with its place: "  Cow at (x, y, z)".
-			Assert.Matches ("\n  \\w+ at \\(", output);
+			string output = PlayerRunner.Run (data, LoadWorld + "wait 4000\n" + LeaveWorld);
+
+			int mobs = 0;
+			foreach (string region in Directory.GetFiles (Path.Combine (world, "region"))) {
+				var processor = new NbtFileProcessor ();
+				using (var stream = File.OpenRead (region))
+					processor.LoadFile (stream, false);
+				foreach (NbtFile chunk in processor.NbtFiles.Values)
+					mobs += chunk.Query<NbtList> ("//Level/Entities").Tags.Count;
+			}
+			Assert.True (mobs > 0, output);
 			Assert.DoesNotContain ("StackOverflow", output);
 			Assert.DoesNotContain ("Type is not available", output);
 		}
@@ -45,25 +92,14 @@ namespace Planet.Tests {
 		public void A_world_saved_at_dusk_in_the_rain_rains_and_turns_to_night ()
 		{
 			string data = PlayerRunner.NewDataDir ();
-			PlayerRunner.Run (data, PlayerRunner.NewWorld (4) + "wait 200\n" +
-				"tap UI Root/Game/HUD/TopButtons/MenuButton\n" +
-				"wait 10\n" +
-				"tap UI Root/Game/Windows/GameMenu/Content/8.QuitButton\n" +
-				"wait 60");
-			string level = Path.Combine (data, "Saved", "Survival", "Alpha", "level.dat");
-			var processor = new NbtFileProcessor ();
-			using (var stream = File.OpenRead (level))
-				processor.LoadFile (stream, true, Vector2i.Zero);
-			var file = processor.NbtFiles[Vector2i.Zero];
-			file.Query<NbtLong> ("//Data/Time").Value = 13400;
-			file.Query<NbtByte> ("//Data/Weather").Value = 2;
-			file.Query<NbtInt> ("//Data/WeatherTicks").Value = 100000;
-			processor.SaveCompressedFile (level);
+			PlayerRunner.Run (data, PlayerRunner.NewWorld (4) + "wait 200\n" + LeaveWorld);
+			EditLevel (Path.Combine (data, "Saved", "Survival", "Alpha"), file => {
+				file.Query<NbtLong> ("//Data/Time").Value = 13400;
+				file.Query<NbtByte> ("//Data/Weather").Value = 2;
+				file.Query<NbtInt> ("//Data/WeatherTicks").Value = 100000;
+			});
 
-			string output = PlayerRunner.Run (data, PlayerRunner.ToMainMenu +
-				"tap UI Root/MainMenu/MainMenu/Select/List/Items/4\n" +
-				"wait 10\n" +
-				"tap UI Root/MainMenu/Singleplayer/ScrollBar/00000\n" +
+			string output = PlayerRunner.Run (data, LoadWorld +
 				"wait 200\n" +
 				"show ActiveGameObject/Sky\n" +
 				"show Precipitation\n" +
