@@ -101,7 +101,7 @@ namespace UnityEngine {
 		internal void DetachFromParent ()
 		{
 			if (m_Parent != null)
-				m_Parent.m_Children.Remove (this);
+				m_Parent.m_Children.RemoveAll (c => ReferenceEquals (c, this));
 			m_Parent = null;
 		}
 

@@ -416,7 +416,7 @@ namespace UnityEngine.Internal {
 			Component c = obj as Component;
 			if (c != null) {
 				DestroyComponent (c, c.gameObject.activeInHierarchy);
-				c.gameObject.m_Components.Remove (c);
+				c.gameObject.m_Components.RemoveAll (x => ReferenceEquals (x, c));
 				return;
 			}
 			obj.m_Destroyed = true;
