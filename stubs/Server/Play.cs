@@ -1,5 +1,6 @@
 // Playing online on the multiplayer stand-in: chunks to the players who subscribe to them, blocks put and
-// dug, the hand, moves, chat, the players list and teleports, each sent on to the room.
+// dug, the hand, moves, chat, the players list and teleports (to a player, a chunk, the spawn or the nearest
+// chunk nobody rents), each sent on to the room.
 using System;
 using System.Linq;
 using protocol;
@@ -8,6 +9,8 @@ namespace Server {
 	public partial class GameServer {
 		// The words the chat refuses with BadWord, whole words in any case.
 		static readonly string[] BadWords = { "fuck" };
+		// How many chunks from the player's a teleport to a free chunk looks.
+		const int FreeChunkReach = 16;
 
 		[On (pMessage.Type.SUBSCRIBE_CHUNKS_ACTION)]
 		void SubscribeChunks (Session session, pMessage message)
@@ -144,9 +147,20 @@ namespace Server {
 					error = ActionError.PlayerNotFound;
 			} else if (room != null && action.target_chunk_position != null) {
 				pChunkPosition chunk = action.target_chunk_position;
-				int half = room.MapSize / 2;
-				if (room.MapSize == 0 || chunk.x >= -half && chunk.x < half && chunk.z >= -half && chunk.z < half)
-					target = new pMapPosition { chunk_position = chunk, x = 8.5f, y = World.GroundHeight (chunk.x * 16 + 8, chunk.z * 16 + 8) + 1, z = 8.5f };
+				if (OnMap (room, chunk.x, chunk.z))
+					target = Landing (chunk.x, chunk.z);
+			} else if (room != null && !action.needs_writable_chunk) {
+				target = Landing (0, 0);
+			} else if (room != null) {
+				// The nearest chunk to the player's that is on the map, not the spawn and rented by nobody.
+				long now = DateTime.UtcNow.Ticks;
+				int x = session.Position.chunk_position.x, z = session.Position.chunk_position.z;
+				ChunkKey? free = Enumerable.Range (-FreeChunkReach, 2 * FreeChunkReach + 1)
+					.SelectMany (dx => Enumerable.Range (-FreeChunkReach, 2 * FreeChunkReach + 1).Select (dz => new ChunkKey (x + dx, z + dz)))
+					.Where (k => OnMap (room, k.X, k.Z) && !(k.X == 0 && k.Z == 0) && !(room.Renters.ContainsKey (k) && room.Renters[k].Value > now))
+					.OrderBy (k => (k.X - x) * (k.X - x) + (k.Z - z) * (k.Z - z)).Cast<ChunkKey?> ().FirstOrDefault ();
+				if (free != null)
+					target = Landing (free.Value.X, free.Value.Z);
 			}
 			if (target == null) {
 				Send (session, new pMessage { type = pMessage.Type.TELEPORT_FAILED_EVENT, teleport_failed_event = new pTeleportFailedEvent { error_code = error } });
@@ -155,6 +169,18 @@ namespace Server {
 			session.Position = new pMapPosition { chunk_position = new pChunkPosition { x = target.chunk_position.x, z = target.chunk_position.z }, x = target.x, y = target.y, z = target.z, yaw = target.yaw, pitch = target.pitch };
 			Send (session, new pMessage { type = pMessage.Type.TELEPORT_SUCCEEDED_EVENT, teleport_succeeded_event = new pTeleportSucceededEvent { player_position = session.Position } });
 			SendMove (session, pMovementType.STANDING, true);
+		}
+
+		static bool OnMap (Room room, int x, int z)
+		{
+			int half = room.MapSize / 2;
+			return room.MapSize == 0 || x >= -half && x < half && z >= -half && z < half;
+		}
+
+		// The middle of the chunk, standing on its ground.
+		static pMapPosition Landing (int x, int z)
+		{
+			return new pMapPosition { chunk_position = new pChunkPosition { x = x, z = z }, x = 8.5f, y = World.GroundHeight (x * 16 + 8, z * 16 + 8) + 1, z = 8.5f };
 		}
 	}
 }

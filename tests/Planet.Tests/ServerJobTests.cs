@@ -78,5 +78,28 @@ namespace Planet.Tests {
 				Assert.DoesNotContain ("fuck", output);
 			}
 		}
+
+		// Job 19: in the renewable creative world, building on the spawn asks to go elsewhere; its teleport lands on
+		// the nearest free chunk with the HUD back, and the map's home button brings the player back to the spawn.
+		[Fact]
+		public void A_player_teleports_from_the_spawn_to_a_free_chunk_and_home ()
+		{
+			const string Position = "show UI Root/Game/HUD/PositionInfo/PositionLabel\n";
+			using (var server = new StandInServer ()) {
+				string output = PlayerRunner.Run (PlayerRunner.NewDataDir (), server.SelectServer +
+					"tap UI Root/ModalWindowsPanel/DailyBonusWindow/NegativeButton\nwait 10\n" +
+					"tap UI Root/MainMenu/MainMenu/Select/List/Items/3\nwait 150\ntouch 640 150 3\nwait 30\n" +
+					"show UI Root/ModalWindowsPanel/ThreeButtonsDialogWindow/WindowLabel\n" +
+					"tap UI Root/ModalWindowsPanel/ThreeButtonsDialogWindow/NeutralButton\nwait 30\n" + Position +
+					"tap UI Root/Game/HUD/PositionInfo/Position/Frame\nwait 5\n" +
+					"tap UI Root/Game/Windows/MapWindow/Background/HomeButton\nwait 30\n" + Position, "--development");
+
+				int spawnZone = output.IndexOf ("[UILabel text=\"SpawnZoneBuild\"]");
+				int free = output.IndexOf ("PositionLabel [UILabel text=\"-8, 33, 8", spawnZone + 1);
+				Assert.True (spawnZone >= 0 && free > spawnZone, output);
+				Assert.Contains ("PositionLabel [UILabel text=\"8, 36, 8", output.Substring (free + 1));
+				Assert.Equal (2, Regex.Matches (server.Output, "> TELEPORT_SUCCEEDED_EVENT").Count);
+			}
+		}
 	}
 }
