@@ -20,10 +20,10 @@ namespace Server {
 		public string Language = "en";
 		// The ids of the player's friends.
 		public readonly HashSet<long> Friends = new HashSet<long> ();
-		// The shop's products bought with coins, the rewarded tasks not claimed yet (type, coins), and the daily
+		// The shop's products bought with coins, the rewarded tasks not claimed yet (by type), and the daily
 		// bonus: the days claimed in a row and when the next one is due.
 		public readonly HashSet<long> Purchases = new HashSet<long> ();
-		public readonly Dictionary<pPayableTaskType, long> Tasks = new Dictionary<pPayableTaskType, long> ();
+		public readonly Dictionary<pPayableTaskType, pPayableTask> Tasks = new Dictionary<pPayableTaskType, pPayableTask> ();
 		public int BonusProgress;
 		public System.DateTime NextBonus;
 		// The survival inventory: the main inventory's 36 slots, then the 4 of the armour; an empty slot is item type 0.
@@ -49,8 +49,7 @@ namespace Server {
 				regular_bonus_time_left = (long)System.Math.Max (0, (NextBonus - System.DateTime.UtcNow).TotalMilliseconds) };
 			foreach (long product in Purchases)
 				account.purchases.Add (new pPurchase { product_id = product });
-			foreach (KeyValuePair<pPayableTaskType, long> task in Tasks)
-				account.payable_tasks.Add (new pPayableTask { type = task.Key, reward_coins = task.Value });
+			account.payable_tasks.AddRange (Tasks.Values);
 			return account;
 		}
 	}

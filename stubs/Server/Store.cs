@@ -1,7 +1,7 @@
 // The shop on the multiplayer stand-in: what coins buy (a skin pack's skins and items, listed in the settings'
 // old_products), buying one (the coins are taken and a bought item goes to the survival inventory, or it fails
-// when the coins are short or the inventory has no room), the rewarded tasks and their coins, and the daily
-// bonus (its days, listed as the settings' daily bonus shop, and one a day at login).
+// when the coins are short or the inventory has no room), the rewarded tasks with their coins and links, and the
+// daily bonus (its days, listed as the settings' daily bonus shop, and one a day at login).
 // In-app coin packs are not answered: the game's billing never pays here, so it never asks.
 using System;
 using System.Collections.Generic;
@@ -32,13 +32,21 @@ namespace Server {
 			settings.dailyBonusShopId = DailyBonusShopId;
 		}
 
-		// A new account: its first daily bonus is due a day after it registers, and its rewarded tasks are coins
-		// for visiting the community site and for subscribing to the channel.
+		// The rewarded tasks, with their coins and the link the game opens for them. The types are the numbers the
+		// game's store reads (see RewardStoreItemType): a rewarded video, visiting the community site and subscribing
+		// to the channel. The links are under .example, which no real host is.
+		static readonly pPayableTask[] s_Tasks = {
+			new pPayableTask { type = (pPayableTaskType)1, reward_coins = 10 },
+			new pPayableTask { type = (pPayableTaskType)7, reward_coins = 20, url = "https://community.blocks.example/" },
+			new pPayableTask { type = (pPayableTaskType)6, reward_coins = 30, url = "https://videos.blocks.example/channel" },
+		};
+
+		// A new account: its first daily bonus is due a day after it registers, and it has every rewarded task to do.
 		static void NewAccount (Account account)
 		{
 			account.NextBonus = DateTime.UtcNow.AddDays (1);
-			account.Tasks[(pPayableTaskType)7] = 20;
-			account.Tasks[(pPayableTaskType)6] = 30;
+			foreach (pPayableTask task in s_Tasks)
+				account.Tasks[task.type] = task;
 		}
 
 		[On (pMessage.Type.PURCHASE_ACTION)]
@@ -106,16 +114,16 @@ namespace Server {
 		{
 			Account account = session.Account;
 			pPayableTaskType type = message.reward_task_action.task_type;
-			long coins;
+			pPayableTask task;
 			if (account == null)
 				return;
-			if (!account.Tasks.TryGetValue (type, out coins)) {
+			if (!account.Tasks.TryGetValue (type, out task)) {
 				ActionFailed (session, message, ActionError.DuplicateRewardActivity);
 				return;
 			}
 			account.Tasks.Remove (type);
-			account.Coins += coins;
-			Send (session, new pMessage { type = pMessage.Type.REWARD_TASK_SUCCEEDED_EVENT, reward_task_succeeded_event = new pRewardTaskSucceededEvent { reward_coins = coins } });
+			account.Coins += task.reward_coins;
+			Send (session, new pMessage { type = pMessage.Type.REWARD_TASK_SUCCEEDED_EVENT, reward_task_succeeded_event = new pRewardTaskSucceededEvent { reward_coins = task.reward_coins } });
 			AccountUpdated (session);
 		}
 

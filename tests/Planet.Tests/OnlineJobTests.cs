@@ -30,9 +30,9 @@ namespace Planet.Tests {
 		}
 
 		// Job 21: in the store's skin pack, a skin dearer than the coins is refused, a cheaper one is bought with
-		// coins (100 - 50), and a rewarded task pays its coins (50 + 20); the in-app coin packs stay unpaid. At the next
-		// start, once the gender and age are answered, three torches bought in the survival room's store fill the
-		// first hotbar slot.
+		// coins (100 - 50), the rewarded video finds no ad and pays nothing, and a rewarded task opens its link, then
+		// pays its coins (50 + 20); the in-app coin packs stay unpaid. At the next start, once the gender and age are
+		// answered, three torches bought in the survival room's store fill the first hotbar slot.
 		[Fact]
 		public void A_player_buys_a_skin_with_coins_and_claims_a_reward ()
 		{
@@ -47,8 +47,9 @@ namespace Planet.Tests {
 					"show " + Skins + "/Header/Coins\ntap " + Skins + "/BackButton\nwait 10\n" +
 					"tap " + Store + "/Header/Coins\nwait 10\ntap " + Store + "/Items/Grid/1\nwait 10\n" +
 					"show " + Modal + "/MessageWindow/MessageLabel\ntap " + Modal + "/MessageWindow/NegativeButton\nwait 5\n" +
-					"tap " + Store + "/Items/Grid/-2147483648\nwait 10\ntap " + Store + "/Items/7\nwait 15\n" +
-					"show " + Store + "/Header/Coins", "--development");
+					"tap " + Store + "/Items/Grid/-2147483648\nwait 10\ntap " + Store + "/Items/1\nwait 15\n" +
+					"show " + Modal + "/MessageWindow/MessageLabel\ntap " + Modal + "/MessageWindow/NegativeButton\nwait 5\n" +
+					"log on\ntap " + Store + "/Items/7\nwait 15\nlog off\nshow " + Store + "/Header/Coins", "--development");
 				string game = PlayerRunner.Run (data, server.SelectServer +
 					"tap UI Root/MainMenu/MainMenu/Buttons/Options\nwait 20\ntap " + Modal + "/GenderAgeSelectionWindow/MaleButton\n" +
 					"set " + Modal + "/GenderAgeSelectionWindow/AgeInput 25\ntap " + Modal + "/GenderAgeSelectionWindow/PositiveButton\nwait 10\n" +
@@ -62,7 +63,9 @@ namespace Planet.Tests {
 				Assert.Contains ("[UILabel text=\"InsufficientFunds\"]", output);
 				Assert.Contains ("CountLabel [UILabel text=\"50\"]", output);
 				Assert.Contains ("[UILabel text=\"StorePurchaseError\"]", output);
-				Assert.Contains ("CountLabel [UILabel text=\"70\"]", output);
+				Assert.Contains ("[UILabel text=\"UnableToLoadRewardedVideo\"]", output);
+				int link = output.IndexOf ("Application.OpenURL: https://community.blocks.example/");
+				Assert.True (link >= 0 && output.IndexOf ("CountLabel [UILabel text=\"70\"]") > link, output);
 				Assert.Contains ("> OLD_PURCHASE_SUCCEEDED_EVENT", server.Output);
 				Assert.DoesNotContain ("INAPP", server.Output);
 				Assert.Contains ("CountLabel [UILabel text=\"3\"]", game);
