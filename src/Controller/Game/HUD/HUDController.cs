@@ -643,7 +643,7 @@ namespace Planet.Controller.Game.HUD
             Hide();
             StoreController.Closed -= StoreControllerOnClosed;
             StoreController.Closed += StoreControllerOnClosed;
-            StoreController.Show();
+            StoreController.Show(getItemCountFunc: PlayerController.InventoryController.GetItemCount);
         }
 
         public void ToggleStore()
