@@ -2,12 +2,14 @@ using System.Collections.Generic;
 using System.Reflection;
 using Planet.Model.Atlas;
 using Planet.Model.Map.Block.Builder;
+using Planet.Service.Localization;
 
 namespace Planet.Model.Map.Block
 {
 	/// <summary>
 	/// Every block the block factory makes, once, by id, and an unknown block for the ids it makes
-	/// none for. Each block gets its builder and its textures when the set is made.
+	/// none for. Each block gets its builder and its textures when the set is made, and its names
+	/// then and whenever the language changes.
 	/// </summary>
 	public class BlockSet : IBlockSet
 	{
@@ -53,7 +55,7 @@ namespace Planet.Model.Map.Block
 
 		private readonly Block[] _blocks = new Block[IdsCount];
 
-		public BlockSet(IBlockFactory blockFactory, IAtlasResources atlasResources, IBlockBuilderFactory blockBuilderFactory)
+		public BlockSet(IBlockFactory blockFactory, IAtlasResources atlasResources, IBlockBuilderFactory blockBuilderFactory, ILocalizationService localizationService)
 		{
 			AtlasResources = atlasResources;
 
@@ -88,6 +90,9 @@ namespace Planet.Model.Map.Block
 					block.RegisterTexture(atlasResources);
 				}
 			}
+
+			UpdateLocalization();
+			localizationService.LocalizationChanged += UpdateLocalization;
 		}
 
 		public Block this[int id]
@@ -125,5 +130,16 @@ namespace Planet.Model.Map.Block
 		}
 
 		public IAtlasResources AtlasResources { get; private set; }
+
+		private void UpdateLocalization()
+		{
+			foreach (var block in _blocks)
+			{
+				if (block != null)
+				{
+					block.UpdateLocalization();
+				}
+			}
+		}
 	}
 }

@@ -6,19 +6,21 @@ using Planet.Model.Atlas;
 using Planet.Model.Map.Block;
 using Planet.Model.Map.Block.Data;
 using Planet.Model.Map.Item.Data;
+using Planet.Service.Localization;
 
 namespace Planet.Model.Map.Item
 {
     /// <summary>
     /// Every item: one for each block of the block set, of the item class that places that kind
     /// of block and kept off the palette when the block is, then every item the item factory
-    /// makes. All of them are valid and get their textures when the set is made.
+    /// makes. All of them are valid and get their textures when the set is made, and their names
+    /// then and whenever the language changes.
     /// </summary>
     public class ItemSet : IItemSet
     {
         private readonly Dictionary<int, Item> _items = new Dictionary<int, Item>();
 
-        public ItemSet(IItemFactory itemFactory, IBlockSet blockSet, IAtlasResources atlasResources)
+        public ItemSet(IItemFactory itemFactory, IBlockSet blockSet, IAtlasResources atlasResources, ILocalizationService localizationService)
         {
             for (var id = 0; id < blockSet.BlocksCount; id++)
             {
@@ -72,6 +74,9 @@ namespace Planet.Model.Map.Item
                 }
                 ItemsByCategories[item.ItemCategory].Add(item.Id);
             }
+
+            UpdateLocalization();
+            localizationService.LocalizationChanged += UpdateLocalization;
         }
 
         public Item this[int id]
@@ -106,6 +111,14 @@ namespace Planet.Model.Map.Item
         private void Add(Item item)
         {
             _items[item.Id] = item;
+        }
+
+        private void UpdateLocalization()
+        {
+            foreach (var item in Items)
+            {
+                item.UpdateLocalization();
+            }
         }
 
         /// <summary>
