@@ -7,7 +7,8 @@
 // for a part the prefab holds hidden), followed by the members set on it. A value is a
 // number, true/false, an enum name or a text; for an object, transform or component member, the path of an object
 // from this one (".." is the parent; empty for none); for a struct or class member, a comma list of its fields in their declared
-// order (a Vector3 "0,1.6,0"; an NGUI anchor "..,0,10": target, relative, absolute).
+// order (a Vector3 "0,1.6,0"; an NGUI anchor "..,0,10": target, relative, absolute); for an asset such as a material,
+// a blank one of that name; for an array, a comma list of its elements (materials "body,wool").
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -104,6 +105,18 @@ namespace UnityEngine {
 				return Find (owner, value).gameObject;
 			if (typeof (Component).IsAssignableFrom (type))
 				return Find (owner, value).GetComponent (type);
+			if (typeof (Object).IsAssignableFrom (type)) {
+				var asset = (Object) Activator.CreateInstance (type, true);
+				asset.name = value;
+				return asset;
+			}
+			if (type.IsArray) {
+				string[] items = value.Split (',');
+				Array array = Array.CreateInstance (type.GetElementType (), items.Length);
+				for (int i = 0; i < items.Length; i++)
+					array.SetValue (Parse (type.GetElementType (), items[i], owner, null), i);
+				return array;
+			}
 			object made = current ?? Activator.CreateInstance (type, true);
 			string[] parts = value.Split (',');
 			FieldInfo[] fields = type.GetFields (Members);

@@ -79,7 +79,8 @@ namespace UnityEngine.Internal {
 		}
 
 		// Copies what the engine would serialize (public or [SerializeField] fields); the stand-ins' own
-		// plain state is copied too. References to objects inside the cloned hierarchy are re-pointed.
+		// plain state (values, texts, objects and arrays of objects, such as a renderer's materials) is copied too.
+		// References to objects inside the cloned hierarchy are re-pointed.
 		static void CopyFields (object src, object dst, Dictionary<Object, Object> map, bool all)
 		{
 			for (Type t = src.GetType (); t != null && t != typeof (MonoBehaviour) && t != typeof (Behaviour) && t != typeof (Component) && t != typeof (Object); t = t.BaseType) {
@@ -88,7 +89,8 @@ namespace UnityEngine.Internal {
 					if (f.IsNotSerialized && !all)
 						continue;
 					bool serialized = f.IsPublic || HasAttribute (f, "SerializeField");
-					bool plain = f.FieldType.IsValueType || f.FieldType == typeof (string) || typeof (Object).IsAssignableFrom (f.FieldType);
+					bool plain = f.FieldType.IsValueType || f.FieldType == typeof (string) || typeof (Object).IsAssignableFrom (f.FieldType)
+						|| (f.FieldType.IsArray && typeof (Object).IsAssignableFrom (f.FieldType.GetElementType ()));
 					if (!(all || serialized || (standIn && plain)))
 						continue;
 					if (typeof (Delegate).IsAssignableFrom (f.FieldType))
