@@ -15,7 +15,7 @@ namespace Planet.View.Shared.Palette
     /// Scrolled grid of tool buttons for inventory slots. Buttons are made once; Refresh shows a
     /// list of slots in them in order and empties the rest. A press on a button of a changeable
     /// inventory reports, when it ends, how far it went towards a long press: the share of the
-    /// stack to move.
+    /// stack to move; a long press reports the whole stack once, when it is reached.
     /// </summary>
     public class Palette : TestableComponent
     {
@@ -37,6 +37,7 @@ namespace Planet.View.Shared.Palette
         private IToolButtonFactory _toolButtonFactory;
         private ITransform _gridTransform;
         private bool _changeable;
+        private IToolButton _longPressedButton;
 
         public Palette(TestableGameObject obj) : base(obj)
         {
@@ -184,6 +185,7 @@ namespace Planet.View.Shared.Palette
 
         private void ButtonOnLongPress(IToolButton button)
         {
+            _longPressedButton = button;
             if (ToolButtonLongPressed != null)
             {
                 ToolButtonLongPressed(button);
@@ -192,6 +194,13 @@ namespace Planet.View.Shared.Palette
 
         private void ButtonOnPressed(IToolButton button, float progress)
         {
+            // The button reports a long press again when it is let go; by then the stack has moved,
+            // and a list shown anew may hold another item in this button.
+            if (button == _longPressedButton)
+            {
+                _longPressedButton = null;
+                return;
+            }
             // An empty slot has nothing to move.
             if (button.ItemStack == null || button.ItemStack.Item == null)
             {
