@@ -8,8 +8,8 @@ using UnityEngine;
 namespace Planet.Model.Singleplayer.Entity.Mobs
 {
     /// <summary>
-    /// Ageable turkey with fixed size; health, loot and AI come from the base classes since nothing
-    /// here overrides them.
+    /// Ageable turkey with fixed size and 4 health that does not breed; loot and AI come from the
+    /// base classes since nothing here overrides them.
     /// </summary>
     public class Turkey : AgeableEntity, ITurkey {
         public Turkey(IMap map, IToolsService toolsService, IMobAITaskFactory mobAiTaskFactory, ILivingEntityCompositor compositor) : base(map, toolsService, mobAiTaskFactory, compositor) {
