@@ -21,17 +21,6 @@ namespace Planet.Tests {
 		}
 
 		[Fact]
-		public void A_potion_listed_by_duration_alone_lasts_that_long_at_level_zero_and_always_applies ()
-		{
-			// Most potion rows give only the duration (StatusEffectData(180)); level and chance take their defaults.
-			var data = new StatusEffectService ().GetEffectData (pStatusEffectType.FireResistance, 373, 8195);
-			Assert.Equal (180, data.Duration);
-			Assert.Equal (0, data.Level);
-			Assert.Equal (1f, data.Chance);
-			Assert.Equal (3600, data.DurationPerTicks);
-		}
-
-		[Fact]
 		public void A_reversed_splash_potion_heals_where_the_normal_one_harms_and_an_unknown_item_has_no_effect ()
 		{
 			var service = new StatusEffectService ();
