@@ -14,7 +14,10 @@ namespace Planet.Tests {
 				"wait 30\n" +
 				"show UI Root/MainMenu/MainMenu/Select/List/Items");
 
-			Assert.Contains ("NegativeButton", output);
+			string dialog = output.Replace ("\r", "");
+			Assert.Contains ("\n  MessageLabel [UILabel text=\"ErrorConnection2\"]\n", dialog);
+			Assert.Contains ("\n  NegativeButton [UISprite sprite=]\n    Label [UILabel text=\"Offline\"]\n", dialog);
+			Assert.DoesNotContain ("no active object", dialog);
 			foreach (string mode in new[] { "Survival", "OwnedRooms", "CreativeRentable", "CreativeRenewable", "SingleplayerSurvival", "SingleplayerCreative" })
 				Assert.Contains ("[UILabel text=\"" + mode + "\"]", output);
 		}
