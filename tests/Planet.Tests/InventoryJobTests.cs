@@ -1,31 +1,59 @@
+using System.Collections.Generic;
+using System.IO;
+using LibNbt.Tags;
 using Xunit;
 
 namespace Planet.Tests {
 	public class InventoryJobTests {
 		const string Toolbox = "UI Root/Game/Toolbox";
 		const string Craft = Toolbox + "/CraftWindow/BackgroundInner";
+		const string Slot = Toolbox + "/Hotbar/InnerBackground/0000";
 
-		// The toolbox in a new survival world: the hotbar is shown, its button opens the inventory, an
-		// empty hotbar slot can be picked, and the recipe list fills again when the craft window opens
-		// a second time.
+		// Crafting: a survival world saved with one oak log in the first hotbar slot. An empty hotbar slot can be
+		// picked, the inventory's craft window fills its recipe list again when it opens a second time, the planks
+		// recipe takes the log and gives four planks, and asked again with no log left it gives nothing.
 		[Fact]
-		public void The_inventory_opens_and_the_recipe_list_fills_twice ()
+		public void A_log_crafts_into_four_planks_and_no_log_crafts_nothing ()
 		{
+			string data = PlayerRunner.NewDataDir ();
+			PlayerRunner.Run (data, PlayerRunner.NewWorld (4) + "wait 200\n" + SurvivalJobTests.LeaveWorld);
+			SurvivalJobTests.EditLevel (Path.Combine (data, "Saved", "Survival", "Alpha"), file => {
+				var inventory = file.Query<NbtList> ("//Data/Player/Inventory").Tags;
+				inventory.Clear ();
+				inventory.Add (new NbtCompound (null, new List<NbtTag> {
+					new NbtByte ("Slot", 0), new NbtByte ("HotkeySlot", 0),
+					new NbtShort ("Id", 17), new NbtByte ("Count", 1), new NbtShort ("Damage", 0)
+				}));
+			});
+
 			string openCraft =
 				"tap " + Toolbox + "/Hotbar/InnerBackground/ShowInventoryButton\nwait 5\n" +
 				"tap " + Toolbox + "/SurvivalInventoryWindow/BackgroundInner/Buttons/CraftButton\nwait 5\n";
-			string output = PlayerRunner.Run (PlayerRunner.NewDataDir (), PlayerRunner.NewWorld (4) + "wait 300\n" +
+			string output = PlayerRunner.Run (data, SurvivalJobTests.LoadWorld + "wait 200\n" +
+				"show " + Slot + "\n" +
 				"tap " + Toolbox + "/Hotbar/InnerBackground/0003/BackgroundSprite\nwait 5\n" +
 				openCraft +
 				"tap " + Craft + "/TopStrip/CloseButton\nwait 5\n" +
 				openCraft +
-				"show " + Craft + "/RecipesList/Items\n" +
-				"tap " + Craft + "/RecipesList/Items/2\nwait 5\n" +
-				"show " + Craft + "/Description");
+				"tap " + Craft + "/RecipesList/Items/54\nwait 5\n" +
+				"show " + Craft + "/Description\n" +
+				"tap " + Craft + "/CraftButton\nwait 10\n" +
+				"show " + Slot + "\n" +
+				"tap " + Craft + "/CraftButton\nwait 10\n" +
+				"show " + Slot);
 
+			// The slot's icon is a cell of Atlases/Blocks.txt: tree_side (0.9375, 0.375) a log's, wood (0.25, 0.40625) planks'.
+			string[] slot = output.Replace ("\r", "").Split (new[] { Slot + "\n" }, System.StringSplitOptions.None);
 			Assert.DoesNotContain ("NullReferenceException", output);
-			Assert.Contains ("\n  2 [UISprite", output);
-			Assert.Contains ("Label [UILabel text=\"Workbench\"]", output);
+			Assert.Equal (4, slot.Length);
+			Assert.Contains ("uv=(x:0.94, y:0.38,", slot[1]);
+			Assert.Contains ("CountLabel [UILabel text=\"\" disabled]", slot[1]);
+			Assert.Contains ("Label [UILabel text=\"Wooden planks\"]", slot[1]);
+			foreach (string crafted in new[] { slot[2], slot[3] }) {
+				Assert.DoesNotContain ("uv=(x:0.94, y:0.38,", crafted);
+				Assert.Contains ("uv=(x:0.25, y:0.41,", crafted);
+				Assert.Contains ("CountLabel [UILabel text=\"4\"]", crafted);
+			}
 		}
 	}
 }
