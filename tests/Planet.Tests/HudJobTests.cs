@@ -11,11 +11,11 @@ namespace Planet.Tests {
 		[Fact]
 		public void The_fps_label_and_the_debug_panel_show_in_a_world ()
 		{
-			var select = new System.Text.StringBuilder ("wait 60\n");
+			var select = new System.Text.StringBuilder ("wait 30\n");
 			for (int row = 1; row <= 4; row++)
 				select.Append ("set UI Root/MainMenu/SelectServer/List/ScrollView/Container/Prefab(Clone)#").Append (row).Append ("/Input 127.0.0.1:1\n");
 			string output = PlayerRunner.Run (PlayerRunner.NewDataDir (), select +
-				"tap UI Root/MainMenu/SelectServer/StartButton\nwait 60\n" +
+				"tap UI Root/MainMenu/SelectServer/StartButton\nwait 45\n" +
 				"tap UI Root/ModalWindowsPanel/ThreeButtonsDialogWindow/NegativeButton\nwait 30\n" +
 				"tap UI Root/MainMenu/MainMenu/Buttons/Options\nwait 10\n" +
 				"tap " + Options + "/GroupsButtons/Background/Table/GraphicsAndSoundGroupButton\nwait 5\n" +
@@ -24,7 +24,7 @@ namespace Planet.Tests {
 				"tap UI Root/MainMenu/MainMenu/Select/List/Items/4\n" +
 				"tap UI Root/MainMenu/Singleplayer/CreateButton\n" +
 				"type \"UI Root/MainMenu/CreateNewGame/TextInput\" Alpha\n" +
-				"tap UI Root/MainMenu/CreateNewGame/PositiveButton\nwait 200\n" +
+				"tap UI Root/MainMenu/CreateNewGame/PositiveButton\nwait 150\n" +
 				"show UI Root/Game/HUD/FPS\n" +
 				"show UI Root/Game/Toolbox/DebugPanel", "--development").Replace ("\r", "");
 

@@ -16,7 +16,7 @@ namespace Planet.Tests {
 		public void A_log_crafts_into_four_planks_and_no_log_crafts_nothing ()
 		{
 			string data = PlayerRunner.NewDataDir ();
-			PlayerRunner.Run (data, PlayerRunner.NewWorld (4) + "wait 200\n" + SurvivalJobTests.LeaveWorld);
+			PlayerRunner.Run (data, PlayerRunner.NewWorld (4) + "wait 60\n" + SurvivalJobTests.LeaveWorld);
 			SurvivalJobTests.EditLevel (Path.Combine (data, "Saved", "Survival", "Alpha"), file => {
 				var inventory = file.Query<NbtList> ("//Data/Player/Inventory").Tags;
 				inventory.Clear ();
@@ -29,7 +29,7 @@ namespace Planet.Tests {
 			string openCraft =
 				"tap " + Toolbox + "/Hotbar/InnerBackground/ShowInventoryButton\nwait 5\n" +
 				"tap " + Toolbox + "/SurvivalInventoryWindow/BackgroundInner/Buttons/CraftButton\nwait 5\n";
-			string output = PlayerRunner.Run (data, SurvivalJobTests.LoadWorld + "wait 200\n" +
+			string output = PlayerRunner.Run (data, SurvivalJobTests.LoadWorld + "wait 150\n" +
 				"show " + Slot + "\n" +
 				"tap " + Toolbox + "/Hotbar/InnerBackground/0003/BackgroundSprite\nwait 5\n" +
 				openCraft +
