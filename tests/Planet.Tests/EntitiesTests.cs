@@ -6,6 +6,7 @@ using Uniject.Interface;
 using Xunit;
 
 namespace Planet.Tests {
+	[Collection ("Scene")]
 	public class EntitiesTests {
 		interface IPush : IComponent {
 		}

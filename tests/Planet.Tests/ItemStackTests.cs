@@ -4,6 +4,7 @@ using Planet.Model.Map.Item;
 using Xunit;
 
 namespace Planet.Tests {
+	[Collection ("Scene")]
 	public class ItemStackTests {
 		class TestItem : Item {
 			readonly int _subItems;

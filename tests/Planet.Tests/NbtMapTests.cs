@@ -9,6 +9,7 @@ using Planet.Tools.Map;
 using Xunit;
 
 namespace Planet.Tests {
+	[Collection ("Scene")]
 	public class NbtMapTests : IDisposable {
 		readonly string _root = Path.Combine (Path.GetTempPath (), "planet-nbt-" + Guid.NewGuid ().ToString ("N"));
 

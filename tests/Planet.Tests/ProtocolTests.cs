@@ -7,6 +7,7 @@ using ProtoBuf;
 using Xunit;
 
 namespace Planet.Tests {
+	[Collection ("Scene")]
 	public class ProtocolTests {
 		static void WriteFailure (Stream stream, pMessage.Type actionType, ActionError error)
 		{

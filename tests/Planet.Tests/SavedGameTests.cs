@@ -6,6 +6,7 @@ using Planet.Tools.FileProcessing;
 using Xunit;
 
 namespace Planet.Tests {
+	[Collection ("Scene")]
 	public class SavedGameTests : IDisposable {
 		readonly string _root = Path.Combine (Path.GetTempPath (), "planet-saves-" + Guid.NewGuid ().ToString ("N"));
 

@@ -7,6 +7,7 @@ using Planet.Model.View.GameConfiguration;
 using Xunit;
 
 namespace Planet.Tests {
+	[Collection ("Scene")]
 	public class ServicesTests {
 		[Fact]
 		public void A_configured_server_host_gets_the_locale_prefix_once_and_an_IPv4_address_keeps_its_form ()
