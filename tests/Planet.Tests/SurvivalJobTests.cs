@@ -26,13 +26,13 @@ namespace Planet.Tests {
 		}
 
 		// Loads the first saved survival world from the main menu.
-		const string LoadWorld = PlayerRunner.ToMainMenu +
+		internal const string LoadWorld = PlayerRunner.ToMainMenu +
 			"tap UI Root/MainMenu/MainMenu/Select/List/Items/4\n" +
 			"wait 10\n" +
 			"tap UI Root/MainMenu/Singleplayer/ScrollBar/00000\n";
 
 		// Changes a saved world's level.dat.
-		static void EditLevel (string world, Action<NbtFile> edit)
+		internal static void EditLevel (string world, Action<NbtFile> edit)
 		{
 			string level = Path.Combine (world, "level.dat");
 			var processor = new NbtFileProcessor ();
@@ -43,7 +43,7 @@ namespace Planet.Tests {
 		}
 
 		// Leaves the world through the game menu, which saves it.
-		const string LeaveWorld =
+		internal const string LeaveWorld =
 			"tap UI Root/Game/HUD/TopButtons/MenuButton\n" +
 			"wait 10\n" +
 			"tap UI Root/Game/Windows/GameMenu/Content/8.QuitButton\n" +

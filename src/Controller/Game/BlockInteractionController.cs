@@ -7,6 +7,7 @@ using Planet.Enums.View;
 using Planet.Model.Map;
 using Planet.Model.Map.Block;
 using Planet.Model.Map.Item;
+using Planet.Model.Map.Item.Data;
 using Planet.Service.Friendship;
 using Planet.Service.Map;
 using Planet.Service.Network;
@@ -228,6 +229,11 @@ namespace Planet.Controller.Game
                 _playerController, _blocksProcessService, _blockSet))
             {
                 return result;
+            }
+            // A block item that did not place its block refused it (no room, or the player's own cell).
+            if (itemStack.Item is ItemBlock)
+            {
+                return ProcessBlockResult.Failed;
             }
 
             if (blockInHand == null || !blockInHand.IsValid)

@@ -60,6 +60,7 @@ namespace Planet.Controller.Game
         private readonly ICraftRecipesService _craftRecipesService;
         private ISurvivalHUDController _hudController;
         private ITileEntity _openedTileEntity;
+        private bool _respawning;
 
         public SurvivalGameProcessController(IProcessEventService processEventService, IProcessActionService processActionService,
             IEntityPoolService entityPoolService, IEnvironmentController environmentController,
@@ -148,6 +149,7 @@ namespace Planet.Controller.Game
             WindowsService.DialogWindowController.Closed -= RespawnDialogWindowControllerOnClosed;
             if (buttonType == WindowButtonType.Positive)
             {
+                _respawning = true;
                 ProcessActionService.RespawnAction();
             }
             else
@@ -177,6 +179,19 @@ namespace Planet.Controller.Game
         {
             PlayerController.Initialize();
             base.MapControllerOnInitialBuildChunksCompleted();
+        }
+
+        /// <summary>
+        /// A world saved with the player dead offers the respawn once the HUD is up.
+        /// </summary>
+        protected override void HUDControllerOnReady()
+        {
+            base.HUDControllerOnReady();
+            if (!PlayerController.IsAlive)
+            {
+                PlayerController.Die();
+                ShowRespawnDialog(PlayerController.ChunkPosition);
+            }
         }
 
         protected override bool CheckIntersectionBetweenBlockAndEnemies(Vector2 fingerPosition)
@@ -297,7 +312,8 @@ namespace Planet.Controller.Game
         private void PickUpDroppableItems()
         {
             var entityPoolService = (ISurvivalEntityPoolService) EntityPoolService;
-            if (!PlayerController.IsAlive)
+            // The game may have quit and been released earlier in the same tick, as the tutorial's portal does.
+            if (PlayerController == null || !PlayerController.IsAlive)
             {
                 return;
             }
@@ -381,6 +397,13 @@ namespace Planet.Controller.Game
             {
                 PlayerController.Die();
                 ShowRespawnDialog(PlayerController.ChunkPosition);
+            }
+            // The respawned player, back at full life, stands up from the death animation and moves again.
+            else if (_respawning && player.healthSpecified && player.health > 0)
+            {
+                _respawning = false;
+                PlayerController.RestoreCameraPosition();
+                PlayerController.Enabled = true;
             }
         }
 

@@ -135,6 +135,8 @@ namespace Planet.Service.Singleplayer
 			// world is generated or loaded as the saved game says.
 			SingleplayerPlayer = _singleplayerPlayerFactory.CreatePlayer(Type);
 			_nbtFileService.Initialize(SingleplayerPlayer, _mapSeedHolder, _weatherService);
+			// The terrain is made anew from the seed the level was read with, as the biomes are.
+			_mapGenerator.Initialize(GeneratorType.CavesAndWood);
 			_singleplayerChunkProvider.Initialize(_nbtFileService.LastMapType);
 			SingleplayerPlayer.Initialize();
 			MobGeneratorService.Initialize(OptionsService.Options.ChunkletLookRadius);
@@ -325,12 +327,14 @@ namespace Planet.Service.Singleplayer
 		}
 
 		/// <summary>
-		/// Moves the player where the client says it is, without sending the position back.
+		/// Moves and turns the player where the client says it is, without sending the position back.
 		/// </summary>
 		protected virtual void ProcessPlayerMoveAction(ProtoAction protoAction)
 		{
-			var position = Chunk.ToWorldPosition(protoAction.Msg.player_move_action.player_position);
+			var mapPosition = protoAction.Msg.player_move_action.player_position;
+			var position = Chunk.ToWorldPosition(mapPosition);
 			SingleplayerPlayer.SetPositionAndBounds(position);
+			SingleplayerPlayer.Rotation = new Vector3(mapPosition.pitch * 1.4055399f, mapPosition.yaw * 1.4055399f, 0);
 			EntityPhysicsService.ChangePositionEntityProcess(SingleplayerPlayer);
 		}
 
@@ -403,6 +407,8 @@ namespace Planet.Service.Singleplayer
 					x = chunkPosition.X,
 					z = chunkPosition.Z
 				},
+				pitch = Mathf.RoundToInt(SingleplayerPlayer.Rotation.x * 0.71147174f),
+				yaw = Mathf.RoundToInt(SingleplayerPlayer.Rotation.y * 0.71147174f),
 				x = localPosition.x,
 				y = localPosition.y,
 				z = localPosition.z

@@ -171,6 +171,10 @@ namespace Planet.Model.Singleplayer.Entity.Player
         public override void LoadEntity(NbtCompound entityTag)
         {
             base.LoadEntity(entityTag);
+            // The facing is written as yaw (negated by GetCurrentRotationY) then pitch; it is read
+            // back as pitch and yaw, as the position events send them.
+            Vector2 rotation = entityTag.Get<NbtList>("Rotation").ToVector2();
+            Rotation = new Vector3(rotation.y * 1.4055399f, -rotation.x * 1.4055399f, 0);
 
             // DefaultSpawnPos is required and must hold three floats in x, y, z order; the
             // selected slot and inventory below are optional.

@@ -1,0 +1,110 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Text.RegularExpressions;
+using LibNbt;
+using LibNbt.Tags;
+using Planet.Tools.Map;
+using Xunit;
+
+namespace Planet.Tests {
+	public class SingleplayerJobTests {
+		// The ground height of each column of each chunk the world's region files keep: the highest block of the
+		// terrain (stone, dirt, grass, sand, gravel, sandstone, bedrock, clay, water, ice), under plants and trees.
+		static Dictionary<string, int> GroundHeights (string world)
+		{
+			var ground = new HashSet<int> { 1, 2, 3, 7, 8, 9, 12, 13, 24, 79, 82, 110, 159, 172 };
+			var heights = new Dictionary<string, int> ();
+			foreach (string region in Directory.GetFiles (Path.Combine (world, "region"))) {
+				var processor = new NbtFileProcessor ();
+				using (var stream = File.OpenRead (region))
+					processor.LoadFile (stream, false);
+				foreach (NbtFile chunk in processor.NbtFiles.Values) {
+					byte[] blocks = chunk.Query<NbtByteArray> ("//Level/Blocks").Value;
+					string at = chunk.Query<NbtInt> ("//Level/xPos").Value + "," + chunk.Query<NbtInt> ("//Level/zPos").Value;
+					for (int x = 0; x < 16; x++)
+						for (int z = 0; z < 16; z++) {
+							int y = 255;
+							while (y > 0 && !ground.Contains (blocks[x + (y << 4) + (z << 12)]))
+								y--;
+							heights[at + ":" + x + "," + z] = y;
+						}
+				}
+			}
+			return heights;
+		}
+
+		// Each block of each chunk the world's region files keep, by its place "x,y,z".
+		static Dictionary<string, byte> Blocks (string world)
+		{
+			var all = new Dictionary<string, byte> ();
+			foreach (string region in Directory.GetFiles (Path.Combine (world, "region"))) {
+				var processor = new NbtFileProcessor ();
+				using (var stream = File.OpenRead (region))
+					processor.LoadFile (stream, false);
+				foreach (NbtFile chunk in processor.NbtFiles.Values) {
+					byte[] blocks = chunk.Query<NbtByteArray> ("//Level/Blocks").Value;
+					int cx = chunk.Query<NbtInt> ("//Level/xPos").Value * 16, cz = chunk.Query<NbtInt> ("//Level/zPos").Value * 16;
+					for (int i = 0; i < blocks.Length; i++)
+						all[(cx + (i & 15)) + "," + ((i >> 4) & 255) + "," + (cz + (i >> 12))] = blocks[i];
+				}
+			}
+			return all;
+		}
+
+		// World generation: a world's chunks are made from the world's own seed, so chunks removed from its region
+		// files and made again after loading have the ground they had.
+		[Fact]
+		public void A_chunk_removed_from_the_region_file_and_loaded_again_is_the_same ()
+		{
+			string data = PlayerRunner.NewDataDir ();
+			PlayerRunner.Run (data, PlayerRunner.NewWorld (4) + "wait 200\n" + SurvivalJobTests.LeaveWorld);
+			string world = Path.Combine (data, "Saved", "Survival", "Alpha");
+			var before = GroundHeights (world);
+			foreach (string region in Directory.GetFiles (Path.Combine (world, "region")))
+				File.Delete (region);
+			File.Delete (Path.Combine (world, "saved.chk"));
+
+			string output = PlayerRunner.Run (data, SurvivalJobTests.LoadWorld + "wait 200\n" + SurvivalJobTests.LeaveWorld);
+
+			var after = GroundHeights (world);
+			int same = 0, differ = 0;
+			foreach (var column in after)
+				if (before.ContainsKey (column.Key)) {
+					if (before[column.Key] == column.Value)
+						same++;
+					else
+						differ++;
+				}
+			Assert.True (same > 256 && differ == 0, same + " same, " + differ + " differ\n" + output);
+		}
+	
+		// Respawn: a world saved with the player dead (Health 0) offers the respawn when it is loaded; after Yes the
+		// player is back at full life and walks. A new world's spawn is at the north edge of a chunk, so the steps
+		// forward take the player into the next chunk, which the HUD shows.
+		[Fact]
+		public void After_death_and_Yes_the_player_walks ()
+		{
+			string data = PlayerRunner.NewDataDir ();
+			PlayerRunner.Run (data, PlayerRunner.NewWorld (4) + "wait 200\n" + SurvivalJobTests.LeaveWorld);
+			string world = Path.Combine (data, "Saved", "Survival", "Alpha");
+			SurvivalJobTests.EditLevel (world, file => file.Query<NbtShort> ("//Data/Player/Health").Value = 0);
+
+			string output = PlayerRunner.Run (data, SurvivalJobTests.LoadWorld +
+				"wait 250\n" +
+				"show UI Root/ModalWindowsPanel\n" +
+				"tap UI Root/ModalWindowsPanel/DialogWindow/PositiveButton\n" +
+				"wait 60\n" +
+				"show UI Root/Game/HUD/LivesStats\n" +
+				"show UI Root/Game/HUD/PositionInfo/Position\n" +
+				"press UI Root/Game/Joystick/Buttons/2.ForwardButton 60\n" +
+				"wait 10\n" +
+				"show UI Root/Game/HUD/PositionInfo/Position");
+
+			Assert.Contains ("MessageLabel [UILabel text=\"SingleplayerRespawn\"]", output);
+			Assert.Equal (10, Regex.Matches (output, "sprite=Survival/life-full").Count);
+			var chunks = Regex.Matches (output, "LabelX \\[UILabel text=\"(-?\\d+)\"\\]\\s+LabelZ \\[UILabel text=\"(-?\\d+)\"");
+			Assert.Equal (2, chunks.Count);
+			Assert.NotEqual (chunks[0].Groups[1].Value + "," + chunks[0].Groups[2].Value, chunks[1].Groups[1].Value + "," + chunks[1].Groups[2].Value);
+		}
+	}
+}
