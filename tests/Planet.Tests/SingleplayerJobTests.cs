@@ -33,24 +33,6 @@ namespace Planet.Tests {
 			return heights;
 		}
 
-		// Each block of each chunk the world's region files keep, by its place "x,y,z".
-		static Dictionary<string, byte> Blocks (string world)
-		{
-			var all = new Dictionary<string, byte> ();
-			foreach (string region in Directory.GetFiles (Path.Combine (world, "region"))) {
-				var processor = new NbtFileProcessor ();
-				using (var stream = File.OpenRead (region))
-					processor.LoadFile (stream, false);
-				foreach (NbtFile chunk in processor.NbtFiles.Values) {
-					byte[] blocks = chunk.Query<NbtByteArray> ("//Level/Blocks").Value;
-					int cx = chunk.Query<NbtInt> ("//Level/xPos").Value * 16, cz = chunk.Query<NbtInt> ("//Level/zPos").Value * 16;
-					for (int i = 0; i < blocks.Length; i++)
-						all[(cx + (i & 15)) + "," + ((i >> 4) & 255) + "," + (cz + (i >> 12))] = blocks[i];
-				}
-			}
-			return all;
-		}
-
 		// World generation: a world's chunks are made from the world's own seed, so chunks removed from its region
 		// files and made again after loading have the ground they had.
 		[Fact]
