@@ -9,10 +9,12 @@ using Xunit;
 namespace Planet.Tests {
 	public class SingleplayerJobTests {
 		// The ground height of each column of each chunk the world's region files keep: the highest block of the
-		// terrain (stone, dirt, grass, sand, gravel, sandstone, bedrock, clay, water, ice), under plants and trees.
+		// terrain (stone, dirt, grass, sand, gravel, sandstone, bedrock, clay, water, ice), under plants. Columns of a
+		// tree or a huge mushroom (logs, leaves, stems, caps) are left out: their trunks take the ground's place.
 		static Dictionary<string, int> GroundHeights (string world)
 		{
 			var ground = new HashSet<int> { 1, 2, 3, 7, 8, 9, 12, 13, 24, 79, 82, 110, 159, 172 };
+			var grown = new HashSet<int> { 17, 18, 99, 100, 161, 162 };
 			var heights = new Dictionary<string, int> ();
 			foreach (string region in Directory.GetFiles (Path.Combine (world, "region"))) {
 				var processor = new NbtFileProcessor ();
@@ -24,9 +26,10 @@ namespace Planet.Tests {
 					for (int x = 0; x < 16; x++)
 						for (int z = 0; z < 16; z++) {
 							int y = 255;
-							while (y > 0 && !ground.Contains (blocks[x + (y << 4) + (z << 12)]))
+							while (y > 0 && !ground.Contains (blocks[x + (y << 4) + (z << 12)]) && !grown.Contains (blocks[x + (y << 4) + (z << 12)]))
 								y--;
-							heights[at + ":" + x + "," + z] = y;
+							if (!grown.Contains (blocks[x + (y << 4) + (z << 12)]))
+								heights[at + ":" + x + "," + z] = y;
 						}
 				}
 			}

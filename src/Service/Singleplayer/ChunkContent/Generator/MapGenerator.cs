@@ -89,8 +89,8 @@ namespace Planet.Service.Singleplayer.ChunkContent.Generator
             var chunkPrimer = new ChunkContent();
             int biomId =  0;
             int[] chunkBiome;
-            // Biome layers are shared, so their reads and the terrain pass are serialised by this
-            // lock.
+            // Biome layers are shared, and so is the terrain's surface depth buffer, so their reads
+            // and the terrain passes are serialised by this lock.
             lock (_lockObj)
             {
                 // A 10 by 10 grid at quarter scale starting 2 cells out, used as terrain input; it
@@ -98,8 +98,8 @@ namespace Planet.Service.Singleplayer.ChunkContent.Generator
                 chunkBiome = _biomeLayer.GetInts(position.X*4 - 2, position.Z*4 - 2, 10, 10);
                 _generator.GenerateTerrain(position, _mapSeedHolder.Seed, chunkPrimer, chunkBiome);
                 chunkBiome = _biomeLayer.GetInts(position.X*16, position.Z*16, 16, 16);
+                _generator.ReplaceBiomeBlocks(position, _mapSeedHolder.Seed, chunkPrimer, chunkBiome);
             }
-            _generator.ReplaceBiomeBlocks(position, _mapSeedHolder.Seed, chunkPrimer, chunkBiome);
 
             // Biomes are copied only for the standard generator; other generators keep biome 0 for
             // decoration.
