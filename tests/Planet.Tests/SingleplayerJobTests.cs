@@ -63,6 +63,60 @@ namespace Planet.Tests {
 			Assert.True (same > 256 && differ == 0, same + " same, " + differ + " differ\n" + output);
 		}
 	
+		// The block a world's region file keeps at (x, y, z); a chunk's blocks run z first, then y, then x.
+		static byte BlockAt (string world, int x, int y, int z)
+		{
+			var processor = new NbtFileProcessor ();
+			using (var stream = File.OpenRead (Path.Combine (world, "region", "r." + (x >> 9) + "." + (z >> 9) + ".mcr")))
+				processor.LoadFile (stream, false);
+			foreach (NbtFile chunk in processor.NbtFiles.Values)
+				if (chunk.Query<NbtInt> ("//Level/xPos").Value == x >> 4 && chunk.Query<NbtInt> ("//Level/zPos").Value == z >> 4)
+					return chunk.Query<NbtByteArray> ("//Level/Blocks").Value[(z & 15) + (y << 4) + ((x & 15) << 12)];
+			throw new InvalidDataException ("no chunk at " + x + "," + z);
+		}
+
+		// Digging and placing: in a creative world made anew from seed 760 with the player on flat grass (ground at
+		// y 71) at (-16.5, 72, 63.5), facing north, a touch held while looking down ahead digs the grass there (a
+		// creative dig takes 2.2 s); turned east, a tap puts the hotbar's first item, stone, on the grass beside the
+		// player; looking straight down, a tap aims at the player's own cell and puts nothing. Leaving saves it all.
+		[Fact]
+		public void A_block_dug_and_one_placed_change_the_region_file_and_none_goes_in_the_player_s_cell ()
+		{
+			string data = PlayerRunner.NewDataDir ();
+			PlayerRunner.Run (data, PlayerRunner.NewWorld (5) + "wait 200\n" + SurvivalJobTests.LeaveWorld);
+			string world = Path.Combine (data, "Saved", "Creative", "Alpha");
+			SurvivalJobTests.EditLevel (world, file => {
+				file.Query<NbtInt> ("//Data/RandomSeed").Value = 760;
+				var pos = file.Query<NbtList> ("//Data/Player/Pos").Tags;
+				((NbtFloat) pos[0]).Value = -16.5f;
+				((NbtFloat) pos[1]).Value = 72f;
+				((NbtFloat) pos[2]).Value = 63.5f;
+			});
+			foreach (string region in Directory.GetFiles (Path.Combine (world, "region")))
+				File.Delete (region);
+			File.Delete (Path.Combine (world, "saved.chk"));
+
+			string output = PlayerRunner.Run (data, SurvivalJobTests.LoadWorld.Replace ("Items/4", "Items/5") +
+				"wait 300\n" +
+				"drag 640 400 640 110 10\n" +
+				"wait 5\n" +
+				"touch 640 360 75\n" +
+				"wait 10\n" +
+				"drag 200 400 650 400 10\n" +
+				"wait 5\n" +
+				"touch 640 360 3\n" +
+				"wait 10\n" +
+				"drag 640 600 640 100 10\n" +
+				"wait 5\n" +
+				"touch 640 360 3\n" +
+				"wait 10\n" +
+				SurvivalJobTests.LeaveWorld);
+
+			Assert.True (BlockAt (world, -17, 71, 64) == 0, "the grass ahead is still there\n" + output);
+			Assert.Equal (1, BlockAt (world, -16, 72, 63));
+			Assert.Equal (0, BlockAt (world, -17, 72, 63));
+		}
+
 		// Respawn: a world saved with the player dead (Health 0) offers the respawn when it is loaded; after Yes the
 		// player is back at full life and walks. A new world's spawn is at the north edge of a chunk, so the steps
 		// forward take the player into the next chunk, which the HUD shows.
