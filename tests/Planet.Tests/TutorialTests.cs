@@ -41,17 +41,19 @@ namespace Planet.Tests {
 			Assert.Throws<ArgumentException> (() => ChunkContentProvider.UnpackBlocks (new byte[12], blocks, new PlainBlockDataFactory ()));
 		}
 	
+		const string window = "UI Root/Game/Toolbox/TutorialCraftWindow/BackgroundInner/";
+
 		// Picks a recipe in the tutorial's craft window and presses its craft button.
 		static string Craft (string recipeId)
 		{
-			const string window = "UI Root/Game/Toolbox/TutorialCraftWindow/BackgroundInner/";
 			return "tap " + window + "RecipesList/Items/" + recipeId + "\nwait 3\ntap " + window + "CraftButton\nwait 5\n";
 		}
 
 		// The tutorial job: Survival starts the tutorial on its own map; its goals come one after
-		// another as the player walks, looks around, jumps, mines the logs and crafts planks, and a
-		// step that is not asked for (a jump while looking, a workbench before the planks) does not
-		// count.
+		// another as the player walks, looks around, jumps, mines the logs, crafts planks, sticks and a
+		// workbench, puts the workbench down and crafts a pickaxe at it, and a step that is not asked
+		// for (a jump while looking, a workbench before the planks) does not count. Walking through
+		// the portal ends the tutorial, without an exception, back at the menu's first dialog.
 		[Fact]
 		public void Survival_starts_the_tutorial_and_its_goals_follow_the_players_steps ()
 		{
@@ -95,7 +97,41 @@ namespace Planet.Tests {
 				"wait 10\n" +
 				Craft ("2") + Craft ("54") + Craft ("54") + Craft ("54") + Craft ("54") +
 				"wait 20\n" +
-				"show UI Root/Game/HUD/Notifications");
+				"show UI Root/Game/HUD/Notifications\n" +
+				// Eight sticks, the workbench, put on the ground behind; a tap on it opens it for the wooden pickaxe.
+				Craft ("18") + Craft ("18") + Craft ("2") +
+				"tap UI Root/Game/Toolbox/Hotbar/InnerBackground/0002/BackgroundSprite\n" +
+				"wait 5\n" +
+				"drag 1100 400 200 400 20\n" +
+				"wait 5\n" +
+				"drag 640 400 640 250 10\n" +
+				"wait 5\n" +
+				"touch 640 360 3\n" +
+				"wait 20\n" +
+				"touch 640 360 3\n" +
+				"wait 20\n" +
+				"tap " + window + "Groups/ToolButton\n" +
+				"wait 5\n" +
+				Craft ("149") +
+				"wait 15\n" +
+				"tap " + window + "TopStrip/CloseButton\n" +
+				"wait 10\n" +
+				// Turned east, level, the player walks through the portal of the chunk (x 8, z 12 to 13) and the
+				// game ends.
+				"drag 900 400 450 400 20\n" +
+				"wait 5\n" +
+				"drag 640 250 640 550 20\n" +
+				"wait 5\n" +
+				"press UI Root/Game/Joystick/Buttons/2.ForwardButton 20\n" +
+				"wait 10\n" +
+				"drag 700 400 550 400 10\n" +
+				"wait 5\n" +
+				"press UI Root/Game/Joystick/Buttons/2.ForwardButton 40\n" +
+				"wait 10\n" +
+				"show UI Root/Game/HUD/Notifications\n" +
+				"press UI Root/Game/Joystick/Buttons/2.ForwardButton 60\n" +
+				"wait 30\n" +
+				"show UI Root/ModalWindowsPanel");
 
 			int move = output.IndexOf ("TopLabel [UILabel text=\"MoveGoal\"]");
 			int look = output.IndexOf ("TopLabel [UILabel text=\"LookGoal\"]", move + 1);
@@ -104,7 +140,11 @@ namespace Planet.Tests {
 			int mine = output.IndexOf ("TopLabel [UILabel text=\"MineGoal\"]", jump + 1);
 			int planks = output.IndexOf ("TopLabel [UILabel text=\"CraftGoal1\"]", mine + 1);
 			int sticks = output.IndexOf ("TopLabel [UILabel text=\"CraftGoal2\"]", planks + 1);
+			int finish = output.IndexOf ("TopLabel [UILabel text=\"FinishGoal\"]", sticks + 1);
+			int menu = output.IndexOf ("ThreeButtonsDialogWindow", finish + 1);
 			Assert.True (move >= 0 && look > move && stillLook > look && jump > stillLook && mine > jump && planks > mine && sticks > planks, output);
+			Assert.True (finish > sticks && menu > finish, output);
+			Assert.DoesNotContain ("NullReferenceException", output);
 		}
 	}
 }
