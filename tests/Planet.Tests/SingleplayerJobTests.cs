@@ -1,0 +1,149 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Text.RegularExpressions;
+using LibNbt;
+using LibNbt.Tags;
+using Planet.Tools.Map;
+using Xunit;
+
+namespace Planet.Tests {
+	public class SingleplayerJobTests {
+		// The ground height of each column of each chunk the world's region files keep: the highest block of the
+		// terrain (stone, dirt, grass, sand, gravel, sandstone, bedrock, clay, water, ice), under plants. Columns of a
+		// tree or a huge mushroom (logs, leaves, stems, caps) are left out: their trunks take the ground's place.
+		static Dictionary<string, int> GroundHeights (string world)
+		{
+			var ground = new HashSet<int> { 1, 2, 3, 7, 8, 9, 12, 13, 24, 79, 82, 110, 159, 172 };
+			var grown = new HashSet<int> { 17, 18, 99, 100, 161, 162 };
+			var heights = new Dictionary<string, int> ();
+			foreach (string region in Directory.GetFiles (Path.Combine (world, "region"))) {
+				var processor = new NbtFileProcessor ();
+				using (var stream = File.OpenRead (region))
+					processor.LoadFile (stream, false);
+				foreach (NbtFile chunk in processor.NbtFiles.Values) {
+					byte[] blocks = chunk.Query<NbtByteArray> ("//Level/Blocks").Value;
+					string at = chunk.Query<NbtInt> ("//Level/xPos").Value + "," + chunk.Query<NbtInt> ("//Level/zPos").Value;
+					for (int x = 0; x < 16; x++)
+						for (int z = 0; z < 16; z++) {
+							int y = 255;
+							while (y > 0 && !ground.Contains (blocks[x + (y << 4) + (z << 12)]) && !grown.Contains (blocks[x + (y << 4) + (z << 12)]))
+								y--;
+							if (!grown.Contains (blocks[x + (y << 4) + (z << 12)]))
+								heights[at + ":" + x + "," + z] = y;
+						}
+				}
+			}
+			return heights;
+		}
+
+		// World generation: a world's chunks are made from the world's own seed, so chunks removed from its region
+		// files and made again after loading have the ground they had.
+		[Fact]
+		public void A_chunk_removed_from_the_region_file_and_loaded_again_is_the_same ()
+		{
+			string data = PlayerRunner.NewDataDir ();
+			PlayerRunner.Run (data, PlayerRunner.NewWorld (4) + "wait 200\n" + SurvivalJobTests.LeaveWorld);
+			string world = Path.Combine (data, "Saved", "Survival", "Alpha");
+			var before = GroundHeights (world);
+			foreach (string region in Directory.GetFiles (Path.Combine (world, "region")))
+				File.Delete (region);
+			File.Delete (Path.Combine (world, "saved.chk"));
+
+			string output = PlayerRunner.Run (data, SurvivalJobTests.LoadWorld + "wait 200\n" + SurvivalJobTests.LeaveWorld);
+
+			var after = GroundHeights (world);
+			int same = 0, differ = 0;
+			foreach (var column in after)
+				if (before.ContainsKey (column.Key)) {
+					if (before[column.Key] == column.Value)
+						same++;
+					else
+						differ++;
+				}
+			Assert.True (same > 256 && differ == 0, same + " same, " + differ + " differ\n" + output);
+		}
+	
+		// The block a world's region file keeps at (x, y, z); a chunk's blocks run z first, then y, then x.
+		static byte BlockAt (string world, int x, int y, int z)
+		{
+			var processor = new NbtFileProcessor ();
+			using (var stream = File.OpenRead (Path.Combine (world, "region", "r." + (x >> 9) + "." + (z >> 9) + ".mcr")))
+				processor.LoadFile (stream, false);
+			foreach (NbtFile chunk in processor.NbtFiles.Values)
+				if (chunk.Query<NbtInt> ("//Level/xPos").Value == x >> 4 && chunk.Query<NbtInt> ("//Level/zPos").Value == z >> 4)
+					return chunk.Query<NbtByteArray> ("//Level/Blocks").Value[(z & 15) + (y << 4) + ((x & 15) << 12)];
+			throw new InvalidDataException ("no chunk at " + x + "," + z);
+		}
+
+		// Digging and placing: in a creative world made anew from seed 760 with the player on flat grass (ground at
+		// y 71) at (-16.5, 72, 63.5), facing north, a touch held while looking down ahead digs the grass there (a
+		// creative dig takes 2.2 s); turned east, a tap puts the hotbar's first item, stone, on the grass beside the
+		// player; looking straight down, a tap aims at the player's own cell and puts nothing. Leaving saves it all.
+		[Fact]
+		public void A_block_dug_and_one_placed_change_the_region_file_and_none_goes_in_the_player_s_cell ()
+		{
+			string data = PlayerRunner.NewDataDir ();
+			PlayerRunner.Run (data, PlayerRunner.NewWorld (5) + "wait 200\n" + SurvivalJobTests.LeaveWorld);
+			string world = Path.Combine (data, "Saved", "Creative", "Alpha");
+			SurvivalJobTests.EditLevel (world, file => {
+				file.Query<NbtInt> ("//Data/RandomSeed").Value = 760;
+				var pos = file.Query<NbtList> ("//Data/Player/Pos").Tags;
+				((NbtFloat) pos[0]).Value = -16.5f;
+				((NbtFloat) pos[1]).Value = 72f;
+				((NbtFloat) pos[2]).Value = 63.5f;
+			});
+			foreach (string region in Directory.GetFiles (Path.Combine (world, "region")))
+				File.Delete (region);
+			File.Delete (Path.Combine (world, "saved.chk"));
+
+			string output = PlayerRunner.Run (data, SurvivalJobTests.LoadWorld.Replace ("Items/4", "Items/5") +
+				"wait 300\n" +
+				"drag 640 400 640 110 10\n" +
+				"wait 5\n" +
+				"touch 640 360 75\n" +
+				"wait 10\n" +
+				"drag 200 400 650 400 10\n" +
+				"wait 5\n" +
+				"touch 640 360 3\n" +
+				"wait 10\n" +
+				"drag 640 600 640 100 10\n" +
+				"wait 5\n" +
+				"touch 640 360 3\n" +
+				"wait 10\n" +
+				SurvivalJobTests.LeaveWorld);
+
+			Assert.True (BlockAt (world, -17, 71, 64) == 0, "the grass ahead is still there\n" + output);
+			Assert.Equal (1, BlockAt (world, -16, 72, 63));
+			Assert.Equal (0, BlockAt (world, -17, 72, 63));
+		}
+
+		// Respawn: a world saved with the player dead (Health 0) offers the respawn when it is loaded; after Yes the
+		// player is back at full life and walks. A new world's spawn is at the north edge of a chunk, so the steps
+		// forward take the player into the next chunk, which the HUD shows.
+		[Fact]
+		public void After_death_and_Yes_the_player_walks ()
+		{
+			string data = PlayerRunner.NewDataDir ();
+			PlayerRunner.Run (data, PlayerRunner.NewWorld (4) + "wait 200\n" + SurvivalJobTests.LeaveWorld);
+			string world = Path.Combine (data, "Saved", "Survival", "Alpha");
+			SurvivalJobTests.EditLevel (world, file => file.Query<NbtShort> ("//Data/Player/Health").Value = 0);
+
+			string output = PlayerRunner.Run (data, SurvivalJobTests.LoadWorld +
+				"wait 250\n" +
+				"show UI Root/ModalWindowsPanel\n" +
+				"tap UI Root/ModalWindowsPanel/DialogWindow/PositiveButton\n" +
+				"wait 60\n" +
+				"show UI Root/Game/HUD/LivesStats\n" +
+				"show UI Root/Game/HUD/PositionInfo/Position\n" +
+				"press UI Root/Game/Joystick/Buttons/2.ForwardButton 60\n" +
+				"wait 10\n" +
+				"show UI Root/Game/HUD/PositionInfo/Position");
+
+			Assert.Contains ("MessageLabel [UILabel text=\"SingleplayerRespawn\"]", output);
+			Assert.Equal (10, Regex.Matches (output, "sprite=Survival/life-full").Count);
+			var chunks = Regex.Matches (output, "LabelX \\[UILabel text=\"(-?\\d+)\"\\]\\s+LabelZ \\[UILabel text=\"(-?\\d+)\"");
+			Assert.Equal (2, chunks.Count);
+			Assert.NotEqual (chunks[0].Groups[1].Value + "," + chunks[0].Groups[2].Value, chunks[1].Groups[1].Value + "," + chunks[1].Groups[2].Value);
+		}
+	}
+}
