@@ -8,11 +8,8 @@ namespace Planet.Tests {
 	public class BlockWindowJobTests {
 		const string Furnace = "UI Root/Game/Toolbox/FurnaceWindow/BackgroundInner";
 
-		// Loads the first saved survival world and looks down at the ground before the player.
-		const string LoadWorld = PlayerRunner.ToMainMenu +
-			"tap UI Root/MainMenu/MainMenu/Select/List/Items/4\n" +
-			"wait 10\n" +
-			"tap UI Root/MainMenu/Singleplayer/ScrollBar/00000\n" +
+		// Loads the saved survival world and looks down at the ground before the player.
+		const string LoadWorld = SurvivalJobTests.LoadWorld +
 			"wait 200\n" +
 			"drag 640 400 640 150 10\n" +
 			"wait 5\n";
@@ -20,20 +17,17 @@ namespace Planet.Tests {
 		const string LeaveWorld =
 			"tap " + Furnace + "/TopStrip/CloseButton\n" +
 			"wait 10\n" +
-			"tap UI Root/Game/HUD/TopButtons/MenuButton\n" +
-			"wait 10\n" +
-			"tap UI Root/Game/Windows/GameMenu/Content/8.QuitButton\n" +
-			"wait 60";
+			SurvivalJobTests.LeaveWorld;
 
-		// The furnace: one of two iron ores put into a furnace stays in it across a new run, where the furnace's
-		// first opening, closing and leaving give nothing back to the player.
+		// The furnace, put on the flat grass before the player in the known survival world: one of two iron ores put
+		// into it stays in it across a new run, where the furnace's first opening, closing and leaving give nothing back
+		// to the player.
 		[Fact]
 		public void A_furnace_keeps_its_input_across_a_new_run ()
 		{
 			string data = PlayerRunner.NewDataDir ();
-			PlayerRunner.Run (data, PlayerRunner.NewWorld (4) + "wait 200\n" + LeaveWorld);
-			string level = Path.Combine (data, "Saved", "Survival", "Alpha", "level.dat");
-			EditLevel (level, file => {
+			string world = SurvivalJobTests.KnownWorld (data, 4);
+			SurvivalJobTests.EditLevel (world, file => {
 				var inventory = file.Query<NbtList> ("//Data/Player/Inventory");
 				SetSlot ((NbtCompound) inventory[0], 61, 1);
 				SetSlot ((NbtCompound) inventory[1], 15, 2);
@@ -44,14 +38,14 @@ namespace Planet.Tests {
 				"touch 640 360 3\nwait 20\ntouch 640 360 3\nwait 20\n" +
 				"press " + Furnace + "/Palette/Panel/Grid/Slot0/BackgroundSprite 1\nwait 10\n" +
 				LeaveWorld);
-			Assert.Equal (1, OreCount (level));
+			Assert.Equal (1, OreCount (world));
 
 			string output = PlayerRunner.Run (data, LoadWorld +
 				"touch 640 360 3\nwait 20\n" +
 				"show " + Furnace + "/RightSection/FurnaceSlots/0000\n" +
 				LeaveWorld);
 
-			Assert.Equal (1, OreCount (level));
+			Assert.Equal (1, OreCount (world));
 			string source = output.Replace ("\r", "").Split (new[] { "FurnaceSlots/0000\n" }, System.StringSplitOptions.None)[1];
 			Assert.Matches ("^(  .*\n)*    IconTopSprite \\[UITexture uv=\\([^)]*\\)\\]\n", source);
 		}
@@ -63,28 +57,16 @@ namespace Planet.Tests {
 		}
 
 		// The iron ore the player carries, as the world saved it.
-		static int OreCount (string level)
+		static int OreCount (string world)
 		{
+			var processor = new NbtFileProcessor ();
+			using (var stream = File.OpenRead (Path.Combine (world, "level.dat")))
+				processor.LoadFile (stream, true, Vector2i.Zero);
 			int count = 0;
-			foreach (NbtCompound slot in Load (level).NbtFiles[Vector2i.Zero].Query<NbtList> ("//Data/Player/Inventory").Tags)
+			foreach (NbtCompound slot in processor.NbtFiles[Vector2i.Zero].Query<NbtList> ("//Data/Player/Inventory").Tags)
 				if (slot.Get<NbtShort> ("Id").Value == 15)
 					count += slot.Get<NbtByte> ("Count").Value;
 			return count;
-		}
-
-		static NbtFileProcessor Load (string level)
-		{
-			var processor = new NbtFileProcessor ();
-			using (var stream = File.OpenRead (level))
-				processor.LoadFile (stream, true, Vector2i.Zero);
-			return processor;
-		}
-
-		static void EditLevel (string level, System.Action<NbtFile> edit)
-		{
-			NbtFileProcessor processor = Load (level);
-			edit (processor.NbtFiles[Vector2i.Zero]);
-			processor.SaveCompressedFile (level);
 		}
 	}
 }

@@ -75,26 +75,14 @@ namespace Planet.Tests {
 			throw new InvalidDataException ("no chunk at " + x + "," + z);
 		}
 
-		// Digging and placing: in a creative world made anew from seed 760 with the player on flat grass (ground at
-		// y 71) at (-16.5, 72, 63.5), facing north, a touch held while looking down ahead digs the grass there (a
-		// creative dig takes 2.2 s); turned east, a tap puts the hotbar's first item, stone, on the grass beside the
+		// Digging and placing: in the known creative world, with the player on flat grass facing north, a touch held
+		// while looking down ahead digs the grass there (a creative dig takes 2.2 s); turned east, a tap puts the hotbar's first item, stone, on the grass beside the
 		// player; looking straight down, a tap aims at the player's own cell and puts nothing. Leaving saves it all.
 		[Fact]
 		public void A_block_dug_and_one_placed_change_the_region_file_and_none_goes_in_the_player_s_cell ()
 		{
 			string data = PlayerRunner.NewDataDir ();
-			PlayerRunner.Run (data, PlayerRunner.NewWorld (5) + "wait 200\n" + SurvivalJobTests.LeaveWorld);
-			string world = Path.Combine (data, "Saved", "Creative", "Alpha");
-			SurvivalJobTests.EditLevel (world, file => {
-				file.Query<NbtInt> ("//Data/RandomSeed").Value = 760;
-				var pos = file.Query<NbtList> ("//Data/Player/Pos").Tags;
-				((NbtFloat) pos[0]).Value = -16.5f;
-				((NbtFloat) pos[1]).Value = 72f;
-				((NbtFloat) pos[2]).Value = 63.5f;
-			});
-			foreach (string region in Directory.GetFiles (Path.Combine (world, "region")))
-				File.Delete (region);
-			File.Delete (Path.Combine (world, "saved.chk"));
+			string world = SurvivalJobTests.KnownWorld (data, 5);
 
 			string output = PlayerRunner.Run (data, SurvivalJobTests.LoadWorld.Replace ("Items/4", "Items/5") +
 				"wait 300\n" +

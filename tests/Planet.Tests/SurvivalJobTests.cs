@@ -49,17 +49,13 @@ namespace Planet.Tests {
 			"tap UI Root/Game/Windows/GameMenu/Content/8.QuitButton\n" +
 			"wait 60";
 
-		// Mobs: the world's generator brings mobs into the world, their AI runs without failing, and the world keeps
-		// them when it is left. Where mobs come depends on the land (a world of sea has none), so the new world is made
-		// anew from a known seed, 760, with the player at its spawn on land; mobs come in the generator's rounds
-		// (creatures every 400 ticks, 1200 frames), and many stand too far to be seen, so the test waits three rounds
-		// and reads the mobs that the world saved with its chunks.
-		[Fact]
-		public void Mobs_appear_in_a_survival_world ()
+		// A new world of the menu's mode (4 survival, 5 creative) made anew from a known seed, 760, with the player at
+		// (-16.5, 72, 63.5) on flat grass (ground at y 71), facing north: the world is made and left, its level.dat
+		// gets the seed and the place, and its chunks are removed, to be made again from that seed when it is loaded.
+		internal static string KnownWorld (string data, int mode)
 		{
-			string data = PlayerRunner.NewDataDir ();
-			PlayerRunner.Run (data, PlayerRunner.NewWorld (4) + "wait 200\n" + LeaveWorld);
-			string world = Path.Combine (data, "Saved", "Survival", "Alpha");
+			PlayerRunner.Run (data, PlayerRunner.NewWorld (mode) + "wait 200\n" + LeaveWorld);
+			string world = Path.Combine (data, "Saved", mode == 4 ? "Survival" : "Creative", "Alpha");
 			EditLevel (world, file => {
 				file.Query<NbtInt> ("//Data/RandomSeed").Value = 760;
 				var pos = file.Query<NbtList> ("//Data/Player/Pos").Tags;
@@ -70,6 +66,19 @@ namespace Planet.Tests {
 			foreach (string region in Directory.GetFiles (Path.Combine (world, "region")))
 				File.Delete (region);
 			File.Delete (Path.Combine (world, "saved.chk"));
+			return world;
+		}
+
+		// Mobs: the world's generator brings mobs into the world, their AI runs without failing, and the world keeps
+		// them when it is left. Where mobs come depends on the land (a world of sea has none), so the world is the known
+		// one, with the player on land; mobs come in the generator's rounds (creatures every 400 ticks, 1200 frames),
+		// and many stand too far to be seen, so the test waits three rounds and reads the mobs that the world saved
+		// with its chunks.
+		[Fact]
+		public void Mobs_appear_in_a_survival_world ()
+		{
+			string data = PlayerRunner.NewDataDir ();
+			string world = KnownWorld (data, 4);
 
 			string output = PlayerRunner.Run (data, LoadWorld + "wait 4000\n" + LeaveWorld);
 
