@@ -230,12 +230,6 @@ namespace Planet.Controller.Game
             {
                 return result;
             }
-            // A block item that did not place its block refused it (no room, or the player's own cell).
-            if (itemStack.Item is ItemBlock)
-            {
-                return ProcessBlockResult.Failed;
-            }
-
             if (blockInHand == null || !blockInHand.IsValid)
             {
                 return ProcessBlockResult.Failed;
@@ -245,6 +239,11 @@ namespace Planet.Controller.Game
             if (result == ProcessBlockResult.SpawnZone || result == ProcessBlockResult.RentedChunk)
             {
                 return result;
+            }
+            // A block item that did not place its block refused it (no room, or the player's own cell).
+            if (itemStack.Item is ItemBlock)
+            {
+                return ProcessBlockResult.Failed;
             }
             if (!blockInHand.CanBePlaced(_map, side, hitPosition.Value))
             {
