@@ -16,7 +16,9 @@ namespace Planet.Tests {
 				"type \"UI Root/MainMenu/CreateNewGame/TextInput\" " + name + "\n" +
 				"tap UI Root/MainMenu/CreateNewGame/PositiveButton\n" +
 				"wait 200\n" +
-				"show UI Root/Game/HUD/PositionInfo/Position\n";
+				"show UI Root/Game/HUD/PositionInfo/Position\n" +
+				"drag 200 400 650 400 10\n" +
+				"wait 5\n";
 		}
 
 		const string Leave =
@@ -25,8 +27,8 @@ namespace Planet.Tests {
 			"tap UI Root/Game/Windows/GameMenu/Content/8.QuitButton\n" +
 			"wait 60\n";
 
-		// The worlds job: two survival worlds made and left in one run are both played and saved with their
-		// spawn area; at the next start both are listed under their mode, and one loads.
+		// The worlds job: two survival worlds made, turned to the east and left in one run are both played and saved
+		// with their spawn area; at the next start both are listed under their mode, and one loads facing east.
 		[Fact]
 		public void Worlds_made_in_one_run_are_listed_at_the_next_start_and_load ()
 		{
@@ -43,12 +45,14 @@ namespace Planet.Tests {
 				"show UI Root/MainMenu/Singleplayer/ScrollBar\n" +
 				"tap UI Root/MainMenu/Singleplayer/ScrollBar/00000\n" +
 				"wait 200\n" +
-				"show UI Root/Game/HUD/PositionInfo/Position");
+				"show UI Root/Game/HUD/PositionInfo/Position\n" +
+				"show UI Root/Game/HUD/PositionInfo/Direction");
 
 			Assert.Contains ("[UILabel text=\"Alpha\"]", second);
 			Assert.Contains ("[UILabel text=\"Beta\"]", second);
 			Assert.Equal (2, Regex.Matches (second, "SingleplayerSurvivalMode").Count);
 			Assert.Contains ("LabelX", second);
+			Assert.Contains ("Direction\n  Label [UILabel text=\"East\"]", second.Replace ("\r", ""));
 		}
 	}
 }
