@@ -41,12 +41,12 @@ namespace Planet.Tests {
 			Assert.Throws<ArgumentException> (() => ChunkContentProvider.UnpackBlocks (new byte[12], blocks, new PlainBlockDataFactory ()));
 		}
 	
-		const string window = "UI Root/Game/Toolbox/TutorialCraftWindow/BackgroundInner/";
+		const string CraftWindow = "UI Root/Game/Toolbox/TutorialCraftWindow/BackgroundInner/";
 
 		// Picks a recipe in the tutorial's craft window and presses its craft button.
 		static string Craft (string recipeId)
 		{
-			return "tap " + window + "RecipesList/Items/" + recipeId + "\nwait 3\ntap " + window + "CraftButton\nwait 5\n";
+			return "tap " + CraftWindow + "RecipesList/Items/" + recipeId + "\nwait 3\ntap " + CraftWindow + "CraftButton\nwait 5\n";
 		}
 
 		// The tutorial job: Survival starts the tutorial on its own map; its goals come one after
@@ -110,11 +110,11 @@ namespace Planet.Tests {
 				"wait 20\n" +
 				"touch 640 360 3\n" +
 				"wait 20\n" +
-				"tap " + window + "Groups/ToolButton\n" +
+				"tap " + CraftWindow + "Groups/ToolButton\n" +
 				"wait 5\n" +
 				Craft ("149") +
 				"wait 15\n" +
-				"tap " + window + "TopStrip/CloseButton\n" +
+				"tap " + CraftWindow + "TopStrip/CloseButton\n" +
 				"wait 10\n" +
 				// Turned east, level, the player walks through the portal of the chunk (x 8, z 12 to 13) and the
 				// game ends.
