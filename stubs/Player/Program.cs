@@ -26,6 +26,9 @@ namespace Player {
 		static readonly Queue<Vector2?> s_Finger = new Queue<Vector2?> ();
 		static bool s_FingerWasDown;
 		static int s_FramesToRun;
+		// `wait N PATH`: the object whose coming ends the wait early, and the frames asked for.
+		static string s_WaitFor;
+		static int s_WaitFrames;
 		// A widget held by `press`, and the frames left before it is let go.
 		static GameObject s_Pressed;
 		static int s_PressFrames, s_PressLength;
@@ -39,6 +42,13 @@ namespace Player {
 			reader.Start ();
 			CreateScene ();
 			while (!EngineLoop.QuitRequested) {
+				if (s_WaitFor != null && s_FramesToRun > 0 && Resolve (s_WaitFor) != null)
+					s_FramesToRun = 0;
+				if (s_WaitFor != null && s_FramesToRun == 0) {
+					if (Resolve (s_WaitFor) == null)
+						Console.WriteLine ("wait: no active object at " + s_WaitFor + " after " + s_WaitFrames + " frames");
+					s_WaitFor = null;
+				}
 				if (s_FramesToRun > 0 || s_Keys.Count > 0 || s_Finger.Count > 0 || s_Pressed != null) {
 					RunFrame ();
 					continue;
@@ -132,7 +142,10 @@ namespace Player {
 				case "quit":
 					return false;
 				case "wait":
-					s_FramesToRun = words.Length > 1 ? Int (words[1]) : 1;
+					s_WaitFrames = s_FramesToRun = words.Length > 1 ? Int (words[1]) : 1;
+					// `wait N PATH`: runs frames until PATH is active, N at most.
+					if (words.Length > 2)
+						s_WaitFor = rest.Substring (words[1].Length).Trim ();
 					break;
 				case "show":
 					Show (rest.Length > 0 ? rest : "UI Root");
