@@ -242,6 +242,7 @@ namespace Planet.Service.Rate
             // The form was saved when sending failed; reshowing it restarts the BadReviewOnClosed
             // loop.
             _windowsService.BadReviewInputWindowController.ShowInput(_multipleInputWindowModel);
+            _windowsService.BadReviewInputWindowController.Closed += BadReviewOnClosed;
 
             _multipleInputWindowModel = null;
         }
