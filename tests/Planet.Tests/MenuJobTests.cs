@@ -20,27 +20,30 @@ namespace Planet.Tests {
 			Assert.Contains ("Value [UILabel text=\"No\"]", second);
 		}
 
-		// The help windows: a problem report sent from the help menu closes its window, the unreachable
-		// report server's failure is logged, and the confirmation's answer closes it too.
+		// The help windows: a problem report typed in the help menu reaches the report server (the stand-in, the
+		// player's HTTP proxy) with its e-mail and message, its window closes, and the confirmation's answer closes it too.
 		[Fact]
-		public void A_problem_report_and_its_confirmation_close_on_their_answers ()
+		public void A_problem_report_reaches_the_report_server_and_its_confirmation_closes ()
 		{
-			string output = PlayerRunner.Run (PlayerRunner.NewDataDir (), PlayerRunner.ToMainMenu +
-				"tap UI Root/MainMenu/MainMenu/Buttons/QuestionMark\nwait 10\n" +
-				"tap UI Root/MainMenu/OnlineHelp/Items/Container/ProblemReport\nwait 10\n" +
-				"log on\n" +
-				"type \"UI Root/ModalWindowsPanel/ReportProblem/MessageInput\" The chest does not open\n" +
-				"type \"UI Root/ModalWindowsPanel/ReportProblem/TextInput\" player@mail.example\n" +
-				"tap UI Root/ModalWindowsPanel/ReportProblem/PositiveButton\nwait 30\n" +
-				"show UI Root/ModalWindowsPanel\n" +
-				"tap UI Root/ModalWindowsPanel/DialogWindow/NegativeButton\nwait 5\n" +
-				"log off\n" +
-				"show UI Root/ModalWindowsPanel");
+			using (var reports = new StandInServer (47400, "ReportServer.exe")) {
+				string output = PlayerRunner.RunWithProxy ("http://127.0.0.1:" + reports.Port, PlayerRunner.NewDataDir (), PlayerRunner.ToMainMenu +
+					"tap UI Root/MainMenu/MainMenu/Buttons/QuestionMark\nwait 30 UI Root/MainMenu/OnlineHelp/Items/Container/ProblemReport\n" +
+					"tap UI Root/MainMenu/OnlineHelp/Items/Container/ProblemReport\nwait 30 UI Root/ModalWindowsPanel/ReportProblem\n" +
+					"log on\n" +
+					"type \"UI Root/ModalWindowsPanel/ReportProblem/MessageInput\" The chest does not open\n" +
+					"type \"UI Root/ModalWindowsPanel/ReportProblem/TextInput\" player@mail.example\n" +
+					"tap UI Root/ModalWindowsPanel/ReportProblem/PositiveButton\nwait 30 UI Root/ModalWindowsPanel/DialogWindow\n" +
+					"show UI Root/ModalWindowsPanel\n" +
+					"tap UI Root/ModalWindowsPanel/DialogWindow/NegativeButton\nwait 30\n" +
+					"log off\n" +
+					"show UI Root/ModalWindowsPanel");
 
-			Assert.Contains ("Problem report (General) not sent", output);
-			Assert.Contains ("WindowLabel [UILabel text=\"ConfirmProblemReport\"]", output);
-			Assert.DoesNotContain ("ReportProblem\n", output.Replace ("\r", ""));
-			Assert.EndsWith ("UI Root/ModalWindowsPanel\n", output.Replace ("\r", ""));
+				Assert.Contains ("Problem report: type=General email=player@mail.example message=The chest does not open", reports.Output);
+				Assert.DoesNotContain ("Problem report (General) not sent", output);
+				Assert.Contains ("WindowLabel [UILabel text=\"ConfirmProblemReport\"]", output);
+				Assert.DoesNotContain ("ReportProblem\n", output.Replace ("\r", ""));
+				Assert.EndsWith ("UI Root/ModalWindowsPanel\n", output.Replace ("\r", ""));
+			}
 		}
 	}
 }

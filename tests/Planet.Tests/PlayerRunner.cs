@@ -36,6 +36,13 @@ namespace Planet.Tests {
 
 		public static string Run (string dataDir, string commands, params string[] args)
 		{
+			return RunWithProxy (null, dataDir, commands, args);
+		}
+
+		// ... with its web requests sent through the HTTP proxy at that address (http_proxy), such as the report
+		// stand-in's; none when it is null.
+		public static string RunWithProxy (string httpProxy, string dataDir, string commands, params string[] args)
+		{
 			string exe = Path.Combine (AppDomain.CurrentDomain.BaseDirectory, "Player.exe");
 			bool mono = Type.GetType ("Mono.Runtime") != null;
 			string arguments = string.Join (" ", args);
@@ -47,6 +54,8 @@ namespace Planet.Tests {
 				WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory,
 			};
 			start.EnvironmentVariables["PLANET_DATA"] = dataDir;
+			if (httpProxy != null)
+				start.EnvironmentVariables["http_proxy"] = httpProxy;
 			var output = new StringBuilder ();
 			using (var process = new Process { StartInfo = start }) {
 				DataReceivedEventHandler append = (sender, e) => {

@@ -8,18 +8,19 @@ using System.Threading;
 
 namespace Planet.Tests {
 	/// <summary>
-	/// Runs the multiplayer stand-in (Server.exe) on a free loopback port for a test, and gives the commands that
-	/// point the game at it on its server selection screen.
-	/// Output holds what the server printed (each message it received and sent).
+	/// Runs a stand-in server on a free loopback port for a test: the multiplayer stand-in (Server.exe), with the
+	/// commands that point the game at it on its server selection screen, or the report stand-in (ReportServer.exe),
+	/// the HTTP proxy that the player's http_proxy names.
+	/// Output holds what the server printed (each message it received and sent, each report it took).
 	/// </summary>
 	public sealed class StandInServer : IDisposable {
 		readonly Process m_Process;
 		readonly StringBuilder m_Output = new StringBuilder ();
 
-		public StandInServer (int firstPort = 47100)
+		public StandInServer (int firstPort = 47100, string program = "Server.exe")
 		{
 			Port = FreePort (firstPort);
-			string exe = Path.Combine (AppDomain.CurrentDomain.BaseDirectory, "Server.exe");
+			string exe = Path.Combine (AppDomain.CurrentDomain.BaseDirectory, program);
 			bool mono = Type.GetType ("Mono.Runtime") != null;
 			var start = new ProcessStartInfo (mono ? "mono" : exe, (mono ? "\"" + exe + "\" " : "") + Port) {
 				UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true,
@@ -31,7 +32,7 @@ namespace Planet.Tests {
 					return;
 				lock (m_Output)
 					m_Output.AppendLine (e.Data);
-				if (e.Data.StartsWith ("Server listening"))
+				if (e.Data.Contains ("listening on 127.0.0.1:"))
 					listening.Set ();
 			};
 			m_Process.OutputDataReceived += append;
