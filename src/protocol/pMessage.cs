@@ -1209,6 +1209,8 @@ namespace protocol
 			PURCHASE_ACTION = 41,
 			[ProtoEnum(Name = @"PUT_BLOCK_ACTION")]
 			PUT_BLOCK_ACTION = 42,
+			[ProtoEnum(Name = @"SET_CHUNK_TITLE_ACTION")]
+			SET_CHUNK_TITLE_ACTION = 43,
 			[ProtoEnum(Name = @"ApplyItemToBlock")]
 			ApplyItemToBlock = 44,
 			[ProtoEnum(Name = @"ApplyItemToEntity")]

@@ -10,6 +10,9 @@ namespace Server {
 		public string AuthKey;
 		// The Facebook user id of an account registered with Facebook.
 		public string FacebookId;
+		// The e-mail and password of an account registered with an e-mail.
+		public string Email;
+		public string Password;
 		public long SessionSecret;
 		public string Nickname;
 		public long Coins;

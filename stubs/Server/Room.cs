@@ -1,5 +1,5 @@
 // A room on the multiplayer stand-in: its settings as the game's pRoom carries them, its world and who rents
-// which of its chunks.
+// which of its chunks, under which title.
 using System.Collections.Generic;
 using protocol;
 
@@ -21,6 +21,8 @@ namespace Server {
 		public readonly World World = new World (128);
 		// The rented chunks: the renter's id and the rent's end (UTC ticks).
 		public readonly Dictionary<ChunkKey, KeyValuePair<long, long>> Renters = new Dictionary<ChunkKey, KeyValuePair<long, long>> ();
+		// The titles the renters gave their chunks.
+		public readonly Dictionary<ChunkKey, string> Titles = new Dictionary<ChunkKey, string> ();
 
 		public pRoom ToRoom ()
 		{

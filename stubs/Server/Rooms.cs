@@ -1,5 +1,5 @@
 // Rooms on the multiplayer stand-in: the lists, the player's own rooms (create, edit, delete), joining and
-// leaving a room, and renting its chunks for coins.
+// leaving a room, and renting its chunks for coins and giving them titles.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -239,6 +239,9 @@ namespace Server {
 			account.Coins -= cost;
 			foreach (ChunkKey key in keys) {
 				long from = room.Renters.ContainsKey (key) && room.Renters[key].Value > now ? room.Renters[key].Value : now;
+				// A new rent starts without the title of an earlier one.
+				if (from == now)
+					room.Titles.Remove (key);
 				room.Renters[key] = new KeyValuePair<long, long> (account.Id, from + TimeSpan.FromDays (Math.Max (1, action.days)).Ticks);
 			}
 			Send (session, new pMessage { type = pMessage.Type.RENT_CHUNKS_SUCCEEDED_EVENT });
@@ -249,15 +252,32 @@ namespace Server {
 					SendChunk (other, key, false);
 		}
 
-		// The chunks the player rents in its room.
+		// The title of a chunk the player rents; the game reads it from the player's rented chunks.
+		[On (pMessage.Type.SET_CHUNK_TITLE_ACTION)]
+		void SetChunkTitle (Session session, pMessage message)
+		{
+			Room room = session.Room;
+			pSetChunkTitleAction action = message.set_chunk_title_action;
+			var key = new ChunkKey (action.chunk_position.x, action.chunk_position.z);
+			if (room == null || session.Account == null || !room.Renters.ContainsKey (key) || room.Renters[key].Key != session.Account.Id || room.Renters[key].Value <= DateTime.UtcNow.Ticks) {
+				Send (session, new pMessage { type = pMessage.Type.SET_CHUNK_TITLE_FAILED_EVENT, set_chunk_title_failed_event = new pSetChunkTitleFailedEvent { error_code = ActionError.ChunkAccessRefused } });
+				return;
+			}
+			room.Titles[key] = action.title;
+			Send (session, new pMessage { type = pMessage.Type.SET_CHUNK_TITLE_SUCCEEDED_EVENT });
+			SendRentedChunks (session);
+		}
+
+		// The chunks the player rents in its room, with their titles.
 		void SendRentedChunks (Session session)
 		{
 			var rented = new pRentedChunksEvent ();
 			long now = DateTime.UtcNow.Ticks;
-			foreach (var pair in session.Room.Renters.Where (p => p.Value.Key == session.Account.Id && p.Value.Value > now))
+			Room room = session.Room;
+			foreach (var pair in room.Renters.Where (p => p.Value.Key == session.Account.Id && p.Value.Value > now))
 				rented.rented_chunks.Add (new pRentedChunk {
 					position = new pChunkPosition { x = pair.Key.X, z = pair.Key.Z }, rent_time_left = (pair.Value.Value - now) / TimeSpan.TicksPerMillisecond,
-					daily_rent_price = DailyChunkRent,
+					daily_rent_price = DailyChunkRent, title = room.Titles.ContainsKey (pair.Key) ? room.Titles[pair.Key] : "",
 				});
 			Send (session, new pMessage { type = pMessage.Type.RENTED_CHUNKS_EVENT, rented_chunks_event = rented });
 		}

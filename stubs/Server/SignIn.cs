@@ -1,5 +1,5 @@
-// Sign-in on the multiplayer stand-in: protocol setup, guest and Facebook registration, login, restoring a
-// session, ping, account updates and logout.
+// Sign-in on the multiplayer stand-in: protocol setup, guest and Facebook registration (e-mail accounts in
+// EmailAccounts.cs), login, restoring a session, ping, account updates and logout.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -55,32 +55,55 @@ namespace Server {
 		{
 			pRegisterCredentials credentials = message.register_action.register_credentials;
 			if (string.IsNullOrEmpty (credentials.device_id)) {
-				Send (session, new pMessage { type = pMessage.Type.REGISTER_FAILED_EVENT, register_failed_event = new pRegisterFailedEvent { error_code = ActionError.ErrorInvalidDeviceId } });
+				RegisterFailed (session, ActionError.ErrorInvalidDeviceId);
+				return;
+			}
+			if (credentials.type == pCredentialsType.EMAIL) {
+				RegisterEmail (session, credentials);
 				return;
 			}
 			// A Facebook user is registered once: registering again gives back the same account.
 			bool facebook = credentials.type == pCredentialsType.FACEBOOK && !string.IsNullOrEmpty (credentials.fb_id);
 			Account account = facebook ? m_Accounts.Values.FirstOrDefault (a => a.FacebookId == credentials.fb_id) : null;
 			string nickname = string.IsNullOrEmpty (credentials.nickname) ? null : credentials.nickname;
-			if (account == null && nickname != null && m_Accounts.Values.Any (a => string.Equals (a.Nickname, nickname, StringComparison.OrdinalIgnoreCase))) {
-				Send (session, new pMessage { type = pMessage.Type.REGISTER_FAILED_EVENT, register_failed_event = new pRegisterFailedEvent { error_code = ActionError.ErrorNicknameTaken } });
+			if (account == null && NicknameTaken (nickname)) {
+				RegisterFailed (session, ActionError.ErrorNicknameTaken);
 				return;
 			}
 			if (account == null) {
-				account = new Account {
-					Id = ++m_LastAccountId, DeviceId = credentials.device_id, AuthKey = NewKey (), Coins = StartCoins,
-					Language = session.Language ?? "en", FacebookId = facebook ? credentials.fb_id : null,
-				};
-				account.Nickname = nickname ?? "Guest" + account.Id;
-				m_Accounts[account.Id] = account;
-				NewAccount (account);
+				account = AddAccount (session, credentials.device_id, nickname);
+				account.FacebookId = facebook ? credentials.fb_id : null;
 			}
+			Registered (session, account, facebook ? pCredentialsType.FACEBOOK : pCredentialsType.GUEST);
+		}
+
+		bool NicknameTaken (string nickname)
+		{
+			return nickname != null && m_Accounts.Values.Any (a => string.Equals (a.Nickname, nickname, StringComparison.OrdinalIgnoreCase));
+		}
+
+		Account AddAccount (Session session, string deviceId, string nickname)
+		{
+			var account = new Account { Id = ++m_LastAccountId, DeviceId = deviceId, AuthKey = NewKey (), Coins = StartCoins, Language = session.Language ?? "en" };
+			account.Nickname = string.IsNullOrEmpty (nickname) ? "Guest" + account.Id : nickname;
+			m_Accounts[account.Id] = account;
+			NewAccount (account);
+			return account;
+		}
+
+		void Registered (Session session, Account account, pCredentialsType type)
+		{
 			Send (session, new pMessage {
 				type = pMessage.Type.REGISTER_SUCCEEDED_EVENT,
 				register_succeeded_event = new pRegisterSucceededEvent {
-					login_credentials = new pLoginCredentials { type = facebook ? pCredentialsType.FACEBOOK : pCredentialsType.GUEST, id = account.Id, device_id = account.DeviceId, auth_key = account.AuthKey, fb_id = account.FacebookId },
+					login_credentials = new pLoginCredentials { type = type, id = account.Id, device_id = account.DeviceId, auth_key = account.AuthKey, fb_id = account.FacebookId },
 				},
 			});
+		}
+
+		void RegisterFailed (Session session, ActionError error)
+		{
+			Send (session, new pMessage { type = pMessage.Type.REGISTER_FAILED_EVENT, register_failed_event = new pRegisterFailedEvent { error_code = error } });
 		}
 
 		string NewKey ()
