@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -36,6 +38,37 @@ namespace Planet.Tests {
 				Assert.Contains ("> JOIN_MAP_SUCCEEDED_EVENT", server.Output);
 				Assert.Single (Regex.Matches (server.Output, "> REGISTER_SUCCEEDED_EVENT"));
 				Assert.Equal (2, Regex.Matches (server.Output, "> LOGIN_SUCCEEDED_EVENT").Count);
+			}
+		}
+
+		// Job 17: a guest registers an e-mail account (the e-mail and a nickname) and the stand-in mails its password;
+		// from another data folder a wrong password is refused with the dialog that offers the reset, and the mailed
+		// one signs in to the same account, the menu showing the e-mail.
+		[Fact]
+		public void An_e_mail_account_is_registered_and_its_mailed_password_signs_in_elsewhere ()
+		{
+			const string Modal = "UI Root/ModalWindowsPanel", Window = Modal + "/MultipleInputWindow";
+			const string Bonus = "wait 300 " + Modal + "/DailyBonusWindow\ntap " + Modal + "/DailyBonusWindow/NegativeButton\nwait 30\n";
+			const string EmailWindow = "tap UI Root/MainMenu/MainMenu/Account/LogOutButton\nwait 100 " + Window + "\n";
+			Func<string, string> fields = second => "set " + Window + "/TextInput alice@example.com\nset " + Window + "/SecondTextInput " + second +
+				"\ntap " + Window + "/PositiveButton\n";
+			Func<string, string> accountId = data => Regex.Match (File.ReadAllText (Path.Combine (data, "PlayerPrefs.txt")), "AkkaServerAuthId\t(\\d+)").Groups[1].Value;
+			using (var server = new StandInServer ()) {
+				string first = PlayerRunner.NewDataDir (), second = PlayerRunner.NewDataDir ();
+				PlayerRunner.Run (first, server.SelectServer + Bonus + EmailWindow + "tap " + Window + "/NeutralButton\nwait 10 " + Window + "\n" +
+					fields ("Alice") + "wait 90\n", "--development");
+				string password = Regex.Match (server.Output, "Mail to: alice@example.com \\| .*your password is (\\w+)").Groups[1].Value;
+				string output = PlayerRunner.Run (second, server.SelectServer + Bonus +
+					EmailWindow + fields ("wrong") + "wait 300 " + Modal + "/DialogWindow\nshow " + Modal + "/DialogWindow\n" +
+					"tap " + Modal + "/DialogWindow/NegativeButton\nwait 30\n" +
+					EmailWindow + fields (password) + "wait 90\nshow UI Root/MainMenu/MainMenu/Account/AccountLabel", "--development");
+
+				Assert.NotEmpty (password);
+				Assert.Contains ("[UILabel text=\"WrongPasswordMessage\"]", output);
+				Assert.Contains ("[UILabel text=\"ResetPasswordButton\"]", output);
+				Assert.Contains ("AccountLabel [UILabel text=\"alice@example.com\"]", output);
+				Assert.NotEmpty (accountId (first));
+				Assert.Equal (accountId (first), accountId (second));
 			}
 		}
 
@@ -99,6 +132,31 @@ namespace Planet.Tests {
 				Assert.True (spawnZone >= 0 && free > spawnZone, output);
 				Assert.Contains ("PositionLabel [UILabel text=\"8, 36, 8", output.Substring (free + 1));
 				Assert.Equal (2, Regex.Matches (server.Output, "> TELEPORT_SUCCEEDED_EVENT").Count);
+			}
+		}
+
+		// Job 19: in the creative world with chunks to rent, a chunk rented for five days is given a title in the rented
+		// chunks list; at the next start the list shows it.
+		[Fact]
+		public void A_rented_chunk_keeps_its_title_after_a_restart ()
+		{
+			const string Modal = "UI Root/ModalWindowsPanel", Rent = "UI Root/Game/HUD/RentChunk", Menu = "UI Root/Game/Windows/GameMenu/Content/";
+			const string List = "UI Root/Game/Windows/RentedChunksListWindow/Background/ItemsList/ScrollView";
+			const string Join = "wait 300 " + Modal + "/DailyBonusWindow\ntap " + Modal + "/DailyBonusWindow/NegativeButton\nwait 30\n" +
+				"tap UI Root/MainMenu/MainMenu/Select/List/Items/2\nwait 600 UI Root/Game/HUD/TopButtons/MenuButton\ntap UI Root/Game/HUD/TopButtons/MenuButton\n";
+			using (var server = new StandInServer ()) {
+				string data = PlayerRunner.NewDataDir ();
+				PlayerRunner.Run (data, server.SelectServer + Join + "wait 100 " + Menu + "3.BuyChunkButton\ntap " + Menu + "3.BuyChunkButton\n" +
+					"wait 100 " + Rent + "/Buttons/ChunkButton\ntap " + Rent + "/Buttons/ChunkButton#1\ntap " + Rent + "/RentButton\n" +
+					"wait 100 " + Modal + "/SliderWindow\nset " + Modal + "/SliderWindow/TextInput 5\ntap " + Modal + "/SliderWindow/PositiveButton\n" +
+					"wait 100 " + Modal + "/DialogWindow\ntap " + Modal + "/DialogWindow/NegativeButton\ntap " + Rent + "/ChunkListButton\n" +
+					"wait 100 " + List + "/0\ntap " + List + "/0/ChangeTitleButton\nwait 100 " + Modal + "/InputWindow\n" +
+					"type \"" + Modal + "/InputWindow/TextInput\" My Chunk\ntap " + Modal + "/InputWindow/PositiveButton\nwait 30\n", "--development");
+				string output = PlayerRunner.Run (data, server.SelectServer + Join + "wait 100 " + Menu + "2.RentedChunksButton\n" +
+					"tap " + Menu + "2.RentedChunksButton\nwait 100 " + List + "/0\nshow " + List, "--development");
+
+				Assert.Contains ("> SET_CHUNK_TITLE_SUCCEEDED_EVENT", server.Output);
+				Assert.Contains ("Label [UILabel text=\"My Chunk\"]", output);
 			}
 		}
 	}
