@@ -10,7 +10,8 @@ namespace Planet.Tests {
 	public class SingleplayerJobTests {
 		// The ground height of each column of each chunk the world's region files keep: the highest block of the
 		// terrain (stone, dirt, grass, sand, gravel, sandstone, bedrock, clay, water, ice), under plants. Columns of a
-		// tree or a huge mushroom (logs, leaves, stems, caps) are left out: their trunks take the ground's place.
+		// tree or a huge mushroom (logs, leaves, stems, caps) are left out: their trunks take the ground's place. A
+		// chunk's blocks run z first, then y, then x, as in BlockAt.
 		static Dictionary<string, int> GroundHeights (string world)
 		{
 			var ground = new HashSet<int> { 1, 2, 3, 7, 8, 9, 12, 13, 24, 79, 82, 110, 159, 172 };
@@ -26,9 +27,9 @@ namespace Planet.Tests {
 					for (int x = 0; x < 16; x++)
 						for (int z = 0; z < 16; z++) {
 							int y = 255;
-							while (y > 0 && !ground.Contains (blocks[x + (y << 4) + (z << 12)]) && !grown.Contains (blocks[x + (y << 4) + (z << 12)]))
+							while (y > 0 && !ground.Contains (blocks[z + (y << 4) + (x << 12)]) && !grown.Contains (blocks[z + (y << 4) + (x << 12)]))
 								y--;
-							if (!grown.Contains (blocks[x + (y << 4) + (z << 12)]))
+							if (!grown.Contains (blocks[z + (y << 4) + (x << 12)]))
 								heights[at + ":" + x + "," + z] = y;
 						}
 				}
@@ -62,8 +63,9 @@ namespace Planet.Tests {
 				}
 			Assert.True (same > 256 && differ == 0, same + " same, " + differ + " differ\n" + output);
 		}
-	
-		// The block a world's region file keeps at (x, y, z); a chunk's blocks run z first, then y, then x.
+
+		// The block a world's region file keeps at (x, y, z); a chunk's blocks run z first, then y, then x, as the game
+		// saves them (ChunkProcessor.SaveChunks writes Chunk.Blocks' own order).
 		static byte BlockAt (string world, int x, int y, int z)
 		{
 			var processor = new NbtFileProcessor ();
@@ -76,8 +78,9 @@ namespace Planet.Tests {
 		}
 
 		// Digging and placing: in the known creative world, with the player on flat grass facing north, a touch held
-		// while looking down ahead digs the grass there (a creative dig takes 2.2 s); turned east, a tap puts the hotbar's first item, stone, on the grass beside the
-		// player; looking straight down, a tap aims at the player's own cell and puts nothing. Leaving saves it all.
+		// while looking down ahead digs the grass there (a creative dig takes 2.2 s); turned east, a tap puts the
+		// hotbar's first item, stone, on the grass beside the player; looking straight down, a tap aims at the player's
+		// own cell and puts nothing. Leaving saves it all.
 		[Fact]
 		public void A_block_dug_and_one_placed_change_the_region_file_and_none_goes_in_the_player_s_cell ()
 		{
