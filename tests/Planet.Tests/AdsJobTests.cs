@@ -14,10 +14,10 @@ namespace Planet.Tests {
 			using (var server = new StandInServer (47300)) {
 				string data = PlayerRunner.NewDataDir ();
 				string output = PlayerRunner.Run (data, "log on\n" + server.SelectServer +
-					"tap UI Root/ModalWindowsPanel/DailyBonusWindow/NegativeButton\nwait 30\n" +
-					"tap UI Root/MainMenu/MainMenu/Buttons/Store\nwait 15\n" +
+					"tap UI Root/ModalWindowsPanel/DailyBonusWindow/NegativeButton\n" +
+					"tap UI Root/MainMenu/MainMenu/Buttons/Store\nwait 900 UI Root/Shared/Store/BackButton\n" +
 					"show UI Root/Shared/AdsTools\n" +
-					"tap UI Root/Shared/Store/BackButton\nwait 15\n" +
+					"tap UI Root/Shared/Store/BackButton\nwait 900 UI Root/MainMenu/MainMenu/Buttons/Store\n" +
 					"show UI Root/Shared/AdsTools\n" +
 					"show UI Root/MainMenu/MainMenu/Buttons/Store", "--development").Replace ("\r", "");
 

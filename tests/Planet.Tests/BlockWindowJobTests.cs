@@ -9,14 +9,13 @@ namespace Planet.Tests {
 		const string Furnace = "UI Root/Game/Toolbox/FurnaceWindow/BackgroundInner";
 
 		// Loads the saved survival world and looks down at the ground before the player.
-		const string LoadWorld = SurvivalJobTests.LoadWorld +
-			"wait 200\n" +
+		const string LoadWorld = SurvivalJobTests.LoadWorld + PlayerRunner.WorldLoaded +
 			"drag 640 400 640 150 10\n" +
 			"wait 5\n";
 
 		const string LeaveWorld =
 			"tap " + Furnace + "/TopStrip/CloseButton\n" +
-			"wait 10\n" +
+			"wait 900 UI Root/Game/HUD/TopButtons/MenuButton\n" +
 			SurvivalJobTests.LeaveWorld;
 
 		// The furnace, put on the flat grass before the player in the known survival world: one of two iron ores put
@@ -35,13 +34,15 @@ namespace Planet.Tests {
 			// The furnace is put down from the hotbar, opened, and one ore of the (smeltable) list goes in.
 			PlayerRunner.Run (data, LoadWorld +
 				"tap UI Root/Game/Toolbox/Hotbar/InnerBackground/0000/BackgroundSprite\n" +
-				"touch 640 360 3\nwait 20\ntouch 640 360 3\nwait 20\n" +
+				"touch 640 360 3\nwait 20\ntouch 640 360 3\n" +
+				"wait 900 " + Furnace + "/Palette/Panel/Grid/Slot0/BackgroundSprite\n" +
 				"press " + Furnace + "/Palette/Panel/Grid/Slot0/BackgroundSprite 1\nwait 10\n" +
 				LeaveWorld);
 			Assert.Equal (1, OreCount (world));
 
 			string output = PlayerRunner.Run (data, LoadWorld +
-				"touch 640 360 3\nwait 20\n" +
+				"touch 640 360 3\n" +
+				"wait 900 " + Furnace + "/RightSection/FurnaceSlots/0000\n" +
 				"show " + Furnace + "/RightSection/FurnaceSlots/0000\n" +
 				LeaveWorld);
 

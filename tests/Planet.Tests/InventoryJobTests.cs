@@ -16,7 +16,7 @@ namespace Planet.Tests {
 		public void A_log_crafts_into_four_planks_and_no_log_crafts_nothing ()
 		{
 			string data = PlayerRunner.NewDataDir ();
-			PlayerRunner.Run (data, PlayerRunner.NewWorld (4) + "wait 60\n" + SurvivalJobTests.LeaveWorld);
+			PlayerRunner.Run (data, PlayerRunner.NewWorld (4) + SurvivalJobTests.LeaveWorld);
 			SurvivalJobTests.EditLevel (Path.Combine (data, "Saved", "Survival", "Alpha"), file => {
 				var inventory = file.Query<NbtList> ("//Data/Player/Inventory").Tags;
 				inventory.Clear ();
@@ -27,14 +27,17 @@ namespace Planet.Tests {
 			});
 
 			string openCraft =
-				"tap " + Toolbox + "/Hotbar/InnerBackground/ShowInventoryButton\nwait 5\n" +
-				"tap " + Toolbox + "/SurvivalInventoryWindow/BackgroundInner/Buttons/CraftButton\nwait 5\n";
-			string output = PlayerRunner.Run (data, SurvivalJobTests.LoadWorld + "wait 150\n" +
+				"tap " + Toolbox + "/Hotbar/InnerBackground/ShowInventoryButton\n" +
+				"wait 900 " + Toolbox + "/SurvivalInventoryWindow/BackgroundInner/Buttons/CraftButton\n" +
+				"tap " + Toolbox + "/SurvivalInventoryWindow/BackgroundInner/Buttons/CraftButton\n";
+			string output = PlayerRunner.Run (data, SurvivalJobTests.LoadWorld + PlayerRunner.WorldLoaded +
 				"show " + Slot + "\n" +
 				"tap " + Toolbox + "/Hotbar/InnerBackground/0003/BackgroundSprite\nwait 5\n" +
 				openCraft +
+				"wait 900 " + Craft + "/TopStrip/CloseButton\n" +
 				"tap " + Craft + "/TopStrip/CloseButton\nwait 5\n" +
 				openCraft +
+				"wait 900 " + Craft + "/RecipesList/Items/54\n" +
 				"tap " + Craft + "/RecipesList/Items/54\nwait 5\n" +
 				"show " + Craft + "/Description\n" +
 				"tap " + Craft + "/CraftButton\nwait 10\n" +

@@ -10,7 +10,7 @@ namespace Planet.Tests {
 		public void An_option_set_in_the_menu_is_kept_across_a_restart ()
 		{
 			string data = PlayerRunner.NewDataDir ();
-			string openOptions = PlayerRunner.ToMainMenu + "tap UI Root/MainMenu/MainMenu/Buttons/Options\nwait 10\n";
+			string openOptions = PlayerRunner.ToMainMenu + "tap UI Root/MainMenu/MainMenu/Buttons/Options\nwait 900 " + Notifications + "\n";
 
 			string first = PlayerRunner.Run (data, openOptions + "tap " + Notifications + "\nwait 5\nshow " + Notifications);
 			Assert.Contains ("Label [UILabel text=\"EnableNotifications\"]", first);
@@ -26,14 +26,18 @@ namespace Planet.Tests {
 		public void A_problem_report_and_its_confirmation_close_on_their_answers ()
 		{
 			string output = PlayerRunner.Run (PlayerRunner.NewDataDir (), PlayerRunner.ToMainMenu +
-				"tap UI Root/MainMenu/MainMenu/Buttons/QuestionMark\nwait 10\n" +
-				"tap UI Root/MainMenu/OnlineHelp/Items/Container/ProblemReport\nwait 10\n" +
+				"tap UI Root/MainMenu/MainMenu/Buttons/QuestionMark\n" +
+				"wait 900 UI Root/MainMenu/OnlineHelp/Items/Container/ProblemReport\n" +
+				"tap UI Root/MainMenu/OnlineHelp/Items/Container/ProblemReport\n" +
+				"wait 900 UI Root/ModalWindowsPanel/ReportProblem/MessageInput\n" +
 				"log on\n" +
 				"type \"UI Root/ModalWindowsPanel/ReportProblem/MessageInput\" The chest does not open\n" +
 				"type \"UI Root/ModalWindowsPanel/ReportProblem/TextInput\" player@mail.example\n" +
-				"tap UI Root/ModalWindowsPanel/ReportProblem/PositiveButton\nwait 30\n" +
+				"tap UI Root/ModalWindowsPanel/ReportProblem/PositiveButton\n" +
+				"wait 900 UI Root/ModalWindowsPanel/DialogWindow/NegativeButton\n" +
 				"show UI Root/ModalWindowsPanel\n" +
-				"tap UI Root/ModalWindowsPanel/DialogWindow/NegativeButton\nwait 5\n" +
+				// The report's failure is logged from its request's thread, with no sign on the screen.
+				"tap UI Root/ModalWindowsPanel/DialogWindow/NegativeButton\nwait 30\n" +
 				"log off\n" +
 				"show UI Root/ModalWindowsPanel");
 

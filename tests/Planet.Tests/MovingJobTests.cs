@@ -15,16 +15,12 @@ namespace Planet.Tests {
 			string data = PlayerRunner.NewDataDir ();
 			string output = PlayerRunner.Run (data,
 				PlayerRunner.NewWorld (5) +
-				"wait 300\n" +
 				"drag 300 400 700 400 20\n" +
 				"press UI Root/Game/Joystick/Buttons/2.ForwardButton 45\n" +
 				"wait 60\n" +
 				"show UI Root/Game/HUD/PositionInfo/Direction\n" +
 				"tap UI Root/Game/HUD/TopButtons/CameraButton\n" +
-				"tap UI Root/Game/HUD/TopButtons/MenuButton\n" +
-				"wait 10\n" +
-				"tap UI Root/Game/Windows/GameMenu/Content/8.QuitButton\n" +
-				"wait 100");
+				SurvivalJobTests.LeaveWorld);
 
 			Assert.Contains ("Direction\n  Label [UILabel text=\"East\"]", output.Replace ("\r", ""));
 			Assert.Contains ("ThirdPersonCameraDistance", File.ReadAllText (Path.Combine (data, "PlayerPrefs.txt")));

@@ -14,13 +14,17 @@ namespace Planet.Tests {
 			using (var server = new StandInServer (47200)) {
 				string first = PlayerRunner.NewDataDir (), second = PlayerRunner.NewDataDir ();
 				PlayerRunner.Run (first, server.SelectServer, "--development");
-				PlayerRunner.Run (second, server.SelectServer + "tap UI Root/MainMenu/MainMenu/Buttons/Friendship\nwait 10\n" +
-					"type \"" + Friends + "/Players/SearchInput\" Guest1001\nwait 10\n" +
-					"tap " + Friends + "/Players/List/ScrollView/0\nwait 5\n" +
-					"tap " + Friends + "/Players/List/ScrollView/0/ApproveFriendship\nwait 10\n", "--development");
-				string output = PlayerRunner.Run (first, server.SelectServer + "tap UI Root/MainMenu/MainMenu/Buttons/Friendship\nwait 10\n" +
-					"tap " + Friends + "/Players/List/ScrollView/0\nwait 5\n" +
-					"tap " + Friends + "/Chat/List/Instructions/MarkButton\nwait 10\n" +
+				// A request sent shows on the player's row as one to cancel; an accepted one as a friend to teleport
+				// to.
+				PlayerRunner.Run (second, server.SelectServer +
+					"tap UI Root/MainMenu/MainMenu/Buttons/Friendship\nwait 900 " + Friends + "/Players/SearchInput\n" +
+					"type \"" + Friends + "/Players/SearchInput\" Guest1001\nwait 900 " + Friends + "/Players/List/ScrollView/0\n" +
+					"tap " + Friends + "/Players/List/ScrollView/0\nwait 900 " + Friends + "/Players/List/ScrollView/0/ApproveFriendship\n" +
+					"tap " + Friends + "/Players/List/ScrollView/0/ApproveFriendship\nwait 900 " + Friends + "/Players/List/ScrollView/0/CancelFriendship\n", "--development");
+				string output = PlayerRunner.Run (first, server.SelectServer +
+					"tap UI Root/MainMenu/MainMenu/Buttons/Friendship\nwait 900 " + Friends + "/Players/List/ScrollView/0\n" +
+					"tap " + Friends + "/Players/List/ScrollView/0\nwait 900 " + Friends + "/Chat/List/Instructions/MarkButton\n" +
+					"tap " + Friends + "/Chat/List/Instructions/MarkButton\nwait 900 " + Friends + "/Players/List/ScrollView/0/Teleport\n" +
 					"show " + Friends + "/Players/List", "--development");
 
 				Assert.Contains ("> FIND_USER_SUCCEEDED_EVENT", server.Output);
@@ -39,25 +43,38 @@ namespace Planet.Tests {
 			const string Store = "UI Root/Shared/Store", Skins = "UI Root/Shared/SkinList", Modal = "UI Root/ModalWindowsPanel";
 			using (var server = new StandInServer (47200)) {
 				string data = PlayerRunner.NewDataDir ();
-				string output = PlayerRunner.Run (data, server.SelectServer + "tap UI Root/MainMenu/MainMenu/Buttons/Store\nwait 15\n" +
-					"tap " + Store + "/Items/Grid/1000\nwait 10\n" +
-					"tap " + Skins + "/ListBackground/Items/1003\nwait 5\ntap " + Modal + "/BuySkinItemWindow/PositiveButton\nwait 5\n" +
+				// The purchases' and the reward's answers change only texts and sprites, so their waits are fixed.
+				string output = PlayerRunner.Run (data, server.SelectServer +
+					"tap UI Root/MainMenu/MainMenu/Buttons/Store\nwait 900 " + Store + "/Items/Grid/1000\n" +
+					"tap " + Store + "/Items/Grid/1000\nwait 900 " + Skins + "/ListBackground/Items/1003\n" +
+					"tap " + Skins + "/ListBackground/Items/1003\nwait 900 " + Modal + "/BuySkinItemWindow/PositiveButton\n" +
+					"tap " + Modal + "/BuySkinItemWindow/PositiveButton\nwait 900 " + Modal + "/DialogWindow/NegativeButton\n" +
 					"show " + Modal + "/DialogWindow/MessageLabel\ntap " + Modal + "/DialogWindow/NegativeButton\nwait 5\n" +
-					"tap " + Skins + "/ListBackground/Items/1001\nwait 5\ntap " + Modal + "/BuySkinItemWindow/PositiveButton\nwait 15\n" +
-					"show " + Skins + "/Header/Coins\ntap " + Skins + "/BackButton\nwait 10\n" +
-					"tap " + Store + "/Header/Coins\nwait 10\ntap " + Store + "/Items/Grid/1\nwait 10\n" +
+					"tap " + Skins + "/ListBackground/Items/1001\nwait 900 " + Modal + "/BuySkinItemWindow/PositiveButton\n" +
+					"tap " + Modal + "/BuySkinItemWindow/PositiveButton\nwait 15\n" +
+					"show " + Skins + "/Header/Coins\ntap " + Skins + "/BackButton\nwait 900 " + Store + "/Header/Coins\n" +
+					"tap " + Store + "/Header/Coins\nwait 900 " + Store + "/Items/Grid/1\n" +
+					"tap " + Store + "/Items/Grid/1\nwait 900 " + Modal + "/MessageWindow/NegativeButton\n" +
 					"show " + Modal + "/MessageWindow/MessageLabel\ntap " + Modal + "/MessageWindow/NegativeButton\nwait 5\n" +
-					"tap " + Store + "/Items/Grid/-2147483648\nwait 10\ntap " + Store + "/Items/1\nwait 15\n" +
+					"tap " + Store + "/Items/Grid/-2147483648\nwait 900 " + Store + "/Items/1\n" +
+					"tap " + Store + "/Items/1\nwait 900 " + Modal + "/MessageWindow/NegativeButton\n" +
 					"show " + Modal + "/MessageWindow/MessageLabel\ntap " + Modal + "/MessageWindow/NegativeButton\nwait 5\n" +
 					"log on\ntap " + Store + "/Items/7\nwait 15\nlog off\nshow " + Store + "/Header/Coins", "--development");
 				string game = PlayerRunner.Run (data, server.SelectServer +
-					"tap UI Root/MainMenu/MainMenu/Buttons/Options\nwait 20\ntap " + Modal + "/GenderAgeSelectionWindow/MaleButton\n" +
-					"set " + Modal + "/GenderAgeSelectionWindow/AgeInput 25\ntap " + Modal + "/GenderAgeSelectionWindow/PositiveButton\nwait 10\n" +
-					"tap UI Root/Shared/Options/GroupsButtons/Background/Table/ControlsGroupButton\nwait 5\n" +
-					"tap UI Root/Shared/Options/Groups/Panel/ControlsGroup/TutorialEnabled\ntap UI Root/Shared/Options/BackButton\nwait 90\n" +
-					"tap UI Root/MainMenu/MainMenu/Select/List/Items/0\nwait 600\ntap UI Root/Game/HUD/TopButtons/StoreButton\nwait 20\n" +
-					"tap " + Store + "/Items/Grid/2001\nwait 10\nset " + Modal + "/BuyQuantitativeStoreItemWindow/InnerBackground/TextInput 3\n" +
-					"tap " + Modal + "/BuyQuantitativeStoreItemWindow/PositiveButton\nwait 20\ntap " + Store + "/BackButton\nwait 10\n" +
+					"tap UI Root/MainMenu/MainMenu/Buttons/Options\nwait 900 " + Modal + "/GenderAgeSelectionWindow/MaleButton\n" +
+					"tap " + Modal + "/GenderAgeSelectionWindow/MaleButton\n" +
+					"set " + Modal + "/GenderAgeSelectionWindow/AgeInput 25\ntap " + Modal + "/GenderAgeSelectionWindow/PositiveButton\n" +
+					"wait 900 UI Root/Shared/Options/GroupsButtons/Background/Table/ControlsGroupButton\n" +
+					"tap UI Root/Shared/Options/GroupsButtons/Background/Table/ControlsGroupButton\n" +
+					"wait 900 UI Root/Shared/Options/Groups/Panel/ControlsGroup/TutorialEnabled\n" +
+					"tap UI Root/Shared/Options/Groups/Panel/ControlsGroup/TutorialEnabled\ntap UI Root/Shared/Options/BackButton\n" +
+					"wait 900 UI Root/MainMenu/MainMenu\nwait 30\n" +
+					"tap UI Root/MainMenu/MainMenu/Select/List/Items/0\n" + PlayerRunner.WorldLoaded +
+					"tap UI Root/Game/HUD/TopButtons/StoreButton\nwait 900 " + Store + "/Items/Grid/2001\n" +
+					"tap " + Store + "/Items/Grid/2001\nwait 900 " + Modal + "/BuyQuantitativeStoreItemWindow/InnerBackground/TextInput\n" +
+					"set " + Modal + "/BuyQuantitativeStoreItemWindow/InnerBackground/TextInput 3\n" +
+					"tap " + Modal + "/BuyQuantitativeStoreItemWindow/PositiveButton\nwait 20\n" +
+					"tap " + Store + "/BackButton\nwait 900 UI Root/Game/HUD/TopButtons/MenuButton\n" +
 					"show UI Root/Game/Toolbox/Hotbar/InnerBackground/0000", "--development");
 
 				Assert.Contains ("[UILabel text=\"InsufficientFunds\"]", output);
@@ -80,11 +97,10 @@ namespace Planet.Tests {
 			string data = PlayerRunner.NewDataDir ();
 			string output = PlayerRunner.Run (data,
 				PlayerRunner.NewWorld (5, "w1") +
-				"wait 120\n" +
 				"tap UI Root/Game/HUD/MediaShare/ActionButton\n" +
-				"wait 5\n" +
+				"wait 900 UI Root/ModalWindowsPanel/DialogWindow/PositiveButton\n" +
 				"tap UI Root/ModalWindowsPanel/DialogWindow/PositiveButton\n" +
-				"wait 10\n" +
+				"wait 900 UI Root/ModalWindowsPanel/ScreenshotWindow/TextInput\n" +
 				"show UI Root/ModalWindowsPanel/ScreenshotWindow\n" +
 				"type \"UI Root/ModalWindowsPanel/ScreenshotWindow/TextInput\" Look at my house\n" +
 				"tap UI Root/ModalWindowsPanel/ScreenshotWindow/PositiveButton\n" +

@@ -11,20 +11,28 @@ namespace Planet.Tests {
 	/// </summary>
 	public static class PlayerRunner {
 		// What a user types from the start to the main menu: the unreachable servers bring up the lost-connection
-		// dialog, whose Offline button leads to the menu.
+		// dialog, whose Offline button leads to the menu. The menu takes a tap on a game mode 0.3 s after it shows (a
+		// timer of the game, with no sign on the screen), hence the fixed wait.
 		public const string ToMainMenu =
-			"wait 150\n" +
+			"wait 1800 UI Root/ModalWindowsPanel/ThreeButtonsDialogWindow/NegativeButton\n" +
 			"tap UI Root/ModalWindowsPanel/ThreeButtonsDialogWindow/NegativeButton\n" +
 			"wait 30\n";
 
-		// ... and on to a new singleplayer world of that name in the menu's mode (4 survival, 5 creative).
+		// A world is loaded: the HUD, with its menu button, comes once the first chunks are built, and takes input
+		// once it is ready, which a timer of the game (150 ms) ends with no sign on the screen.
+		public const string WorldLoaded =
+			"wait 1800 UI Root/Game/HUD/TopButtons/MenuButton\n" +
+			"wait 30\n";
+
+		// ... and on to a new singleplayer world of that name in the menu's mode (4 survival, 5 creative), loaded.
 		public static string NewWorld (int mode, string name = "Alpha")
 		{
 			return ToMainMenu +
 				"tap UI Root/MainMenu/MainMenu/Select/List/Items/" + mode + "\n" +
 				"tap UI Root/MainMenu/Singleplayer/CreateButton\n" +
 				"type \"UI Root/MainMenu/CreateNewGame/TextInput\" " + name + "\n" +
-				"tap UI Root/MainMenu/CreateNewGame/PositiveButton\n";
+				"tap UI Root/MainMenu/CreateNewGame/PositiveButton\n" +
+				WorldLoaded;
 		}
 
 		public static string NewDataDir ()

@@ -7,13 +7,13 @@ namespace Planet.Tests {
 	public class ServerJobTests {
 		const string Rooms = "UI Root/MainMenu/OwnedRooms/Background";
 		const string CreateAndJoinRoom =
-			"tap UI Root/MainMenu/MainMenu/Select/List/Items/1\nwait 30\n" +
-			"tap " + Rooms + "/Tabs/OwnMapsButton\nwait 20\n" +
-			"tap " + Rooms + "/InnerBackground/OwnMapsPartial/CreateButton\nwait 10\n" +
+			"tap UI Root/MainMenu/MainMenu/Select/List/Items/1\nwait 900 " + Rooms + "/Tabs/OwnMapsButton\n" +
+			"tap " + Rooms + "/Tabs/OwnMapsButton\nwait 900 " + Rooms + "/InnerBackground/OwnMapsPartial/CreateButton\n" +
+			"tap " + Rooms + "/InnerBackground/OwnMapsPartial/CreateButton\nwait 900 " + Rooms + "/InnerBackground/CreatePartial/NameInput\n" +
 			"type \"" + Rooms + "/InnerBackground/CreatePartial/NameInput\" My Room\n" +
-			"tap " + Rooms + "/InnerBackground/CreatePartial/SaveButton\nwait 30\n" +
+			"tap " + Rooms + "/InnerBackground/CreatePartial/SaveButton\nwait 900 " + Rooms + "/InnerBackground/OwnMapsPartial/List/ScrollView/0\n" +
 			"show " + Rooms + "/InnerBackground/OwnMapsPartial/List\n" +
-			"tap " + Rooms + "/InnerBackground/OwnMapsPartial/List/ScrollView/0\nwait 200\n";
+			"tap " + Rooms + "/InnerBackground/OwnMapsPartial/List/ScrollView/0\n" + PlayerRunner.WorldLoaded;
 
 		// Job 17: a new player registers as a guest and logs in, reaching the online menu with its coins; Survival
 		// starts the tutorial, and skipping it goes on into the online Survival room. Started again, the player logs
@@ -24,10 +24,10 @@ namespace Planet.Tests {
 			using (var server = new StandInServer ()) {
 				string data = PlayerRunner.NewDataDir ();
 				string first = PlayerRunner.Run (data, server.SelectServer + "show UI Root/MainMenu/MainMenu/Buttons/MoreCoins\n" +
-					"tap UI Root/ModalWindowsPanel/DailyBonusWindow/NegativeButton\nwait 30\n" +
-					"tap UI Root/MainMenu/MainMenu/Select/List/Items/0\nwait 150\n" +
-					"tap UI Root/Game/HUD/RandomButton\nwait 10\n" +
-					"tap UI Root/ModalWindowsPanel/DialogWindow/PositiveButton\nwait 300\n" +
+					"tap UI Root/ModalWindowsPanel/DailyBonusWindow/NegativeButton\n" +
+					"tap UI Root/MainMenu/MainMenu/Select/List/Items/0\nwait 1800 UI Root/Game/HUD/RandomButton\n" +
+					"tap UI Root/Game/HUD/RandomButton\nwait 900 UI Root/ModalWindowsPanel/DialogWindow/PositiveButton\n" +
+					"tap UI Root/ModalWindowsPanel/DialogWindow/PositiveButton\n" + PlayerRunner.WorldLoaded +
 					"show UI Root/Game/HUD/PositionInfo", "--development");
 				PlayerRunner.Run (data, server.SelectServer, "--development");
 
@@ -61,14 +61,14 @@ namespace Planet.Tests {
 			using (var server = new StandInServer ()) {
 				string data = PlayerRunner.NewDataDir ();
 				string output = PlayerRunner.Run (data, server.SelectServer + CreateAndJoinRoom +
-					"wait 400\n" +
 					"show UI Root/Game/HUD/PositionInfo\n" +
-					"tap UI Root/Game/HUD/TopButtons/ChatButton\nwait 10\n" +
+					"tap UI Root/Game/HUD/TopButtons/ChatButton\nwait 900 UI Root/ModalWindowsPanel/ChatInputWindow/TextInput\n" +
 					"type \"UI Root/ModalWindowsPanel/ChatInputWindow/TextInput\" Hello fuck there\n" +
-					"tap UI Root/ModalWindowsPanel/ChatInputWindow/PositiveButton\nwait 20\n" +
-					"tap UI Root/Game/HUD/TopButtons/ChatButton\nwait 10\n" +
+					"tap UI Root/ModalWindowsPanel/ChatInputWindow/PositiveButton\nwait 900 UI Root/Game/HUD/TopButtons/ChatButton\n" +
+					"tap UI Root/Game/HUD/TopButtons/ChatButton\nwait 900 UI Root/ModalWindowsPanel/ChatInputWindow/TextInput\n" +
 					"type \"UI Root/ModalWindowsPanel/ChatInputWindow/TextInput\" Hello there\n" +
-					"tap UI Root/ModalWindowsPanel/ChatInputWindow/PositiveButton\nwait 20\n" +
+					// The server answers in order: the refusal of the first message comes before the second one.
+					"tap UI Root/ModalWindowsPanel/ChatInputWindow/PositiveButton\nwait 900 UI Root/Game/HUD/ChatMessagesWindow/ScrollView/Items/0000000\n" +
 					"show UI Root/Game/HUD/ChatMessagesWindow\nshow UI Root/Game/HUD/SystemMessagesWindow", "--development");
 
 				Assert.Contains ("> CHUNK_DATA_EVENT", server.Output);
@@ -87,12 +87,13 @@ namespace Planet.Tests {
 			const string Position = "show UI Root/Game/HUD/PositionInfo/PositionLabel\n";
 			using (var server = new StandInServer ()) {
 				string output = PlayerRunner.Run (PlayerRunner.NewDataDir (), server.SelectServer +
-					"tap UI Root/ModalWindowsPanel/DailyBonusWindow/NegativeButton\nwait 10\n" +
-					"tap UI Root/MainMenu/MainMenu/Select/List/Items/3\nwait 150\ntouch 640 150 3\nwait 30\n" +
+					"tap UI Root/ModalWindowsPanel/DailyBonusWindow/NegativeButton\n" +
+					"tap UI Root/MainMenu/MainMenu/Select/List/Items/3\n" + PlayerRunner.WorldLoaded + "touch 640 150 3\n" +
+					"wait 900 UI Root/ModalWindowsPanel/ThreeButtonsDialogWindow/NeutralButton\n" +
 					"show UI Root/ModalWindowsPanel/ThreeButtonsDialogWindow/WindowLabel\n" +
-					"tap UI Root/ModalWindowsPanel/ThreeButtonsDialogWindow/NeutralButton\nwait 30\n" + Position +
-					"tap UI Root/Game/HUD/PositionInfo/Position/Frame\nwait 5\n" +
-					"tap UI Root/Game/Windows/MapWindow/Background/HomeButton\nwait 30\n" + Position, "--development");
+					"tap UI Root/ModalWindowsPanel/ThreeButtonsDialogWindow/NeutralButton\n" + PlayerRunner.WorldLoaded + Position +
+					"tap UI Root/Game/HUD/PositionInfo/Position/Frame\nwait 900 UI Root/Game/Windows/MapWindow/Background/HomeButton\n" +
+					"tap UI Root/Game/Windows/MapWindow/Background/HomeButton\n" + PlayerRunner.WorldLoaded + Position, "--development");
 
 				int spawnZone = output.IndexOf ("[UILabel text=\"SpawnZoneBuild\"]");
 				int free = output.IndexOf ("PositionLabel [UILabel text=\"-8, 33, 8", spawnZone + 1);

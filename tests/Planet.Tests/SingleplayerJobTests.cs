@@ -43,14 +43,14 @@ namespace Planet.Tests {
 		public void A_chunk_removed_from_the_region_file_and_loaded_again_is_the_same ()
 		{
 			string data = PlayerRunner.NewDataDir ();
-			PlayerRunner.Run (data, PlayerRunner.NewWorld (4) + "wait 200\n" + SurvivalJobTests.LeaveWorld);
+			PlayerRunner.Run (data, PlayerRunner.NewWorld (4) + SurvivalJobTests.LeaveWorld);
 			string world = Path.Combine (data, "Saved", "Survival", "Alpha");
 			var before = GroundHeights (world);
 			foreach (string region in Directory.GetFiles (Path.Combine (world, "region")))
 				File.Delete (region);
 			File.Delete (Path.Combine (world, "saved.chk"));
 
-			string output = PlayerRunner.Run (data, SurvivalJobTests.LoadWorld + "wait 200\n" + SurvivalJobTests.LeaveWorld);
+			string output = PlayerRunner.Run (data, SurvivalJobTests.LoadWorld + PlayerRunner.WorldLoaded + SurvivalJobTests.LeaveWorld);
 
 			var after = GroundHeights (world);
 			int same = 0, differ = 0;
@@ -88,7 +88,7 @@ namespace Planet.Tests {
 			string world = SurvivalJobTests.KnownWorld (data, 5);
 
 			string output = PlayerRunner.Run (data, SurvivalJobTests.LoadWorld.Replace ("Items/4", "Items/5") +
-				"wait 300\n" +
+				PlayerRunner.WorldLoaded +
 				"drag 640 400 640 110 10\n" +
 				"wait 5\n" +
 				"touch 640 360 75\n" +
@@ -115,12 +115,12 @@ namespace Planet.Tests {
 		public void After_death_and_Yes_the_player_walks ()
 		{
 			string data = PlayerRunner.NewDataDir ();
-			PlayerRunner.Run (data, PlayerRunner.NewWorld (4) + "wait 200\n" + SurvivalJobTests.LeaveWorld);
+			PlayerRunner.Run (data, PlayerRunner.NewWorld (4) + SurvivalJobTests.LeaveWorld);
 			string world = Path.Combine (data, "Saved", "Survival", "Alpha");
 			SurvivalJobTests.EditLevel (world, file => file.Query<NbtShort> ("//Data/Player/Health").Value = 0);
 
 			string output = PlayerRunner.Run (data, SurvivalJobTests.LoadWorld +
-				"wait 250\n" +
+				"wait 1800 UI Root/ModalWindowsPanel/DialogWindow/PositiveButton\n" +
 				"show UI Root/ModalWindowsPanel\n" +
 				"tap UI Root/ModalWindowsPanel/DialogWindow/PositiveButton\n" +
 				"wait 60\n" +

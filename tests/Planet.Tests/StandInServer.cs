@@ -47,14 +47,17 @@ namespace Planet.Tests {
 		public string Output { get { lock (m_Output) return m_Output.ToString (); } }
 
 		// What a user types on the server selection screen (the player's --development): the stand-in's address in
-		// each multiplayer mode's field (Survival, OwnedRooms, CreativeRentable, CreativeRenewable), then Start.
+		// each multiplayer mode's field (Survival, OwnedRooms, CreativeRentable, CreativeRenewable), then Start. The
+		// login ends with the daily bonus window, which the shop's data brings up over the main menu (or the options'
+		// first-time setup); the menu takes a tap on a game mode 0.3 s after it shows.
 		public string SelectServer {
 			get {
-				var commands = new StringBuilder ("wait 30\n");
+				var commands = new StringBuilder ("wait 1800 UI Root/MainMenu/SelectServer/List/ScrollView/Container/Prefab(Clone)#4/Input\n");
 				for (int row = 1; row <= 4; row++)
 					commands.Append ("set UI Root/MainMenu/SelectServer/List/ScrollView/Container/Prefab(Clone)#").Append (row)
 						.Append ("/Input 127.0.0.1:").Append (Port).Append ('\n');
-				return commands.Append ("tap UI Root/MainMenu/SelectServer/StartButton\nwait 90\n").ToString ();
+				return commands.Append ("tap UI Root/MainMenu/SelectServer/StartButton\n" +
+					"wait 1800 UI Root/ModalWindowsPanel/DailyBonusWindow/NegativeButton\nwait 30\n").ToString ();
 			}
 		}
 

@@ -8,10 +8,10 @@ namespace Planet.Tests {
 		public void The_game_starts_and_goes_offline_to_the_main_menu ()
 		{
 			string output = PlayerRunner.Run (PlayerRunner.NewDataDir (),
-				"wait 150\n" +
+				"wait 1800 UI Root/ModalWindowsPanel/ThreeButtonsDialogWindow/NegativeButton\n" +
 				"show UI Root/ModalWindowsPanel/ThreeButtonsDialogWindow\n" +
 				"tap UI Root/ModalWindowsPanel/ThreeButtonsDialogWindow/NegativeButton\n" +
-				"wait 30\n" +
+				"wait 900 UI Root/MainMenu/MainMenu/Select/List/Items\n" +
 				"show UI Root/MainMenu/MainMenu/Select/List/Items");
 
 			string dialog = output.Replace ("\r", "");

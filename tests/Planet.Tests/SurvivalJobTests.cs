@@ -15,7 +15,7 @@ namespace Planet.Tests {
 		public void A_new_survival_world_s_hud_becomes_ready_and_shows_full_life_and_hunger ()
 		{
 			string output = PlayerRunner.Run (PlayerRunner.NewDataDir (), PlayerRunner.NewWorld (4) +
-				"wait 400\n" +
+				"wait 300\n" +
 				"show UI Root/Game/HUD\n" +
 				"show UI Root/Game/Toolbox/Hotbar/InnerBackground");
 
@@ -25,10 +25,11 @@ namespace Planet.Tests {
 			Assert.Equal (10, Regex.Matches (output, "sprite=Survival/eat-full").Count);
 		}
 
-		// Loads the first saved survival world from the main menu.
+		// Loads the first saved survival world from the main menu; what the world shows first is for the caller to
+		// wait for (PlayerRunner.WorldLoaded when it is the HUD).
 		internal const string LoadWorld = PlayerRunner.ToMainMenu +
 			"tap UI Root/MainMenu/MainMenu/Select/List/Items/4\n" +
-			"wait 10\n" +
+			"wait 900 UI Root/MainMenu/Singleplayer/ScrollBar/00000\n" +
 			"tap UI Root/MainMenu/Singleplayer/ScrollBar/00000\n";
 
 		// Changes a saved world's level.dat.
@@ -42,19 +43,20 @@ namespace Planet.Tests {
 			processor.SaveCompressedFile (level);
 		}
 
-		// Leaves the world through the game menu, which saves it.
+		// Leaves the world through the game menu, which saves it: the world is saved when the game leaves the map, and
+		// the map's leaving then brings back the main menu.
 		internal const string LeaveWorld =
 			"tap UI Root/Game/HUD/TopButtons/MenuButton\n" +
-			"wait 10\n" +
+			"wait 900 UI Root/Game/Windows/GameMenu/Content/8.QuitButton\n" +
 			"tap UI Root/Game/Windows/GameMenu/Content/8.QuitButton\n" +
-			"wait 60";
+			"wait 1800 UI Root/MainMenu/MainMenu";
 
 		// A new world of the menu's mode (4 survival, 5 creative) made anew from a known seed, 760, with the player at
 		// (-16.5, 72, 63.5) on flat grass (ground at y 71), facing north: the world is made and left, its level.dat
 		// gets the seed and the place, and its chunks are removed, to be made again from that seed when it is loaded.
 		internal static string KnownWorld (string data, int mode)
 		{
-			PlayerRunner.Run (data, PlayerRunner.NewWorld (mode) + "wait 200\n" + LeaveWorld);
+			PlayerRunner.Run (data, PlayerRunner.NewWorld (mode) + LeaveWorld);
 			string world = Path.Combine (data, "Saved", mode == 4 ? "Survival" : "Creative", "Alpha");
 			EditLevel (world, file => {
 				file.Query<NbtInt> ("//Data/RandomSeed").Value = 760;
@@ -80,7 +82,7 @@ namespace Planet.Tests {
 			string data = PlayerRunner.NewDataDir ();
 			string world = KnownWorld (data, 4);
 
-			string output = PlayerRunner.Run (data, LoadWorld + "wait 4000\n" + LeaveWorld);
+			string output = PlayerRunner.Run (data, LoadWorld + PlayerRunner.WorldLoaded + "wait 4000\n" + LeaveWorld);
 
 			int mobs = 0;
 			foreach (string region in Directory.GetFiles (Path.Combine (world, "region"))) {
@@ -101,15 +103,15 @@ namespace Planet.Tests {
 		public void A_world_saved_at_dusk_in_the_rain_rains_and_turns_to_night ()
 		{
 			string data = PlayerRunner.NewDataDir ();
-			PlayerRunner.Run (data, PlayerRunner.NewWorld (4) + "wait 200\n" + LeaveWorld);
+			PlayerRunner.Run (data, PlayerRunner.NewWorld (4) + LeaveWorld);
 			EditLevel (Path.Combine (data, "Saved", "Survival", "Alpha"), file => {
 				file.Query<NbtLong> ("//Data/Time").Value = 13400;
 				file.Query<NbtByte> ("//Data/Weather").Value = 2;
 				file.Query<NbtInt> ("//Data/WeatherTicks").Value = 100000;
 			});
 
-			string output = PlayerRunner.Run (data, LoadWorld +
-				"wait 200\n" +
+			string output = PlayerRunner.Run (data, LoadWorld + PlayerRunner.WorldLoaded +
+				"wait 900 Precipitation/Rain\n" +
 				"show ActiveGameObject/Sky\n" +
 				"show Precipitation\n" +
 				"wait 300\n" +

@@ -60,7 +60,7 @@ namespace Planet.Tests {
 			string output = PlayerRunner.Run (PlayerRunner.NewDataDir (),
 				PlayerRunner.ToMainMenu +
 				"tap UI Root/MainMenu/MainMenu/Select/List/Items/0\n" +
-				"wait 600\n" +
+				PlayerRunner.WorldLoaded +
 				"show UI Root/Game/HUD/Notifications\n" +
 				"press UI Root/Game/Joystick/Buttons/2.ForwardButton 150\n" +
 				"wait 30\n" +
@@ -92,9 +92,9 @@ namespace Planet.Tests {
 				"wait 40\n" +
 				"show UI Root/Game/HUD/Notifications\n" +
 				"tap UI Root/Game/Toolbox/Hotbar/InnerBackground/ShowInventoryButton\n" +
-				"wait 10\n" +
+				"wait 900 UI Root/Game/Toolbox/SurvivalInventoryWindow/BackgroundInner/Buttons/CraftButton\n" +
 				"tap UI Root/Game/Toolbox/SurvivalInventoryWindow/BackgroundInner/Buttons/CraftButton\n" +
-				"wait 10\n" +
+				"wait 900 " + CraftWindow + "RecipesList/Items/2\n" +
 				Craft ("2") + Craft ("54") + Craft ("54") + Craft ("54") + Craft ("54") +
 				"wait 20\n" +
 				"show UI Root/Game/HUD/Notifications\n" +
@@ -111,7 +111,7 @@ namespace Planet.Tests {
 				"touch 640 360 3\n" +
 				"wait 20\n" +
 				"tap " + CraftWindow + "Groups/ToolButton\n" +
-				"wait 5\n" +
+				"wait 900 " + CraftWindow + "RecipesList/Items/149\n" +
 				Craft ("149") +
 				"wait 15\n" +
 				"tap " + CraftWindow + "TopStrip/CloseButton\n" +
@@ -130,7 +130,7 @@ namespace Planet.Tests {
 				"wait 10\n" +
 				"show UI Root/Game/HUD/Notifications\n" +
 				"press UI Root/Game/Joystick/Buttons/2.ForwardButton 60\n" +
-				"wait 30\n" +
+				"wait 900 UI Root/ModalWindowsPanel/ThreeButtonsDialogWindow\n" +
 				"show UI Root/ModalWindowsPanel");
 
 			int move = output.IndexOf ("TopLabel [UILabel text=\"MoveGoal\"]");

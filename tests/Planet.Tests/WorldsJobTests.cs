@@ -7,25 +7,23 @@ namespace Planet.Tests {
 		const string Start =
 			PlayerRunner.ToMainMenu +
 			"tap UI Root/MainMenu/MainMenu/Select/List/Items/4\n" +
-			"wait 10\n";
+			"wait 900 UI Root/MainMenu/Singleplayer/CreateButton\n";
 
 		static string Create (string name)
 		{
 			return "tap UI Root/MainMenu/Singleplayer/CreateButton\n" +
-				"wait 10\n" +
+				"wait 900 UI Root/MainMenu/CreateNewGame/TextInput\n" +
 				"type \"UI Root/MainMenu/CreateNewGame/TextInput\" " + name + "\n" +
 				"tap UI Root/MainMenu/CreateNewGame/PositiveButton\n" +
-				"wait 200\n" +
+				PlayerRunner.WorldLoaded +
 				"show UI Root/Game/HUD/PositionInfo/Position\n" +
 				"drag 200 400 650 400 10\n" +
 				"wait 5\n";
 		}
 
-		const string Leave =
-			"tap UI Root/Game/HUD/TopButtons/MenuButton\n" +
-			"wait 10\n" +
-			"tap UI Root/Game/Windows/GameMenu/Content/8.QuitButton\n" +
-			"wait 60\n";
+		// The main menu that leaving brings back takes a tap on a game mode 0.3 s after it shows (as in
+		// PlayerRunner.ToMainMenu).
+		const string Leave = SurvivalJobTests.LeaveWorld + "\nwait 30\n";
 
 		// The worlds job: two survival worlds made, turned to the east and left in one run are both played and saved
 		// with their spawn area; at the next start both are listed under their mode, and one loads facing east.
@@ -34,7 +32,8 @@ namespace Planet.Tests {
 		{
 			string data = PlayerRunner.NewDataDir ();
 			string first = PlayerRunner.Run (data, Start + Create ("Alpha") + Leave +
-				"tap UI Root/MainMenu/MainMenu/Select/List/Items/4\n" + "wait 10\n" + Create ("Beta") + Leave);
+				"tap UI Root/MainMenu/MainMenu/Select/List/Items/4\n" +
+				"wait 900 UI Root/MainMenu/Singleplayer/CreateButton\n" + Create ("Beta") + Leave);
 
 			Assert.Equal (2, Regex.Matches (first, "LabelX").Count);
 			Assert.DoesNotContain ("_fileContents.Contents == null", first);
@@ -42,9 +41,10 @@ namespace Planet.Tests {
 				Assert.True (Directory.Exists (Path.Combine (data, "Saved", "Survival", name, "region")), name);
 
 			string second = PlayerRunner.Run (data, Start +
+				"wait 900 UI Root/MainMenu/Singleplayer/ScrollBar/00001\n" +
 				"show UI Root/MainMenu/Singleplayer/ScrollBar\n" +
 				"tap UI Root/MainMenu/Singleplayer/ScrollBar/00000\n" +
-				"wait 200\n" +
+				PlayerRunner.WorldLoaded +
 				"show UI Root/Game/HUD/PositionInfo/Position\n" +
 				"show UI Root/Game/HUD/PositionInfo/Direction");
 
