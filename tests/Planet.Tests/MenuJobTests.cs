@@ -10,7 +10,7 @@ namespace Planet.Tests {
 		public void An_option_set_in_the_menu_is_kept_across_a_restart ()
 		{
 			string data = PlayerRunner.NewDataDir ();
-			string openOptions = PlayerRunner.ToMainMenu + "tap UI Root/MainMenu/MainMenu/Buttons/Options\nwait 10\n";
+			string openOptions = PlayerRunner.ToMainMenu + "tap UI Root/MainMenu/MainMenu/Buttons/Options\nwait 900 " + Notifications + "\n";
 
 			string first = PlayerRunner.Run (data, openOptions + "tap " + Notifications + "\nwait 5\nshow " + Notifications);
 			Assert.Contains ("Label [UILabel text=\"EnableNotifications\"]", first);
@@ -27,13 +27,17 @@ namespace Planet.Tests {
 		{
 			using (var reports = new StandInServer (47400, "ReportServer.exe")) {
 				string output = PlayerRunner.RunWithProxy ("http://127.0.0.1:" + reports.Port, PlayerRunner.NewDataDir (), PlayerRunner.ToMainMenu +
-					"tap UI Root/MainMenu/MainMenu/Buttons/QuestionMark\nwait 30 UI Root/MainMenu/OnlineHelp/Items/Container/ProblemReport\n" +
-					"tap UI Root/MainMenu/OnlineHelp/Items/Container/ProblemReport\nwait 30 UI Root/ModalWindowsPanel/ReportProblem\n" +
+					"tap UI Root/MainMenu/MainMenu/Buttons/QuestionMark\n" +
+					"wait 900 UI Root/MainMenu/OnlineHelp/Items/Container/ProblemReport\n" +
+					"tap UI Root/MainMenu/OnlineHelp/Items/Container/ProblemReport\n" +
+					"wait 900 UI Root/ModalWindowsPanel/ReportProblem/MessageInput\n" +
 					"log on\n" +
 					"type \"UI Root/ModalWindowsPanel/ReportProblem/MessageInput\" The chest does not open\n" +
 					"type \"UI Root/ModalWindowsPanel/ReportProblem/TextInput\" player@mail.example\n" +
-					"tap UI Root/ModalWindowsPanel/ReportProblem/PositiveButton\nwait 30 UI Root/ModalWindowsPanel/DialogWindow\n" +
+					"tap UI Root/ModalWindowsPanel/ReportProblem/PositiveButton\n" +
+					"wait 900 UI Root/ModalWindowsPanel/DialogWindow/NegativeButton\n" +
 					"show UI Root/ModalWindowsPanel\n" +
+					// The report goes from its request's thread, with no sign on the screen.
 					"tap UI Root/ModalWindowsPanel/DialogWindow/NegativeButton\nwait 30\n" +
 					"log off\n" +
 					"show UI Root/ModalWindowsPanel");

@@ -9,13 +9,13 @@ namespace Planet.Tests {
 	public class ServerJobTests {
 		const string Rooms = "UI Root/MainMenu/OwnedRooms/Background";
 		const string CreateAndJoinRoom =
-			"tap UI Root/MainMenu/MainMenu/Select/List/Items/1\nwait 30\n" +
-			"tap " + Rooms + "/Tabs/OwnMapsButton\nwait 20\n" +
-			"tap " + Rooms + "/InnerBackground/OwnMapsPartial/CreateButton\nwait 10\n" +
+			"tap UI Root/MainMenu/MainMenu/Select/List/Items/1\nwait 900 " + Rooms + "/Tabs/OwnMapsButton\n" +
+			"tap " + Rooms + "/Tabs/OwnMapsButton\nwait 900 " + Rooms + "/InnerBackground/OwnMapsPartial/CreateButton\n" +
+			"tap " + Rooms + "/InnerBackground/OwnMapsPartial/CreateButton\nwait 900 " + Rooms + "/InnerBackground/CreatePartial/NameInput\n" +
 			"type \"" + Rooms + "/InnerBackground/CreatePartial/NameInput\" My Room\n" +
-			"tap " + Rooms + "/InnerBackground/CreatePartial/SaveButton\nwait 30\n" +
+			"tap " + Rooms + "/InnerBackground/CreatePartial/SaveButton\nwait 900 " + Rooms + "/InnerBackground/OwnMapsPartial/List/ScrollView/0\n" +
 			"show " + Rooms + "/InnerBackground/OwnMapsPartial/List\n" +
-			"tap " + Rooms + "/InnerBackground/OwnMapsPartial/List/ScrollView/0\nwait 200\n";
+			"tap " + Rooms + "/InnerBackground/OwnMapsPartial/List/ScrollView/0\n" + PlayerRunner.WorldLoaded;
 
 		// Job 17: a new player registers as a guest and logs in, reaching the online menu with its coins; Survival
 		// starts the tutorial, and skipping it goes on into the online Survival room. Started again, the player logs
@@ -26,10 +26,10 @@ namespace Planet.Tests {
 			using (var server = new StandInServer ()) {
 				string data = PlayerRunner.NewDataDir ();
 				string first = PlayerRunner.Run (data, server.SelectServer + "show UI Root/MainMenu/MainMenu/Buttons/MoreCoins\n" +
-					"tap UI Root/ModalWindowsPanel/DailyBonusWindow/NegativeButton\nwait 30\n" +
-					"tap UI Root/MainMenu/MainMenu/Select/List/Items/0\nwait 150\n" +
-					"tap UI Root/Game/HUD/RandomButton\nwait 10\n" +
-					"tap UI Root/ModalWindowsPanel/DialogWindow/PositiveButton\nwait 300\n" +
+					"tap UI Root/ModalWindowsPanel/DailyBonusWindow/NegativeButton\n" +
+					"tap UI Root/MainMenu/MainMenu/Select/List/Items/0\nwait 1800 UI Root/Game/HUD/RandomButton\n" +
+					"tap UI Root/Game/HUD/RandomButton\nwait 900 UI Root/ModalWindowsPanel/DialogWindow/PositiveButton\n" +
+					"tap UI Root/ModalWindowsPanel/DialogWindow/PositiveButton\n" + PlayerRunner.WorldLoaded +
 					"show UI Root/Game/HUD/PositionInfo", "--development");
 				PlayerRunner.Run (data, server.SelectServer, "--development");
 
@@ -48,18 +48,18 @@ namespace Planet.Tests {
 		public void An_e_mail_account_is_registered_and_its_mailed_password_signs_in_elsewhere ()
 		{
 			const string Modal = "UI Root/ModalWindowsPanel", Window = Modal + "/MultipleInputWindow";
-			const string Bonus = "wait 300 " + Modal + "/DailyBonusWindow\ntap " + Modal + "/DailyBonusWindow/NegativeButton\nwait 30\n";
-			const string EmailWindow = "tap UI Root/MainMenu/MainMenu/Account/LogOutButton\nwait 100 " + Window + "\n";
+			const string Bonus = "tap " + Modal + "/DailyBonusWindow/NegativeButton\nwait 30\n";
+			const string EmailWindow = "tap UI Root/MainMenu/MainMenu/Account/LogOutButton\nwait 900 " + Window + "\n";
 			Func<string, string> fields = second => "set " + Window + "/TextInput alice@example.com\nset " + Window + "/SecondTextInput " + second +
 				"\ntap " + Window + "/PositiveButton\n";
 			Func<string, string> accountId = data => Regex.Match (File.ReadAllText (Path.Combine (data, "PlayerPrefs.txt")), "AkkaServerAuthId\t(\\d+)").Groups[1].Value;
 			using (var server = new StandInServer ()) {
 				string first = PlayerRunner.NewDataDir (), second = PlayerRunner.NewDataDir ();
-				PlayerRunner.Run (first, server.SelectServer + Bonus + EmailWindow + "tap " + Window + "/NeutralButton\nwait 10 " + Window + "\n" +
+				PlayerRunner.Run (first, server.SelectServer + Bonus + EmailWindow + "tap " + Window + "/NeutralButton\nwait 900 " + Window + "\n" +
 					fields ("Alice") + "wait 90\n", "--development");
 				string password = Regex.Match (server.Output, "Mail to: alice@example.com \\| .*your password is (\\w+)").Groups[1].Value;
 				string output = PlayerRunner.Run (second, server.SelectServer + Bonus +
-					EmailWindow + fields ("wrong") + "wait 300 " + Modal + "/DialogWindow\nshow " + Modal + "/DialogWindow\n" +
+					EmailWindow + fields ("wrong") + "wait 900 " + Modal + "/DialogWindow\nshow " + Modal + "/DialogWindow\n" +
 					"tap " + Modal + "/DialogWindow/NegativeButton\nwait 30\n" +
 					EmailWindow + fields (password) + "wait 90\nshow UI Root/MainMenu/MainMenu/Account/AccountLabel", "--development");
 
@@ -94,14 +94,14 @@ namespace Planet.Tests {
 			using (var server = new StandInServer ()) {
 				string data = PlayerRunner.NewDataDir ();
 				string output = PlayerRunner.Run (data, server.SelectServer + CreateAndJoinRoom +
-					"wait 400\n" +
 					"show UI Root/Game/HUD/PositionInfo\n" +
-					"tap UI Root/Game/HUD/TopButtons/ChatButton\nwait 10\n" +
+					"tap UI Root/Game/HUD/TopButtons/ChatButton\nwait 900 UI Root/ModalWindowsPanel/ChatInputWindow/TextInput\n" +
 					"type \"UI Root/ModalWindowsPanel/ChatInputWindow/TextInput\" Hello fuck there\n" +
-					"tap UI Root/ModalWindowsPanel/ChatInputWindow/PositiveButton\nwait 20\n" +
-					"tap UI Root/Game/HUD/TopButtons/ChatButton\nwait 10\n" +
+					"tap UI Root/ModalWindowsPanel/ChatInputWindow/PositiveButton\nwait 900 UI Root/Game/HUD/TopButtons/ChatButton\n" +
+					"tap UI Root/Game/HUD/TopButtons/ChatButton\nwait 900 UI Root/ModalWindowsPanel/ChatInputWindow/TextInput\n" +
 					"type \"UI Root/ModalWindowsPanel/ChatInputWindow/TextInput\" Hello there\n" +
-					"tap UI Root/ModalWindowsPanel/ChatInputWindow/PositiveButton\nwait 20\n" +
+					// The server answers in order: the refusal of the first message comes before the second one.
+					"tap UI Root/ModalWindowsPanel/ChatInputWindow/PositiveButton\nwait 900 UI Root/Game/HUD/ChatMessagesWindow/ScrollView/Items/0000000\n" +
 					"show UI Root/Game/HUD/ChatMessagesWindow\nshow UI Root/Game/HUD/SystemMessagesWindow", "--development");
 
 				Assert.Contains ("> CHUNK_DATA_EVENT", server.Output);
@@ -120,12 +120,13 @@ namespace Planet.Tests {
 			const string Position = "show UI Root/Game/HUD/PositionInfo/PositionLabel\n";
 			using (var server = new StandInServer ()) {
 				string output = PlayerRunner.Run (PlayerRunner.NewDataDir (), server.SelectServer +
-					"tap UI Root/ModalWindowsPanel/DailyBonusWindow/NegativeButton\nwait 10\n" +
-					"tap UI Root/MainMenu/MainMenu/Select/List/Items/3\nwait 150\ntouch 640 150 3\nwait 30\n" +
+					"tap UI Root/ModalWindowsPanel/DailyBonusWindow/NegativeButton\n" +
+					"tap UI Root/MainMenu/MainMenu/Select/List/Items/3\n" + PlayerRunner.WorldLoaded + "touch 640 150 3\n" +
+					"wait 900 UI Root/ModalWindowsPanel/ThreeButtonsDialogWindow/NeutralButton\n" +
 					"show UI Root/ModalWindowsPanel/ThreeButtonsDialogWindow/WindowLabel\n" +
-					"tap UI Root/ModalWindowsPanel/ThreeButtonsDialogWindow/NeutralButton\nwait 30\n" + Position +
-					"tap UI Root/Game/HUD/PositionInfo/Position/Frame\nwait 5\n" +
-					"tap UI Root/Game/Windows/MapWindow/Background/HomeButton\nwait 30\n" + Position, "--development");
+					"tap UI Root/ModalWindowsPanel/ThreeButtonsDialogWindow/NeutralButton\n" + PlayerRunner.WorldLoaded + Position +
+					"tap UI Root/Game/HUD/PositionInfo/Position/Frame\nwait 900 UI Root/Game/Windows/MapWindow/Background/HomeButton\n" +
+					"tap UI Root/Game/Windows/MapWindow/Background/HomeButton\n" + PlayerRunner.WorldLoaded + Position, "--development");
 
 				int spawnZone = output.IndexOf ("[UILabel text=\"SpawnZoneBuild\"]");
 				int free = output.IndexOf ("PositionLabel [UILabel text=\"-8, 33, 8", spawnZone + 1);
@@ -142,18 +143,21 @@ namespace Planet.Tests {
 		{
 			const string Modal = "UI Root/ModalWindowsPanel", Rent = "UI Root/Game/HUD/RentChunk", Menu = "UI Root/Game/Windows/GameMenu/Content/";
 			const string List = "UI Root/Game/Windows/RentedChunksListWindow/Background/ItemsList/ScrollView";
-			const string Join = "wait 300 " + Modal + "/DailyBonusWindow\ntap " + Modal + "/DailyBonusWindow/NegativeButton\nwait 30\n" +
-				"tap UI Root/MainMenu/MainMenu/Select/List/Items/2\nwait 600 UI Root/Game/HUD/TopButtons/MenuButton\ntap UI Root/Game/HUD/TopButtons/MenuButton\n";
+			const string Bonus = "tap " + Modal + "/DailyBonusWindow/NegativeButton\nwait 30\n";
+			const string Join = "tap UI Root/MainMenu/MainMenu/Select/List/Items/2\n" + PlayerRunner.WorldLoaded + "tap UI Root/Game/HUD/TopButtons/MenuButton\n";
 			using (var server = new StandInServer ()) {
 				string data = PlayerRunner.NewDataDir ();
-				PlayerRunner.Run (data, server.SelectServer + Join + "wait 100 " + Menu + "3.BuyChunkButton\ntap " + Menu + "3.BuyChunkButton\n" +
-					"wait 100 " + Rent + "/Buttons/ChunkButton\ntap " + Rent + "/Buttons/ChunkButton#1\ntap " + Rent + "/RentButton\n" +
-					"wait 100 " + Modal + "/SliderWindow\nset " + Modal + "/SliderWindow/TextInput 5\ntap " + Modal + "/SliderWindow/PositiveButton\n" +
-					"wait 100 " + Modal + "/DialogWindow\ntap " + Modal + "/DialogWindow/NegativeButton\ntap " + Rent + "/ChunkListButton\n" +
-					"wait 100 " + List + "/0\ntap " + List + "/0/ChangeTitleButton\nwait 100 " + Modal + "/InputWindow\n" +
+				PlayerRunner.Run (data, server.SelectServer + Bonus + Join + "wait 900 " + Menu + "3.BuyChunkButton\ntap " + Menu + "3.BuyChunkButton\n" +
+					"wait 900 " + Rent + "/Buttons/ChunkButton\ntap " + Rent + "/Buttons/ChunkButton#1\ntap " + Rent + "/RentButton\n" +
+					"wait 900 " + Modal + "/SliderWindow\nset " + Modal + "/SliderWindow/TextInput 5\ntap " + Modal + "/SliderWindow/PositiveButton\n" +
+					"wait 900 " + Modal + "/DialogWindow\ntap " + Modal + "/DialogWindow/NegativeButton\ntap " + Rent + "/ChunkListButton\n" +
+					"wait 900 " + List + "/0\ntap " + List + "/0/ChangeTitleButton\nwait 900 " + Modal + "/InputWindow\n" +
 					"type \"" + Modal + "/InputWindow/TextInput\" My Chunk\ntap " + Modal + "/InputWindow/PositiveButton\nwait 30\n", "--development");
-				string output = PlayerRunner.Run (data, server.SelectServer + Join + "wait 100 " + Menu + "2.RentedChunksButton\n" +
-					"tap " + Menu + "2.RentedChunksButton\nwait 100 " + List + "/0\nshow " + List, "--development");
+				// The second login brings up the first-time setup, the gender and age prompt over the options.
+				string output = PlayerRunner.Run (data, server.SelectServer + Bonus + "tap " + Modal + "/GenderAgeSelectionWindow/NegativeButton\n" +
+					"wait 900 UI Root/Shared/Options/BackButton\ntap UI Root/Shared/Options/BackButton\nwait 900 UI Root/MainMenu/MainMenu\nwait 30\n" +
+					Join + "wait 900 " + Menu + "2.RentedChunksButton\n" +
+					"tap " + Menu + "2.RentedChunksButton\nwait 900 " + List + "/0\nshow " + List, "--development");
 
 				Assert.Contains ("> SET_CHUNK_TITLE_SUCCEEDED_EVENT", server.Output);
 				Assert.Contains ("Label [UILabel text=\"My Chunk\"]", output);
