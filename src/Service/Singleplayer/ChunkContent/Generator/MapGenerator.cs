@@ -94,10 +94,10 @@ namespace Planet.Service.Singleplayer.ChunkContent.Generator
             lock (_lockObj)
             {
                 // A 10 by 10 grid at quarter scale starting 2 cells out, used as terrain input; it
-                // is then replaced by the full 16 by 16 biome grid.
+                // is then replaced by the 16 by 16 biome grid of the full-scale layer.
                 chunkBiome = _biomeLayer.GetInts(position.X*4 - 2, position.Z*4 - 2, 10, 10);
                 _generator.GenerateTerrain(position, _mapSeedHolder.Seed, chunkPrimer, chunkBiome);
-                chunkBiome = _biomeLayer.GetInts(position.X*16, position.Z*16, 16, 16);
+                chunkBiome = _genLayer[1].GetInts(position.X*16, position.Z*16, 16, 16);
                 _generator.ReplaceBiomeBlocks(position, _mapSeedHolder.Seed, chunkPrimer, chunkBiome);
             }
 
@@ -248,12 +248,12 @@ namespace Planet.Service.Singleplayer.ChunkContent.Generator
         /// </summary>
         private Vector3i? FindBiomePosition(int x, int z, int range, System.Random random)
         {
-            // Shift binds looser than minus, so this is (x - range) >> 2, a quarter-scale
-            // coordinate; range 512 gives -128..128 and chunks -8..7.
-            int minX = x - range >> 2;
-            int minZ = z - range >> 2;
-            int maxX = x + range >> 2;
-            int maxZ = z + range >> 2;
+            // Block coordinates, as the full-scale grid reads them: range 512 gives -512..512 and
+            // chunks -32..31.
+            int minX = x - range;
+            int minZ = z - range;
+            int maxX = x + range;
+            int maxZ = z + range;
             Vector3i? result = default(Vector3i?);
             int count = 0;
 
@@ -266,7 +266,7 @@ namespace Planet.Service.Singleplayer.ChunkContent.Generator
             {
                 for (int chuckX = chuckXFrom; chuckX < chuckXTo; chuckX++)
                 {
-                    int[] chunkBiome = _biomeLayer.GetInts(chuckX * 16, chuckZ * 16, 16, 16);
+                    int[] chunkBiome = _genLayer[1].GetInts(chuckX * 16, chuckZ * 16, 16, 16);
                     int posX = chuckX * 16 + 16 - 1;
                     int posZ = chuckZ * 16 + 16 - 1;
                     // Index 255 is the last cell of the 16 by 16 grid.
