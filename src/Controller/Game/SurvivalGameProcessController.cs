@@ -159,13 +159,16 @@ namespace Planet.Controller.Game
         }
 
         /// <summary>
-        /// The join answer carries the survival player: its inventory and hotbar set up the
-        /// player's inventory and its dig speed the base of dig times, before the base join
+        /// The join answer carries the survival player: its inventory, hotbar and hand slot set up
+        /// the player's inventory and its dig speed the base of dig times, before the base join
         /// handling, and its state shows on the HUD.
         /// </summary>
         protected override void ProcessEventServiceOnJoinMapSucceeded(pPlayer playerInfo, long tick)
         {
             InitializePlayerInventory(playerInfo.inventory, playerInfo.hotbar);
+            // The hand slot is picked as a hotbar click picks it; the item goes to the hand when
+            // the player is set up after the first chunks.
+            PlayerController.InventoryController.SetCurrentInventorySlot(playerInfo.hand_slot, true);
             PlayerController.BaseDigSpeed = playerInfo.dig_speed;
             base.ProcessEventServiceOnJoinMapSucceeded(playerInfo, tick);
             ProcessEventServiceOnMyPlayerUpdated(playerInfo);
@@ -182,11 +185,13 @@ namespace Planet.Controller.Game
         }
 
         /// <summary>
-        /// A world saved with the player dead offers the respawn once the HUD is up.
+        /// The hotbar frames the hand slot once the HUD is up. A world saved with the player dead
+        /// offers the respawn.
         /// </summary>
         protected override void HUDControllerOnReady()
         {
             base.HUDControllerOnReady();
+            HUDController.UpdateHotBar(PlayerController.CurrentItemSlot, true);
             if (!PlayerController.IsAlive)
             {
                 PlayerController.Die();

@@ -185,14 +185,16 @@ namespace Planet.Model.Singleplayer.Entity.Player
             DefaultSpawnPosition = new Vector3(x, y, z);
 
             // Contains takes a path with a leading slash while Get takes the plain name.
-            if (entityTag.Contains<NbtInt>("/SelectedItemSlot"))
-            {
-                SingleplayerInventory.CurrentInventorySlot = entityTag.Get<NbtInt>("SelectedItemSlot").Value;
-            }
             if (entityTag.Contains<NbtList>("/Inventory"))
             {
                 var inventoryTag = entityTag.Get<NbtList>("Inventory");
                 SingleplayerInventory.ReadFromNbtFile(inventoryTag);
+            }
+            // Read after the inventory, which resets the hot bar, and picked as a hot bar click
+            // picks it, so the hot bar keeps its order.
+            if (entityTag.Contains<NbtInt>("/SelectedItemSlot"))
+            {
+                SingleplayerInventory.InventoryController.SetCurrentInventorySlot(entityTag.Get<NbtInt>("SelectedItemSlot").Value, true);
             }
         }
 
