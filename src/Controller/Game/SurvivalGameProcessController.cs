@@ -61,6 +61,8 @@ namespace Planet.Controller.Game
         private ISurvivalHUDController _hudController;
         private ITileEntity _openedTileEntity;
         private bool _respawning;
+        // The item types this player dropped offline whose items have not come yet.
+        private readonly List<int> _offlineDrops = new List<int>();
 
         public SurvivalGameProcessController(IProcessEventService processEventService, IProcessActionService processActionService,
             IEntityPoolService entityPoolService, IEnvironmentController environmentController,
@@ -130,6 +132,7 @@ namespace Planet.Controller.Game
             ProcessEventService.CraftingSucceeded += ProcessEventServiceOnCraftingSucceeded;
             ProcessEventService.InventoryUpdated += ProcessEventServiceOnInventoryUpdated;
             ProcessEventService.ItemPickUpFailed += ProcessEventServiceOnItemPickUpFailed;
+            ProcessEventService.MapEntityUpdated += ProcessEventServiceOnMapEntityUpdated;
             ToolsService.TimeController.Tick += PickUpDroppableItems;
             _craftRecipesService.CraftRecipe += CraftRecipesServiceOnCraftRecipe;
         }
@@ -306,6 +309,7 @@ namespace Planet.Controller.Game
             ProcessEventService.CraftingSucceeded -= ProcessEventServiceOnCraftingSucceeded;
             ProcessEventService.InventoryUpdated -= ProcessEventServiceOnInventoryUpdated;
             ProcessEventService.ItemPickUpFailed -= ProcessEventServiceOnItemPickUpFailed;
+            ProcessEventService.MapEntityUpdated -= ProcessEventServiceOnMapEntityUpdated;
             ToolsService.TimeController.Tick -= PickUpDroppableItems;
             _craftRecipesService.CraftRecipe -= CraftRecipesServiceOnCraftRecipe;
         }
@@ -341,6 +345,22 @@ namespace Planet.Controller.Game
                 HUDController.AddSystemMessage(LangResources.Messages.PickUpInventoryIsFullWarning, SystemMessagesType.Warning);
             }
             ((ISurvivalEntityPoolService) EntityPoolService).DelayedUnlockItemPickup(entityId);
+        }
+
+        /// <summary>
+        /// An item with no thrower, of a type this player dropped offline, is that drop: it is
+        /// locked for pick-up as the item pool locks a signed-in player's drop.
+        /// </summary>
+        private void ProcessEventServiceOnMapEntityUpdated(pMapEntityUpdatedEvent @event)
+        {
+            pItemEntity item = @event.entity.item_entity;
+            if (item == null || @event.source_entity_id != 0 || !_offlineDrops.Remove(item.item_stack.item.type))
+            {
+                return;
+            }
+            var entityPoolService = (ISurvivalEntityPoolService) EntityPoolService;
+            entityPoolService.DropItemsLockedForPickUp.Add(@event.entity.entity_id);
+            entityPoolService.DelayedUnlockItemPickup(@event.entity.entity_id);
         }
 
         /// <summary>
@@ -515,6 +535,12 @@ namespace Planet.Controller.Game
 
         private void HUDControllerOnDropItem(ItemStack itemStack, int slot)
         {
+            // Offline the player's id is 0, which the drop's item gives as its thrower and the
+            // item pool takes for none, so the pool locks nothing.
+            if (PlayerController.Id == 0)
+            {
+                _offlineDrops.Add(itemStack.Item.Id);
+            }
             ProcessActionService.DropItemAction(slot, itemStack.StackSize);
         }
 
