@@ -8,10 +8,13 @@ namespace Planet.Tests {
 		const string Toolbox = "UI Root/Game/Toolbox";
 		const string Craft = Toolbox + "/CraftWindow/BackgroundInner";
 		const string Slot = Toolbox + "/Hotbar/InnerBackground/0000";
+		const string Inventory = Toolbox + "/SurvivalInventoryWindow/BackgroundInner/Palette/Panel/Grid";
 
 		// Crafting: a survival world saved with one oak log in the first hotbar slot. An empty hotbar slot can be
 		// picked, the inventory's craft window fills its recipe list again when it opens a second time, the planks
-		// recipe takes the log and gives four planks, and asked again with no log left it gives nothing.
+		// recipe takes the log and gives four planks, and asked again with no log left it gives nothing. A long press on
+		// the planks' slot of the inventory window drops them: the slot is empty, and the planks do not come back while
+		// their pick-up lock lasts.
 		[Fact]
 		public void A_log_crafts_into_four_planks_and_no_log_crafts_nothing ()
 		{
@@ -40,7 +43,11 @@ namespace Planet.Tests {
 				"tap " + Craft + "/CraftButton\nwait 10\n" +
 				"show " + Slot + "\n" +
 				"tap " + Craft + "/CraftButton\nwait 10\n" +
-				"show " + Slot);
+				"show " + Slot + "\n" +
+				"tap " + Craft + "/TopStrip/CloseButton\nwait 30 " + Toolbox + "/Hotbar/InnerBackground/ShowInventoryButton\n" +
+				"tap " + Toolbox + "/Hotbar/InnerBackground/ShowInventoryButton\nwait 30 " + Inventory + "/Slot0/BackgroundSprite\n" +
+				"press " + Inventory + "/Slot0/BackgroundSprite 150\nwait 10 " + Inventory + "/Slot0\n" +
+				"show " + Inventory + "/Slot0");
 
 			// The slot's icon is a cell of Atlases/Blocks.txt: tree_side (0.9375, 0.375) a log's, wood (0.25, 0.40625) planks'.
 			string[] slot = output.Replace ("\r", "").Split (new[] { Slot + "\n" }, System.StringSplitOptions.None);
@@ -54,6 +61,10 @@ namespace Planet.Tests {
 				Assert.Contains ("uv=(x:0.25, y:0.41,", crafted);
 				Assert.Contains ("CountLabel [UILabel text=\"4\"]", crafted);
 			}
+			string[] dropped = output.Replace ("\r", "").Split (new[] { Inventory + "/Slot0\n" }, System.StringSplitOptions.None);
+			Assert.Equal (2, dropped.Length);
+			Assert.DoesNotMatch ("uv=\\(x:0.25, y:0.41,[^)]*\\)\\]", dropped[1]);
+			Assert.DoesNotContain ("CountLabel [UILabel text=\"4\"]", dropped[1]);
 		}
 	}
 }

@@ -45,6 +45,16 @@ namespace Planet.Tests {
 			PlayerRunner.Run (data, PlayerRunner.NewWorld (4) + "wait 200\n" + SurvivalJobTests.LeaveWorld);
 			string world = Path.Combine (data, "Saved", "Survival", "Alpha");
 			var before = GroundHeights (world);
+			// The new world's player stands on land: the first block under the feet is not water.
+			var level = new NbtFileProcessor ();
+			using (var stream = File.OpenRead (Path.Combine (world, "level.dat")))
+				level.LoadFile (stream, true, Vector2i.Zero);
+			var feet = level.NbtFiles[Vector2i.Zero].Query<NbtList> ("//Data/Player/Pos").Tags;
+			int x = (int) System.Math.Floor (((NbtFloat) feet[0]).Value), y = (int) ((NbtFloat) feet[1]).Value;
+			int z = (int) System.Math.Floor (((NbtFloat) feet[2]).Value);
+			while (BlockAt (world, x, y, z) == 0)
+				y--;
+			Assert.True (BlockAt (world, x, y, z) != 8 && BlockAt (world, x, y, z) != 9, "water under the player at " + x + "," + y + "," + z);
 			foreach (string region in Directory.GetFiles (Path.Combine (world, "region")))
 				File.Delete (region);
 			File.Delete (Path.Combine (world, "saved.chk"));
