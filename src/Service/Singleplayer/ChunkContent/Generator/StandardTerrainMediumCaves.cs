@@ -284,10 +284,11 @@ namespace Planet.Service.Singleplayer.ChunkContent.Generator
 			{
 				for (int j = 0; j < 16; ++j)
 				{
-					IBiomeGenBase biomegenbase = _biomeLibrary.BiomesList[biomes[j + (i * 16)]];
+					// The biome grid and the depth noise run x first, so column (i, j) is at j * 16 + i.
+					IBiomeGenBase biomegenbase = _biomeLibrary.BiomesList[biomes[i + (j * 16)]];
 					// The height map is computed right after the biome changes each column, so it
 					// sees the final surface blocks.
-					biomegenbase.GenTerrainBlocks(rand, chunkContent, position.X * 16 + i, position.Z * 16 + j, _surfaceDepthBuffer[j + (i * 16)]);
+					biomegenbase.GenTerrainBlocks(rand, chunkContent, position.X * 16 + i, position.Z * 16 + j, _surfaceDepthBuffer[i + (j * 16)]);
 					CalculateHeightMap(i, j, chunkContent);
 				}
 			}
