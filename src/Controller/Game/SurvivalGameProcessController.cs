@@ -61,6 +61,8 @@ namespace Planet.Controller.Game
         private ISurvivalHUDController _hudController;
         private ITileEntity _openedTileEntity;
         private bool _respawning;
+        // The item types this player dropped offline whose items have not come yet.
+        private readonly List<int> _offlineDrops = new List<int>();
 
         public SurvivalGameProcessController(IProcessEventService processEventService, IProcessActionService processActionService,
             IEntityPoolService entityPoolService, IEnvironmentController environmentController,
@@ -130,6 +132,7 @@ namespace Planet.Controller.Game
             ProcessEventService.CraftingSucceeded += ProcessEventServiceOnCraftingSucceeded;
             ProcessEventService.InventoryUpdated += ProcessEventServiceOnInventoryUpdated;
             ProcessEventService.ItemPickUpFailed += ProcessEventServiceOnItemPickUpFailed;
+            ProcessEventService.MapEntityUpdated += ProcessEventServiceOnMapEntityUpdated;
             ToolsService.TimeController.Tick += PickUpDroppableItems;
             _craftRecipesService.CraftRecipe += CraftRecipesServiceOnCraftRecipe;
         }
@@ -159,13 +162,16 @@ namespace Planet.Controller.Game
         }
 
         /// <summary>
-        /// The join answer carries the survival player: its inventory and hotbar set up the
-        /// player's inventory and its dig speed the base of dig times, before the base join
+        /// The join answer carries the survival player: its inventory, hotbar and hand slot set up
+        /// the player's inventory and its dig speed the base of dig times, before the base join
         /// handling, and its state shows on the HUD.
         /// </summary>
         protected override void ProcessEventServiceOnJoinMapSucceeded(pPlayer playerInfo, long tick)
         {
             InitializePlayerInventory(playerInfo.inventory, playerInfo.hotbar);
+            // The hand slot is picked as a hotbar click picks it; the item goes to the hand when
+            // the player is set up after the first chunks.
+            PlayerController.InventoryController.SetCurrentInventorySlot(playerInfo.hand_slot, true);
             PlayerController.BaseDigSpeed = playerInfo.dig_speed;
             base.ProcessEventServiceOnJoinMapSucceeded(playerInfo, tick);
             ProcessEventServiceOnMyPlayerUpdated(playerInfo);
@@ -182,11 +188,13 @@ namespace Planet.Controller.Game
         }
 
         /// <summary>
-        /// A world saved with the player dead offers the respawn once the HUD is up.
+        /// The hotbar frames the hand slot once the HUD is up. A world saved with the player dead
+        /// offers the respawn.
         /// </summary>
         protected override void HUDControllerOnReady()
         {
             base.HUDControllerOnReady();
+            HUDController.UpdateHotBar(PlayerController.CurrentItemSlot, true);
             if (!PlayerController.IsAlive)
             {
                 PlayerController.Die();
@@ -301,6 +309,7 @@ namespace Planet.Controller.Game
             ProcessEventService.CraftingSucceeded -= ProcessEventServiceOnCraftingSucceeded;
             ProcessEventService.InventoryUpdated -= ProcessEventServiceOnInventoryUpdated;
             ProcessEventService.ItemPickUpFailed -= ProcessEventServiceOnItemPickUpFailed;
+            ProcessEventService.MapEntityUpdated -= ProcessEventServiceOnMapEntityUpdated;
             ToolsService.TimeController.Tick -= PickUpDroppableItems;
             _craftRecipesService.CraftRecipe -= CraftRecipesServiceOnCraftRecipe;
         }
@@ -336,6 +345,22 @@ namespace Planet.Controller.Game
                 HUDController.AddSystemMessage(LangResources.Messages.PickUpInventoryIsFullWarning, SystemMessagesType.Warning);
             }
             ((ISurvivalEntityPoolService) EntityPoolService).DelayedUnlockItemPickup(entityId);
+        }
+
+        /// <summary>
+        /// An item with no thrower, of a type this player dropped offline, is that drop: it is
+        /// locked for pick-up as the item pool locks a signed-in player's drop.
+        /// </summary>
+        private void ProcessEventServiceOnMapEntityUpdated(pMapEntityUpdatedEvent @event)
+        {
+            pItemEntity item = @event.entity.item_entity;
+            if (item == null || @event.source_entity_id != 0 || !_offlineDrops.Remove(item.item_stack.item.type))
+            {
+                return;
+            }
+            var entityPoolService = (ISurvivalEntityPoolService) EntityPoolService;
+            entityPoolService.DropItemsLockedForPickUp.Add(@event.entity.entity_id);
+            entityPoolService.DelayedUnlockItemPickup(@event.entity.entity_id);
         }
 
         /// <summary>
@@ -510,6 +535,12 @@ namespace Planet.Controller.Game
 
         private void HUDControllerOnDropItem(ItemStack itemStack, int slot)
         {
+            // Offline the player's id is 0, which the drop's item gives as its thrower and the
+            // item pool takes for none, so the pool locks nothing.
+            if (PlayerController.Id == 0)
+            {
+                _offlineDrops.Add(itemStack.Item.Id);
+            }
             ProcessActionService.DropItemAction(slot, itemStack.StackSize);
         }
 
