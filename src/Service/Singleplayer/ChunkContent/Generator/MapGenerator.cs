@@ -264,15 +264,13 @@ namespace Planet.Service.Singleplayer.ChunkContent.Generator
 
             for (int chuckZ = chuckZFrom; chuckZ < chuckZTo; chuckZ++)
             {
-                // One read for each row of chunks, along the row of their far corners, rather
-                // than one for each chunk: a layer gives a cell the same value whatever area it is
-                // read in, and most of a read's cost does not grow with its area.
-                int[] cornerRow = _genLayer[1].GetInts(chuckXFrom * 16, chuckZ * 16 + 16 - 1, (chuckXTo - chuckXFrom) * 16, 1);
                 for (int chuckX = chuckXFrom; chuckX < chuckXTo; chuckX++)
                 {
+                    int[] chunkBiome = _genLayer[1].GetInts(chuckX * 16, chuckZ * 16, 16, 16);
                     int posX = chuckX * 16 + 16 - 1;
                     int posZ = chuckZ * 16 + 16 - 1;
-                    byte biomeId = _biomeLibrary.BiomesList[cornerRow[posX - chuckXFrom * 16]].BiomeId; //Get biome from right top corner of chunk
+                    // Index 255 is the last cell of the 16 by 16 grid.
+                    byte biomeId = _biomeLibrary.BiomesList[chunkBiome[255]].BiomeId; //Get biome from right top corner of chunk
 
                     if (_biomeLibrary.BiomesToSpawn.Contains(biomeId))
                     {
