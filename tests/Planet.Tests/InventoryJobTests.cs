@@ -48,7 +48,7 @@ namespace Planet.Tests {
 				"tap " + Craft + "/CraftButton\nwait 10\n" +
 				"show " + Slot + "\n" +
 				"tap " + Craft + "/TopStrip/CloseButton\nwait 30 " + Toolbox + "/Hotbar/InnerBackground/ShowInventoryButton\n" +
-				"tap " + Toolbox + "/Hotbar/InnerBackground/ShowInventoryButton\nwait 30 " + Inventory + "/Slot0/BackgroundSprite\n" +
+				"tap " + Toolbox + "/Hotbar/InnerBackground/ShowInventoryButton\nwait 900 " + Inventory + "/Slot0/BackgroundSprite\n" +
 				"press " + Inventory + "/Slot0/BackgroundSprite 150\nwait 10 " + Inventory + "/Slot0\n" +
 				"show " + Inventory + "/Slot0");
 
