@@ -119,8 +119,8 @@ namespace Planet.Tests {
 		}
 
 		// Respawn: a world saved with the player dead (Health 0) offers the respawn when it is loaded; after Yes the
-		// player is back at full life and walks. A new world's spawn is at the north edge of a chunk, so the steps
-		// forward take the player into the next chunk, which the HUD shows.
+		// player is back at full life and walks: five seconds of steps forward, more than a chunk's width, take the
+		// player into the next chunk, which the HUD shows.
 		[Fact]
 		public void After_death_and_Yes_the_player_walks ()
 		{
@@ -136,7 +136,7 @@ namespace Planet.Tests {
 				"wait 60\n" +
 				"show UI Root/Game/HUD/LivesStats\n" +
 				"show UI Root/Game/HUD/PositionInfo/Position\n" +
-				"press UI Root/Game/Joystick/Buttons/2.ForwardButton 60\n" +
+				"press UI Root/Game/Joystick/Buttons/2.ForwardButton 150\n" +
 				"wait 10\n" +
 				"show UI Root/Game/HUD/PositionInfo/Position");
 
