@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Globalization;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Text;
 using System.Threading;
 using UnityEngine;
@@ -65,10 +66,17 @@ namespace Player {
 			}
 			EngineLoop.Shutdown ();
 			Console.Out.Flush ();
-			// The game's own worker threads must not keep the process alive.
+			Console.Error.Flush ();
+			// The game's own worker threads must not keep the process alive, nor hold up its end: under Mono the
+			// runtime's shutdown can wait for ever on a worker caught in a lock, so there the process ends at once.
+			if (Environment.OSVersion.Platform == PlatformID.Unix)
+				_exit (0);
 			Environment.Exit (0);
 			return 0;
 		}
+
+		[DllImport ("libc")]
+		static extern void _exit (int status);
 
 		static void ReadInput ()
 		{

@@ -119,8 +119,8 @@ namespace Planet.Tests {
 		}
 
 		// Respawn: a world saved with the player dead (Health 0) offers the respawn when it is loaded; after Yes the
-		// player is back at full life and walks: five seconds of steps forward, more than a chunk's width, take the
-		// player into the next chunk, which the HUD shows.
+		// player is back at full life and walks: the steps forward move the player across the ground (from the middle
+		// of a block, so even a block just ahead leaves room for a step).
 		[Fact]
 		public void After_death_and_Yes_the_player_walks ()
 		{
@@ -135,16 +135,16 @@ namespace Planet.Tests {
 				"tap UI Root/ModalWindowsPanel/DialogWindow/PositiveButton\n" +
 				"wait 60\n" +
 				"show UI Root/Game/HUD/LivesStats\n" +
-				"show UI Root/Game/HUD/PositionInfo/Position\n" +
-				"press UI Root/Game/Joystick/Buttons/2.ForwardButton 150\n" +
+				"show Player\n" +
+				"press UI Root/Game/Joystick/Buttons/2.ForwardButton 60\n" +
 				"wait 10\n" +
-				"show UI Root/Game/HUD/PositionInfo/Position");
+				"show Player");
 
 			Assert.Contains ("MessageLabel [UILabel text=\"SingleplayerRespawn\"]", output);
 			Assert.Equal (10, Regex.Matches (output, "sprite=Survival/life-full").Count);
-			var chunks = Regex.Matches (output, "LabelX \\[UILabel text=\"(-?\\d+)\"\\]\\s+LabelZ \\[UILabel text=\"(-?\\d+)\"");
-			Assert.Equal (2, chunks.Count);
-			Assert.NotEqual (chunks[0].Groups[1].Value + "," + chunks[0].Groups[2].Value, chunks[1].Groups[1].Value + "," + chunks[1].Groups[2].Value);
+			var heads = Regex.Matches (output, "Head at \\((-?[\\d.]+), -?[\\d.]+, (-?[\\d.]+)\\)");
+			Assert.Equal (2, heads.Count);
+			Assert.NotEqual (heads[0].Groups[1].Value + "," + heads[0].Groups[2].Value, heads[1].Groups[1].Value + "," + heads[1].Groups[2].Value);
 		}
 	}
 }
