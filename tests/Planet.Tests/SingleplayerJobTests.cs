@@ -118,6 +118,54 @@ namespace Planet.Tests {
 			Assert.Equal (0, BlockAt (world, -17, 72, 63));
 		}
 
+		// Falling sand: in the known survival world with dirt x5 and sand x3 on the hotbar, turned east and looking down,
+		// a tap puts dirt on the grass beside the player; looking up a little, a tap puts sand on the dirt; looking down
+		// again, a held touch digs the dirt (1.1 s by hand, after the touch's 0.3 s hold) and is let go before the fallen
+		// sand is dug too. The sand falls and lands as a block, and the hotbar's sand stays at what placing left: the
+		// falling block's view takes the sand off the map without digging it.
+		[Fact]
+		public void Sand_falls_onto_the_ground_as_a_block_and_the_hotbar_keeps_its_count ()
+		{
+			string data = PlayerRunner.NewDataDir ();
+			string world = SurvivalJobTests.KnownWorld (data, 4);
+			SurvivalJobTests.EditLevel (world, file => {
+				var inventory = file.Query<NbtList> ("//Data/Player/Inventory").Tags;
+				inventory.Clear ();
+				for (byte slot = 0; slot < 2; slot++)
+					inventory.Add (new NbtCompound (null, new List<NbtTag> {
+						new NbtByte ("Slot", slot), new NbtByte ("HotkeySlot", slot), new NbtShort ("Id", (short) (slot == 0 ? 3 : 12)),
+						new NbtByte ("Count", (byte) (slot == 0 ? 5 : 3)), new NbtShort ("Damage", 0)
+					}));
+			});
+
+			// A tap builds 150 ms later, on a timer of the game with no sign on the screen, hence the waits after taps.
+			const string Sand = "UI Root/Game/Toolbox/Hotbar/InnerBackground/0001";
+			string output = PlayerRunner.Run (data, SurvivalJobTests.LoadWorld + PlayerRunner.WorldLoaded +
+				"drag 200 400 650 400 10\n" +
+				"wait 5\n" +
+				"drag 640 450 640 113 10\n" +
+				"wait 5\n" +
+				"touch 640 360 3\n" +
+				"wait 30\n" +
+				"tap " + Sand + "/BackgroundSprite\n" +
+				"drag 640 200 640 340 10\n" +
+				"wait 5\n" +
+				"touch 640 360 3\n" +
+				"wait 30\n" +
+				"show " + Sand + "/CountLabel\n" +
+				"drag 640 340 640 200 10\n" +
+				"wait 5\n" +
+				"touch 640 360 120\n" +
+				// A drop beside the player is picked up within a second, as the dug dirt is.
+				"wait 60\n" +
+				"show " + Sand + "/CountLabel\n" +
+				SurvivalJobTests.LeaveWorld);
+
+			Assert.True (Regex.Matches (output, Regex.Escape (Sand + "/CountLabel [UILabel text=\"2\"]")).Count == 2, output);
+			Assert.Equal (12, BlockAt (world, -16, 72, 63));
+			Assert.Equal (0, BlockAt (world, -16, 73, 63));
+		}
+
 		// Respawn: a world saved with the player dead (Health 0) offers the respawn when it is loaded; after Yes the
 		// player is back at full life and walks: the steps forward move the player across the ground (from the middle
 		// of a block, so even a block just ahead leaves room for a step).

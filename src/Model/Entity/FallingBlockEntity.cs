@@ -34,7 +34,7 @@ namespace Planet.Model.Entity
 		        return null;
 		    }
 
-			block.BreakBlock(Map, _blocksProcessService, Position3I);
+			block.BreakBlock(Map, _blocksProcessService, Position3I, null, false);
 			var blockdata = TDLBlockParser.ExtractData(blockTdl);
 
 			// A mask of 63 turns on all six faces, since the block is drawn alone.
