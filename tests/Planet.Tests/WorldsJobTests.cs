@@ -54,5 +54,22 @@ namespace Planet.Tests {
 			Assert.Contains ("LabelX", second);
 			Assert.Contains ("Direction\n  Label [UILabel text=\"East\"]", second.Replace ("\r", ""));
 		}
+
+		// A loaded world keeps the hotbar slot selected before leaving: in a new creative world the fourth slot is
+		// tapped, and once the world is left and loaded again that slot alone is framed.
+		[Fact]
+		public void A_creative_world_loads_with_the_hotbar_slot_it_was_left_with ()
+		{
+			const string Hotbar = "UI Root/Game/Toolbox/Hotbar/InnerBackground";
+			string data = PlayerRunner.NewDataDir ();
+			PlayerRunner.Run (data, PlayerRunner.NewWorld (5) + "tap " + Hotbar + "/0003/BackgroundSprite\n" + SurvivalJobTests.LeaveWorld);
+
+			string output = PlayerRunner.Run (data, SurvivalJobTests.LoadWorld.Replace ("Items/4", "Items/5") +
+				PlayerRunner.WorldLoaded +
+				"show " + Hotbar);
+
+			var framed = Regex.Matches (output.Replace ("\r", ""), "\n  (\\d{4})\n    FrameSprite \\[UISprite sprite=\\]");
+			Assert.True (framed.Count == 1 && framed[0].Groups[1].Value == "0003", output);
+		}
 	}
 }

@@ -238,6 +238,15 @@ namespace Planet.Controller.Game
             ConnectionManager.Disconnect();
         }
 
+        /// <summary>
+        /// The hotbar frames the hand slot once the HUD is up.
+        /// </summary>
+        protected override void HUDControllerOnReady()
+        {
+            base.HUDControllerOnReady();
+            HUDController.UpdateHotBar(PlayerController.CurrentItemSlot, true);
+        }
+
         protected override void HUDControllerOnStateChanged(bool state)
         {
             base.HUDControllerOnStateChanged(state);
@@ -282,8 +291,11 @@ namespace Planet.Controller.Game
                 AverageFps.StartRecord();
             }
             // The player is set up only after the first chunks are built, using the saved fly
-            // mode. FPS recording starts only for a positive interval.
+            // mode, and keeps the hand slot of the join, which the defaults reset to the first.
+            // FPS recording starts only for a positive interval.
+            var handSlot = PlayerController.CurrentItemSlot;
             PlayerController.Initialize(true);
+            PlayerController.InitializeCurrentItem(handSlot, true);
             PlayerController.FlyModeSet(OptionsService.Options.IsFlying);
 
             base.MapControllerOnInitialBuildChunksCompleted();
@@ -291,9 +303,10 @@ namespace Planet.Controller.Game
 
         protected override void ProcessEventServiceOnJoinMapSucceeded(pPlayer playerInfo, long tick)
         {
-            // Fills the hotbar before the base join handling. Health is set to 20 after it, so the
-            // base value is overwritten.
+            // Fills the hotbar and picks the hand slot, as a hotbar click picks it, before the base
+            // join handling. Health is set to 20 after it, so the base value is overwritten.
             InitializePlayerInventory(null, playerInfo.hotbar);
+            PlayerController.InventoryController.SetCurrentInventorySlot(playerInfo.hand_slot, true);
             base.ProcessEventServiceOnJoinMapSucceeded(playerInfo, tick);
             PlayerController.Health = 20;
         }
