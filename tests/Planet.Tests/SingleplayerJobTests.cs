@@ -11,8 +11,9 @@ namespace Planet.Tests {
 		// The ground height of each column of each chunk the world's region files keep: the highest block of the
 		// terrain (stone, dirt, grass, sand, gravel, sandstone, bedrock, clay, water, ice), under plants. Columns of a
 		// tree or a huge mushroom (logs, leaves, stems, caps) are left out: their trunks take the ground's place. A
-		// chunk's blocks run z first, then y, then x, as in BlockAt.
-		static Dictionary<string, int> GroundHeights (string world)
+		// chunk's blocks run z first, then y, then x, as in BlockAt. Each such column's chunk, x, z and ground block go
+		// to top, where given.
+		static Dictionary<string, int> GroundHeights (string world, System.Action<NbtFile, int, int, byte> top = null)
 		{
 			var ground = new HashSet<int> { 1, 2, 3, 7, 8, 9, 12, 13, 24, 79, 82, 110, 159, 172 };
 			var grown = new HashSet<int> { 17, 18, 99, 100, 161, 162 };
@@ -29,8 +30,10 @@ namespace Planet.Tests {
 							int y = 255;
 							while (y > 0 && !ground.Contains (blocks[z + (y << 4) + (x << 12)]) && !grown.Contains (blocks[z + (y << 4) + (x << 12)]))
 								y--;
-							if (!grown.Contains (blocks[z + (y << 4) + (x << 12)]))
+							if (!grown.Contains (blocks[z + (y << 4) + (x << 12)])) {
 								heights[at + ":" + x + "," + z] = y;
+								top?.Invoke (chunk, x, z, blocks[z + (y << 4) + (x << 12)]);
+							}
 						}
 				}
 			}
@@ -38,24 +41,30 @@ namespace Planet.Tests {
 		}
 
 		// World generation: a world's chunks are made from the world's own seed, so chunks removed from its region
-		// files and made again after loading have the ground they had.
+		// files and made again after loading have the ground they had. The chunks keep the biomes their terrain was made
+		// with: within 3 chunks of the new world's player there is grass, and under 5% of the grass columns keep ocean
+		// (0) or deep ocean (24) as their stored biome (a chunk's Biomes run z first, then x).
 		[Fact]
 		public void A_chunk_removed_from_the_region_file_and_loaded_again_is_the_same ()
 		{
 			string data = PlayerRunner.NewDataDir ();
 			PlayerRunner.Run (data, PlayerRunner.NewWorld (4) + SurvivalJobTests.LeaveWorld);
 			string world = Path.Combine (data, "Saved", "Survival", "Alpha");
-			var before = GroundHeights (world);
-			// The new world's player stands on land: the first block under the feet is not water.
 			var level = new NbtFileProcessor ();
 			using (var stream = File.OpenRead (Path.Combine (world, "level.dat")))
 				level.LoadFile (stream, true, Vector2i.Zero);
 			var feet = level.NbtFiles[Vector2i.Zero].Query<NbtList> ("//Data/Player/Pos").Tags;
-			int x = (int) System.Math.Floor (((NbtFloat) feet[0]).Value), y = (int) ((NbtFloat) feet[1]).Value;
-			int z = (int) System.Math.Floor (((NbtFloat) feet[2]).Value);
-			while (BlockAt (world, x, y, z) == 0)
-				y--;
-			Assert.True (BlockAt (world, x, y, z) != 8 && BlockAt (world, x, y, z) != 9, "water under the player at " + x + "," + y + "," + z);
+			int px = (int) System.Math.Floor (((NbtFloat) feet[0]).Value) >> 4, pz = (int) System.Math.Floor (((NbtFloat) feet[2]).Value) >> 4;
+			int grass = 0, ocean = 0;
+			var before = GroundHeights (world, (chunk, x, z, block) => {
+				if (block != 2 || System.Math.Abs (chunk.Query<NbtInt> ("//Level/xPos").Value - px) > 3 || System.Math.Abs (chunk.Query<NbtInt> ("//Level/zPos").Value - pz) > 3)
+					return;
+				grass++;
+				byte biome = chunk.Query<NbtByteArray> ("//Level/Biomes").Value[x * 16 + z];
+				if (biome == 0 || biome == 24)
+					ocean++;
+			});
+			Assert.True (grass > 0 && ocean * 20 < grass, ocean + " of " + grass + " grass columns keep an ocean biome");
 			foreach (string region in Directory.GetFiles (Path.Combine (world, "region")))
 				File.Delete (region);
 			File.Delete (Path.Combine (world, "saved.chk"));

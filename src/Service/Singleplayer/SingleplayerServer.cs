@@ -5,7 +5,6 @@ using Planet.Controller.Environment;
 using Planet.Controller.Map;
 using Planet.Enums;
 using Planet.Model.Map;
-using Planet.Model.Map.Block;
 using Planet.Model.Map.Item;
 using Planet.Model.Options;
 using Planet.Model.Singleplayer.Entity;
@@ -428,60 +427,17 @@ namespace Planet.Service.Singleplayer
 		}
 
 		/// <summary>
-		/// Stands the player of a new world on the highest block of its spawn column, in the
-		/// middle of the block.
+		/// Stands the player of a new world on top of its spawn column, in the middle of the block;
+		/// the height map counts water, so over a pond or a river the player starts at its surface.
 		/// </summary>
 		private void PutPlayerOnSpawnGround()
 		{
 			MapController.InitialBuildChunksCompleted -= PutPlayerOnSpawnGround;
-			var spawn = DryColumnNear(SingleplayerPlayer.DefaultSpawnPosition);
-			SingleplayerPlayer.DefaultSpawnPosition = spawn;
-			SingleplayerPlayer.SetPosition(new Vector3(spawn.x + 0.5f, GroundHeight(spawn) + 0.5f, spawn.z + 0.5f));
-		}
-
-		/// <summary>
-		/// Where a pond or a river covers the spawn column, the nearest built column within 16
-		/// blocks whose ground is dry takes its place; with none, the spawn column stays.
-		/// </summary>
-		private Vector3 DryColumnNear(Vector3 spawn)
-		{
-			for (int r = 0; r <= 16; r++)
-			{
-				for (int dx = -r; dx <= r; dx++)
-				{
-					for (int dz = -r; dz <= r; dz++)
-					{
-						var column = new Vector3(spawn.x + dx, spawn.y, spawn.z + dz);
-						var voxel = Vector3i.Unity2MapPosition(column);
-						IChunk chunk = Map.GetChunk(Chunk.ToChunkPosition(voxel));
-						if (Math.Max(Math.Abs(dx), Math.Abs(dz)) != r || chunk.IsStub)
-						{
-							continue;
-						}
-						// The height map counts water, so the ground under the feet and the feet's
-						// cell are both looked at.
-						var local = Chunk.ToLocalPosition(voxel);
-						int height = GroundHeight(column);
-						if (!IsWater(chunk.GetBlockData(local.X, height - 1, local.Z).Id) && !IsWater(chunk.GetBlockData(local.X, height, local.Z).Id))
-						{
-							return column;
-						}
-					}
-				}
-			}
-			return spawn;
-		}
-
-		private static bool IsWater(byte id)
-		{
-			return id == BlockFactory.WaterId || id == BlockFactory.StillWaterId;
-		}
-
-		private int GroundHeight(Vector3 column)
-		{
-			var voxel = Vector3i.Unity2MapPosition(column);
+			var spawn = SingleplayerPlayer.DefaultSpawnPosition;
+			var voxel = Vector3i.Unity2MapPosition(spawn);
 			var local = Chunk.ToLocalPosition(voxel);
-			return Map.GetChunk(Chunk.ToChunkPosition(voxel)).HeightMap[local.X][local.Z];
+			var height = Map.GetChunk(Chunk.ToChunkPosition(voxel)).HeightMap[local.X][local.Z];
+			SingleplayerPlayer.SetPosition(new Vector3(spawn.x + 0.5f, height + 0.5f, spawn.z + 0.5f));
 		}
 
 		private void ProcessLeaveMapAction()
