@@ -24,6 +24,10 @@ namespace Server {
 				session.Subscribed.Add (key);
 				SendChunk (session, key);
 			}
+			// The others standing in the player's chunks, as at a join: at a teleport the game forgets the players it
+			// knew and subscribes only the chunks it has not loaded.
+			foreach (Session other in InRoom (session.Room).Where (s => s != session && session.Subscribed.Contains (new ChunkKey (s.Position.chunk_position.x, s.Position.chunk_position.z))))
+				Send (session, new pMessage { type = pMessage.Type.PLAYER_UPDATED_EVENT, player_updated_event = new pPlayerUpdatedEvent { player = PlayerOf (other) } });
 		}
 
 		[On (pMessage.Type.UNSUBSCRIBE_CHUNKS_ACTION)]
