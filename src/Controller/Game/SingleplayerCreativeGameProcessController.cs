@@ -303,10 +303,9 @@ namespace Planet.Controller.Game
 
         protected override void ProcessEventServiceOnJoinMapSucceeded(pPlayer playerInfo, long tick)
         {
-            // Fills the hotbar and picks the hand slot, as a hotbar click picks it, before the base
-            // join handling. Health is set to 20 after it, so the base value is overwritten.
+            // Fills the hotbar before the base join handling. Health is set to 20 after it, so the
+            // base value is overwritten.
             InitializePlayerInventory(null, playerInfo.hotbar);
-            PlayerController.InventoryController.SetCurrentInventorySlot(playerInfo.hand_slot, true);
             base.ProcessEventServiceOnJoinMapSucceeded(playerInfo, tick);
             PlayerController.Health = 20;
         }
