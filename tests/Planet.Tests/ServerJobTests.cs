@@ -113,11 +113,14 @@ namespace Planet.Tests {
 		}
 
 		// Job 19: in the renewable creative world, building on the spawn asks to go elsewhere; its teleport lands on
-		// the nearest free chunk with the HUD back, and the map's home button brings the player back to the spawn.
+		// the nearest free chunk with the HUD back, and the map's home button brings the player back to the spawn. The
+		// map's chunk numbers then take the player to a far chunk and from there to the one beside it.
 		[Fact]
 		public void A_player_teleports_from_the_spawn_to_a_free_chunk_and_home ()
 		{
-			const string Position = "show UI Root/Game/HUD/PositionInfo/PositionLabel\n";
+			const string Position = "show UI Root/Game/HUD/PositionInfo/PositionLabel\n", Map = "UI Root/Game/Windows/MapWindow/Background";
+			Func<int, int, string> toChunk = (x, z) => "tap UI Root/Game/HUD/PositionInfo/Position/Frame\nwait 900 " + Map + "/TeleportButton\n" +
+				"set " + Map + "/XInput " + x + "\nset " + Map + "/ZInput " + z + "\ntap " + Map + "/TeleportButton\n" + PlayerRunner.WorldLoaded;
 			using (var server = new StandInServer ()) {
 				string output = PlayerRunner.Run (PlayerRunner.NewDataDir (), server.SelectServer +
 					"tap UI Root/ModalWindowsPanel/DailyBonusWindow/NegativeButton\n" +
@@ -126,13 +129,16 @@ namespace Planet.Tests {
 					"show UI Root/ModalWindowsPanel/ThreeButtonsDialogWindow/WindowLabel\n" +
 					"tap UI Root/ModalWindowsPanel/ThreeButtonsDialogWindow/NeutralButton\n" + PlayerRunner.WorldLoaded + Position +
 					"tap UI Root/Game/HUD/PositionInfo/Position/Frame\nwait 900 UI Root/Game/Windows/MapWindow/Background/HomeButton\n" +
-					"tap UI Root/Game/Windows/MapWindow/Background/HomeButton\n" + PlayerRunner.WorldLoaded + Position, "--development");
+					"tap UI Root/Game/Windows/MapWindow/Background/HomeButton\n" + PlayerRunner.WorldLoaded + Position +
+					toChunk (-12, 8) + toChunk (-11, 8) + Position, "--development");
 
 				int spawnZone = output.IndexOf ("[UILabel text=\"SpawnZoneBuild\"]");
 				int free = output.IndexOf ("PositionLabel [UILabel text=\"-8, 33, 8", spawnZone + 1);
 				Assert.True (spawnZone >= 0 && free > spawnZone, output);
 				Assert.Contains ("PositionLabel [UILabel text=\"8, 36, 8", output.Substring (free + 1));
-				Assert.Equal (2, Regex.Matches (server.Output, "> TELEPORT_SUCCEEDED_EVENT").Count);
+				// The last position shown, after the second teleport by chunk numbers: chunk -11, 8.
+				Assert.Matches ("^-168, \\d+, 136 ", Regex.Match (output, "PositionLabel \\[UILabel text=\"(.*?)\"", RegexOptions.RightToLeft).Groups[1].Value);
+				Assert.Equal (4, Regex.Matches (server.Output, "> TELEPORT_SUCCEEDED_EVENT").Count);
 			}
 		}
 

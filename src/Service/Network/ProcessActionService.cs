@@ -328,7 +328,7 @@ namespace Planet.Service.Network
 
         public void TeleportAction(Vector2i chunkPosition, bool ignoreTimeLimit = false)
         {
-            Send(_actionFactory.CreateTeleportAction(RemoveOffset(chunkPosition), ignoreTimeLimit));
+            Send(_actionFactory.CreateTeleportAction(chunkPosition, ignoreTimeLimit));
         }
 
         public void UpdateHotbarAction(IEnumerable<int> hotBar)
