@@ -24,8 +24,8 @@ namespace Server {
 				session.Subscribed.Add (key);
 				SendChunk (session, key);
 			}
-			// The others standing in the player's chunks, as at a join: at a teleport the game forgets the players it
-			// knew and subscribes only the chunks it has not loaded.
+			// The others standing in the player's chunks: at a teleport the game forgets the players it knew and
+			// subscribes only the chunks it has not loaded.
 			foreach (Session other in InRoom (session.Room).Where (s => s != session && session.Subscribed.Contains (new ChunkKey (s.Position.chunk_position.x, s.Position.chunk_position.z))))
 				Send (session, new pMessage { type = pMessage.Type.PLAYER_UPDATED_EVENT, player_updated_event = new pPlayerUpdatedEvent { player = PlayerOf (other) } });
 		}
@@ -98,15 +98,22 @@ namespace Server {
 			if (session.Room == null || session.Account == null)
 				return;
 			pPlayerMoveAction action = message.player_move_action;
+			pChunkPosition from = session.Position.chunk_position;
 			session.Position = action.player_position;
-			SendMove (session, action.type, false);
+			SendMove (session, from, action.type, false);
 		}
 
-		void SendMove (Session session, pMovementType type, bool instant)
+		// A player that comes from another chunk into one that another subscribes to is sent to it first, as a
+		// subscription sends it: the game ignores the moves of players it does not know.
+		void SendMove (Session session, pChunkPosition from, pMovementType type, bool instant)
 		{
+			var key = new ChunkKey (session.Position.chunk_position.x, session.Position.chunk_position.z);
 			var move = new pPlayerMoveEvent { user_id = session.Account.Id, player_position = session.Position, type = type, is_instant = instant };
-			foreach (Session other in InRoom (session.Room).Where (s => s != session))
+			foreach (Session other in InRoom (session.Room).Where (s => s != session)) {
+				if (!key.Equals (new ChunkKey (from.x, from.z)) && other.Subscribed.Contains (key))
+					Send (other, new pMessage { type = pMessage.Type.PLAYER_UPDATED_EVENT, player_updated_event = new pPlayerUpdatedEvent { player = PlayerOf (session) } });
 				Send (other, new pMessage { type = pMessage.Type.PLAYER_MOVE_EVENT, player_move_event = move });
+			}
 		}
 
 		[On (pMessage.Type.CHAT_ACTION)]
@@ -170,9 +177,10 @@ namespace Server {
 				Send (session, new pMessage { type = pMessage.Type.TELEPORT_FAILED_EVENT, teleport_failed_event = new pTeleportFailedEvent { error_code = error } });
 				return;
 			}
+			pChunkPosition from = session.Position.chunk_position;
 			session.Position = new pMapPosition { chunk_position = new pChunkPosition { x = target.chunk_position.x, z = target.chunk_position.z }, x = target.x, y = target.y, z = target.z, yaw = target.yaw, pitch = target.pitch };
 			Send (session, new pMessage { type = pMessage.Type.TELEPORT_SUCCEEDED_EVENT, teleport_succeeded_event = new pTeleportSucceededEvent { player_position = session.Position } });
-			SendMove (session, pMovementType.STANDING, true);
+			SendMove (session, from, pMovementType.STANDING, true);
 		}
 
 		static bool OnMap (Room room, int x, int z)
