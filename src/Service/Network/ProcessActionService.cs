@@ -15,7 +15,9 @@ namespace Planet.Service.Network
     /// Builds each player action with the action factory and sends it through the network
     /// service set by InitializeNetworkService. An action is sent only in a game state it allows;
     /// otherwise RequiredGameStateProblem is raised and the action is dropped. Chunk positions
-    /// leave in the server's frame: the local coordinate offset is taken off them.
+    /// leave in the server's frame: the local coordinate offset is taken off them, save for the
+    /// teleport to a chunk and the rented chunks' title and cleanup, whose callers already hand
+    /// them in the server's frame (the map, the rent window, the rented chunks list).
     /// </summary>
     public class ProcessActionService : IProcessActionService
     {
@@ -98,7 +100,7 @@ namespace Planet.Service.Network
 
         public void ChangeRentedChunkTitle(Vector2i position, string title)
         {
-            Send(_actionFactory.CreateChangeRentedChunkTitleAction(RemoveOffset(position), title));
+            Send(_actionFactory.CreateChangeRentedChunkTitleAction(position, title));
         }
 
         public void ChatAction(string message)
@@ -108,7 +110,7 @@ namespace Planet.Service.Network
 
         public void CleanupRentedChunksAction(List<Vector2i> chunkPositions)
         {
-            Send(_actionFactory.CleanupRentedChunksAction(RemoveOffset(chunkPositions)));
+            Send(_actionFactory.CleanupRentedChunksAction(chunkPositions));
         }
 
         public void CloseEntityAction(Vector3i blockPosition, Vector2i chunkPosition)
@@ -328,7 +330,7 @@ namespace Planet.Service.Network
 
         public void TeleportAction(Vector2i chunkPosition, bool ignoreTimeLimit = false)
         {
-            Send(_actionFactory.CreateTeleportAction(RemoveOffset(chunkPosition), ignoreTimeLimit));
+            Send(_actionFactory.CreateTeleportAction(chunkPosition, ignoreTimeLimit));
         }
 
         public void UpdateHotbarAction(IEnumerable<int> hotBar)
