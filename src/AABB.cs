@@ -335,13 +335,13 @@ public class AABB
     {
         AABB bb = this;
 
-        float _x1 = ray.origin.x - bb.MinX * 0.5f;
-        float _y1 = ray.origin.y - bb.MinY * 0.5f;
-        float _z1 = ray.origin.z - bb.MinZ * 0.5f;
+        float _x1 = bb.MinX;
+        float _y1 = bb.MinY;
+        float _z1 = bb.MinZ;
 
-        float _x2 = ray.origin.x + bb.MaxX * 0.5f;
-        float _y2 = ray.origin.y + bb.MaxY * 0.5f;
-        float _z2 = ray.origin.z + bb.MaxZ * 0.5f;
+        float _x2 = bb.MaxX;
+        float _y2 = bb.MaxY;
+        float _z2 = bb.MaxZ;
 
         float io_x = 0f, io_y = 0f, io_z = 0f;
         float is_x = 0f, is_y = 0f, is_z = 0f;
