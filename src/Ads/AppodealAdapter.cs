@@ -95,8 +95,18 @@ namespace Planet.Ads
 
             AppodealAd.Instance().Initialize(FullscreenId, isTestMode, EnabledAdsTypes, gender, age, userId);
 
-            // Handlers are added on every StartSession and are never removed here, so starting a
-            // session twice makes each event fire its handler twice.
+            // Handlers are removed before they are added, so a second session attaches each only once.
+            AppodealAd.Instance().FullscreenLoaded -= OnFullscreenLoaded;
+            AppodealAd.Instance().FullscreenFailedToLoad -= OnFullscreenFailedToLoad;
+            AppodealAd.Instance().FullscreenShown -= OnFullscreenShown;
+            AppodealAd.Instance().FullscreenClosed -= OnFullscreenClosed;
+            AppodealAd.Instance().BannerShown -= OnBannerShown;
+            AppodealAd.Instance().BannerLoaded -= OnBannerLoaded;
+            AppodealAd.Instance().BannerFailedToLoad -= AppodealOnBannerFailedToLoad;
+            AppodealAd.Instance().RewardedShown -= AppodealOnRewardedShown;
+            AppodealAd.Instance().RewardedClosed -= AppodealOnRewardedClosed;
+            AppodealAd.Instance().RewardedFailedToLoad -= AppodealOnFailedToLoad;
+
             AppodealAd.Instance().FullscreenLoaded += OnFullscreenLoaded;
             AppodealAd.Instance().FullscreenFailedToLoad += OnFullscreenFailedToLoad;
             AppodealAd.Instance().FullscreenShown += OnFullscreenShown;

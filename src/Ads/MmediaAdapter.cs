@@ -244,8 +244,18 @@ namespace Planet.Ads
                 ((GameObject) obj).GetComponent<MmediaAdAgent>().interstitialApIdAndroid = FullscreenId;
             }
 
-            // These events are static on MmediaAdAgent. Each StartSession adds the handlers again
-            // without removing the old ones.
+            // These events are static on MmediaAdAgent. Each StartSession removes the old handlers
+            // before adding them again, so each handler is attached only once.
+            MmediaAdAgent.OnReceiveAdInterstitial -= MmediaAdAgentOnOnReceiveAdInterstitial;
+            MmediaAdAgent.OnFailedToReceiveAdInterstitial -= MmediaAdAgentOnOnFailedToReceiveAdInterstitial;
+            MmediaAdAgent.OnPresentScreenInterstitial -= MmediaAdAgentOnShowFullscreenAds;
+            MmediaAdAgent.OnDismissScreenInterstitial -= MmediaAdAgentOnHideFullscreenAds;
+            MmediaAdAgent.OnAdShown -= MmediaAdAgentOnAdShown;
+            MmediaAdAgent.OnReceiveAd -= MmediaAdAgentOnReceiveAd;
+            MmediaAdAgent.OnFailedToReceiveAd -= MmediaAdAgentOnFailedToReceiveAd;
+            MmediaAdAgent.OnPresentScreen -= MmediaAdAgentOnPresentScreen;
+            MmediaAdAgent.OnDismissScreen -= MmediaAdAgentOnDismissScreen;
+
             MmediaAdAgent.OnReceiveAdInterstitial += MmediaAdAgentOnOnReceiveAdInterstitial;
             MmediaAdAgent.OnFailedToReceiveAdInterstitial += MmediaAdAgentOnOnFailedToReceiveAdInterstitial;
             MmediaAdAgent.OnPresentScreenInterstitial += MmediaAdAgentOnShowFullscreenAds;
