@@ -78,7 +78,7 @@ public class AverageFPS : IAverageFPS
         if (_needRecord)
         {
             // Adds instantaneous FPS scaled by timeScale; a paused game adds 0.
-            _accum += Time.timeScale / Time.deltaTime;
+            _accum += Time.deltaTime > 0f ? Time.timeScale / Time.deltaTime : 0f;
 
             ++_frames;
 
