@@ -314,6 +314,7 @@ namespace Planet.Controller.Account
 
         private void NicknameCorrectedDialogWindowControllerOnClosed(WindowButtonType windowButtonType)
         {
+            _windowsService.DialogWindowController.Closed -= NicknameCorrectedDialogWindowControllerOnClosed;
             if (windowButtonType == WindowButtonType.Negative)
             {
                 _mainMenuController.ShowNicknameInputWindow();
