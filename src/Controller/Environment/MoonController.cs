@@ -257,12 +257,14 @@ namespace Planet.Controller.Environment
             }
         }
 
-        /// <summary>
-        /// Full night only moves the moon; scale and alpha stay as Appear left them.
-        /// </summary>
         private void Show(TimeDate time)
         {
             PlaceMoon(time);
+
+            _moon.LocalScale = _defaultScale;
+            var curColor = _moon.MeshRenderer.sharedMaterial.color;
+            curColor.a = 1f;
+            _moon.MeshRenderer.sharedMaterial.color = curColor;
         }
         #endregion
     }

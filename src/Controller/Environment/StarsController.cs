@@ -253,6 +253,9 @@ namespace Planet.Controller.Environment
 
         private void Show(TimeDate time)
         {
+            Color curColor = _starsMaterial.color;
+            curColor.a = 1f;
+            _starsMaterial.color = curColor;
             RotateStars(time);
         }
         #endregion
