@@ -231,7 +231,7 @@ namespace Planet.Controller.Environment
             else if (DayTimePeriod.Contains(now))
             {
                 _sun.SetActive(true);
-                _currentSunState = SunState.Walk;
+                ChangeState(SunState.Walk);
             }
             else if (SunDisappearsTimePeriod.Contains(now))
             {
