@@ -63,11 +63,15 @@ namespace Planet.Controller.Environment
             SunLightService.Enable();
             IsDisableNight = false;
 
-            // A new weather controller is created on every Enable, so the one from an earlier
-            // Enable is not released here.
-            WeatherController = EnvironmentControllersFactory.CreateWeatherController();
-            WeatherController.SetActive(true);
-            WeatherController.WeatherChanged += OnWeatherChanged;
+            // The weather controller is created on the first Enable and reused on later ones.
+            if (WeatherController == null)
+            {
+                WeatherController = EnvironmentControllersFactory.CreateWeatherController();
+                WeatherController.SetActive(true);
+                WeatherController.WeatherChanged += OnWeatherChanged;
+            }
+            else
+                WeatherController.SetActive(true);
         }
 
         public override void Disable()
