@@ -324,9 +324,9 @@ namespace Planet.Controller.Environment
 			if (_weatherState == pWeatherState.NoRaining)
 				return;
 			
-			// The chunk lookup result is used without a null check, so the player's chunk must be
-			// loaded when this runs.
+			// No sound is played while the player's chunk is not loaded, is a stub or is disposed.
 			var chunk = _map.GetChunk(_playerController.ChunkPosition);
+			if (chunk == null || chunk.IsStub || chunk.IsDisposed) return;
 			var localPosition = Chunk.ToLocalPosition(_playerController.Position3I);
 			var precipitationHeight = chunk.PrecipitationHeightMap[localPosition.X][localPosition.Z];
 			var precipitationType = GetPrecipitationTypeForBlock(chunk, precipitationHeight);
