@@ -647,9 +647,9 @@ namespace Planet.Controller.Friendship
 
                 if (_friendshipService.HasUnreadMessages(userInfo.Id))
                 {
-                    // When a user is selected, only that user can get an unread badge here. With
-                    // no selection, every approved friend with unread messages gets one.
-                    if (_itemsListViewModel.SelectedUser != null && userInfo.Id != _itemsListViewModel.SelectedUser.Id)
+                    // When a user is selected, that user's open chat gets no unread badge here.
+                    // Every other approved friend with unread messages gets one.
+                    if (_itemsListViewModel.SelectedUser != null && userInfo.Id == _itemsListViewModel.SelectedUser.Id)
                     {
                         continue;
                     }
