@@ -455,7 +455,7 @@ namespace Planet.Controller.Game
                     {
                         // By the time the one-second delay ends, the map may already be loaded. In
                         // that case no loading ad is shown, so the player is not held back.
-                        if (_allChunksLoaded)
+                        if (_allInitialChunksLoaded)
                         {
                             return;
                         }
@@ -501,6 +501,7 @@ namespace Planet.Controller.Game
             ProcessEventService.PlayerListEvent -= ProcessEventServiceOnPlayerListEvent;
             ProcessEventService.RestoreSessionFailed -= OnRestoreSessionFailed;
             ProcessEventService.RewardActivitySucceeded -= ProcessEventServiceOnRewardActivitySucceeded;
+            ProcessEventService.NotificationMessage -= ProcessEventServiceOnNotificationMessage;
 
             PlayerController.TransformChanged -= PlayerControllerOnTransformChanged;
             PlayerController.CameraPositionChange -= PlayerControllerOnCameraPositionChanged;
