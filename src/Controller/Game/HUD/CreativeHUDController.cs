@@ -495,6 +495,7 @@ namespace Planet.Controller.Game.HUD
         {
             Hide();
             RentedChunksListWindowController.Show(PlayerController.ChunkPosition);
+            RentedChunksListWindowController.Closed -= RentedChunksListWindowControllerOnClosed;
             RentedChunksListWindowController.Closed += RentedChunksListWindowControllerOnClosed;
         }
 
@@ -579,8 +580,9 @@ namespace Planet.Controller.Game.HUD
                 RentChunkWindowController.Show(CentralMapChunkPosition, CurrentChunkPosition, PlayerController.GetCurrentRotationY(), selectedChunks);
             }
 
-            // Subscribes on every display and this handler never unsubscribes, so repeated
-            // displays add further subscriptions.
+            // Subscribes on every display after removing any earlier subscription, so repeated
+            // displays keep a single subscription.
+            RentChunkWindowController.Closed -= RentChunkControllerOnClosed;
             RentChunkWindowController.Closed += RentChunkControllerOnClosed;
         }
 
