@@ -266,8 +266,7 @@ namespace Planet.Controller.Game.HUD
 
         /// <summary>
         /// Clears the control list too, so a later ShowHudBlinking shows nothing until new Blink
-        /// calls. The workbench and craft outline fields are not nulled here, yet their views have
-        /// already been returned.
+        /// calls. Every named outline field is nulled as well.
         /// </summary>
         public void DisposeAllOutline()
         {
@@ -278,11 +277,13 @@ namespace Planet.Controller.Game.HUD
             _outlineViewDict.Clear();
             _inventoryOutline = null;
             _craftButtonCraftWindowOutline = null;
+            _workbenchOutline = null;
+            _craftOutline = null;
         }
 
         /// <summary>
         /// Unlike DisposeAllOutline, keeps _outlineViewDict so the same controls can be highlighted
-        /// again; the named outline fields still point at returned views.
+        /// again; the named outline fields are nulled.
         /// </summary>
         public void HideHudBlinking()
         {
@@ -290,6 +291,10 @@ namespace Planet.Controller.Game.HUD
             for (var i = 0; i < _outlineViewList.Count; i++)
                 _outlineViewFactory.Put(_outlineViewList[i]);
             _outlineViewList.Clear();
+            _inventoryOutline = null;
+            _craftButtonCraftWindowOutline = null;
+            _workbenchOutline = null;
+            _craftOutline = null;
         }
 
         public void Reset()
