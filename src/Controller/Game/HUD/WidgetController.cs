@@ -31,7 +31,10 @@ namespace Planet.Controller.Game.HUD
             {
                 _ready += value;
                 if (_isReady)
+                {
+                    _view.StateChanged -= ViewOnStateChanged;
                     _view.StateChanged += ViewOnStateChanged;
+                }
             }
             remove
             {
