@@ -139,8 +139,9 @@ namespace Planet.Controller.Game.Toolbox
         public void SetOffset(int offset)
         {
             HotbarController.SetOffset(offset);
-            // Subscribes again; once _isReady is set, a later Ready calls OnReady directly, and
-            // that handler stays attached.
+            // Subscribes again, at most once; once _isReady is set, a later Ready calls OnReady
+            // directly, and that handler stays attached.
+            HotbarController.Ready -= HotbarControllerOnReady;
             HotbarController.Ready += HotbarControllerOnReady;
         }
 
