@@ -51,6 +51,7 @@ namespace Planet.Controller.Game.Windows.ListWindows.RentedChunksListWindow
         private Vector2i _position;
         private List<Vector2i> _positionsToRemove;
         private Vector2i _referencePoint;
+        private Vector2i _teleportPosition;
         private long _totalPriceOfSelectedChunks;
 
         public RentedChunksListWindowController(
@@ -121,6 +122,7 @@ namespace Planet.Controller.Game.Windows.ListWindows.RentedChunksListWindow
         public override IList<Uniject.Interface.IReleasable> Release()
         {
             _rentChunkService.Updated -= RentChunkServiceOnUpdated;
+            _windowsService.DialogWindowController.Closed -= TeleportDialogOnClosed;
             _closed = null;
 
             var list = base.Release();
@@ -168,6 +170,8 @@ namespace Planet.Controller.Game.Windows.ListWindows.RentedChunksListWindow
 
         private void RemoveExpiredChunksDialogOnClosed(WindowButtonType windowButtonType)
         {
+            _windowsService.DialogWindowController.Closed -= RemoveExpiredChunksDialogOnClosed;
+
             if (windowButtonType == WindowButtonType.Positive)
             {
                 // Every remove confirmation is reported with the positions captured when the
@@ -248,17 +252,22 @@ namespace Planet.Controller.Game.Windows.ListWindows.RentedChunksListWindow
             
             _windowsService.DialogWindowController.ShowTeleportToChunkDialog(rentedChunk.Position, rentedChunk.Title);
             
-            // This anonymous handler is never removed, so each item click adds one more subscriber
-            // to the shared dialog controller.
-            _windowsService.DialogWindowController.Closed += buttonType =>
-            {
-                if (buttonType == WindowButtonType.Positive)
-                {
-                    base.Close(false);
-                    OnClosed(RentedChunksListWindowActionType.TeleportToChunk, rentedChunk.Position);
-                }
-            };
+            // The handler removes itself when the dialog closes, so each item click triggers it once.
+            _teleportPosition = rentedChunk.Position;
+            _windowsService.DialogWindowController.Closed -= TeleportDialogOnClosed;
+            _windowsService.DialogWindowController.Closed += TeleportDialogOnClosed;
 
+        }
+
+        private void TeleportDialogOnClosed(WindowButtonType buttonType)
+        {
+            _windowsService.DialogWindowController.Closed -= TeleportDialogOnClosed;
+
+            if (buttonType == WindowButtonType.Positive)
+            {
+                base.Close(false);
+                OnClosed(RentedChunksListWindowActionType.TeleportToChunk, _teleportPosition);
+            }
         }
 
         private void ViewOnRemoveRentClicked(List<IRentedChunk> rentedChunks, bool canBeUsed)
