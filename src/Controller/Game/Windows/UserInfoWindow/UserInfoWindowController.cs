@@ -98,7 +98,7 @@ namespace Planet.Controller.Game.Windows.UserInfoWindow
 			_playerName = enemy.Name;
 
 			Texture skinTexture = _skinService.GetSkinTextureBySkinId(enemy.SkinId);
-			string str = string.Format(LangResources.Friendship.UserInfo, enemy.FriendshipStatus.ToLocalizedString());
+			string str = string.Format(LangResources.Friendship.UserInfo, enemy.FriendshipStatus.ToLocalizedString(), "?", "?");
 
 			// Stays null when the enemy has no armor data, and the view receives null.
 			Dictionary<ArmorType, ItemStack> armorDict = null;
