@@ -37,6 +37,9 @@ namespace Planet.Controller.MainMenu.SinglePlayer
         protected IPoolableFactory<ISavedGameListItem> SavedGamePoolableFactory;
         private GameType _gameType;
         private readonly IGameDifficulty _gameDifficulty;
+        private DifficultyType _createdDifficultyType;
+        private ISavedGame _overwrittenSavedGame;
+        private ISavedGameListItem _deletedListItem;
 
         public SingleplayerController(IViewStack viewStack, IAdsToolsController adsToolsController, ISingleplayerView view, INbtFileService nbtFileService, IPoolableFactory<ISavedGameListItem> savedGamePoolableFactory, IWindowsService windowsService, ICreateNewGameController createNewGameController, IGameDifficulty gameDifficulty) : base(viewStack, adsToolsController, view)
         {
@@ -158,13 +161,14 @@ namespace Planet.Controller.MainMenu.SinglePlayer
             }
 
             // Any difficulty other than the localized Normal string becomes Peaceful.
+            _createdDifficultyType = value == LangResources.SinglePlayer.Normal ? DifficultyType.Normal : DifficultyType.Peaceful;
             var savedGame = NbtFileService.CreateSavedGame(worldName, _createdGameType, value == LangResources.SinglePlayer.Normal ? DifficultyType.Normal : DifficultyType.Peaceful);
 
             if (savedGame.Exists)
             {
-                // This lambda is never removed, so it stays attached to the dialog's Closed event
-                // after it runs.
-                _windowsService.DialogWindowController.Closed += t => OverwriteRoomDialogWindowControllerOnClosed(t, savedGame);
+                // The handler removes itself from the dialog's Closed event when it runs.
+                _overwrittenSavedGame = savedGame;
+                _windowsService.DialogWindowController.Closed += OverwriteDialogWindowControllerOnClosedOnce;
                 _windowsService.DialogWindowController.ShowOverwriteSavedGameDialog(worldName);
             }
             else
@@ -190,9 +194,10 @@ namespace Planet.Controller.MainMenu.SinglePlayer
 
                 case SavedGameListItemActionType.Delete:
                     _windowsService.DialogWindowController.ShowDeleteSavedGameDialog();
-                    // Subscribed after the dialog is shown; this lambda is also never
-                    // unsubscribed.
-                    _windowsService.DialogWindowController.Closed += t => DeleteSavedGameDialogWindowControllerOnClosed(t, (ISavedGameListItem) listItem);
+                    // Subscribed after the dialog is shown; the handler removes itself when it
+                    // runs.
+                    _deletedListItem = (ISavedGameListItem) listItem;
+                    _windowsService.DialogWindowController.Closed += DeleteDialogWindowControllerOnClosedOnce;
                     break;
 
                 case SavedGameListItemActionType.UploadOnline:
@@ -201,6 +206,18 @@ namespace Planet.Controller.MainMenu.SinglePlayer
                 default:
                     throw new ArgumentOutOfRangeException("actionType", actionType, null);
             }
+        }
+
+        private void OverwriteDialogWindowControllerOnClosedOnce(WindowButtonType windowButtonType)
+        {
+            _windowsService.DialogWindowController.Closed -= OverwriteDialogWindowControllerOnClosedOnce;
+            OverwriteRoomDialogWindowControllerOnClosed(windowButtonType, _overwrittenSavedGame);
+        }
+
+        private void DeleteDialogWindowControllerOnClosedOnce(WindowButtonType windowButtonType)
+        {
+            _windowsService.DialogWindowController.Closed -= DeleteDialogWindowControllerOnClosedOnce;
+            DeleteSavedGameDialogWindowControllerOnClosed(windowButtonType, _deletedListItem);
         }
 
         private void NotAllowedNewWorldNameMessageWindowOnClosed()
@@ -216,6 +233,7 @@ namespace Planet.Controller.MainMenu.SinglePlayer
                 case WindowButtonType.Positive:
                     // Overwriting deletes the old save before playing.
                     savedGame.Delete();
+                    _gameDifficulty.SetCurrentDifficultyType(_createdDifficultyType);
                     Play(_createdGameType);
                     break;
                 case WindowButtonType.Negative:
