@@ -736,7 +736,8 @@ namespace Planet.Controller
         /// </summary>
         private void UnsubscribeFromReconnectToTheOtherServerEvents()
         {
-            SLogger.LogToReport(SLogger.LogComponents.Network, string.Format("Callback is cleared for mode: {0}",_callbackAfterReconnect.First));
+            SLogger.LogToReport(SLogger.LogComponents.Network, string.Format("Callback is cleared for mode: {0}",
+                _callbackAfterReconnect == null ? null : (object)_callbackAfterReconnect.First));
             _callbackAfterReconnect = null;
 
             _connectionManager.OfflineModeSelected -= ConnectionManagerOnOfflineModeSelected;
@@ -1226,6 +1227,7 @@ namespace Planet.Controller
         public override void Close(bool forcibly = false)
         {
             _unityEventService.Update -= UnityEventServiceOnUpdate;
+            _processEventService.NotificationMessage -= ProcessEventServiceOnNotificationMessage;
             base.Close(forcibly);
         }
 
