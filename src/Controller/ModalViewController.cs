@@ -72,7 +72,7 @@ namespace Planet.Controller
                     {
                         // The modal underneath is reshown before the popped one is hidden, so a
                         // modal is always visible while the stack is not empty.
-                        ModalViewStack.Peek().ShowView();
+                        ModalViewStack.Pop().ShowView();
                     }
                     poppedFromStack.Hide();
                 }
