@@ -167,9 +167,9 @@ namespace Planet.Controller.Shared.Options
 
         private void InputWindowControllerOnClosed(WindowButtonType windowButtonType, string name)
         {
+            _windowsService.InputWindowController.Closed -= InputWindowControllerOnClosed;
             if (windowButtonType != WindowButtonType.Positive)
             {
-                _windowsService.InputWindowController.Closed -= InputWindowControllerOnClosed;
                 return;
             }
 
@@ -204,9 +204,17 @@ namespace Planet.Controller.Shared.Options
 
         private void InputWindowControllerAverageFPSIntervalOnClosed(WindowButtonType windowButtonType, string interval)
         {
+            _windowsService.InputWindowController.Closed -= InputWindowControllerAverageFPSIntervalOnClosed;
+            if (windowButtonType != WindowButtonType.Positive)
+            {
+                return;
+            }
+
             int intervalInt = 0;
-            if (interval != string.Empty)
-                intervalInt = int.Parse(interval);
+            if (!string.IsNullOrEmpty(interval) && !int.TryParse(interval, out intervalInt))
+            {
+                return;
+            }
             _optionsService.SetAverageFPSInterval(intervalInt);
             _view.Initialize(OptionsItemType.All);
         }
@@ -484,6 +492,7 @@ namespace Planet.Controller.Shared.Options
 
         private void ParentalControlRegistrationWindowControllerOnClosed(WindowButtonType windowButtonType, IMultipleInputWindowViewModel model)
         {
+            _windowsService.MultipleInputWindowController.Closed -= ParentalControlRegistrationWindowControllerOnClosed;
             if (windowButtonType == WindowButtonType.Positive)
             {
                 string password1 = model.FirstInputText;
