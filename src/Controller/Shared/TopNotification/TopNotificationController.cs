@@ -106,21 +106,22 @@ namespace Planet.Controller.Shared.TopNotification
 
         private void ViewOnClicked()
         {
-            // Dismiss runs first, but CurrentNotification may already point to the next queued
-            // item, since Notify replaces it.
+            // The clicked item is kept before Dismiss runs, since Notify may replace
+            // CurrentNotification with the next queued item.
+            var clicked = CurrentNotification;
             DismissCurrent();
-            if (CurrentNotification == null)
+            if (clicked == null)
             {
                 return;
             }
 
             // A click is reported only when the notification has both a source and metadata.
-            if (CurrentNotification.Source == TopNotificationSource.None || CurrentNotification.MetaData == null)
+            if (clicked.Source == TopNotificationSource.None || clicked.MetaData == null)
             {
                 return;
             }
 
-            OnClicked(CurrentNotification.Source, CurrentNotification.MetaData);
+            OnClicked(clicked.Source, clicked.MetaData);
         }
 
         private void ViewOnComplete()
