@@ -104,6 +104,7 @@ namespace Planet.Controller.Shared.Windows.DailyBonusWindow
                 var dailyBonusItem = _dailyBonusItemsFactory.Create();
                 // Days are 1-based in list order.
                 dailyBonusItem.Initialize(_view.ItemsTransform, protoItem.quantity, i + 1);
+                dailyBonusItem.Clicked -= ItemOnClicked;
                 dailyBonusItem.Clicked += ItemOnClicked;
                 dailyBonusItems.Add(dailyBonusItem);
             }
