@@ -434,8 +434,11 @@ namespace Planet.Controller.Shared.Windows.DialogWindow
         /// </summary>
         protected virtual void OnClosed(WindowButtonType windowButtonType)
         {
-            _closed?.Invoke(windowButtonType);
-            _closedWithArg?.Invoke(windowButtonType, _arg);
+            var closed = _closed;
+            var closedWithArg = _closedWithArg;
+            var arg = _arg;
+            closed?.Invoke(windowButtonType);
+            closedWithArg?.Invoke(windowButtonType, arg);
         }
     }
 }
