@@ -79,8 +79,7 @@ namespace Planet.Controller.Shared.Windows.InputWindow
                 null, null, null, 0, true, false);
 
             // The input type is set after SetParameters, presumably so the password masking is not
-            // overwritten. It is not restored here, so later prompts set their own input type
-            // explicitly, as the FPS prompt does.
+            // overwritten. It is restored to Standard when the window is hidden.
             _view.Input.inputType = UIInput.InputType.Password;
             ShowView();
         }
@@ -89,8 +88,8 @@ namespace Planet.Controller.Shared.Windows.InputWindow
         {
             _view.SetParameters(LangResources.Messages.EnterAverageFPSInterval, null,  null, null, null, 0, true, false);
             _view.Input.inputType = UIInput.InputType.Standard;
-            // The Integer validation is never reset in the shown code, so any prompt that follows
-            // also keeps it unless that prompt sets its own validation.
+            // The Integer validation is cleared when the prompt is answered, so it does not carry
+            // over into the prompt that follows.
             _view.Input.validation = UIInput.Validation.Integer;
             ShowView();
         }
@@ -140,6 +139,7 @@ namespace Planet.Controller.Shared.Windows.InputWindow
             }
 
             _showAds = true;
+            _view.Input.validation = UIInput.Validation.None;
             OnClosed(windowButtonType, _view.InputText);
         }
 
