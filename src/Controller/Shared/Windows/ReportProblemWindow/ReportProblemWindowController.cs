@@ -80,6 +80,7 @@ namespace Planet.Controller.Shared.Windows.ReportProblemWindow
         /// </summary>
         private void ReportProblemIncorrectEmailDialogClosed(WindowButtonType windowButtonType, object reportData)
         {
+            _windowsService.DialogWindowController.ClosedWithArg -= ReportProblemIncorrectEmailDialogClosed;
             var reportDataCastedObject = reportData as Couple<string, string>;
             switch (windowButtonType)
             {
@@ -134,8 +135,8 @@ namespace Planet.Controller.Shared.Windows.ReportProblemWindow
                     {
                         var coupleToResendData = new Couple<string, string>(email, message);
 
-                        // The ClosedWithArg subscription is never removed in this class, so each
-                        // invalid attempt adds another handler.
+                        // The ClosedWithArg handler removes itself when the warning closes, so
+                        // each invalid attempt has exactly one handler.
                         _windowsService.DialogWindowController.ClosedWithArg += ReportProblemIncorrectEmailDialogClosed;
                         _windowsService.DialogWindowController.ShowReportProblemIncorrectEmailDialog(coupleToResendData);
                     }
