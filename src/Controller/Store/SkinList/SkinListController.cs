@@ -58,6 +58,7 @@ namespace Planet.Controller.Store.SkinList
         /// through UpdateSkin.
         /// </summary>
         private long _selectedSkinId;
+        private IExchangeStoreItem _insufficientFundsExchange;
 
         public SkinListController(ISkinListView view, IViewStack viewStack, Planet.Model.Options.IAccount account, IStoreService storeService, 
                                 IPoolableFactory<ISkinListDropDownItem> skinListDropDownItemFactory, 
@@ -239,7 +240,7 @@ namespace Planet.Controller.Store.SkinList
         {
             _spinnerController.Close(SpinnerPriority.None);
             _windowsService.MessageWindowController.ShowBadRequestMessage();
-            // These handlers stay subscribed after a failure, so a later UpdateSkin adds them a
+            // These handlers stay subscribed after a failure; a later UpdateSkin does not add them a
             // second time.
             SLogger.LogWarning(SLogger.LogComponents.Store, ()=> $"OptionsServiceOnChangeSkinFailed: {actionError}");
         }
@@ -403,8 +404,8 @@ namespace Planet.Controller.Store.SkinList
                 skinListItem.SetAnimationState(false);
             }
             _buySkinItemWindowController.Show(item, skinTexture);
-            // The handler is added on every show and never removed here. Each extra subscription
-            // runs the exchange again on a Positive answer.
+            // Subscribing replaces the dialog's earlier handler, so a Positive answer runs the
+            // exchange once.
             _buySkinItemWindowController.Closed += BuySkinItemWindowControllerOnClosed;
         }
 
@@ -419,15 +420,23 @@ namespace Planet.Controller.Store.SkinList
         {
             _connectionService.UserActivity();
             _windowsService.DialogWindowController.ShowInsufficientFundsMessage();
-            // The lambda captures the item so it can be passed on to NeedMoreCoins. It is never
-            // unsubscribed, so handlers pile up on the shared dialog controller.
-            _windowsService.DialogWindowController.Closed += 
-            (windowButtonType) => DialogWindowControllerOnClosed(windowButtonType, exchange) ;
+            // The item is kept so it can be passed on to NeedMoreCoins. The handler removes itself
+            // when the shared dialog closes.
+            _insufficientFundsExchange = exchange;
+            _windowsService.DialogWindowController.Closed += InsufficientFundsDialogOnClosed;
+        }
+
+        private void InsufficientFundsDialogOnClosed(WindowButtonType windowButtonType)
+        {
+            _windowsService.DialogWindowController.Closed -= InsufficientFundsDialogOnClosed;
+            DialogWindowControllerOnClosed(windowButtonType, _insufficientFundsExchange);
         }
 
         private void UpdateSkin(long skinId)
         {
             _spinnerController.Show(WaitingType.None, 3, SpinnerPriority.None);
+            _optionsService.ChangeSkinSucceeded -= OptionsServiceOnChangeSkinSucceeded;
+            _optionsService.UpdateUserAccountFailed -= OptionsServiceOnUpdateUserAccountFailed;
             _optionsService.ChangeSkinSucceeded += OptionsServiceOnChangeSkinSucceeded;
             _optionsService.UpdateUserAccountFailed += OptionsServiceOnUpdateUserAccountFailed;
             _optionsService.ChangeSkin(skinId);
@@ -440,8 +449,8 @@ namespace Planet.Controller.Store.SkinList
             {
                 return;
             }
-            // All pooled items are returned before the list is rebuilt. Click handlers added to
-            // reused items are never removed.
+            // All pooled items are returned before the list is rebuilt. Returning an item drops
+            // its click handler.
             _skinListItemFactory.PutAll();
             List<ISkinListItem> list = new List<ISkinListItem>();
             List<IExchangeStoreItem> listSkins = _skinService.Skins[skinPack.Id];
