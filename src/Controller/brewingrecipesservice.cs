@@ -108,10 +108,10 @@ namespace Planet.Controller
             // not visited again. Only the potion recipes above get splash versions.
             for (int i = _recipes.Count, x = 0; x < i; x++)
             {
-                // The splash recipe keeps the potion recipe's base and turns its result metadata
-                // into the splash item. For example, base 16 with result 8203 becomes base 16 with
+                // The splash recipe uses the potion recipe's result as its base and turns that
+                // metadata into the splash item. For example, result 8203 becomes base 8203 with
                 // splash result 8203.
-                AddSplashRecipe(_recipes[x].BasePotion.Metadata, _recipes[x].Result.Metadata);
+                AddSplashRecipe(_recipes[x].Result.Metadata, _recipes[x].Result.Metadata);
             }
         }
 
@@ -133,7 +133,7 @@ namespace Planet.Controller
             if (_recipesCache.ContainsKey(key) && _recipesCache[key].Any(recipe => recipe.Ingredients.Contains(basekey)))
             {
                 // Several recipes under one ingredient can share a base. All splash recipes share
-                // ingredient 289, and many of them have base 0. In that case the recipe added
+                // ingredient 289, and some of them have the same base. In that case the recipe added
                 // first wins.
                 BrewingRecipe recipe = _recipesCache[key].First(x => x.Ingredients.Contains(basekey));
                 ItemKey itemKey = recipe.Result;
