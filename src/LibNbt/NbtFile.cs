@@ -124,8 +124,7 @@ namespace LibNbt
             // Any exception the query throws, of any type, gives false.
             try
             {
-                Query<T>(query);
-                return true;
+                return Query<T>(query) != null;
             }
             catch
             {
@@ -143,8 +142,7 @@ namespace LibNbt
             // Any exception the query throws, of any type, gives false.
             try
             {
-                Query(query);
-                return true;
+                return Query(query) != null;
             }
             catch
             {
