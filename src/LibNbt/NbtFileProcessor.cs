@@ -308,7 +308,7 @@ namespace LibNbt
                 var finfo = new FileInfo(fileName);
                 if (finfo.Directory != null && !finfo.Directory.Exists)
                     finfo.Directory.Create();
-                using (var fstream = File.OpenWrite(fileName))
+                using (var fstream = File.Create(fileName))
                 {
                     var buffer = new byte[4096];
                     int read;
@@ -447,6 +447,10 @@ namespace LibNbt
                         offset += read;
                     }
                 }
+            }
+            else
+            {
+                return;
             }
 
             // Write the final result
