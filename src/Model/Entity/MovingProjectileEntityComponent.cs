@@ -232,8 +232,9 @@ namespace Planet.Model.Entity
         /// <param name="ticks">Number of ticks which have passed since the shot.</param>
         public void Shoot(UnityEngine.Vector3 initPos, UnityEngine.Vector3 velocity, float ticks)
         {
-            // Resuming a shot keeps the given position and tick count; _initWorldPosition still
-            // comes from Initialize.
+            // Resuming a shot keeps the given position and tick count; the arc starts from the
+            // given position.
+            _initWorldPosition = initPos;
             _initVelocity = velocity;
 
             CurrentPos = initPos;
