@@ -288,7 +288,7 @@ namespace Planet.Model.Environment
 				// Starts at -1 so the edge in front of the first pixel row or column is also
 				// tested.
 				position[i] = -1;
-				while (position[i] < planeSize)
+				while (position[i] < size[i])
 				{
 					var n = 0;
 					// Compute the mask
