@@ -127,9 +127,8 @@ namespace Planet.Model.Map.Block.Builder
                         // if metadata = 0 cauldron is empty
                         if (metadata == 0)
                         {
-                            // Skips the geometry only; the light below still runs, so with
-                            // onlyLight the empty cauldron gets surface light while the normal
-                            // build does not.
+                            // Skips the surface geometry and its light; the light section below
+                            // skips it too when only light is rebuilt.
                             continue;
                         }
 
@@ -162,6 +161,11 @@ namespace Planet.Model.Map.Block.Builder
                 {
                     // Only the liquid surface is tinted with the liquid colour; the walls and
                     // floor stay white.
+                    if (metadata == 0)
+                    {
+                        continue;
+                    }
+
                     BuildFaceLight(map, CubeFace.Top, i0, mesh, color, vertices.Length);
                     continue;
                 }
