@@ -231,9 +231,9 @@ namespace Planet.Model.Map.Block.Builder
 
 		private Rect ConvertCoords(short x, short y, Vector2 offset, float scaleX = 1f, float scaleY = 1f)
 		{
-			// Pixel rect to normalised UVs for a 64x64 texture. For example, x 13, y 5 with a 1 x
-			// 3 rect gives roughly (0.203, 0.078, 0.016, 0.047).
-			return NGUIMath.ConvertToTexCoords(new Rect((float)(int)x + offset.x, (float)(int)y + offset.y, scaleX, scaleY), 64, 64);
+			// Cell rect to normalised UVs for a 64x64 texture split into 16x16 cells. For example,
+			// x 13 with a 1 x 3 rect gives x 0.8125, width 0.0625 and height 0.1875.
+			return NGUIMath.ConvertToTexCoords(new Rect((float)(int)x + offset.x, (float)(int)y + offset.y, scaleX, scaleY), 16, 16);
 		}
 	}
 }
