@@ -51,7 +51,7 @@ namespace Planet.Model.Map.Block.Data
 
         public override bool IsValidMetadata(short metadata)
         {
-            return metadata <= 1;
+            return metadata <= 31;
         }
 
         /// <summary>
@@ -178,7 +178,7 @@ namespace Planet.Model.Map.Block.Data
                     }
                     else if (left)
                     {
-                        offset.Set(1.75f, 0f, 1f);
+                        offset.Set(0f, 0f, 1f);
                     }
                     else
                     {
