@@ -20,6 +20,7 @@ namespace Planet.Model.Map.Block.Data
             "not used",
             "not used",
             "not used",
+            "not used",
             LangResources.Blocks.SmoothDoubleRedSandstoneSlab
         };
 
