@@ -41,7 +41,7 @@ namespace Planet.Model.Map.Block.Data
 
 		/// <summary>
 		/// Metadata indexes _size directly, so anything above 7 is out of range. IsValidMetadata
-		/// still accepts 8.
+		/// rejects it.
 		/// </summary>
 		public override Vector3 GetSize(byte metaData)
 		{
@@ -50,7 +50,7 @@ namespace Planet.Model.Map.Block.Data
 
 		public override bool IsValidMetadata(short metadata)
 		{
-			return metadata <= 8;
+			return metadata <= 7;
 		}
 
 		/// <summary>
