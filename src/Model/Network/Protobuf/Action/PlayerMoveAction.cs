@@ -70,7 +70,7 @@ namespace Planet.Model.Network.Protobuf.Action
 
                 if ((bodyContactsData & 0x40) == 0x40)
                 {
-                    playerMoveAction.bodyContacts.head_in_water = playerMoveAction.bodyContacts.in_water = (bodyContactsData & 0x80) == 0x80;
+                    playerMoveAction.bodyContacts.head_in_water = (bodyContactsData & 0x80) == 0x80;
                 }
 
                 if ((bodyContactsData & 0x100) == 0x100)
