@@ -142,8 +142,9 @@ namespace Planet.Model.Singleplayer.Entity.Mobs
         
         public override bool CanAttackEntity(ILivingEntity entity)
         {
-            // A tamed golem never passes this check, and golems are tamed in Initialize.
-            return !Tame.IsTamed && entity.EntityType != EntityType.Creeper && base.CanAttackEntity(entity);
+            // Neither the owner nor creepers pass this check; every other entity goes to the base
+            // check.
+            return entity != Tame.Owner && entity.EntityType != EntityType.Creeper && base.CanAttackEntity(entity);
         }
 
         public override void DamageEntity(float damage, pDamageType type, ISingleplayerEntity source = null)
