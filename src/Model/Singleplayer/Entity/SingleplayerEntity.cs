@@ -206,7 +206,7 @@ namespace Planet.Model.Singleplayer.Entity
             Vector2 r = entityTag.Get<NbtList>("Rotation").ToVector2();
             // Scales saved rotation back to degrees; WriteEntity multiplies by 40.76433, and this
             // load factor is the one the code keeps in step with it.
-            Rotation = new Vector3(r.x * 1.4055399f, r.y * 1.4055399f, 0);
+            Rotation = new Vector3(r.y * 1.4055399f, r.x * 1.4055399f, 0);
 
             if (entityTag.Tags.Exists(t => t.Query<NbtFloat>("/FallDistance") != null))
             {
