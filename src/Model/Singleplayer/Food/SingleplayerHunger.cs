@@ -113,9 +113,9 @@ namespace Planet.Model.Singleplayer.Food
                 return;
             }
 
-            // There is no lower clamp here, so an amount larger than the current level drives it
-            // negative, and the starvation tick starts only on exactly 0.
-            HungerLevel -= (short)amount;
+            // The level stops at 0, so an amount larger than the current level leaves it at 0,
+            // and the starvation tick starts on exactly 0.
+            HungerLevel = (short)Math.Max(HungerLevel - amount, 0);
             _saturationLevel = (int)MathU.Clamp (_saturationLevel, 0, HungerLevel);
             
             if (!_isTick && HungerLevel == 0)
@@ -124,7 +124,7 @@ namespace Planet.Model.Singleplayer.Food
                 _foodTickTimer = 0;
                 _toolsService.TimeController.Tick += TimeControllerOnTick;
             }
-            else if (_isTick && HungerLevel < 17)
+            else if (_isTick && HungerLevel > 0 && HungerLevel < 17)
             {
                 _isTick = false;
                 _toolsService.TimeController.Tick -= TimeControllerOnTick;
