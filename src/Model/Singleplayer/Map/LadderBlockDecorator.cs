@@ -10,8 +10,8 @@ namespace Planet.Model.Singleplayer.Map
 		public override pItemStack GetDropBlocksAfterNeighborChange(IMap map, Vector3i position, Vector3i direction)
 		{
 			// A ladder falls only when a side neighbour changes. It looks at the block it faces,
-			// and if that block has nothing behind it, the drop is taken from the block one step
-			// further on.
+			// and if that block has nothing behind it, the drop is taken from the ladder's own
+			// metadata.
 			if (direction == Vector3i.Up || direction == Vector3i.Down)
 			{
 				return null;
@@ -24,8 +24,7 @@ namespace Planet.Model.Singleplayer.Map
 			bool flag = map.GetBlock(pos.X, pos.Y, pos.Z) == null;
 			if (flag)
 			{
-				BlockData blockData2 = map.GetBlockData(position + direction);
-				return GetDropBlocks(blockData2.Metadata)[0];
+				return GetDropBlocks(metadata)[0];
 			}
 			return null;
 		}

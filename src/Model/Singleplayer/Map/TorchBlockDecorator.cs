@@ -55,10 +55,7 @@ namespace Planet.Model.Singleplayer.Map
 
             if (drop)
             {
-                // The metadata for the drop is read one step past the torch, not at the torch
-                // itself.
-                var neigboorBlockInfo = map.GetBlockData(position + direction);
-                var dropItem = GetDropBlocks(neigboorBlockInfo.Metadata);
+                var dropItem = GetDropBlocks(metadata);
                 return dropItem[0];
             }
 
