@@ -93,6 +93,11 @@ namespace Planet.Model.Singleplayer.Map
             if (result == null || result.Count() == 0)
             {
                 BlockData blockData = Map.GetBlockData(worldPos);
+                if (blockData.Id != LiquidId && blockData.Id != StillLiquidId)
+                {
+                    return Enumerable.Empty<Vector3i>();
+                }
+
                 var replacedBlockData = new BlockData(StillLiquidId,
                     (byte) blockData.Data, blockData.SkyLight, blockData.BlockLight);
 
