@@ -155,6 +155,7 @@ namespace Planet.Model.Singleplayer.StatusEffects
                     {
                         isNeedUpdate = true;
                         effectData.Level = effect.Level;
+                        Data = effectData;
                         ApplyEffect();
                     }
 
