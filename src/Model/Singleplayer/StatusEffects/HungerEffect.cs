@@ -42,7 +42,7 @@ namespace Planet.Model.Singleplayer.StatusEffects
             // base call afterwards moves the countdown on.
             var ticksBetweenApplyEffect = TicksBetweenApplyEffect / (Data.Value.Level + 1);
             if ((Data.Value.DurationPerTicks-Data.Value.TicksLeft)%ticksBetweenApplyEffect == 0 &&  
-                _singleplayerPlayer.Hunger.HungerLevel > 0)
+                _singleplayerPlayer != null && _singleplayerPlayer.Hunger.HungerLevel > 0)
             {
                 _singleplayerPlayer.Hunger.Hunger(1);
             }
