@@ -222,12 +222,12 @@ namespace Planet.Model.Singleplayer.TileEntity
         }
 
         /// <summary>
-        /// True only when fuel remains, an ingredient is present, and at least one bottle slot
-        /// pairs with it in a recipe. Checking BrewingCount can consume a fuel item.
+        /// True only when a brew is in progress or fuel remains, an ingredient is present, and at
+        /// least one bottle slot pairs with it in a recipe. Checking BrewingCount can consume a fuel item.
         /// </summary>
         protected bool CanBrewing()
         {
-            if (BrewingCount > 0)
+            if (BrewingProgress > 0 || BrewingCount > 0)
             {
                 if (_brewingContents[0] == null)
                     return false;
