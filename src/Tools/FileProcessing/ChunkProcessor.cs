@@ -503,14 +503,9 @@ namespace Planet.Tools.FileProcessing
                             for (int i = 0; i < tileEntities.Count; i++)
                             {
                                 ISingleplayerTileEntity tileEntity = tileEntities[i];
-                                // Only tile entities with an inventory are kept. All others are
-                                // removed from the file when it is saved.
-                                if (tileEntity.HasInventory)
-                                {
-                                    NbtCompound nbtCompound = new NbtCompound(string.Empty);
-                                    tileEntity.WriteToNbtFile(nbtCompound);
-                                    tileEntitiesList.Add(nbtCompound);
-                                }
+                                NbtCompound nbtCompound = new NbtCompound(string.Empty);
+                                tileEntity.WriteToNbtFile(nbtCompound);
+                                tileEntitiesList.Add(nbtCompound);
                             }
                         file.RootTag.Query<NbtList>("//Level/TileEntities").Tags.Clear();
                         if (tileEntitiesList.Count > 0)

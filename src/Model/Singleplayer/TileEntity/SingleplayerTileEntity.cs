@@ -29,7 +29,7 @@ namespace Planet.Model.Singleplayer.TileEntity
 
         public virtual bool HasInventory
         {
-            get { return true; }
+            get { return Inventory != null; }
         }
 
         public virtual bool TicksUpdated
