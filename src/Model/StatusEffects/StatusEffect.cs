@@ -17,10 +17,7 @@ namespace Planet.Model.StatusEffects
         /// </summary>
         private static readonly List<pStatusEffectType> NegativeStatusEffects = new List<pStatusEffectType>()
         {
-            pStatusEffectType.RESIST_FIRE,
-            pStatusEffectType.REGENERATION,
             pStatusEffectType.BAD_OMEN,
-            pStatusEffectType.RESIST_WATHER,
             pStatusEffectType.POISSON
         };
 
