@@ -28,6 +28,10 @@ namespace Planet.Model.View.Friendship
                     Filter |= FriendshipFilter.Pending;
                     break;
             }
+            if (IsOnline)
+            {
+                Filter |= FriendshipFilter.Online;
+            }
         }
 
         public FriendshipFilter Filter
@@ -45,8 +49,8 @@ namespace Planet.Model.View.Friendship
 
         public bool IsOnline
         {
-            // Online is read from the record, but the Online filter flag is set only in Update,
-            // not in the constructor.
+            // Online is read from the record; the Online filter flag is set at construction
+            // and kept by Update.
             get { return _info.status == pUserStatus.ONLINE; }
         }
 
