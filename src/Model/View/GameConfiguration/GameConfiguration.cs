@@ -25,6 +25,7 @@ namespace Planet.Model.View.GameConfiguration {
 
 		public GameConfiguration() {
 			Modes = new List<GameConfigurationMode>(6);
+			Servers = new List<GameConfigurationServer>();
 		}
 
 		#region Properties
@@ -332,7 +333,7 @@ namespace Planet.Model.View.GameConfiguration {
 			SkipMainMenu = false;
 			ShowRemoveAds = true;
 
-			// Servers must be non-null here; the constructor sets up only Modes.
+			// Servers is non-null here; the constructor sets up both Modes and Servers.
 			Servers.AddRange(new List<GameConfigurationServer> {
 				new GameConfigurationServer {
 					Id = 0,
