@@ -18,8 +18,8 @@ public class OnDigStopInputEvent : InputEventSerializer
 			using (var writer = new BinaryWriter(stream))
 			{
 				Serialize(writer);
-				// The returned array may be longer than the 4 header bytes.
-				return stream.GetBuffer();
+				// The returned array holds only the written header bytes.
+				return stream.ToArray();
 			}
 		}
 	}
