@@ -215,12 +215,12 @@ public class PlayerBody : TestableComponent, IPlayerBody
 
     /// <summary>
     /// Sets the layer on every descendant of the model, inactive ones included, because
-    /// GetComponentsInChildren is called with its default arguments. This lets a camera's culling
+    /// GetComponentsInChildren is called with includeInactive set to true. This lets a camera's culling
     /// mask include or exclude the whole body.
     /// </summary>
     public void SetLayer(int newLayer)
     {
-        var transforms = PlayerModel.GetComponentsInChildren<Transform>();
+        var transforms = PlayerModel.GetComponentsInChildren<Transform>(true);
         for (int i = 0; i < transforms.Length; i++)
         {
             transforms[i].gameObject.layer = newLayer;
@@ -236,8 +236,8 @@ public class PlayerBody : TestableComponent, IPlayerBody
         _pumpkinHead.Obj.SetActive(isPutOn);
         // The head item is re-layered to match the body, so a layer set earlier by SetLayer still
         // applies to it.
-        if (_pumpkinHead.Obj.layer != Obj.layer)
-            _pumpkinHead.Obj.layer = Obj.layer;
+        if (_pumpkinHead.Obj.layer != PlayerModel.layer)
+            _pumpkinHead.Obj.layer = PlayerModel.layer;
         if (!isPutOn || meshData == null)
             return;
         // A new mesh is built on every call with data, and the previous shared mesh is just
