@@ -259,11 +259,13 @@ namespace Planet.Service.Configuration
 				}
 			}
 
-			// If the fallback also fails to deserialize, _configuration is null here and this line
-			// throws.
-			if (_configuration.Modes.Count == 0)
+			// If the fallback also fails to deserialize, _configuration is null here and a new
+			// instance gets the fail-safe defaults.
+			if (_configuration == null || _configuration.Modes.Count == 0)
 			{
 				SLogger.LogError(SLogger.LogComponents.GameConfiguration, "Failed to deserialize or deserialized configuration contains 0 modes! Using fail-safe defaults GameConfiguration.UseDefaults()");
+				if (_configuration == null)
+					_configuration = new GameConfiguration();
 				_configuration.UseDefaults();
 			}
 
@@ -478,7 +480,18 @@ namespace Planet.Service.Configuration
 
 		private void WebRequestFinished(IAsyncResult result, GameConfigurationMode mode)
 		{
-			HttpWebResponse webResponse = ((HttpWebRequest)result.AsyncState).EndGetResponse(result) as HttpWebResponse;
+			HttpWebResponse webResponse;
+			try
+			{
+				webResponse = ((HttpWebRequest)result.AsyncState).EndGetResponse(result) as HttpWebResponse;
+			}
+			catch (WebException e)
+			{
+				SLogger.LogException(SLogger.LogComponents.GameConfiguration, e);
+				if (e.Response != null)
+					e.Response.Close();
+				return;
+			}
 
 			if ((int) webResponse.StatusCode != 200) //OK
 			{
