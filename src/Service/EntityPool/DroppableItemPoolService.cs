@@ -321,27 +321,24 @@ namespace Planet.Service.EntityPool
 
             SLogger.Log(SLogger.LogComponents.Blocks, () => "EntityPoolService - Before RemoveReferencesToDroppableItem id: " + id + "; _droppableItemsPool.contains: " + EntitiesPool.ContainsKey(id) + "; _droppableItemsInChunklets.ContainsKey(chunkletPosition): " + EntitiesInChunklets.ContainsKey(chunkletPosition));
             EntitiesPool.Remove(id);
-            if (EntitiesInChunklets.ContainsKey(chunkletPosition))
+            List<IDroppableItemView> chunklet;
+            if (EntitiesInChunklets.TryGetValue(chunkletPosition, out chunklet) && chunklet.Contains(droppableItemView))
             {
-                var chunklet = EntitiesInChunklets[chunkletPosition];
-                if (chunklet.Contains(droppableItemView))
+                chunklet.Remove(droppableItemView);
+                if (chunklet.Count == 0)
                 {
-                    chunklet.Remove(droppableItemView);
-                    if (chunklet.Count == 0)
-                    {
-                        EntitiesInChunklets.Remove(chunkletPosition);
-                    }
+                    EntitiesInChunklets.Remove(chunkletPosition);
                 }
-                else
+            }
+            else
+            {
+                // When the item is not in its expected chunklet list, every list is searched
+                // so no stale reference remains; here an emptied list is left in place.
+                foreach (var list in EntitiesInChunklets.Values)
                 {
-                    // When the item is not in its expected chunklet list, every list is searched
-                    // so no stale reference remains; here an emptied list is left in place.
-                    foreach (var list in EntitiesInChunklets.Values)
+                    if (list.Remove(droppableItemView))
                     {
-                        if (list.Remove(droppableItemView))
-                        {
-                            break;
-                        }
+                        break;
                     }
                 }
             }
