@@ -175,24 +175,21 @@ namespace Planet.Service.EntityPool
             // the view sits in if a move was not yet regrouped.
             Vector3i chunklet = Chunklet.ToChunkletPosition(enemyView.Enemy.Position3I);
 
-            if(EntitiesInChunklets.ContainsKey(chunklet))
+            if(EntitiesInChunklets.ContainsKey(chunklet) && EntitiesInChunklets[chunklet].Contains(enemyView))
             {
-                if(EntitiesInChunklets[chunklet].Contains(enemyView))
-                {
-                    EntitiesInChunklets[chunklet].Remove(enemyView);
+                EntitiesInChunklets[chunklet].Remove(enemyView);
 
-                    if(EntitiesInChunklets[chunklet].Count == 0)
-                        EntitiesInChunklets.Remove(chunklet);
-                }
-                else
+                if(EntitiesInChunklets[chunklet].Count == 0)
+                    EntitiesInChunklets.Remove(chunklet);
+            }
+            else
+            {
+                // Fallback for a view filed under another chunklet: it is removed from the
+                // first list that holds it. An emptied list is left in the dictionary here.
+                foreach (var entitiesInChunklet in EntitiesInChunklets.Values)
                 {
-                    // Fallback for a view filed under another chunklet: it is removed from the
-                    // first list that holds it. An emptied list is left in the dictionary here.
-                    foreach (var entitiesInChunklet in EntitiesInChunklets.Values)
-                    {
-                        if(entitiesInChunklet.Remove(enemyView))
-                            break;
-                    }
+                    if(entitiesInChunklet.Remove(enemyView))
+                        break;
                 }
             }
 

@@ -158,24 +158,21 @@ namespace Planet.Service.EntityPool
 
 			Vector3i chunkletPosition = Chunklet.ToChunkletPosition(entityView.MapEntity.Position3I);
 			EntitiesPool.Remove(id);
-			if (EntitiesInChunklets.ContainsKey(chunkletPosition))
+			List<ISplashEntityView> entityViews;
+			if (EntitiesInChunklets.TryGetValue(chunkletPosition, out entityViews) && entityViews.Remove(entityView))
 			{
-				List<ISplashEntityView> entityViews = EntitiesInChunklets[chunkletPosition];
-				if (entityViews.Remove(entityView))
+				if (entityViews.Count == 0)
 				{
-					if (entityViews.Count == 0)
-					{
-						EntitiesInChunklets.Remove(chunkletPosition);
-					}
+					EntitiesInChunklets.Remove(chunkletPosition);
 				}
-				else
+			}
+			else
+			{
+				foreach (List<ISplashEntityView> views in EntitiesInChunklets.Values)
 				{
-					foreach (List<ISplashEntityView> views in EntitiesInChunklets.Values)
+					if (views.Remove(entityView))
 					{
-						if (views.Remove(entityView))
-						{
-							break;
-						}
+						break;
 					}
 				}
 			}

@@ -102,27 +102,22 @@ namespace Planet.Service.EntityPool
 
             EntitiesPool.Remove(id);
 
-            // If the chunklet key is missing, the view is not searched for anywhere else and is
-            // still released.
-            if (EntitiesInChunklets.ContainsKey(pos))
+            List<ITNTItemView> ents;
+            if (EntitiesInChunklets.TryGetValue(pos, out ents) && ents.Contains((entity)))
             {
-                List<ITNTItemView> ents = EntitiesInChunklets[pos];
-                if (ents.Contains((entity)))
-                {
-                    ents.Remove(entity);
+                ents.Remove(entity);
 
-                    if (ents.Count == 0)
-                        EntitiesInChunklets.Remove(pos);
-                }
-                else
+                if (ents.Count == 0)
+                    EntitiesInChunklets.Remove(pos);
+            }
+            else
+            {
+                // The view's current chunklet does not hold it, so every bucket is scanned; a
+                // bucket emptied here is left in the dictionary.
+                foreach (var item in EntitiesInChunklets.Values)
                 {
-                    // The view's current chunklet does not hold it, so every bucket is scanned; a
-                    // bucket emptied here is left in the dictionary.
-                    foreach (var item in EntitiesInChunklets.Values)
-                    {
-                        if (item.Remove(entity))
-                            break;
-                    }
+                    if (item.Remove(entity))
+                        break;
                 }
             }
 
