@@ -169,6 +169,16 @@ namespace Planet.Service.EntityPool
 		public void PickUpItem(long id, Vector3 sourcePlayerPosition)
 		{
             ArrowsLockedForPickUp.Remove(id);
+			IMapEntityView entityView;
+			if (EntitiesPool.TryGetValue(id, out entityView))
+			{
+				entityView.PositionChanged -= MapEntityOnPositionChanged;
+				IProjectileEntityView projectileEntityView = entityView as IProjectileEntityView;
+				if (projectileEntityView != null)
+				{
+					projectileEntityView.CheckIntersection -= ProjectileEntityViewOnCheckIntersection;
+				}
+			}
 			EntityFactory.Release(RemoveReferencesToMapEntity(id));
 		}
 
