@@ -660,11 +660,12 @@ namespace Planet.Service.EntityPool
 			}
 			else if (MapEntityPool.ContainsKey(strikerId))
 			{
-				// The golem knock-up is attached only on non-fatal hits. Each such hit adds
-				// another handler, and nothing here removes them.
+				// The golem knock-up is attached only on non-fatal hits. Each golem holds at most
+				// one such handler.
 				var golemView = MapEntityPool[strikerId] as IronGolemMobView;
 				if (golemView != null && !isFatal)
 				{
+					golemView.Hit -= IronGolemOnHit;
 					golemView.Hit += IronGolemOnHit;
 				}
 
