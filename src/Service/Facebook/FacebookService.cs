@@ -278,14 +278,14 @@ namespace Planet.Service.Facebook
         }
 
         /// <summary>
-        /// On a Graph error it only logs, so neither the succeeded nor the failed event fires and
-        /// listeners keep waiting.
+        /// On a Graph error it logs the error and raises the failed event.
         /// </summary>
         private void FacebookAPICallback(IGraphResult result)
         {
             if (!string.IsNullOrEmpty(result.Error))
             {
                 SLogger.Log(() => string.Format("FBAPICallback: Error getting user info: + {0}", result.Error));
+                OnFacebookLoginFailed();
                 return;
             }
 
