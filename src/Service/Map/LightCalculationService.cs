@@ -481,13 +481,13 @@ namespace Planet.Service.Map
         private void FillColorMatrix(out Color32[,] colorMatrix, Texture2D texture)
         {
             // The matrix is indexed [x, y] of the texture, and rows are read with y flipped. Row 0
-            // reads the pixel at texture.height, which GetPixel clamps by its default wrap mode.
+            // reads the pixel at texture.height - 1.
             colorMatrix = new Color32[texture.width, texture.height];
             for (int i = 0; i < texture.width; ++i)
             {
                 for (int j = 0; j < texture.height; ++j)
                 {
-                    colorMatrix[i, j] = texture.GetPixel(i, texture.height - j);
+                    colorMatrix[i, j] = texture.GetPixel(i, texture.height - 1 - j);
                 }
             }
         }
