@@ -110,7 +110,7 @@ namespace Planet.Service.Path
 		{
 			int num = 0;
 			byte b = 0;
-			if (GetCollideBlockType(entity, -currentPoint.X, currentPoint.Y + 1, currentPoint.Z, pathPoint1) == 1)
+			if (GetCollideBlockType(entity, currentPoint.X, currentPoint.Y + 1, currentPoint.Z, pathPoint1) == 1)
 			{
 				b = 1;
 			}
@@ -147,7 +147,7 @@ namespace Planet.Service.Path
         private PathPoint GetSafePoint(ISingleplayerEntity entity, int x, int y, int z, PathPoint pathPoint, int distance)
 		{
 			PathPoint result = null;
-			int collideBlockType = GetCollideBlockType(entity, -x, y, z, pathPoint);
+			int collideBlockType = GetCollideBlockType(entity, x, y, z, pathPoint);
 			if (collideBlockType == 2)
 			{
 				return OpenPoint(x, y, z);
@@ -158,7 +158,7 @@ namespace Planet.Service.Path
 			}
 			// The step up is tried only when the level cell is not open and the step is allowed.
 			// It is skipped for codes -3 and -4.
-			if (result == null && distance > 0 && collideBlockType != -3 && collideBlockType != -4 && GetCollideBlockType(entity, -x, y + distance, z, pathPoint) == 1)
+			if (result == null && distance > 0 && collideBlockType != -3 && collideBlockType != -4 && GetCollideBlockType(entity, x, y + distance, z, pathPoint) == 1)
 			{
 				result = OpenPoint(x, y + distance, z);
 				y += distance;
@@ -171,7 +171,7 @@ namespace Planet.Service.Path
 				// cells is accepted and a 4th passable cell below rejects the move.
 				while (y > 0)
 				{
-					num2 = GetCollideBlockType(entity, -x, y - 1, z, pathPoint);
+					num2 = GetCollideBlockType(entity, x, y - 1, z, pathPoint);
 					if (_isPathingInWater && num2 == -1)
 					{
 						return null;
