@@ -56,11 +56,11 @@ namespace Planet.Service.Singleplayer.AITask
         {
             var result = false;
 
-            // When watching the player type, the single player is taken with no distance check;
-            // _distance only bounds the search for other types.
+            // When watching the player type, the single player is taken only within _distance;
+            // _distance also bounds the search for other types.
             if (_watchedClassType == typeof(ISingleplayerPlayer))
             {
-                ClosestEntity = _player;
+                ClosestEntity = _player != null && Vector3.Distance(_player.Position, Mob.Position) <= _distance ? _player : null;
             }
             else
             {
