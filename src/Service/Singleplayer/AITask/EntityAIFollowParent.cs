@@ -47,8 +47,8 @@ namespace Planet.Service.Singleplayer.AITask
                 return false;
             }
             // The search box reaches 8 blocks sideways and 4 up or down from the child's own
-            // bounds.
-            var list = _entityPhysicsService.GetEntitiesWithinAABB(typeof(AgeableEntity), _childAnimal.BoundingBox.Expand(8.0F, 4.0F, 8.0F), false);
+            // bounds; each young animal's class derives from its adult's.
+            var list = _entityPhysicsService.GetEntitiesWithinAABB(_childAnimal.GetType().BaseType, _childAnimal.BoundingBox.Expand(8.0F, 4.0F, 8.0F), false);
             IAgeableEntity closestEntity = null;
             float distanceSqr = float.MaxValue;
 
