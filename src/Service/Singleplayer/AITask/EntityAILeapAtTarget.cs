@@ -47,10 +47,11 @@ namespace Planet.Service.Singleplayer.AITask
             var dx = _leapTarget.Position.x - Mob.Position.x;
             var dz = _leapTarget.Position.z - Mob.Position.z;
             var distance = Mathf.Sqrt(dx * dx + dz * dz);
+            var inverseDistance = distance > 0f ? 1f / distance : 0f;
             // Horizontal push is 0.4 along the unit direction to the target plus 1.2 times the
             // current motion; vertical motion is set to the configured value. A target straight
-            // overhead gives distance zero and a division by zero.
-            Mob.Motion = new Vector3(Mob.Motion.x + dx / distance * 0.5f * 0.8f + Mob.Motion.x * 0.2f, _leapMotion, Mob.Motion.z + dz / distance * 0.5f * 0.8f + Mob.Motion.z * 0.2f);
+            // overhead gives distance zero and no directional push.
+            Mob.Motion = new Vector3(Mob.Motion.x + dx * inverseDistance * 0.5f * 0.8f + Mob.Motion.x * 0.2f, _leapMotion, Mob.Motion.z + dz * inverseDistance * 0.5f * 0.8f + Mob.Motion.z * 0.2f);
         }
     }
 }
