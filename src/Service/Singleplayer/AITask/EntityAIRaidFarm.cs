@@ -20,6 +20,7 @@ namespace Planet.Service.Singleplayer.AITask
 		private readonly ITileEntityService _tileEntityService;
 		private Vector3i? _carrotPosition;
 		private int _eatTicks;
+		private bool _searchEnded;
 
 		public EntityAIRaidFarm(
 			ITileEntityService tileEntityService,
@@ -36,8 +37,8 @@ namespace Planet.Service.Singleplayer.AITask
 		public override bool ContinueExecuting()
 		{
 			// Keeps running while eating, and also while no crop is chosen yet, so the mob can
-			// keep searching after its path ends.
-			return base.ContinueExecuting() || this._eatTicks > 0 || this._carrotPosition == null;
+			// search once after its path ends.
+			return base.ContinueExecuting() || this._eatTicks > 0 || (this._carrotPosition == null && !this._searchEnded);
 		}
 
 		public override void ResetTask()
@@ -51,6 +52,7 @@ namespace Planet.Service.Singleplayer.AITask
 		public override void StartExecuting()
 		{
 			this.Mob.SpeedModifier.Plus(1f);
+			this._searchEnded = false;
 			base.StartExecuting();
 		}
 
@@ -98,6 +100,7 @@ namespace Planet.Service.Singleplayer.AITask
 			{
 				// Looks at the mob's own cell and the cells directly above and below for a ripe
 				// crop.
+				this._searchEnded = true;
 				for (int y = -1; y <= 1; y++)
 				{
 					Vector3i raidPosition = this.Mob.Position3I + new Vector3i(0, y, 0);
