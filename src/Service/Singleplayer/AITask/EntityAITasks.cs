@@ -133,7 +133,7 @@ namespace Planet.Service.Singleplayer.AITask
 						return false;
 					}
 				}
-				else if (this.AreTasksCompatible(aiTask, entry) && !entry.Action.IsInterruptible)
+				else if (!this.AreTasksCompatible(aiTask, entry) && !entry.Action.IsInterruptible)
 				{
 					return false;
 				}
