@@ -42,9 +42,8 @@ namespace Planet.Service.Singleplayer.AITask
             {
                 return false;
             }
-            // A mob falling farther than the squared limit does not start moving toward the
-            // target.
-            if (Mob.FallDistance > maxTargetDistance * maxTargetDistance)
+            // A target farther than maxTargetDistance away is not moved toward.
+            if (targetEntity.GetDistanceSqr(Mob.Position.x, Mob.Position.y, Mob.Position.z) > maxTargetDistance * maxTargetDistance)
             {
                 return false;
             }
