@@ -280,8 +280,13 @@ namespace Planet.Service.Singleplayer.ActionProcessor.ApplyToBlock
                 for (int i = 0; i < 3; i++) //will up place sugarcane
                 {
                     Vector3i reedsPos = new Vector3i(localPos.X, localPos.Y + i, localPos.Z);
-                    if (Map.GetBlockData(Chunk.ToWorldPosition(chunkPosition, reedsPos)).Id != 83)
+                    var reedsBlockData = Map.GetBlockData(Chunk.ToWorldPosition(chunkPosition, reedsPos));
+                    if (reedsBlockData.Id != 83)
                     {
+                        if (!reedsBlockData.IsEmpty)
+                        {
+                            break;
+                        }
                         BlocksProcessService.PutBlockData(83, 0, Chunk.ToWorldPosition(chunkPosition, reedsPos));
                         if (reedsHeight++ >= 3)
                         {
