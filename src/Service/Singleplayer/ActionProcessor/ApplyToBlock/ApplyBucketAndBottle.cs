@@ -148,14 +148,13 @@ namespace Planet.Service.Singleplayer.ActionProcessor.ApplyToBlock
                 // shown blue.
                 if (((SingleplayerCauldronTileEntity)tileEntity).Metadata == currentItem.ItemDamage || blockData.Metadata == 0) //potion should be only one
                 {
-                    if (blockData.Metadata < 3)
+                    if (blockData.Metadata < 3 && ChangeInventory(374))
                     {
                         var rgb = currentItem.ItemDamage == 0 || blockData.Metadata == 0 ? BlockColors.PackColor(Color.blue) : BlockColors.PackColor(PotionHelper.InfoPotionColors[currentItem.ItemDamage]);
                         ((SingleplayerCauldronTileEntity) tileEntity).ChangeData(currentItem.ItemDamage, rgb);
 
                         ChangeBlock(localPos, chunkPosition, 118, blockData.Metadata + 1);
                         changedChunks.Add(chunkPosition);
-                        ChangeInventory(374);
                         result = true;
                     }
                 }
