@@ -64,7 +64,7 @@ namespace Planet.Service.Singleplayer.ActionProcessor
                             // nothing moves and the source keeps its items.
                             var newTargetStackSize = target.StackSize + moveInventoryItemAction.count;
 
-                            if (tileEntityWithInventory[moveInventoryItemAction.target_slot].MaxStackSize >= newTargetStackSize) //Item's max stack size not less then merge operation sum
+                            if (target.IsItemEqual(itemStack, true) && tileEntityWithInventory[moveInventoryItemAction.target_slot].MaxStackSize >= newTargetStackSize) //Item's max stack size not less then merge operation sum
                             {
                                 // The byte cast holds because the sum was just checked against
                                 // MaxStackSize.
