@@ -68,6 +68,11 @@ namespace Planet.Service.Singleplayer.ActionProcessor
             var chunkPosition = new Vector2i(closeBlockEntityAction.chunk_position.x, closeBlockEntityAction.chunk_position.z);
             var position = TDLBlockParser.ExtractPosition(closeBlockEntityAction.block_index);
             var tileEntity = _tileEntityService.Get(chunkPosition, position);
+            if (tileEntity == null)
+            {
+                _threadController.AddTask(ProcessEventService.ProcessEntityClosedEvent, Priority.MainThread);
+                return null;
+            }
             // The type-specific processor is optional. A type with no binding is skipped.
             var tileEntityProcessor = _processFactory.GetProcessor(tileEntity.Type.ToString());
             if (tileEntityProcessor != null)
