@@ -44,8 +44,8 @@ namespace Planet.Service.Singleplayer
 		public IList<IReleasable> Release()
 		{
 			Stop();
-			// Abort runs even after Stop, so a save in progress can be cut short.
-			_autoSaveThread.Abort();
+			// Join waits after Stop, so a save in progress finishes before release.
+			if (_autoSaveThread.IsAlive) _autoSaveThread.Join();
 			return null;
 		}
 
