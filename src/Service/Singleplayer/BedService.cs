@@ -88,7 +88,7 @@ namespace Planet.Service.Singleplayer
 			Vector3i? resultPosition = null;
 			foreach (var position in positionsToCheck)
 			{
-				if(_map.CollidedWithBlocks(_singleplayerPlayer.BoundingBox.Copy().TranslateEntityBB(position)) == false)
+				if(_map.CollidedWithBlocks(_singleplayerPlayer.BoundingBox.Copy().TranslateEntityBB(position)))
 				{
 					continue;
 				}
