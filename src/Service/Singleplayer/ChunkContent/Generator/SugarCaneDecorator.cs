@@ -28,7 +28,13 @@ namespace Planet.Service.Singleplayer.ChunkContent.Generator
 				for (int i = 0; i < Vector3i.Directions.Length - 2; i++)
 				{
 					Vector3i vector3i = Vector3i.Directions[i];
-					blockData = blocks[blockZ + vector3i.Z + (blockY << 4) + ((blockX + vector3i.X) << Chunk.SIZE_YZ_BITS)];
+					int neighbourZ = blockZ + vector3i.Z;
+					int neighbourIndex = neighbourZ + (blockY << 4) + ((blockX + vector3i.X) << Chunk.SIZE_YZ_BITS);
+					if (neighbourZ < 0 || neighbourZ >= (1 << 4) || neighbourIndex < 0 || neighbourIndex >= blocks.Length)
+					{
+						continue;
+					}
+					blockData = blocks[neighbourIndex];
 
 					if (blockData.Id == BlockFactory.StillWaterId || blockData.Id == BlockFactory.WaterId)
 					{
