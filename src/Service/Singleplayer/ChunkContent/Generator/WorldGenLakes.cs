@@ -68,9 +68,9 @@ namespace Planet.Service.Singleplayer.ChunkContent.Generator
 				}
 			}
 
-			for (int k2 = 0; k2 < 15; ++k2)
+			for (int k2 = 0; k2 < 16; ++k2)
 			{
-				for (int l2 = 0; l2 < 15; ++l2)
+				for (int l2 = 0; l2 < 16; ++l2)
 				{
 					for (int i3 = 0; i3 < 8; ++i3)
 					{
