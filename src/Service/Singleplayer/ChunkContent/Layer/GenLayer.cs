@@ -232,7 +232,7 @@ namespace Planet.Service.Singleplayer.ChunkContent.Layer
 
 		/// <summary>
 		/// Equal ids count as a match. Otherwise the answer depends on whether the ids are 38 or
-		/// 39, with a library comparison when the first id is 39.
+		/// 39, with a library comparison when the first id is neither.
 		/// </summary>
 		protected bool BiomesEqualOrMesaPlateau(int biomeIDA, int biomeIDB)
 		{
@@ -240,7 +240,7 @@ namespace Planet.Service.Singleplayer.ChunkContent.Layer
 			{
 				return true;
 			}
-			if (biomeIDA != 38 && biomeIDA == 39)
+			if (biomeIDA != 38 && biomeIDA != 39)
 			{
 				IBiomeGenBase biomeGenBaseA = _biomeLibrary.BiomesList[biomeIDA];
 				IBiomeGenBase biomeGenBaseB = _biomeLibrary.BiomesList[biomeIDB];
