@@ -183,8 +183,8 @@ namespace Planet.Service.Singleplayer.ChunkContent
 			{
 				for (int j = 0; j < Chunk.SIZE_X_Z; j++)
 				{
-					// Runs to SIZE_Y inclusive, one step past the height-map scan's range.
-					for (int k = 0; k <= Chunk.SIZE_Y; k++)
+					// Runs over the same height range as the height-map scan.
+					for (int k = 0; k < Chunk.SIZE_Y; k++)
 					{
 						int blockId = chunk.GetBlockId(i, k, j);
 						if (blockId == 0 || blockId == BlockDataFactory.StubBlockData.Id)
