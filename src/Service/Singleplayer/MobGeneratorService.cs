@@ -261,6 +261,7 @@ namespace Planet.Service.Singleplayer
 				if (Vector3i.DistanceSquared(mapPosition, _singleplayerPlayerHolder.Player.Position3I) < MinMobGenerationDistanceSqr)
 				{
 					// if a mob is near player we need to decline spawning and try again
+					mobProcessor.ReleaseMob();
 					spawnFails++;
 					if (spawnFails >= MaxIterations)
 					{
