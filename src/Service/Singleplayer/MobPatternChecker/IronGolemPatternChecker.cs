@@ -123,7 +123,7 @@ namespace Planet.Service.SinglePlayer.MobPatternChecker
 					BlocksForRemove.Add(worldPosition);
 					// The spawn point is moved 2 blocks along the rotation's Y sign; for
 					// horizontal rotations Y is 0 and the point stays at the checked height.
-					MobSpawnPosition = new Vector3(worldPosition.X, worldPosition.Y - MobSpawnPosition.y * rotation.Y, worldPosition.Z);
+					MobSpawnPosition = new Vector3(worldPosition.X, worldPosition.Y - 2 * rotation.Y, worldPosition.Z);
 					return true;
 				}
 			}
