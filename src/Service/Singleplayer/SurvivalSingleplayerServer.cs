@@ -222,8 +222,8 @@ namespace Planet.Service.Singleplayer
 		protected override void ProcessChatAction(string message)
 		{
 			base.ProcessChatAction(message);
-			// Skips a nine-character command prefix; shorter messages throw here.
-			string messageInnerPart = message.Substring(9);
+			// Skips a nine-character command prefix; shorter messages carry no command.
+			string messageInnerPart = message.Length > 9 ? message.Substring(9) : string.Empty;
 			if (messageInnerPart.Contains("hunger"))
 			{
 				_singleplayerPlayer.Hunger.Hunger(10);
