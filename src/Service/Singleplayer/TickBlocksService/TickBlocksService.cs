@@ -155,13 +155,13 @@ namespace Planet.Service.Singleplayer.TickBlocksService
 			}
 
 			Vector2i chunkPosition = Chunk.ToChunkPosition(position);
-			if (!_blocksWithTickOnChunks.ContainsKey(chunkPosition))
-			{
-				_blocksWithTickOnChunks.TryAdd(chunkPosition, new List<Vector3i>());
-			}
+			List<Vector3i> chunkBlocks = _blocksWithTickOnChunks.GetOrAdd(chunkPosition, key => new List<Vector3i>());
 			// Adds to the chunk list even if the position is already listed, so lists can hold
 			// duplicates.
-			_blocksWithTickOnChunks[chunkPosition].Add(position);
+			lock (chunkBlocks)
+			{
+				chunkBlocks.Add(position);
+			}
 		}
 
 		public void AddBlockWithTick(Vector3i position, int id)
@@ -193,10 +193,13 @@ namespace Planet.Service.Singleplayer.TickBlocksService
 				return;
 			}
 
-			for (int i = 0; i < blockPositions.Count; i++)
+			lock (blockPositions)
 			{
-				IBlockDynamic blockDynamic;
-				_blocksWithTick.TryRemove(blockPositions[i], out blockDynamic);
+				for (int i = 0; i < blockPositions.Count; i++)
+				{
+					IBlockDynamic blockDynamic;
+					_blocksWithTick.TryRemove(blockPositions[i], out blockDynamic);
+				}
 			}
 			
 			List<Vector3i> temp;
