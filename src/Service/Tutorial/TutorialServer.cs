@@ -539,7 +539,10 @@ namespace Planet.Service.Tutorial {
             pMoveInventoryItemAction moveInventoryItem = protoAction.Msg.move_inventory_item_action;
 
             // ActiveTileEntity is set only by OnOpenBlockEntity and cleared by OnCloseBlockEntity.
-            // A move that arrives with no open block entity reaches this line with a null value.
+            // A move that arrives with no open block entity is ignored.
+            if(ActiveTileEntity == null) {
+                return;
+            }
             if(ActiveTileEntity.Type == TileEntityType.Chest) {
 
                 var chestTileEntity = (IChestTileEntity)ActiveTileEntity;
@@ -796,6 +799,7 @@ namespace Planet.Service.Tutorial {
                     // The smelt finishes after a delay of 10000 units on the launcher. The furnace
                     // slots are read again when it fires, not when it was scheduled. Release stops
                     // all pending launcher actions.
+                    ITileEntity smeltingTileEntity = ActiveTileEntity;
                     DelayedStartLauncher.PerformAction(delegate {
                                                             // Готовим предмет после обжига.
                                                             ItemStack newBurntItemStack = FurnaceRecipesService.GetSmeltingResult(furnaceTileEntity[0]);
@@ -825,7 +829,7 @@ namespace Planet.Service.Tutorial {
                                                                 new List<pItemStack> {
                                                                     EventServiceFactory.CreatePItemStack(
                                                                         furnaceTileEntity[0].StackSize - 1 > 0
-                                                                            ? moveInventoryItem.item_type
+                                                                            ? furnaceTileEntity[0].Item.Id
                                                                             : 0,
                                                                         furnaceTileEntity[0].StackSize - 1 > 0
                                                                             ? furnaceTileEntity[0].ItemDamage
@@ -849,10 +853,10 @@ namespace Planet.Service.Tutorial {
                                                             ProcessEventService.ProcessBlockEntityUpdatedEvent(
                                                                 new pBlockEntity {
                                                                     block_index = TDLBlockParser.PackPos(
-                                                                        ActiveTileEntity.BlockPosition),
+                                                                        smeltingTileEntity.BlockPosition),
                                                                     chunk_position = new pChunkPosition {
-                                                                        x = ActiveTileEntity.ChunkPosition.X,
-                                                                        z = ActiveTileEntity.ChunkPosition.Z
+                                                                        x = smeltingTileEntity.ChunkPosition.X,
+                                                                        z = smeltingTileEntity.ChunkPosition.Z
                                                                     },
                                                                     type = pBlockEntityType.furnace,
                                                                     furnace = new pFurnace {
