@@ -30,9 +30,9 @@ namespace Planet.Service.UserInput.Benchmark
 					Serialize(writer);
 					writer.Write(position.x);
 					writer.Write(position.y);
-					// GetBuffer hands back the stream's whole internal buffer, which can be longer
-					// than the bytes written.
-					return stream.GetBuffer();
+					// ToArray copies only the bytes written, not the stream's whole internal buffer,
+					// which can be longer.
+					return stream.ToArray();
 				}
 			}
 		}
