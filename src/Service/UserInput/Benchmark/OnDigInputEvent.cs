@@ -37,8 +37,8 @@ namespace Planet.Service.UserInput.Benchmark
 					writer.Write(position.y);
 					writer.Write(digEventArgs.TimeDigStart);
 					writer.Write(digEventArgs.DigTimeDelay);
-					// The returned array may carry trailing unused bytes from the stream buffer.
-					return stream.GetBuffer();
+					// The returned array holds only the bytes written to the stream.
+					return stream.ToArray();
 				}
 			}
 		}
