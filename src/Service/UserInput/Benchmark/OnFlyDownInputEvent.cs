@@ -28,7 +28,7 @@ namespace Planet.Service.UserInput.Benchmark
 				{
 					Serialize(writer);
 					writer.Write(obj);
-					return stream.GetBuffer();
+					return stream.ToArray();
 				}
 			}
 		}
