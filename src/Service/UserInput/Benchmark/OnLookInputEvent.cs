@@ -32,7 +32,7 @@ namespace Planet.Service.UserInput.Benchmark
 					writer.Write(vector.x);
 					writer.Write(vector.y);
 					writer.Write(vector.z);
-					return stream.GetBuffer();
+					return stream.ToArray();
 				}
 			}
 		}
