@@ -19,7 +19,7 @@ namespace Planet.Service.UserInput.Benchmark
 				using (var writer = new BinaryWriter(stream))
 				{
 					Serialize(writer);
-					return stream.GetBuffer();
+					return stream.ToArray();
 				}
 			}
 		}
