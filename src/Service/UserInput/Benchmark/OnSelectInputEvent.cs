@@ -23,7 +23,7 @@ namespace Planet.Service.UserInput.Benchmark
 					writer.Write(isSelect);
 					writer.Write(position.x);
 					writer.Write(position.y);
-					return stream.GetBuffer();
+					return stream.ToArray();
 				}
 			}
 		}
