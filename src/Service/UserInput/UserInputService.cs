@@ -136,7 +136,8 @@ namespace Planet.Service.UserInput
             {
                 ToolsService.TimeController.Tick -= TimeControllerOnTick;
                 // Leaving split mode clears the centre selection so no stale highlight remains.
-                // This calls OnSelect directly, so _selectPosition keeps its value.
+                // This calls OnSelect directly, so _selectPosition is cleared here as well.
+                _selectPosition = null;
                 OnSelect(false, Vector3.zero);
             }
 
