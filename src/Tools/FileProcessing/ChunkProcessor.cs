@@ -61,6 +61,8 @@ namespace Planet.Tools.FileProcessing
 
         private readonly ManualResetEvent _sync;
 
+        private readonly object _loadLock = new object();
+
         #endregion Fields
 
         #region Constructors
@@ -109,7 +111,7 @@ namespace Planet.Tools.FileProcessing
             SLogger.Log(SLogger.LogComponents.IO, () => "ChunkProcessor - LoadChunks - enter");
             if (coords.Count == 0) throw new ArgumentException("Must give coords");
 
-            lock (this._loadFileContents)
+            lock (this._loadLock)
             {
                 Dictionary<Vector2i, Vector2i[]> regions = this.GroupCoordsByRegion(coords);
 
@@ -120,21 +122,22 @@ namespace Planet.Tools.FileProcessing
                 {
                     Vector2i fileCoords = regionEntry.Key;
 
+                    // Waits for any operation in progress, so loading does not read a file while a
+                    // save of that region may be in progress.
+                    SLogger.Log(SLogger.LogComponents.IO, () => "ChunkProcessor - LoadChunks - semaphore wait");
+                    lock (this._sync)
+                    {
+                        this._sync.WaitOne();
+                        SLogger.Log(SLogger.LogComponents.IO, () => "ChunkProcessor - LoadChunks - semaphore lock");
+                        this._sync.Reset();
+                    }
+
+                    try
+                    {
                     // The region bytes are cached, so a run of requests for the same region reads
                     // the file from disk only once.
                     if (this._loadFileContents == null || this._loadFileContents.Contents == null || this._loadFileContents.Coordinates != fileCoords)
                     {
-                        // Waits only when the region is the one last opened for saving, so loading
-                        // does not read a file while a save of that region may be in progress.
-                        if (this._saveFileContents == null || fileCoords == this._saveFileContents.Coordinates)
-                        {
-                            SLogger.Log(SLogger.LogComponents.IO, () => "ChunkProcessor - LoadChunks - semaphore wait");
-                            this._sync.WaitOne();
-                        }
-
-                        SLogger.Log(SLogger.LogComponents.IO, () => "ChunkProcessor - LoadChunks - semaphore lock");
-                        this._sync.Reset();
-
                         this._loadFileContents = this.LoadFile(fileCoords);
                     }
 
@@ -311,10 +314,13 @@ namespace Planet.Tools.FileProcessing
                     }
 
                     loadedChunks.AddRange(region);
-
+                    }
+                    finally
+                    {
                     SLogger.Log(SLogger.LogComponents.IO, () => "ChunkProcessor - LoadChunks - semaphore release");
                     // Set after each region, so a waiting save can take its turn between regions.
                     this._sync.Set();
+                    }
                 }
 
                 return new Couple<IndexedDictionary<Vector2i, IChunkContent>, List<Vector2i>>(loadedChunks, emptyChunkIndexes);
@@ -355,15 +361,14 @@ namespace Planet.Tools.FileProcessing
                 foreach (KeyValuePair<Vector2i, SavedChunkData[]> regionEntry in regions)
                 {
                     Vector2i fileCoords = regionEntry.Key;
-                    // Waits only when the region matches the one cached for loading, mirroring the
-                    // check in LoadChunks.
-                    if (this._loadFileContents == null || this._loadFileContents.Coordinates == fileCoords)
+                    // Waits for any operation in progress, mirroring the wait in LoadChunks.
+                    SLogger.Log(SLogger.LogComponents.IO, () => "ChunkProcessor - SaveChunks - semaphore wait");
+                    lock (this._sync)
                     {
-                        SLogger.Log(SLogger.LogComponents.IO, () => "ChunkProcessor - SaveChunks - semaphore wait");
                         this._sync.WaitOne();
+                        SLogger.Log(SLogger.LogComponents.IO, () => "ChunkProcessor - SaveChunks - semaphore lock");
+                        this._sync.Reset();
                     }
-                    SLogger.Log(SLogger.LogComponents.IO, () => "ChunkProcessor - SaveChunks - semaphore lock");
-                    this._sync.Reset();
                     
                     this._saveFileContents = this.LoadFile(fileCoords);
                     // With no existing region file, nothing is parsed, and every chunk below goes
@@ -549,38 +554,41 @@ namespace Planet.Tools.FileProcessing
             // none.
             if (this._loadFileContents == null) this._loadFileContents = new FileContents();
 
-            lock (this._loadFileContents)
+            lock (this._loadLock)
             {
                 var fileCoords = GetFileCoords(Vector2i.Zero);
 
-                // This waits only when the region is in use, but it resets the event every time. A
-                // missing region file passes null contents to the parser.
-                if (this._saveFileContents != null && fileCoords == this._saveFileContents.Coordinates ||
-                    this._loadFileContents != null && fileCoords == this._loadFileContents.Coordinates)
+                // This waits for any operation in progress, then resets the event. A missing
+                // region file passes null contents to the parser.
+                lock (this._sync)
                 {
                     this._sync.WaitOne();
                     this._sync.Reset();
                 }
 
-                SLogger.Log(SLogger.LogComponents.IO, () => "GetMapSize - LoadFile open: " + fileCoords);
-                this._loadFileContents = this.LoadFile(fileCoords);
+                try
+                {
+                    SLogger.Log(SLogger.LogComponents.IO, () => "GetMapSize - LoadFile open: " + fileCoords);
+                    this._loadFileContents = this.LoadFile(fileCoords);
 
-                SLogger.Log(SLogger.LogComponents.IO, () => "GetMapSize - LoadFile open: " + fileCoords);
-                this._nbtLoadFileProcessor.LoadFile(this._loadFileContents.Contents, false, new Vector2i[0]);
+                    SLogger.Log(SLogger.LogComponents.IO, () => "GetMapSize - LoadFile open: " + fileCoords);
+                    this._nbtLoadFileProcessor.LoadFile(this._loadFileContents.Contents, false, new Vector2i[0]);
 
-                if (this._nbtLoadFileProcessor.NbtFiles.Count == 0)
+                    if (this._nbtLoadFileProcessor.NbtFiles.Count == 0)
+                    {
+                        return null;
+                    }
+
+                    Vector2i loadedRandomChunkPosition = new Vector2i(
+                        this._nbtLoadFileProcessor.NbtFiles.Max(f => f.Key.X),
+                        this._nbtLoadFileProcessor.NbtFiles.Max(f => f.Key.Z));
+
+                    return loadedRandomChunkPosition;
+                }
+                finally
                 {
                     this._sync.Set();
-                    return null;
                 }
-
-                Vector2i loadedRandomChunkPosition = new Vector2i(
-                    this._nbtLoadFileProcessor.NbtFiles.Max(f => f.Key.X),
-                    this._nbtLoadFileProcessor.NbtFiles.Max(f => f.Key.Z));
-
-                this._sync.Set();
-
-                return loadedRandomChunkPosition;
             }
         }
         #endregion Public methods
