@@ -116,9 +116,8 @@ namespace Planet.Tools.FileProcessing
 
         public override int GetHashCode()
         {
-            // Hashes the DirectoryInfo object while Equals compares path strings, so two equal
-            // instances built separately can hash differently.
-            return Path != null ? Path.GetHashCode() : 0;
+            // Hashes the path string, the same value that Equals compares.
+            return Path != null ? Path.ToString().GetHashCode() : 0;
         }
 
         public override string ToString()
