@@ -170,6 +170,10 @@ namespace Planet.View.Entity
                     UnityEngine.Object.Destroy(_modelRenderer.materials[i]);
                 }
                 UnityEngine.Object.Destroy(_modelRenderer.sharedMaterial);
+                if (_droppableToolType.Equals(ToolType.None) && _modelFilter.sharedMesh != null)
+                {
+                    UnityEngine.Object.Destroy(_modelFilter.sharedMesh);
+                }
                 // References are cleared so the pooled object cannot draw the destroyed mesh or
                 // material if reused.
                 _modelFilter.sharedMesh = null;
