@@ -84,6 +84,7 @@ namespace Planet.View.Entity
 
         private readonly IPlayerBody _playerBody;
         private pItem _lastHeadItem;
+        private Mesh _itemMesh;
         private NicknameVisibilityConditions CurrentNicknameVisibilityConditions { get; set; }
 
         private NicknameVisibilityConditions AllNicknameVisibilityConditions =>
@@ -885,7 +886,13 @@ namespace Planet.View.Entity
             var itemMeshData = item.BuildTool(_itemBuilder, (short) Enemy.CurrentItem.metadata, item.ConvertColor(Enemy.CurrentItem.rgb));
 
             // A new mesh is made on every call and assigned as the shared mesh of the tool filter.
+            if (_itemMesh != null)
+            {
+                UnityEngine.Object.Destroy(_itemMesh);
+            }
+
             var mesh = new Mesh();
+            _itemMesh = mesh;
             itemMeshData.ToMesh(mesh, _playerBody.ToolRenderer);
             _playerBody.ToolFilter.sharedMesh = mesh;
 
