@@ -258,14 +258,15 @@ namespace Planet.View.Entity
 								_playerHand.ModelRenderer.sharedMaterial = _atlasResources.TransparentAtlas.Material;
 
 								var meshData = item.BuildTool(_itemBuilder, ItemStack.ItemDamage, itemStack.RGB);
-								var mesh = new Mesh();
+								var mesh = _itemMesh;
 								meshData.ToMesh(mesh, _playerHand.ModelRenderer);
 
 								_playerHand.ModelFilter.sharedMesh = mesh;
 						}
 						else
 						{
-								_playerHand.ModelFilter.sharedMesh = new Mesh();
+								_itemMesh.Clear();
+								_playerHand.ModelFilter.sharedMesh = _itemMesh;
 
 								var itemTool = _itemSet[_currentToolId] as ItemTool;
 								if (itemTool == null)
@@ -658,6 +659,7 @@ namespace Planet.View.Entity
 				private readonly IToolModelFactory _toolModelFactory;
 
 				private readonly Mesh _emptyHandMesh = new Mesh();
+				private readonly Mesh _itemMesh = new Mesh();
 
 				private int _currentToolId;
 				private ToolType _currentToolType;

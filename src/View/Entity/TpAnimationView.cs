@@ -48,6 +48,8 @@ namespace Planet.View.Entity
 
 		private readonly IToolModelFactory _toolModelFactory;
 
+		private Mesh _itemMesh;
+
 		private IEnvironmentController _environmentController;
 
 		private IPlayerBody _playerBody;
@@ -206,8 +208,13 @@ namespace Planet.View.Entity
 				throw new Exception("[TPAnimation.ShowItem]Item with id: " + this.ItemStack.Item.BlockId + " not found in ItemSet!!!");
 			}
 			IMeshData meshData = item.BuildTool(this._itemBuilder, this.ItemStack.ItemDamage, this.ItemStack.RGB);
+			if (this._itemMesh != null)
+			{
+				UnityEngine.Object.Destroy(this._itemMesh);
+			}
 			Mesh mesh = new Mesh();
-			// A new Mesh is created on every call.
+			// A new Mesh is created on every call; the one built before is destroyed.
+			this._itemMesh = mesh;
 			meshData.ToMesh(mesh, this._playerBody.ToolRenderer);
 			this._playerBody.ToolFilter.sharedMesh = mesh;
 			this._playerBody.ToolGameObject.SetActive(true);
