@@ -105,10 +105,9 @@ namespace Planet.View.Entity
         {
             IsBowShooting = false;
             IsCameraTwitched = false;
-            // Only roll is cleared. The quaternion's raw x and y components are passed in as Euler
-            // angles.
-            Camera.transform.localRotation = Quaternion.Euler(new Vector3(Camera.transform.localRotation.x,
-                Camera.transform.localRotation.y, 0f));
+            // Only roll is cleared. The current Euler pitch and yaw are kept.
+            Camera.transform.localRotation = Quaternion.Euler(new Vector3(Camera.transform.localEulerAngles.x,
+                Camera.transform.localEulerAngles.y, 0f));
         }
 
         public abstract void Look(Quaternion rotation);
