@@ -693,6 +693,7 @@ namespace Planet.View.Entity
             if (PlayerDeath == null)
             {
                 PlayerDeath = _playerDeathFactory.Create();
+                PlayerDeath.KillerPosition = _killerPosition;
             }
         }
 
