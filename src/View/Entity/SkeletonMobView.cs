@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Planet.Model.Map.Block.Builder;
 using UnityEngine;
 using Uniject;
@@ -101,7 +102,10 @@ namespace Planet.View.Entity
             // The die event is placed at the clip end so death completes after the animation plays
             // out.
             DieAnimationEvent.time = DeathAnimLength;
-            _animation.clip.AddEvent(DieAnimationEvent);
+            if (!_animation.clip.events.Any(e => e.functionName == DieAnimationEvent.functionName))
+            {
+                _animation.clip.AddEvent(DieAnimationEvent);
+            }
             MeshRenderer[] renderers = _deathModelGO.GetComponentsInChildren<MeshRenderer>();
             for (int i = 0; i < renderers.Length; ++i)
             {
