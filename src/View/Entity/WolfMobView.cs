@@ -66,10 +66,14 @@ namespace Planet.View.Entity
         protected override void VisibilityCheckerOnVisible()
         {
             base.VisibilityCheckerOnVisible();
-            // Reapplies the tail pose lost while the animator was off-screen; the collar is not
-            // changed here.
+            // Reapplies the tail pose lost while the animator was off-screen, and shows the collar
+            // for tamed wolves.
             int tailState = _wolf.TamingState == TamingState.Wild ? (int) TailState.Wild : (int) TailState.Tamed;
             Animator.SetInteger(TailStateStr, tailState);
+            if (tailState == (int) TailState.Tamed)
+            {
+                _collarRenderer.gameObject.SetActive(true);
+            }
         }
 
         #endregion
