@@ -88,7 +88,7 @@ namespace Planet.View.Friendship.FriendshipItemsList
         {
             // Drops the first count entries, relying on the dictionary keeping insertion order
             // like the base list.
-            _items = _items.Skip(_items.Count - count).ToDictionary(t => t.Key, t => t.Value);
+            _items = _items.Skip(count).ToDictionary(t => t.Key, t => t.Value);
             base.PutFirst(count);
         }
 
