@@ -43,6 +43,7 @@ namespace Planet.View.Game.DebugPanelView
             {
                 // Closed before reading so that buffered lines reach the file.
                 _textWriter.Close();
+                _textWriter = null;
                 var curTime = $"{DateTime.Now.Day}.{DateTime.Now.Hour}.{DateTime.Now.Minute}.{DateTime.Now.Second}";
 
                 var path = Path.Combine(_dataPath, FolderName);
@@ -143,7 +144,7 @@ namespace Planet.View.Game.DebugPanelView
         {
             base.ShowFPS(fps);
             // Written only while a benchmark is running; before start _textWriter is null.
-            _textWriter.WriteLine("{0}", fps.ToString("0.00"));
+            _textWriter?.WriteLine("{0}", fps.ToString("0.00"));
         }
     }
 }
