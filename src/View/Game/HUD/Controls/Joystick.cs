@@ -66,6 +66,7 @@ namespace Planet.View.Game.HUD.Controls
         private readonly IUIRootInheritor _uiRootInheritor;
         private readonly AnchorAdvanced _originalAnchors;
         private Rect _exclusionArea;
+        private int _offset;
 
         public Joystick([Resource("Prefabs/View/Game/HUD/Joystick", ScenePath = "UI Root/Game")] TestableGameObject obj,
                          IOptions options,
@@ -147,6 +148,7 @@ namespace Planet.View.Game.HUD.Controls
             // Clearing DeadArea makes Ready subscribers wait for the next widget change instead of
             // firing at once with the old rect.
             DeadArea = new Rect();
+            _offset = offset;
             CalculateStartLimit(offset);
             _widget.onChange += WidgetOnChange;
             _widget.SetVerticalOffset(_originalAnchors, offset, false, OffsetDirection.Bottom);
@@ -228,7 +230,7 @@ namespace Planet.View.Game.HUD.Controls
         public void SetScale(float scale)
         {
             this.SetLocalScale(1 / scale);
-            CalculateStartLimit();
+            CalculateStartLimit(_offset);
             _leftHanded[0] = (int)(_leftHanded[0]/scale);
             _leftHanded[1] += Mathf.Abs(_leftHanded[3]) - Mathf.Abs(_leftHanded[0]);
         }
