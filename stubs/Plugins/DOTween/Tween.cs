@@ -8,7 +8,7 @@ namespace DG.Tweening {
 		static readonly List<Tween> s_Running = new List<Tween> ();
 		static bool s_Hooked;
 
-		internal readonly object target;
+		internal object target;
 		internal readonly float duration;
 		internal float delay;
 		internal Ease? ease;

@@ -15,6 +15,14 @@ namespace DG.Tweening {
 			return t;
 		}
 
+		// The object DOKill finds the tween by.
+		public static T SetTarget<T> (this T t, object target) where T : Tween
+		{
+			if (t != null)
+				t.target = target;
+			return t;
+		}
+
 		public static T OnComplete<T> (this T t, TweenCallback action) where T : Tween
 		{
 			if (t != null)

@@ -55,7 +55,7 @@ namespace Planet.View.Game.HUD.Notifications
             _centerLabel.enabled = true;
 
             // Grows from nothing to full size over 1 s, then hides the label.
-            _centerLabel.gameObject.transform.DOScale(Vector3.one, 1.0f).OnComplete(() => _centerLabel.enabled = false);
+            _centerLabel.gameObject.transform.DOScale(Vector3.one, 1.0f).SetTarget(_centerLabel).OnComplete(() => _centerLabel.enabled = false);
         }
 
         public void ShowTopLabelMessage(string description, bool fade = true)
@@ -74,7 +74,7 @@ namespace Planet.View.Game.HUD.Notifications
                 DOTween.To(() => _topLabel.color
                     , x => _topLabel.color = x
                     , new Color(_topLabel.color.r, _topLabel.color.g, _topLabel.color.b, 0.0f), 1.0f).
-                    SetDelay(3.0f).OnComplete(() => IsFade = true);
+                    SetTarget(_topLabel).SetDelay(3.0f).OnComplete(() => IsFade = true);
             }
         }
 
