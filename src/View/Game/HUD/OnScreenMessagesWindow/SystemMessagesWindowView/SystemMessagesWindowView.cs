@@ -208,7 +208,8 @@ namespace Planet.View.Game.HUD.OnScreenMessagesWindow.SystemMessagesWindowView
                 { 
                     // Each message gets a new full show time from the moment the window opens
                     // again.
-                    _delayedStartLauncher.PerformAction(() => CacheMessage(msg), _showTimeInSecs * 1000);
+                    msg.StopAllDelayedInvocations();
+                    msg.Cache(CacheMessage, _showTimeInSecs * 1000);
                 }
             }
             if (value)
