@@ -38,9 +38,9 @@ namespace Planet.View.Game.HUD.Stats
         public void RewindAnimation()
         {
             var state = _animation[AnimatingName];
-            // Speed 0 holds the clip still at its current frame; the next PlayAnimation plays it
-            // forward from there.
-            state.speed = 0;
+            // A negative speed plays the clip backward from its current frame; the next PlayAnimation
+            // plays it forward from there.
+            state.speed = -1;
             _animation.Play(AnimatingName);
         }
     }
