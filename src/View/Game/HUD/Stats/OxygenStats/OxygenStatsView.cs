@@ -50,11 +50,13 @@ namespace Planet.View.Game.HUD.Stats.OxygenStats
                 Sprites[i].enabled = true;
             }
 
-            // Only when a sprite is left below the full ones. Each call adds another Tick handler
-            // while earlier ones may still be attached.
+            // Only when a sprite is left below the full ones. Each call re-attaches a single Tick handler
+            // and restarts its count.
             if (i >= 0)
             {
                 _lastIndex = i;
+                _toolsService.TimeController.Tick -= TimeControllerOnTick;
+                _timerCounter = 0;
                 _toolsService.TimeController.Tick += TimeControllerOnTick;
                 Sprites[_lastIndex].spriteName = halfName;
                 i--;
