@@ -108,6 +108,7 @@ namespace Planet.View.Game.HotbarView {
       // The original anchors have no left or right, so only the bottom edge moves.
       this._background.SetVerticalOffset(this._originalAnchors, offset, false, OffsetDirection.Bottom);
 
+      this._background.onChange -= this.BackgroundOnChange;
       this._background.onChange += this.BackgroundOnChange;
     }
 
