@@ -24,7 +24,7 @@ namespace Planet.View.Game.SpawnZoneHighlighter
         public bool IsEnabled
         {
             get { return _isEnabled; }
-            set { _isEnabled = value; Obj.SetActive(_isEnabled); }
+            set { _isEnabled = value; Obj.SetActive(_isEnabled && IsDisplayed); }
         }
 
         public SpawnZoneHighlighter([Resource("Prefabs/Map/SpawnZoneHighlighter", ScenePath = "")]TestableGameObject obj) : base(obj)
@@ -100,9 +100,8 @@ namespace Planet.View.Game.SpawnZoneHighlighter
 
         public void Hide()
         {
-            if (!IsEnabled) return;
-
             IsDisplayed = false;
+            if (!IsEnabled) return;
             Obj.SetActive(IsDisplayed);
         }
 
