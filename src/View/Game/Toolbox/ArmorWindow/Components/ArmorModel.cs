@@ -58,7 +58,7 @@ namespace Planet.View.Game.Toolbox.ArmorWindow.Components
                 return false;
             }
 
-            _renderer.material.SetColor(OutlineColor, Color.red);
+            _renderer.material.SetColor(OutlineColor, color);
             return true;
         }
     }
