@@ -131,7 +131,7 @@ namespace Planet.View.Game.Toolbox.ChestWindow
                 Palette.CellSize = _inventoryPalette.CellSize = optimalCellSize;
             }
 
-            int width = MathU.FloorToInt(paletteScale.x / optimalCellSize);
+            int width = MathU.FloorToInt(paletteScale.x / Palette.CellSize);
             width = MathU.FloorToInt(width * 0.5f);
 
             Palette.Initialize(width);
