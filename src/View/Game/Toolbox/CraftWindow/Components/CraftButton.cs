@@ -151,7 +151,7 @@ namespace Planet.View.Game.Toolbox.CraftWindow.Components
             // padding.
             if (modelCount > 4)
             {
-                _table.columns = model.Count / 2;
+                _table.columns = (modelCount + 1) / 2;
                 toolButtonXScale = (Scale.y - _table.padding.y * 2) * 0.5f;
             }
             else
