@@ -70,10 +70,7 @@ namespace Planet.View.MainMenu.Singleplayer.SavedGameListItem
                                         ? LangResources.SinglePlayer.Normal
                                         : LangResources.SinglePlayer.Peaceful;
 
-            if (savedGame.GameType == GameType.SingleplayerCreative)
-            {
-                _difficultyLabel.gameObject.SetActive(false);
-            }
+            _difficultyLabel.gameObject.SetActive(savedGame.GameType != GameType.SingleplayerCreative);
 
             _screenshotTexture.mainTexture = screenshot;
         }
