@@ -53,8 +53,9 @@ namespace Planet.View.OwnedRooms
         {
             // If the atlas has no sprite with that name, the "Unknown" sprite is shown instead.
             _icon.spriteName = _icon.atlas.GetSprite(spriteName) == null ? UnknownSpriteName : spriteName;
-            // This handler is added on every Initialize call, so initializing the same tile twice
-            // raises Clicked twice per click.
+            // This handler is removed before it is added, so initializing the same tile twice
+            // still raises Clicked once per click.
+            _button.Clicked -= OnClicked;
             _button.Clicked += OnClicked;
             Initialize(parent, objName);
         }
