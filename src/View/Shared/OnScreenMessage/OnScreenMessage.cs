@@ -249,8 +249,10 @@ namespace Planet.View.Shared.OnScreenMessage
     private void SetColliderSize(Int32 collidersWidth)
     {
       var boxCollider = _label.GetComponent<BoxCollider>();
-      boxCollider.size = new Vector3(collidersWidth, _label.printedSize.y, boxCollider.size.z);
-      boxCollider.center = new Vector3(collidersWidth*0.5f, 0, boxCollider.center.z);
+      var width = collidersWidth != 0 ? collidersWidth : boxCollider.size.x;
+      var centerX = collidersWidth != 0 ? collidersWidth*0.5f : boxCollider.center.x;
+      boxCollider.size = new Vector3(width, _label.printedSize.y, boxCollider.size.z);
+      boxCollider.center = new Vector3(centerX, 0, boxCollider.center.z);
     }
   }
 }
