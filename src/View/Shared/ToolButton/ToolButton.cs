@@ -308,7 +308,7 @@ namespace Planet.View.Shared.ToolButton
 
 		public void Update(string name, InventorySlot inventorySlot, float alpha, bool processingPressedEvent)
 		{
-			Initialize(Obj.Transform.Parent, name, inventorySlot, alpha, processPressedEvent:processingPressedEvent);
+			Initialize(Obj.Transform.Parent, name, inventorySlot, alpha, _dragScrollView != null ? _dragScrollView.scrollView : null, processingPressedEvent);
 		}
 
 		private void TimerOnElapsed(object sender, ElapsedEventArgs elapsedEventArgs)
