@@ -40,7 +40,7 @@ namespace Planet.View.Shared.Windows.ThreeButtonsCheckboxDialogWindow
         public void SetParameters(string windowName,string messageText, string checkboxText = "", string positiveButton = null, string negativeButton = null, string neutralButton = null)
         {
             // When no negative caption is given, the localized Cancel text is used.
-            base.SetParameters(windowName, messageText, negativeButton ?? LangResources.Windows.Cancel, null, null);
+            base.SetParameters(windowName, messageText, positiveButton, negativeButton ?? LangResources.Windows.Cancel, neutralButton);
             _checkboxLabel.text = checkboxText;
         }
     }
