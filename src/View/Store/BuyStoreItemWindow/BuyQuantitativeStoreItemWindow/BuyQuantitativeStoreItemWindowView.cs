@@ -65,6 +65,7 @@ namespace Planet.View.Store.BuyStoreItemWindow.BuyQuantitativeStoreItemWindow
             PriceLabel.SetLocalPositionX(MaxValue != 1 ? _priceInitialPosX : 0);
 
             Show(exchangeStoreItem);
+            PriceLabel.text = (GetInputValue()*_price).ToString();
         }
 
         /// <summary>
