@@ -197,7 +197,10 @@ namespace Planet.View.Store.SkinList
             // result of 0 or less hides the save-amount block.
             var percentage = Mathf.CeilToInt((1 - (float) skinPack.Cost/sum)*100);
             if (percentage > 0)
+            {
                 _saveAmountLabel.text = string.Format(LangResources.Store.SaveAmount, percentage);
+                _saveAmountLabel.cachedTransform.parent.gameObject.SetActive(true);
+            }
             else
                 _saveAmountLabel.cachedTransform.parent.gameObject.SetActive(false);
 
