@@ -41,6 +41,7 @@ namespace Planet.View.Store.StoreItem
 
 		private readonly AnchorAbsolute _defaultLabelAnchor;
 		private readonly int _initialLabelSize;
+		private readonly UILabel.Overflow _initialLabelOverflow;
 
 		public StoreItemView([Resource("Prefabs/View/Store/StoreItem")] TestableGameObject obj) : base(obj)
 		{
@@ -52,6 +53,7 @@ namespace Planet.View.Store.StoreItem
 			_defaultLabelAnchor = new AnchorAbsolute(_background, 20, -20, 18, 46, NGUIExtensions.AnchorRelative.LeftRightBottom);
 			// Captured once so Initialize can undo the fixed size 20 that skin packs set.
 			_initialLabelSize = _priceLabel.fontSize;
+			_initialLabelOverflow = _priceLabel.overflowMethod;
 		}
 
 		public event Action<IStoreItem> Clicked;
@@ -90,6 +92,7 @@ namespace Planet.View.Store.StoreItem
 			_purchasedAmount.enabled = false;
 			_priceLabel.enabled = true;
 			_priceLabel.fontSize = _initialLabelSize;
+			_priceLabel.overflowMethod = _initialLabelOverflow;
 
 			var spriteNameIfNotFound = ExchangeDefaultSpriteName;
 
