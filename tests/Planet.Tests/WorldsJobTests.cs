@@ -55,6 +55,27 @@ namespace Planet.Tests {
 			Assert.Contains ("Direction\n  Label [UILabel text=\"East\"]", second.Replace ("\r", ""));
 		}
 
+		// A list item that showed a creative world and is shown again for a survival world shows its difficulty: a
+		// survival and a creative world are made, the creative list is opened and left, then the survival list shows.
+		[Fact]
+		public void A_survival_world_listed_after_a_creative_one_shows_its_difficulty ()
+		{
+			const string List = "UI Root/MainMenu/Singleplayer/ScrollBar";
+			string output = PlayerRunner.Run (PlayerRunner.NewDataDir (), PlayerRunner.NewWorld (4) + Leave +
+				"tap UI Root/MainMenu/MainMenu/Select/List/Items/5\n" +
+				"wait 900 UI Root/MainMenu/Singleplayer/CreateButton\n" + Create ("Beta") + Leave +
+				"tap UI Root/MainMenu/MainMenu/Select/List/Items/5\n" +
+				"wait 900 " + List + "/00000\n" +
+				"tap UI Root/MainMenu/Singleplayer/BackButton\n" +
+				"wait 900 UI Root/MainMenu/MainMenu\n" +
+				"wait 30\n" +
+				"tap UI Root/MainMenu/MainMenu/Select/List/Items/4\n" +
+				"wait 900 " + List + "/00000\n" +
+				"show " + List);
+
+			Assert.Contains ("DifficultyLabel [UILabel text=\"Normal\"]", output);
+		}
+
 		// A loaded world keeps the hotbar slot selected before leaving: in a new creative world the fourth slot is
 		// tapped, and once the world is left and loaded again that slot alone is framed.
 		[Fact]
