@@ -12,10 +12,9 @@ public class AABB
     private const int MaxCleanCount = 300;
 
     /// <summary>
-    /// Arguments are cleans-before-trim (300) and entries to trim (2000), matching the constants
-    /// above.
+    /// Arguments are cleans-before-trim and entries to trim.
     /// </summary>
-    public static readonly AABBPool AABBPool = new AABBPool(300, 2000);
+    public static readonly AABBPool AABBPool = new AABBPool(MaxCleanCount, MaxPoolSize);
 
     public AABB(float minX, float minY, float minZ, float maxX, float maxY, float maxZ)
     {

@@ -310,7 +310,7 @@ namespace LibNbt
                     finfo.Directory.Create();
                 using (var fstream = File.Create(fileName))
                 {
-                    var buffer = new byte[4096];
+                    var buffer = new byte[BufferSize];
                     int read;
                     while ((read = file.Read(buffer, 0, buffer.Length)) != 0)
                     {
