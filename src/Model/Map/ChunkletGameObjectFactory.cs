@@ -43,10 +43,10 @@ namespace Planet.Model.Map
             return item;
         }
 
-        public void Resize(int radius)
+        public void Resize(int diameter)
         {
-            // Sized as radius cubed here, unlike the (2r+1) cubed used in the constructor.
-            _chunkletPool.Resize((uint)(radius * radius * radius));
+            // Sized as diameter cubed, the (2r+1) cubed of the constructor.
+            _chunkletPool.Resize((uint)(diameter * diameter * diameter));
         }
 
         private void ChunkletGameObjectOnDispose(IChunkletGameObject chunkletGameObject)

@@ -11,8 +11,8 @@ namespace Planet.Model.Map
 		IChunkletGameObject CreateChunkletGameObject(IChunklet chunklet);
 
 		/// <summary>
-		/// Resize takes a radius, so the number of objects it keeps follows the view distance.
+		/// Resize takes a diameter, so the number of objects it keeps follows the view distance.
 		/// </summary>
-		void Resize(int radius);
+		void Resize(int diameter);
 	}
 }
