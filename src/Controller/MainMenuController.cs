@@ -1082,23 +1082,23 @@ namespace Planet.Controller
                 return;
             }
             var email = model.FirstInputText.Trim();
-            var password = model.SecondInputText.Trim();
+            var nickname = model.SecondInputText.Trim();
             var errors = MultipleInputWindowController.Errors.Ok;
             if (!MailService.CheckEmail(email))
                 errors |= MultipleInputWindowController.Errors.First;
-            if (string.IsNullOrEmpty(password))
+            if (string.IsNullOrEmpty(nickname))
                 errors |= MultipleInputWindowController.Errors.Second;
             // The same checks run as for login. On success the logout handler performs the
             // registration with the saved email.
             if (errors == MultipleInputWindowController.Errors.Ok)
             {
-                AuthNickname = password;
+                AuthNickname = nickname;
                 _optionsService.SetUserAuthEmail(email);
 				_connectionManager.CheckAndInvokeAction(() => OnLogoutPressed());
             }
 			else
 			{
-				model.Initialize(email, password, errors:errors);
+				model.Initialize(email, nickname, errors:errors);
 				ShowEmailRegistrationWindow(model);
 			}
         }
