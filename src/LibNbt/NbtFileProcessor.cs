@@ -308,9 +308,9 @@ namespace LibNbt
                 var finfo = new FileInfo(fileName);
                 if (finfo.Directory != null && !finfo.Directory.Exists)
                     finfo.Directory.Create();
-                using (var fstream = File.OpenWrite(fileName))
+                using (var fstream = File.Create(fileName))
                 {
-                    var buffer = new byte[4096];
+                    var buffer = new byte[BufferSize];
                     int read;
                     while ((read = file.Read(buffer, 0, buffer.Length)) != 0)
                     {
@@ -447,6 +447,10 @@ namespace LibNbt
                         offset += read;
                     }
                 }
+            }
+            else
+            {
+                return;
             }
 
             // Write the final result
