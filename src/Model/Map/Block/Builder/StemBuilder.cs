@@ -43,9 +43,16 @@ namespace Planet.Model.Map.Block.Builder
         public override bool Build(Vector3i localPos, Vector3i worldPos, IMap map, IMeshData mesh, bool onlyLight,
             BlockData blockData, Block block, int rgb = -1)
         {
+            var stemBlock = (StemBlock) block;
+            var state = stemBlock.GetState(map, worldPos.X, worldPos.Y, worldPos.Z);
+            // A state of -1 means no extra side quad, so only the base builder's quads are drawn.
+            if (state == -1)
+            {
+                return base.Build(localPos, worldPos, map, mesh, onlyLight, blockData, block);
+            }
+
             // The inherited Vertices array is shared, so its Y range is lifted from -0.5..0.5 to
-            // 0..1 here and put back at the end of Build; any early return between the two leaves
-            // it lifted.
+            // 0..1 here and put back before the base builder's quads are drawn.
             for (var i = 0; i < Vertices.Length; i++)
             {
                 if (MathU.Approximately(Vertices[i].y, 0.5f))
@@ -56,14 +63,6 @@ namespace Planet.Model.Map.Block.Builder
                 {
                     Vertices[i] = new Vector3(Vertices[i].x, 0f, Vertices[i].z);
                 }
-            }
-
-            var stemBlock = (StemBlock) block;
-            var state = stemBlock.GetState(map, worldPos.X, worldPos.Y, worldPos.Z);
-            // A state of -1 means no extra side quad, so only the base builder's quads are drawn.
-            if (state == -1)
-            {
-                return base.Build(localPos, worldPos, map, mesh, onlyLight, blockData, block);
             }
 
             // Each state step turns the side quad a further -90 degrees about Y, e.g. state 2
