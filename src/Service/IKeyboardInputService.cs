@@ -10,7 +10,7 @@ namespace Planet.Service
         #region Fields
 
         /// <summary>
-        /// Lock is an input lock that is kept apart from Enable and Disable.
+        /// Lock is the input lock: Disable sets it and Enable clears it.
         /// </summary>
         bool Lock { set; get; }
 

@@ -111,14 +111,13 @@ namespace Planet.Service
 
 		public void Enable()
 		{
-			// Enable sets Lock to true and Disable sets it to false; callers reading Lock must use
-			// this mapping.
-			Lock = true;
+			// Enable clears Lock and Disable sets it, so Lock is true while keyboard input is off.
+			Lock = false;
 		}
 
 		public void Disable()
 		{
-			Lock = false;
+			Lock = true;
 		}
 
 		public void FinishDig(float elapsedTime)
