@@ -16,6 +16,7 @@ namespace Planet.View
 	{
 		private readonly UnityEngine.Transform _transform;
 		private LanguageCode? _currentLanguageCode;
+		private int _depthAdjustment;
 
 		protected View(TestableGameObject obj, ILocalizationService localizationService) : base(obj)
 		{
@@ -76,9 +77,10 @@ namespace Planet.View
 		public virtual void Show(int zIndex)
 		{
 			Show();
-			// Each z level adds 100 to every widget's depth, so zIndex 2 adds 200. Depths are
-			// never reset, so repeated calls keep adding.
-			AdjustDepth(zIndex*100);
+			// Each z level adds 100 to every widget's depth, so zIndex 2 adds 200. Only the change
+			// from the level last applied is added, so repeated calls do not keep adding.
+			AdjustDepth(zIndex*100 - _depthAdjustment);
+			_depthAdjustment = zIndex*100;
 		}
 
 		private void LocalizationServiceOnLocalizationChanged()
