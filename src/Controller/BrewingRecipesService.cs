@@ -89,7 +89,7 @@ namespace Planet.Controller
 
             AddRecipe(new ItemKey { Id = 376 }, 8196, 8204);
             AddRecipe(new ItemKey { Id = 376 }, 8228, 8236);
-            AddRecipe(new ItemKey { Id = 382 }, 16, 8196); // Регидтрации
+            AddRecipe(new ItemKey { Id = 375 }, 16, 8196); // Яда
             AddRecipe(new ItemKey { Id = 348 }, 8196, 8228); // Еще регенератии
 
             AddRecipe(new ItemKey { Id = 331 }, 8196, 8260); // Удлиненный регенератия

@@ -51,10 +51,42 @@ namespace Planet.Tests {
 			Assert.Matches ("^(  .*\n)*    IconTopSprite \\[UITexture uv=\\([^)]*\\)\\]\n", source);
 		}
 
-		static void SetSlot (NbtCompound slot, short id, byte count)
+		// The brewing stand, put down the same way: an awkward potion, a spider eye and a blaze powder for fuel go in,
+		// and the brew (200 ticks, with no sign on the screen but the bottle) turns the potion into poison.
+		[Fact]
+		public void A_spider_eye_brews_an_awkward_potion_into_poison ()
+		{
+			const string Slots = "UI Root/Game/Toolbox/BrewingWindow/BackgroundInner/RightSection/BrewingSlots/";
+			const string Palette = "UI Root/Game/Toolbox/BrewingWindow/BackgroundInner/Palette/Panel/Grid/Slot0";
+			string data = PlayerRunner.NewDataDir ();
+			string world = SurvivalJobTests.KnownWorld (data, 4);
+			SurvivalJobTests.EditLevel (world, file => {
+				var inventory = file.Query<NbtList> ("//Data/Player/Inventory");
+				SetSlot ((NbtCompound) inventory[0], 379, 1);
+				SetSlot ((NbtCompound) inventory[1], 373, 1, 16);
+				SetSlot ((NbtCompound) inventory[2], 375, 1);
+				SetSlot ((NbtCompound) inventory[3], 377, 1);
+			});
+
+			string output = PlayerRunner.Run (data, LoadWorld +
+				"tap UI Root/Game/Toolbox/Hotbar/InnerBackground/0000/BackgroundSprite\n" +
+				"touch 640 360 3\nwait 20\ntouch 640 360 3\n" +
+				"wait 900 " + Palette + "\n" +
+				"tap " + Slots + "0001/BackgroundSprite\npress " + Palette + "/BackgroundSprite 1\n" +
+				"tap " + Slots + "0000/BackgroundSprite\npress " + Palette + "/BackgroundSprite 1\n" +
+				"tap " + Slots + "0004/BackgroundSprite\npress " + Palette + "/BackgroundSprite 1\n" +
+				"wait 900\n" +
+				"tap " + Slots + "0001/BackgroundSprite\n" +
+				"show UI Root/Game/Toolbox/BrewingWindow/BackgroundInner/RightSection/Description");
+
+			Assert.Contains ("Label [UILabel text=\"POISON\"]", output);
+		}
+
+		static void SetSlot (NbtCompound slot, short id, byte count, short damage = 0)
 		{
 			slot.Get<NbtShort> ("Id").Value = id;
 			slot.Get<NbtByte> ("Count").Value = count;
+			slot.Get<NbtShort> ("Damage").Value = damage;
 		}
 
 		// The iron ore the player carries, as the world saved it.
