@@ -52,8 +52,8 @@ namespace Planet.Service.Singleplayer.ActionProcessor.ApplyToBlock {
             // The inventory change runs last in this condition, so the block is changed only after
             // the arrows have been swapped.
             if (currentItem.Item.Id == 262 //mean only arrow
-                && ((SingleplayerCauldronTileEntity) cauldronTileEntity).Metadata > 0 //mean cauldron has potion
                 && blockData.Id == 118
+                && ((SingleplayerCauldronTileEntity) cauldronTileEntity).Metadata > 0 //mean cauldron has potion
                 && blockData.Metadata > 0 //only with water for this moment
                 && ChangeInventory(262, (byte) size, ((SingleplayerCauldronTileEntity) cauldronTileEntity).Metadata)) {
                 
