@@ -120,7 +120,7 @@ namespace Planet.Service.Singleplayer.EntityProcessor
 			ProcessEventService.ProcessInventoryUpdatedEvent(
 				new List<int> { SingleplayerPlayer.SingleplayerInventory.CurrentInventorySlot },
 				new List<pItemStack> { EventServiceFactory.CreatePItemStack(item) },
-				false
+				item.NeedToRemove
 			);
 		}
 	}

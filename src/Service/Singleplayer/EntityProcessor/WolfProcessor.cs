@@ -27,11 +27,11 @@ namespace Planet.Service.Singleplayer.EntityProcessor
 			{
 				var currentItem = SingleplayerPlayer.SingleplayerInventory.CurrentItem;
 
-				// The item is taken before taming, and the inventory event always passes false for
-				// removal even if the stack reaches zero.
+				// The item is taken before taming, and the inventory event tells whether the stack is
+				// used up.
 				currentItem.DecreaseItemCount(1);
 				ProcessEventService.ProcessInventoryUpdatedEvent(new List<int> { SingleplayerPlayer.SingleplayerInventory.CurrentInventorySlot },
-					new List<pItemStack> { EventServiceFactory.CreatePItemStack(currentItem) }, false);
+					new List<pItemStack> { EventServiceFactory.CreatePItemStack(currentItem) }, currentItem.NeedToRemove);
 				// The local position is computed before Tame so the event uses the wolf's position
 				// at the moment of feeding.
 				var localPosition = animalEntity.ChunkPosition.ToLocalPosition(animalEntity.Position);
