@@ -47,11 +47,11 @@ namespace Planet.Service.Path
 
 		public Vector3 GetVectorFromIndex(IEntity entity, int index)
 		{
-			// Centres the entity on the cell in X and Z, e.g. Width 0.6 adds (0.6 + 1) * 0.5 =
-			// 0.8. Y is unchanged.
-			float num = Points[index].X + (entity.Width + 1f) * 0.5f;
+			// Centres the entity on the cells it covers in X and Z, e.g. Width 0.6 covers one cell
+			// and adds (int)(0.6 + 1) * 0.5 = 0.5. Y is unchanged.
+			float num = Points[index].X + (int)(entity.Width + 1f) * 0.5f;
 			float num2 = Points[index].Y;
-			float num3 = Points[index].Z + (entity.Width + 1f) * 0.5f;
+			float num3 = Points[index].Z + (int)(entity.Width + 1f) * 0.5f;
 			return new Vector3(num, num2, num3);
 		}
 
