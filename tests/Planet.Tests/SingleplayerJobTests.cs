@@ -83,6 +83,36 @@ namespace Planet.Tests {
 			Assert.True (same > 256 && differ == 0, same + " same, " + differ + " differ\n" + output);
 		}
 
+		// World generation in a mesa: the known creative world made anew from seed 0, with the player above the mesa
+		// plateau around (-248, -120). The mesa's surface pass covers its own columns: under 1 in 100 of the columns
+		// whose stored biome is a mesa (37 to 39) are left bare stone.
+		[Fact]
+		public void A_mesa_s_columns_are_covered_with_clay ()
+		{
+			string data = PlayerRunner.NewDataDir ();
+			string world = SurvivalJobTests.KnownWorld (data, 5);
+			SurvivalJobTests.EditLevel (world, file => {
+				file.Query<NbtInt> ("//Data/RandomSeed").Value = 0;
+				var pos = file.Query<NbtList> ("//Data/Player/Pos").Tags;
+				((NbtFloat) pos[0]).Value = -247.5f;
+				((NbtFloat) pos[1]).Value = 140f;
+				((NbtFloat) pos[2]).Value = -119.5f;
+			});
+
+			string output = PlayerRunner.Run (data, SurvivalJobTests.LoadWorld.Replace ("Items/4", "Items/5") + PlayerRunner.WorldLoaded + SurvivalJobTests.LeaveWorld);
+
+			int mesa = 0, stone = 0;
+			GroundHeights (world, (chunk, x, z, block) => {
+				byte biome = chunk.Query<NbtByteArray> ("//Level/Biomes").Value[x * 16 + z];
+				if (biome < 37 || biome > 39)
+					return;
+				mesa++;
+				if (block == 1)
+					stone++;
+			});
+			Assert.True (mesa > 256 && stone * 100 < mesa, stone + " of " + mesa + " mesa columns are bare stone\n" + output);
+		}
+
 		// The block a world's region file keeps at (x, y, z); a chunk's blocks run z first, then y, then x, as the game
 		// saves them (ChunkProcessor.SaveChunks writes Chunk.Blocks' own order).
 		static byte BlockAt (string world, int x, int y, int z)

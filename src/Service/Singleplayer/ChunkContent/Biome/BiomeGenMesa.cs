@@ -94,10 +94,9 @@ namespace Planet.Service.Singleplayer.ChunkContent.Biome
 			// above base, then shifted up by 64.
 			if (_flagA)
 			{
-				// Swaps the low four bits of x and z within the 16-block cell, keeping the high
-				// bits.
-				int i = (x & -16) + (z & 0xF);
-				int j = (z & -16) + (x & 0xF);
+				// Noise B is sampled at the column's own position.
+				int i = x;
+				int j = z;
 				float f1 = Mathf.Min(Mathf.Abs(noiseValue), _generatorB.func_151601_a(i * 0.25f, j * 0.25f));
 
 				if (f1 > 0f)
@@ -118,8 +117,8 @@ namespace Planet.Service.Singleplayer.ChunkContent.Biome
 				}
 			}
 
-			int k = x & 0xF;
-			int l = z & 0xF;
+			int k = z & 0xF;
+			int l = x & 0xF;
 			// Sea level used for the water, sand and band limits below.
 			int i1 = 63;
 			BlockData bedRock = BlockDataFactory.CreateBlockData(BlockFactory.StainedClayId, 1, BlockConstants.SOLID);
