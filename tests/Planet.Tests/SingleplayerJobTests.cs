@@ -85,9 +85,10 @@ namespace Planet.Tests {
 
 		// World generation in a mesa: the known creative world made anew from seed 0, with the player above the mesa
 		// plateau around (-248, -120). The mesa's surface pass covers its own columns: under 1 in 100 of the columns
-		// whose stored biome is a mesa (37 to 39) are left bare stone.
+		// whose stored biome is a mesa (37 to 39) are left bare stone. Its bands, from y 64 to 127, include orange stained
+		// clay (159, data 1), looked for from y 80, above the shores' orange under-layers.
 		[Fact]
-		public void A_mesa_s_columns_are_covered_with_clay ()
+		public void A_mesa_s_columns_are_covered_with_banded_clay ()
 		{
 			string data = PlayerRunner.NewDataDir ();
 			string world = SurvivalJobTests.KnownWorld (data, 5);
@@ -101,7 +102,7 @@ namespace Planet.Tests {
 
 			string output = PlayerRunner.Run (data, SurvivalJobTests.LoadWorld.Replace ("Items/4", "Items/5") + PlayerRunner.WorldLoaded + SurvivalJobTests.LeaveWorld);
 
-			int mesa = 0, stone = 0;
+			int mesa = 0, stone = 0, orange = 0;
 			GroundHeights (world, (chunk, x, z, block) => {
 				byte biome = chunk.Query<NbtByteArray> ("//Level/Biomes").Value[x * 16 + z];
 				if (biome < 37 || biome > 39)
@@ -109,8 +110,13 @@ namespace Planet.Tests {
 				mesa++;
 				if (block == 1)
 					stone++;
+				byte[] blocks = chunk.Query<NbtByteArray> ("//Level/Blocks").Value, meta = chunk.Query<NbtByteArray> ("//Level/Data").Value;
+				for (int y = 80; y < 128; y++)
+					if (blocks[z + (y << 4) + (x << 12)] == 159 && meta[z + (y << 4) + (x << 12)] == 1)
+						orange++;
 			});
 			Assert.True (mesa > 256 && stone * 100 < mesa, stone + " of " + mesa + " mesa columns are bare stone\n" + output);
+			Assert.True (orange > 0, "no orange band in " + mesa + " mesa columns");
 		}
 
 		// The block a world's region file keeps at (x, y, z); a chunk's blocks run z first, then y, then x, as the game

@@ -315,7 +315,7 @@ namespace Planet.Service.Singleplayer.ChunkContent.Biome
 
 				if (k < _blocks.Length)
 				{
-					_blocks[k] = orange;
+					_blocks[k] = BlockDataFactory.CreateBlockData(BlockFactory.StainedClayId, 1, BlockConstants.SOLID);
 				}
 			}
 
