@@ -139,11 +139,11 @@ namespace Planet.Service.Singleplayer.ChunkContent.Biome
 			{
 				BlockData block = GetBlock(chunkContent, l, l1, k);
 
-				// Fills air under the raised height with stone; the checks below still see the
-				// value read before this write.
+				// Fills air under the raised height with stone, which the checks below then see.
 				if (block.Id == BlockFactory.AirId && l1 < (int) f)
 				{
 					SetBlock(chunkContent, l, l1, k, BlockFactory.StoneId);
+					block = GetBlock(chunkContent, l, l1, k);
 				}
 
 				// The bottom one to five layers become bedrock, chosen at random per block.
