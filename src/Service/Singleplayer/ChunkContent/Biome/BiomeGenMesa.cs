@@ -266,10 +266,10 @@ namespace Planet.Service.Singleplayer.ChunkContent.Biome
 			Vector3i loc = Chunk.ToLocalPosition(x, y, z);
 			short hm = chunkContent.HeightMap[loc.X][loc.Z];
 
-			// The branch writes back the value just read, so the height map never changes here.
-			if (hm < y)
+			// A block at or above the column's height raises it to one above the block.
+			if (hm < y + 1)
 			{
-				chunkContent.HeightMap[loc.X][loc.Z] = hm;
+				chunkContent.HeightMap[loc.X][loc.Z] = (short) (y + 1);
 			}
 
 			chunkContent.Blocks[loc.Z + (y << 4) + (loc.X << Chunk.SIZE_YZ_BITS)] = BlockDataFactory.CreateBlockData(id, metadata, BlockConstants.SOLID);
