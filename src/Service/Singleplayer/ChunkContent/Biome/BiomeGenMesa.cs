@@ -21,9 +21,11 @@ namespace Planet.Service.Singleplayer.ChunkContent.Biome
 		private readonly IMapSeedHolder _mapSeedHolder;
 
 		/// <summary>
-		/// Built lazily from the seed on first terrain pass; stays null until then.
+		/// Built lazily from the seed on first terrain pass; stays null until then. Built again on
+		/// the first pass after the seed differs from _blocksSeed, the seed it was built from.
 		/// </summary>
 		private BlockData[] _blocks;
+		private int _blocksSeed;
 		private NoiseGeneratorPerlin _generatorA;
 		private NoiseGeneratorPerlin _generatorB;
 		private NoiseGeneratorPerlin _generatorC;
@@ -34,8 +36,8 @@ namespace Planet.Service.Singleplayer.ChunkContent.Biome
 			_mapSeedHolder = mapSeedHolder;
 			_flagA = flagA;
 			_flagB = flagB;
-			// Rebuilds noise B and C when the seed changes; the band table and noise A are only
-			// rebuilt while _blocks is null.
+			// Rebuilds noise B and C when the seed changes; the band table and noise A are rebuilt
+			// on the next terrain pass.
 			_mapSeedHolder.SeedChanged += MapSeedHolderOnSeedChanged;
 			TopBlock = new ItemKey(BlockFactory.SandId, 1);
 			FillerBlock = new ItemKey(BlockFactory.StainedClayId, 0);
@@ -74,8 +76,8 @@ namespace Planet.Service.Singleplayer.ChunkContent.Biome
 		public override void GenTerrainBlocks(System.Random random, IChunkContent chunkContent, int x, int z, float noiseValue)
 		{
 			// The band table and noise A are built on the first call, using the seed held at that
-			// time.
-			if (_blocks == null)
+			// time, and again once the seed held differs from that one.
+			if (_blocks == null || _blocksSeed != _mapSeedHolder.Seed)
 			{
 				GenerateBlocks(_mapSeedHolder.Seed);
 			}
@@ -297,6 +299,7 @@ namespace Planet.Service.Singleplayer.ChunkContent.Biome
 			BlockData orange2 = BlockDataFactory.CreateBlockData(BlockFactory.StainedClayId, 0, BlockConstants.SOLID);
 			BlockData lightGray = BlockDataFactory.CreateBlockData(BlockFactory.StainedClayId, 6, BlockConstants.SOLID);
 			int i = 0;
+			_blocksSeed = seed;
 			_blocks = new BlockData[64];
 
 			for (int j = 0; j < _blocks.Length; j++)
