@@ -1,3 +1,6 @@
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using Xunit;
 
 namespace Planet.Tests {
@@ -47,6 +50,44 @@ namespace Planet.Tests {
 				Assert.Contains ("WindowLabel [UILabel text=\"ConfirmProblemReport\"]", output);
 				Assert.DoesNotContain ("ReportProblem\n", output.Replace ("\r", ""));
 				Assert.EndsWith ("UI Root/ModalWindowsPanel\n", output.Replace ("\r", ""));
+			}
+		}
+
+		// A low rating's feedback that cannot be sent (the player's HTTP proxy a closed port): Ok on the failure message
+		// shows the form again with the text typed, and leaving that form goes on to the chosen game. The RateUs window
+		// comes before an online game once GamesStarted reaches the rating period (a first start below build 53 resets it).
+		[Fact]
+		public void A_bad_review_that_fails_to_send_and_is_left_goes_on_to_the_chosen_game ()
+		{
+			const string Form = "UI Root/ModalWindowsPanel/BadReviewInputWindow";
+			var listener = new TcpListener (IPAddress.Loopback, 0);
+			listener.Start ();
+			int closedPort = ((IPEndPoint) listener.LocalEndpoint).Port;
+			listener.Stop ();
+			using (var server = new StandInServer ()) {
+				string data = PlayerRunner.NewDataDir ();
+				File.WriteAllText (Path.Combine (data, "PlayerPrefs.txt"), "i\tBuildNumber\t53\ni\tGamesStarted\t100\n");
+				string output = PlayerRunner.RunWithProxy ("http://127.0.0.1:" + closedPort, data, server.SelectServer +
+					"tap UI Root/MainMenu/MainMenu/Select/List/Items/2\n" +
+					"wait 900 UI Root/ModalWindowsPanel/RateUsWindow/Slider\n" +
+					"set UI Root/ModalWindowsPanel/RateUsWindow/Slider 0.2\n" +
+					"tap UI Root/ModalWindowsPanel/RateUsWindow/PositiveButton\n" +
+					"wait 900 " + Form + "/PositiveButton\n" +
+					"type \"" + Form + "/TextInput\" player@mail.example\n" +
+					"type \"" + Form + "/SecondTextInput\" The nights are too dark\n" +
+					"tap " + Form + "/PositiveButton\n" +
+					"wait 900 UI Root/ModalWindowsPanel/FancyMessageWindow/NegativeButton\n" +
+					"show UI Root/ModalWindowsPanel/FancyMessageWindow/MessageLabel\n" +
+					"tap UI Root/ModalWindowsPanel/FancyMessageWindow/NegativeButton\n" +
+					"wait 900 " + Form + "/NegativeButton\n" +
+					"show " + Form + "/SecondTextInput\n" +
+					"tap " + Form + "/NegativeButton\n" +
+					PlayerRunner.WorldLoaded +
+					"show UI Root/Game/HUD/TopButtons/MenuButton", "--development");
+
+				Assert.Contains ("MessageLabel [UILabel text=\"SendEmailFailed\"]", output);
+				Assert.Contains ("SecondTextInput [UISprite sprite=] [UIInputAdvanced value=The nights are too dark]", output);
+				Assert.Contains ("UI Root/Game/HUD/TopButtons/MenuButton [UISprite", output);
 			}
 		}
 	}
