@@ -85,7 +85,7 @@ namespace Planet.Service
 		{
 			// GetKeyUp fires once, on the frame the key is released, so holding Escape raises the
 			// event only once.
-			if (UnityEngine.Input.GetKeyUp(KeyCode.Escape))
+			if (!Lock && UnityEngine.Input.GetKeyUp(KeyCode.Escape))
 			{
 				OnEscapePressed();
 			}

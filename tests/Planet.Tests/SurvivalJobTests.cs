@@ -10,19 +10,25 @@ namespace Planet.Tests {
 	public class SurvivalJobTests {
 		// The HUD and the stats: in a new survival world the HUD becomes ready without an exception, with the
 		// hotbar's nine buttons; the player's updates (effects, health, the server's breathing and hunger) come one
-		// stat at a time, and the HUD keeps full life and full hunger.
+		// stat at a time, and the HUD keeps full life and full hunger. The game menu, opened from the HUD, closes on
+		// Escape (a key's release is read on the frame it comes, so a few frames settle it).
 		[Fact]
 		public void A_new_survival_world_s_hud_becomes_ready_and_shows_full_life_and_hunger ()
 		{
 			string output = PlayerRunner.Run (PlayerRunner.NewDataDir (), PlayerRunner.NewWorld (4) +
 				"wait 300\n" +
 				"show UI Root/Game/HUD\n" +
-				"show UI Root/Game/Toolbox/Hotbar/InnerBackground");
+				"show UI Root/Game/Toolbox/Hotbar/InnerBackground\n" +
+				"tap UI Root/Game/HUD/TopButtons/MenuButton\n" +
+				"wait 900 UI Root/Game/Windows/GameMenu/Content/9.BackToGameButton\n" +
+				"key Escape 2\nwait 5\n" +
+				"show UI Root/Game/Windows");
 
 			Assert.DoesNotContain ("HUDControllerOnReady", output);
 			Assert.Contains ("\n  0008\n", output);
 			Assert.Equal (10, Regex.Matches (output, "sprite=Survival/life-full").Count);
 			Assert.Equal (10, Regex.Matches (output, "sprite=Survival/eat-full").Count);
+			Assert.DoesNotContain ("\n  GameMenu\n", output.Replace ("\r", ""));
 		}
 
 		// Loads the first saved survival world from the main menu; what the world shows first is for the caller to
